@@ -1,0 +1,17 @@
+using UnityEngine;
+
+using DORVOZA.Common;
+using DORVOZA.CCHalf.Util;
+using DORVOZA.CCHalf.Enum;
+using DORVOZA.CCHalf.Model;
+using DORVOZA.CCHalf.Controller;
+
+namespace DORVOZA.CCHalf.UI
+{
+    /// <summary>
+    /// Empty bubble type with no members yet.
+    /// </summary>
+    class CSUICanvassMsgBox
+    {
+    }
+}

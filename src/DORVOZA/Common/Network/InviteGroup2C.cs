@@ -1,0 +1,63 @@
+using System.Collections.Generic;
+using DORVOZA;
+using LitJson;
+
+namespace DORVOZA.Common.Network
+{
+    /// <summary>
+    /// Reply to a group invitation, ID 103004; it must match InviteGroup2CFactory.
+    /// </summary>
+    public class InviteGroup2C : IReceiveProtocol, IMultCacheItem<int>
+    {
+        public int ID { get { return 103004; } }
+
+        public int Ret { get; private set; }
+
+        public string Msg { get; private set; }
+
+        public int GroupId { get; private set; }
+
+        public string GroupName { get; private set; }
+
+        public string FromUuid { get; private set; }
+
+        public string FromName { get; private set; }
+
+        public class Uinfo
+        {
+            public string Uuid;
+
+            public string Name;
+        }
+
+        public List<Uinfo> Uuids { get; private set; }
+
+        public InviteGroup2C()
+        {
+            Uuids = new List<Uinfo>();
+        }
+
+        public void Read(JsonData jd)
+        {
+            Ret = JsonUtil.ToInt(jd["ret"]);
+            Msg = jd["msg"].ToString();
+            GroupId = JsonUtil.ToInt(jd["groupid"]);
+            GroupName = jd["groupname"].ToString();
+            FromUuid = jd["fromuid"].ToString();
+            FromName = jd["fromname"].ToString();
+
+            // Cleared so a reused instance holds only this reply's members.
+            Uuids.Clear();
+            // Unlike CreateGroup2C, nothing checks that "uids" is an array before the loop reads
+            // Count.
+            JsonData from = jd["uids"];
+            for (int i = 0; i < from.Count; i++)
+            {
+                Uinfo obj = new Uinfo();
+                obj.Uuid = from[i]["uid"].ToString();
+                obj.Name = from[i]["name"].ToString();
+                Uuids.Add(obj);
+            }
+        }
+    }
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// This class has no members.
+/// </summary>
+public class FamilyDataVo
+{
+
+}
