@@ -1,5 +1,6 @@
 using Com.Data;
 using UnityEngine;
+using DORVOZA.Common;
 
 public class AchieveDetailItem : ItemView
 {

@@ -3,6 +3,7 @@ using Com.Net;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
+using DORVOZA.Common;
 
 public class AchieveDetailView : BaseView<AchieveDetailView>
 {

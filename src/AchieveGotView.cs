@@ -1,6 +1,7 @@
 using Com.Data;
 using System.Collections.Generic;
 using UnityEngine;
+using DORVOZA.Common;
 
 public class AchieveGotView : BaseView<AchieveGotView>
 {

@@ -1,6 +1,7 @@
 using Com.Data;
 using Com.Net;
 using System.IO;
+using DORVOZA.Common;
 
 public class AchievementControl : BaseControl<AchievementControl>
 {

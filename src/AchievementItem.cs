@@ -1,5 +1,6 @@
 using UnityEngine;
 using Com.Data;
+using DORVOZA.Common;
 
 public class AchievementItem : ItemView
 {

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Com.Data;
+using DORVOZA.Common;
 
 public class AchievementModel : BaseModel<AchievementModel>
 {

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using Com.Data;
+using DORVOZA.Common;
 
 /// <summary>
 /// Grid of achievement cells with two tabs: every template, or the player's entries with level 0 or

@@ -3,9 +3,9 @@ using System.Collections;
 using System.Collections.Generic;
 using Com.Core.Loader;
 using Com.Data;
-using Com.Control;
 using Com.SDK;
 using UnityEngine.SceneManagement;
+using DORVOZA.Common;
 
 public partial class AssetManager : MonoBehaviour {
 	#region singleton

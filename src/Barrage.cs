@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
+using DORVOZA.Common;
 
 /// <summary>
 /// Scrolls chat messages across fixed horizontal rows. Messages go to the first row with room, and

@@ -1,6 +1,7 @@
 using System;
 using Com.Data;
 using UnityEngine;
+using DORVOZA.Common;
 
 /// <summary>
 /// One row in the chat history. It keeps the sender id and name for the info, mute and more

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using Com.Data;
 using UnityEngine;
+using DORVOZA.Common;
 
 /// <summary>
 /// Chat history panel. It keeps at most 30 items, and once full the oldest GameObject is moved to

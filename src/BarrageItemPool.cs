@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
+using DORVOZA.Common;
 
 /// <summary>
 /// Reuses barrage labels. Init must receive the template before GetItem, because clones and their

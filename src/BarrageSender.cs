@@ -1,6 +1,7 @@
 using UnityEngine;
 using System;
 using Com.Data;
+using DORVOZA.Common;
 
 /// <summary>
 /// 描述：弹幕发送 层

@@ -1,6 +1,7 @@
 using Com.Net;
 using System;
 using System.Reflection;
+using DORVOZA.Common;
 
 public class BaseControl<T> : Singleton<T> where T : new()
 {

@@ -2,6 +2,7 @@ using Com.Data;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
+using DORVOZA.Common;
 
 /// <summary>
 /// Base class for a singleton screen panel. It loads the prefab on the first open and registers

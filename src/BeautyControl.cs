@@ -2,6 +2,7 @@ using System.IO;
 using System.Collections.Generic;
 using Com.Data;
 using Com.Net;
+using DORVOZA.Common;
 
 /// <summary>
 /// Flower contest requests. Each Send opens the waiting view, and only its matching reply closes

@@ -1,9 +1,6 @@
 using UnityEngine;
 using System;
 using Com.Data;
-using Protocol;
-using ProtocolBuffer;
-using Protobuf;
 
 /// <summary>
 /// Clones a hidden template row; each instance looks up only the widgets its BeautyDescType uses,

@@ -2,9 +2,7 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using Com.Data;
-using Protocol;
-using ProtocolBuffer;
-using Protobuf;
+using DORVOZA.Common;
 
 public class BeautyFansItem : ItemView
 {

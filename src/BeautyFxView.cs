@@ -1,4 +1,5 @@
 using UnityEngine;
+using DORVOZA.Common;
 
 /// <summary>
 /// Top-layer sliding banner that drains the model's top-notice queue. It stays alive when closed

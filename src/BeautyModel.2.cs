@@ -5,6 +5,7 @@ using System;
 using System.Text;
 using Com.Net;
 using Com.Data;
+using DORVOZA.Common;
 
 /// <summary>
 /// Client-side state for the beauty contest. Flower and bouquet counts change locally through

@@ -1,4 +1,5 @@
 using Com.Net;
+using DORVOZA.Common;
 
 /// <summary>
 /// Contest entrant row. The empty constructor describes the local player with zero flowers.

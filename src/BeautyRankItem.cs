@@ -1,4 +1,5 @@
 using UnityEngine;
+using DORVOZA.Common;
 
 /// <summary>
 /// One row in the ranking list, built as a clone of a template row placed in the same parent and at

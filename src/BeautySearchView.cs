@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using Com.Data;
+using DORVOZA.Common;
 
 /// <summary>
 /// Search screen: look up one contestant by player ID, then vote for them or buy flowers.

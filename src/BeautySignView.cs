@@ -1,6 +1,7 @@
 using UnityEngine;
 using System;
 using Com.Data;
+using DORVOZA.Common;
 
 /// <summary>
 /// Sign-up confirmation. It shows the player's own profile and asks for confirmation before sending

@@ -9,6 +9,7 @@ using System.Collections.Generic;
 using Com.Core;
 using Com.Data;
 using UnityEngine;
+using DORVOZA.Common;
 
 /// <summary>
 /// 头顶角色信息

@@ -1,7 +1,7 @@
-using Com.Game.Module;
 using System.Collections.Generic;
 using System;
 using UnityEngine;
+using DORVOZA.Common;
 
 /// <summary>
 /// Emoji picker panel. Sprites of the face atlas are split into pages of FacePage.MAXCNT, one

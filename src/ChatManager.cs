@@ -6,6 +6,7 @@ using DORVOZA;
 using DORVOZA.SDK;
 using Com.Data;
 using Com.SDK;
+using DORVOZA.Common;
 /// <summary>
 /// Bridges the game to the half-screen chat service and serves as its audio manager; every chat
 /// call below returns early until the service has been initialised and logged in.

@@ -1,5 +1,6 @@
 using LitJson;
 using Com.Net;
+using DORVOZA.Common;
 
 /// <summary>
 /// One chat message, either received from the server or built locally for the player's own text or

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using DORVOZA.Common;
 
 /// <summary>
 /// 聊天信息父类

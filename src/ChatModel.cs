@@ -2,6 +2,7 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using Com.SDK;
+using DORVOZA.Common;
 /// <summary>
 /// Holds private-chat contacts and per-contact message history, and works out which messages show a
 /// time stamp.

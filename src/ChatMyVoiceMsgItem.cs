@@ -1,5 +1,5 @@
 using UnityEngine;
-using Cross;
+using DORVOZA.Common;
 
 /// <summary>
 /// 玩家的聊天框

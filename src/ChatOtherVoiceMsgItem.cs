@@ -1,4 +1,5 @@
 using UnityEngine;
+using DORVOZA.Common;
 /// <summary>
 /// 对方语音聊天消息框
 /// </summary>

@@ -1,4 +1,5 @@
 using Com.Net;
+using DORVOZA.Common;
 
 /// <summary>
 /// A chat partner as shown in the partner list.

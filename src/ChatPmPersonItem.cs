@@ -1,4 +1,5 @@
 using UnityEngine;
+using DORVOZA.Common;
 
 ///好友列表项
 public class ChatPmPersonItem : ListItem<ChatPersonData>
@@ -36,13 +37,13 @@ public class ChatPmPersonItem : ListItem<ChatPersonData>
 
         void ClickItem(GameObject go)
     {
-        Singleton<Com.Game.Module.ChatModel>.Instance.TalkToPerson(curData.pid);
+        Singleton<ChatModel>.Instance.TalkToPerson(curData.pid);
         
     }
 
         void OnClickHandle(GameObject go)
     {
-        Singleton<Com.Game.Module.ChatModel>.Instance.ShowBtnsView(curData.pid, transform.position);
+        Singleton<ChatModel>.Instance.ShowBtnsView(curData.pid, transform.position);
     }
 
         /// <summary>
@@ -67,7 +68,7 @@ public class ChatPmPersonItem : ListItem<ChatPersonData>
         /// </summary>
         public void UpdateSelect()
     {
-        if (Singleton<Com.Game.Module.ChatModel>.Instance.curTalkPid == curData.pid)
+        if (Singleton<ChatModel>.Instance.curTalkPid == curData.pid)
         {
             m_spBg.spriteName = "panel-zuoceliaotianxuanzhong";
             UpdateHaveNew(false);

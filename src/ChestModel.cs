@@ -2,11 +2,10 @@ using System;
 using UnityEngine;
 using System.Collections.Generic;
 using System.IO;
-using Com.Game.Module;
 using Com.Net;
 using Com.Data;
 using Com.Game.Data;
-using Com.Game.Utils;
+using DORVOZA.Common;
 
 /// <summary>
 /// 宝箱数据Model

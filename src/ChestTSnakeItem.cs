@@ -1,13 +1,9 @@
 using System;
 using UnityEngine;
 using Com.Data;
-using Com.Game.Module;
 using Com.Game.Data;
 using Com.Game;
-using Com.Game.Snake;
-using Com.Game.Utils;
-using Com.Game.Protocol;
-using Com.Game.Manager;
+using DORVOZA.Common;
 
 /// <summary>
 /// List entry for one team snake type, showing its icon and name for the current level and an

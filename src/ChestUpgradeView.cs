@@ -1,8 +1,8 @@
 using Com.Data;
 using Com.Net;
-using Com.Proto;
 using System.Collections.Generic;
 using UnityEngine;
+using DORVOZA.Common;
 
 /// <summary>
 /// Screen listing every team snake type, with an overlay that previews one type's model level by

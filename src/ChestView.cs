@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using Com.Data;
 using Com.SDK;
 using UnityEngine;
+using DORVOZA.Common;
 
 /// <summary>
 /// Collection screen: keeps the skin grid and the speed-effect, death-light and wing grid, reusing

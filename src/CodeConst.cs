@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.Networking;
 
 /// <summary>
 /// Thresholds, error and telemetry codes, and the messages shown to the player.

@@ -1,7 +1,7 @@
 using Com.Data;
 using Com.Net;
-using Com.Proto;
 using System.IO;
+using DORVOZA.Common;
 
 /// <summary>
 /// Sends and receives the tournament messages 1106 to 1111 and forwards the results into

@@ -1,6 +1,6 @@
 using Com.Data;
-using Com.Proto;
 using UnityEngine;
+using DORVOZA.Common;
 
 /// <summary>
 /// One row in the fighter or reserve list; its button moves the member to the other list.

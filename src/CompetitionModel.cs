@@ -2,6 +2,7 @@ using Com.Data;
 using Com.Net;
 using System;
 using System.Collections.Generic;
+using DORVOZA.Common;
 
 /// <summary>
 /// Values mirror the server's state byte; gaps between them are intentional casts, not a sequence.

@@ -1,8 +1,8 @@
 using System;
 using UnityEngine;
-using Com.Proto;
 using Com.Net;
 using Com.Data;
+using DORVOZA.Common;
 
 /// <summary>
 /// Full-screen lineup view: index 0 holds fighters, index 1 holds reserves, both in itemClone and

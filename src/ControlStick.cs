@@ -1,9 +1,7 @@
 using System.Collections.Generic;
 using Com.Data;
-using Com.Util;
-using Core;
 using UnityEngine;
-using Com.Module;
+using DORVOZA.Common;
 
 /// <summary>
 /// On-screen joystick that turns a drag into a steering angle on the player's snake controller; the

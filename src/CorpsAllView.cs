@@ -1,9 +1,9 @@
 using UnityEngine;
 using Com.Game.Data;
 using Com.Data;
-using PCustomDataType;
 using System.Collections.Generic;
 using Com.Game;
+using DORVOZA.Common;
 
 public class CorpsAllView : BaseView<CorpsAllView>
 {

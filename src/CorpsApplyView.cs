@@ -1,14 +1,9 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Com.Game.Module;
-using Com.Game.Container;
-using Com.Game.Control;
-using Com.Game.Manager;
 using Com.Game;
 using Com.Data;
-using Com.Game.Utils;
-using Config;
 using Com.Net;
+using DORVOZA.Common;
 
 public class CorpsApplyMemberItem: ListItem<PPowerTeamApplyPlayer>
 {

@@ -1,11 +1,10 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System.IO;
-using Com.Game.Module;
 using Com.Game.Data;
 using Com.Data;
-using PCustomDataType;
 using Com.Net;
+using DORVOZA.Common;
 
 public class CorpsControl : BaseControl<CorpsControl>
 {

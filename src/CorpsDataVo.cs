@@ -1,5 +1,4 @@
 using UnityEngine;
-using Com.Game.Manager;
 using Com.Game.Data;
 using Com.Net;
 

@@ -1,14 +1,11 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using Com.Game.Module;
-using Com.Game.Utils;
-using Com.Game.Module.View;
 using Com.Game;
 using Com.Net;
 using Com.Data;
-using Com.Game.Manager;
 using Com.Game.Data;
+using DORVOZA.Common;
 
 /// <summary>
 /// Admin form that sets a group's teams (up to TeamNum) and its start time, fight length, round

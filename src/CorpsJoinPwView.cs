@@ -1,11 +1,5 @@
 using UnityEngine;
 using Com.Data;
-using Com.Game.Module;
-using Com.Game.Container;
-using Com.Game.Control;
-using Com.Game.Manager;
-using Com.Game.Utils;
-using Config;
 using Com.Game;
 
 public class CorpsJoinPwView : BaseView<CorpsJoinPwView> {

@@ -1,13 +1,8 @@
 using UnityEngine;
 using System.Collections.Generic;
 using Com.Data;
-using Com.Game.Module;
-using Com.Game.Container;
-using Com.Game.Control;
-using Com.Game.Manager;
-using Com.Game.Utils;
-using Config;
 using Com.Game;
+using DORVOZA.Common;
 
 public class CorpsListView : BaseView<CorpsListView> {
 	public override string prefabName{get{return "CorpsListView";}}

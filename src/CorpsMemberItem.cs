@@ -1,13 +1,9 @@
 using UnityEngine;
-using Com.Game.Module;
-using Com.Game.Utils;
-using Com.Game.Module.View;
-using CorpsData;
 using Com.Game;
 using Com.Net;
 using Com.Data;
-using Com.Game.Manager;
 using Com.Game.Data;
+using DORVOZA.Common;
 
 
 /// <summary>

@@ -1,16 +1,10 @@
 using System.Collections.Generic;
 using UnityEngine;
-using Com.Game.Module;
-using Com.Game.Utils;
-using Com.Game.Module.View;
 using Com.Game;
 using Com.Net;
 using Com.Data;
-using Com.Game.Manager;
 using Com.Game.Data;
-using Com.Game.Module.Test;
-using Com.Game.Module.ChatViews;
-using CorpsData;
+using DORVOZA.Common;
 
 /// <summary>
 /// Full-screen panel for one team: details, declaration, match time and round, member list, and the

@@ -1,9 +1,8 @@
 using UnityEngine;
 using System.Collections.Generic;
-using PCustomDataType;
 using Com.Game.Data;
-using Com.Game.Module;
 using Com.Net;
+using DORVOZA.Common;
 
 public class CorpsModel : BaseModel<CorpsModel>
 {

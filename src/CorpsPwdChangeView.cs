@@ -1,14 +1,9 @@
 using UnityEngine;
-using Com.Game.Module;
-using Com.Game.Utils;
-using Com.Game.Module.View;
 using Com.Game;
 using Com.Net;
 using Com.Data;
-using Com.Game.Manager;
 using Com.Game.Data;
-using Com.Game.Module.Test;
-using Com.Game.Module.ChatViews;
+using DORVOZA.Common;
 
 /// <summary>
 /// Popup where the leader enters a new team password.

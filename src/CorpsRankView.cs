@@ -1,16 +1,9 @@
 using System.Collections.Generic;
 using UnityEngine;
-using Com.Game.Module;
-using Com.Game.Utils;
-using Com.Game.Module.View;
 using Com.Game;
 using Com.Net;
 using Com.Data;
-using Com.Game.Manager;
 using Com.Game.Data;
-using CorpsData;
-using Com.Game.Container;
-using Com.Game.HUD;
 
 /// <summary>
 /// Full-screen team ranking list, filled from outside through UpdateList.

@@ -1,5 +1,6 @@
 using UnityEngine;
 using Com.Data;
+using DORVOZA.Common;
 
 /// <summary>
 /// Row showing one scheduled match; the marker sprite is lit only for the schedule the model

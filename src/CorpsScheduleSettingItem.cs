@@ -1,5 +1,6 @@
 using UnityEngine;
 using Com.Data;
+using DORVOZA.Common;
 
 /// <summary>
 /// Editable schedule row: same fields as the plain row, plus buttons to edit the group or delete

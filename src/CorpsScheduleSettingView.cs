@@ -1,5 +1,6 @@
 using UnityEngine;
 using Com.Data;
+using DORVOZA.Common;
 
 /// <summary>
 /// Admin screen for schedules: lists them, adds one, deletes all, or opens the full team view.

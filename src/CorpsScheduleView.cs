@@ -1,5 +1,6 @@
 using UnityEngine;
 using Com.Data;
+using DORVOZA.Common;
 
 /// <summary>
 /// Read-only schedule list; the settings button leads to the editable view.

@@ -1,12 +1,8 @@
 using UnityEngine;
 using System.Collections.Generic;
 using Com.Data;
-using Com.Game.Module;
-using Com.Game.Container;
-using Com.Game.Control;
-using Com.Game.Manager;
 using Com.Game;
-using Config;
+using DORVOZA.Common;
 
 
 public class CorpsSearchItem : ListItem<CorpsDataVo>

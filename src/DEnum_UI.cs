@@ -58,9 +58,3 @@ public enum RewardTipType {
 	BoxGeted = 3,
 	BoxShow = 4,
 }
-
-public enum TeamType{
-	Normal=1,
-	Activity=2,
-	Elo=3,
-}

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Com.Data;
 
 using UnityEngine;
+using DORVOZA.Common;
 /// <summary>
 /// Materials bag: a grid of level-filtered items, five level tabs, and a selling popup by level.
 /// </summary>

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.IO;
 using Com.Net;
+using DORVOZA.Common;
 /// <summary>
 /// 装备部分（编辑器）控制代码
 /// </summary>

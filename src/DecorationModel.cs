@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Com.Data;
+using DORVOZA.Common;
 
 /// <summary>
 /// 宠物婚礼饰品合成系统

@@ -1,6 +1,4 @@
 using UnityEngine;
-using Com.Proto;
-using Com.Game.Module;
 using System.Collections.Generic;
 using Com.Data;
 

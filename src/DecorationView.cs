@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using Com.Data;
+using DORVOZA.Common;
 /// <summary>
 /// 宠物婚礼装饰界面
 /// </summary>

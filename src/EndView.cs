@@ -1,6 +1,7 @@
 using Com.Data;
 using System;
 using UnityEngine;
+using DORVOZA.Common;
 
 /// <summary>
 /// End-of-round screen. It shows the killer or wall, items collected, records and a screenshot, and

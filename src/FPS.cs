@@ -1,10 +1,9 @@
 using Com.Core;
-using Com.Game.Module;
-using Com.Game.UI;
 using Com.Net;
 using System.Collections.Generic;
 using System.Text;
 using UnityEngine;
+using DORVOZA.Common;
 
 /// <summary>
 /// Samples frame rate every 0.5 s and, once per accumulated second, refreshes the overlay, uploads

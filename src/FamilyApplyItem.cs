@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using Com.Data;
 using UnityEngine;
+using DORVOZA.Common;
 
 /// <summary>
 /// 家族申请列表Item

@@ -2,6 +2,7 @@ using System.IO;
 using Com.Data;
 using Com.Net;
 using UnityEngine;
+using DORVOZA.Common;
 
 /// <summary>
 /// Routes the family (guild) protocol replies to the views and to FamilyModel, and builds the

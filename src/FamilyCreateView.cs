@@ -1,6 +1,6 @@
 using UnityEngine;
-using Com.Assets;
 using Com.Data;
+using DORVOZA.Common;
 
 /// <summary>
 /// Full-screen view for creating a guild: name input, flag choice and a payment in one of two

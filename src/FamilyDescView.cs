@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
-using Com.Assets;
 using Com.Data;
+using DORVOZA.Common;
 
 /// <summary>
 /// Lists what each of the four member roles may do, plus the player's own position.

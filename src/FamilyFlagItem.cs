@@ -1,5 +1,6 @@
 using UnityEngine;
 using Com.Data;
+using DORVOZA.Common;
 
 /// <summary>
 /// One cell in the flag grid; clicking it reports its flag id to FamilyFlagView.

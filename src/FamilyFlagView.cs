@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
-using Com.Assets;
 using Com.Data;
+using DORVOZA.Common;
 
 /// <summary>
 /// Popup grid of FLAG_NUM flags, four per row, whose confirmed choice goes to

@@ -1,4 +1,5 @@
 using UnityEngine;
+using DORVOZA.Common;
 
 /// <summary>
 /// One row in the followed-clans list; clicking the clan part opens that clan's page.

@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Com.Net.Guild;
+using DORVOZA.Common;
 
 /// <summary>
 /// List of clans the player follows, loaded page by page from the server as the list is scrolled.

@@ -1,9 +1,6 @@
 using UnityEngine;
 using Com.Data;
-using OBD;
-using ECM;
-using ECM.Controllers;
-using Com.Gfx;
+using DORVOZA.Common;
 
 public class FamilyInviteItem : ListItem<FamilyPlayerData>
 {

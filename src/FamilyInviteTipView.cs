@@ -1,6 +1,6 @@
 using UnityEngine;
-using Com.Assets;
 using Com.Data;
+using DORVOZA.Common;
 
 /// <summary>
 /// Popup for a guild invitation; the fields come from FamilyModel.curInviteData.

@@ -4,6 +4,7 @@ using Com.Data;
 
 #region using Mono
 using Mono = System;
+using DORVOZA.Common;
 #endregion
 
 public partial class FamilyMainView

@@ -3,8 +3,8 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using UnityEngine;
-using Com.Net.Guild;
 using Com.Net;
+using DORVOZA.Common;
 
 /// <summary>
 /// Avatar button for a clan member; clicking it opens that player's info view for curPid.

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using Com.Data;
 using UnityEngine;
+using DORVOZA.Common;
 
 //家族
 public class FamilyMemberView : BaseView<FamilyMemberView>

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using Com.Data;
 using UnityEngine;
+using DORVOZA.Common;
 
 /// <summary>
 /// One row of the nearby list. The click handlers read curData, so SetData must run before the row

@@ -1,6 +1,5 @@
 using Com.Net;
 using System.Collections.Generic;
-using Lua;
 public class FamilyNoticeData
 {
     public uint noticeId

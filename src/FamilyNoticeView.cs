@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using Com.Data;
 using UnityEngine;
+using DORVOZA.Common;
 
 /// <summary>
 /// Notice board plus an applicant sub-panel. Only the leader of the player's own family can see the

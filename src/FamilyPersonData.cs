@@ -1,6 +1,5 @@
 using UnityEngine;
 using Com.Net;
-using Com.Gfx;
 using Com.Data;
 
 public class FamilyPersonData

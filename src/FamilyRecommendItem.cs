@@ -1,7 +1,7 @@
 using Com.Data;
-using Com.Assets;
 using Com.Net;
 using UnityEngine;
+using DORVOZA.Common;
 /// <summary>
 /// One row in the friend-recommended guild list, showing the guild, the friend linked to it and its
 /// first leader.

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
+using DORVOZA.Common;
 
 /// <summary>
 /// The constructor clones the given template and puts the clone under the template's parent. The

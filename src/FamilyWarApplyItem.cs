@@ -1,8 +1,7 @@
 using Com.Game;
-using Com.Game.Module;
-using Com.Game.Control;
 using Com.Game.Data;
 using UnityEngine;
+using DORVOZA.Common;
 
 /// <summary>
 /// One row of a war-team captain's pending join-request list; curData must be set through SetData

@@ -1,8 +1,8 @@
-using Com.Game.Module;
 using Com.Net;
 using System.IO;
 using Com.Game;
 using Com.Data;
+using DORVOZA.Common;
 
 /// <summary>
 /// Routes guild-war network commands (2300 to 2315, plus 1713 for the apply badge count) to the

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Com.Net;
-using Com.Game.Module;
 
 /// <summary>
 /// 门派战信息

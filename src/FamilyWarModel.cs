@@ -1,11 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Com.Data;
-using Com.Event;
-using Com.Game.Manager;
-using Com.Game.Module;
 using Com.Net;
-using Com.Sound;
 
 /// <summary>
 /// Holds guild war state from the server and routes each message to the view that shows it.

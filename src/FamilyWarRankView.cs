@@ -1,6 +1,7 @@
 using UnityEngine;
 
 using System.Collections.Generic;
+using DORVOZA.Common;
 
 /// <summary>
 /// Two-tab ranking window: a clan score grid built here, and a personal win-streak list that asks

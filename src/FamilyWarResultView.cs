@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
+using DORVOZA.Common;
 
 /// <summary>
 /// Post-match results for both sides; in clan war mode it also leaves the fight automatically after

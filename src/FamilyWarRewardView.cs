@@ -1,4 +1,5 @@
 using UnityEngine;
+using DORVOZA.Common;
 
 /// <summary>
 /// End-of-event summary; closing it also closes FamilyWarView.

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using Com.Data;
 using UnityEngine;
+using DORVOZA.Common;
 
 /// <summary>
 /// 家族战：战队（成员列表）

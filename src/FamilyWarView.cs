@@ -1,8 +1,8 @@
 using System;
 using System.Collections.Generic;
-using Com.Game.Module;
 using UnityEngine;
 using Com.Data;
+using DORVOZA.Common;
 
 public class FamilyWarView : BaseView<FamilyWarView>
 {

@@ -5,10 +5,8 @@ using UnityEngine;
 using Com.Core;
 using Com.Data;
 using Com.Net;
-using Com.Util;
-using Com.Script;
 using Com.SDK;
-using ExternEngine;
+using DORVOZA.Common;
 
 public class FightControl : BaseControl<FightControl>
 {

@@ -1,8 +1,7 @@
 using Com.Data;
 using UnityEngine;
 using System.Collections.Generic;
-using Com.Game.Module;
-using Com.Game.Manager;
+using DORVOZA.Common;
 
 /***
  *	新玩法等级评定界面

@@ -1,15 +1,10 @@
 using System.Collections.Generic;
 using Com.Game;
-using Com.Game.Utils;
-using u3dTools;
 using Com.Net;
-using Com.Net.Msg;
-using Com.Game.Module;
 using System.IO;
 using Com.Game.Data;
-using Com.Game.HotPoint;
-using Com.Game.Manager;
 using Com.SDK;
+using DORVOZA.Common;
 
 public class FightModel : BaseModel<FightModel>
 {

@@ -1,23 +1,9 @@
 using UnityEngine;
 using System;
-using Com.Game.Module;
-using Com.Game.Push;
 using Type = System.Type;
-using Com.Game.Utils;
 using Com.Game.Data;
-using ErrorCode = Com.Game.ErrorCode;
-using Com.Proto;
 using Com.Game;
-using Com.Game.Sound;
-using Com.Game.Manager;
-using Com.Game.Scene.Effect;
-using Com.Game.Config;
-using Com.Game.Scene;
-using Com.Game.Utils.Time;
-using Com.Game.Container;
-using Com.Game.Module.Home;
-using Com.Game.Activity;
-using DragonU3DSDK;
+using DORVOZA.Common;
 
 /// <summary>
 /// One row of the fight result ranking; the view also uses an instance for the local player's own

@@ -1,13 +1,10 @@
 using Com.Game;
-using Com.Game.Activity;
 using Com.Game.Data;
-using Com.Game.Module;
-using Com.Game.Scene;
 using Com.SDK;
-using DragonU3DSDK;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
+using DORVOZA.Common;
 
 /// <summary>
 /// Full-screen result list ranked by the fight model, with tabs that filter by team in team mode.

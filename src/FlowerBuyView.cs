@@ -1,9 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using Com.Data;
-using Protocol;
-using ProtocolBuffer;
-using Protobuf;
+using DORVOZA.Common;
 
 public class FlowerBuyView : BaseView<FlowerBuyView>
 {

@@ -1,7 +1,6 @@
 using Com.Data;
-using Com.Game.Module;
 using UnityEngine;
-using Com.Data.Formatter;
+using DORVOZA.Common;
 
 /// <summary>
 /// A shop tile for a skin bought with fragments, laid out in a grid of four per row.

@@ -1,6 +1,5 @@
 using Com.Net;
 using System.Collections.Generic;
-using Com.Match;
 using Com.SDK;
 using Com.Data;
 using System;

@@ -1,13 +1,6 @@
 using System.Collections.Generic;
-using Game.Data;
 using UnityEngine;
-using CustomLog;
-using Game.Def;
 using Com.Data;
-using Com.Util;
-using Com.Event;
-using Game.Event;
-using UI.Old;
 
 /// <summary>
 /// One row of the friends list, bound to a prefab instance; SetData can be called again to reuse

@@ -1,11 +1,7 @@
 using System.Collections.Generic;
 using System;
-using Game.Event;
-using Com.Event;
 using System.Linq;
 using Com.Data;
-using Com.Util;
-using CustomLog;
 using Com.Net;
 
 /// <summary>

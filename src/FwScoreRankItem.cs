@@ -1,5 +1,6 @@
 using Com.Data;
 using UnityEngine;
+using DORVOZA.Common;
 
 public class FwScoreRankItem : ListItem<FamilyWarScoreRank>
 {
@@ -61,7 +62,7 @@ public class FwScoreRankItem : ListItem<FamilyWarScoreRank>
     private string GetColor()
     {
         string color = "[dbdb88]{0}[-]";
-        if (curData.fid == Singleton<Com.Data.FamilyModel>.Instance.myFamilyInfo.fid) color = "[008c4d]{0}[-]";
+        if (curData.fid == Singleton<FamilyModel>.Instance.myFamilyInfo.fid) color = "[008c4d]{0}[-]";
         else if(curData.isFailed == 1u) color = "[4f4f4f]{0}[-]";
 
         return color;

@@ -1,4 +1,5 @@
 using UnityEngine;
+using DORVOZA.Common;
 
 /// <summary>
 /// One row of the personal win-streak list; tapping the head opens that player's profile.

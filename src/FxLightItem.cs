@@ -1,6 +1,7 @@
 using System;
 using Com.Data;
 using UnityEngine;
+using DORVOZA.Common;
 
 /// <summary>
 /// One cell of the effect grid. The same object is reused for speed effects, death lights and

@@ -11,13 +11,6 @@ public enum ChatMessageType
     Voice = 2,
 }
 
-public enum CompetitionState
-{
-    NOT_READY = 0,
-    READY = 1,
-    SRART = 2,
-}
-
 public enum CorpsState
 {
     End = 0,

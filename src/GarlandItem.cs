@@ -1,6 +1,7 @@
 using System;
 using Com.Data;
 using UnityEngine;
+using DORVOZA.Common;
 /// <summary>
 /// One garland cell, cloned from a template GameObject under the same parent. State 0 is locked, 1
 /// is unlocked, 2 is worn.

@@ -1,10 +1,7 @@
 using System.Collections.Generic;
 using Com.Data;
-using Com.Game.Manager;
-using Com.Game.Module;
 using UnityEngine;
-using Com.Game.Utils;
-using Com.Game.UI;
+using DORVOZA.Common;
 
 public class GiftRankView : BaseView<GiftRankView>
 {

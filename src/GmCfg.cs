@@ -1,4 +1,3 @@
-using Com.Game.Module;
 /// <summary>
 /// Static debug switches for the game master. The -1 and 0f defaults appear to mean that no
 /// override is set.

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Com.Data;
 using Com.Net;
+using DORVOZA.Common;
 
 /// <summary>
 /// Debug console view: lists commands by category, checks and sends a typed command to the server,

@@ -1,7 +1,6 @@
 using UnityEngine;
-using Games.GlobeDefine;
-using Games.Global;
 using Com.Data;
+using DORVOZA.Common;
 
 
 /// <summary>

@@ -1,10 +1,8 @@
 using System;
-using Games.GlobeDefine;
 using System.Collections.Generic;
-using Games.Events;
 using UnityEngine;
-using Com.Game.Module;
 using Com.Data;
+using DORVOZA.Common;
 
 /// <summary>
 /// Full-screen table of grade tiers with a Team and a Limit tab. Switching tabs only updates the

@@ -2,6 +2,7 @@ using System;
 using UnityEngine;
 using Com.Data;
 using Com.Net;
+using DORVOZA.Common;
 
 /// <summary>
 /// Spectator wager button: shown while the watched player's length lies within a percentage band of

@@ -1,5 +1,6 @@
 using Com.Net;
 using Com.Data;
+using DORVOZA.Common;
 
 /// <summary>
 /// Sends the wager requests (2600-2605) and stores each server reply in GuessModel, showing toasts

@@ -1,6 +1,7 @@
 using Com.Net;
 using UnityEngine;
 using Com.Data;
+using DORVOZA.Common;
 
 /// <summary>
 /// One row in the wager player list, showing one player with watch and profile buttons.

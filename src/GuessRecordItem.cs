@@ -1,6 +1,7 @@
 using Com.Data;
 using Com.Net;
 using UnityEngine;
+using DORVOZA.Common;
 
 public class GuessRecordItem : UserItemView
 {

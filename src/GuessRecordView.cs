@@ -2,6 +2,7 @@ using Com.Data;
 using Com.Net;
 using System.Collections.Generic;
 using UnityEngine;
+using DORVOZA.Common;
 
 public class GuessRecordView : BaseView<GuessRecordView>
 {

@@ -1,6 +1,7 @@
 using UnityEngine;
 using Com.Data;
 using Com.Net;
+using DORVOZA.Common;
 
 /// <summary>
 /// One grid cell in the bag; clicking opens buy and sell for its item.

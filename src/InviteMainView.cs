@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 using Com.Data;
 using Com.Net;
-using com.proto;
+using DORVOZA.Common;
 
 public class InviteMainView : BaseView<InviteMainView>
 {

@@ -1,6 +1,7 @@
 using UnityEngine;
 using Com.Data;
 using Com.Core;
+using DORVOZA.Common;
 
 /// <summary>
 /// Plain class driving one food orb's GameObject: growth on spawn, bright pulse, small orbit, and

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Com.Interface;
 
 /// <summary>
 /// One player who liked this profile, with how many times they did so.

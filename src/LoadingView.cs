@@ -1,11 +1,9 @@
 using System;
-using Com.Game.Module;
 using UnityEngine;
 using Random = UnityEngine.Random;
 using Object = UnityEngine.Object;
-using Com.Game.Define;
 using Com.Game;
-using Com.Game.Manager;
+using DORVOZA.Common;
 
 /// <summary>
 /// Full-screen loading view with a simulated progress bar that eases toward 99% and only reaches

@@ -3,16 +3,13 @@ using System;
 using System.IO;
 using System.Collections.Generic;
 
-using Com.Stat;
 using Com.Net;
 using Com.SDK;
-using Com.SDK.SensitiveWord;
 
 using Com.Data;
 using LitJson;
 using Com.Core;
-using Com.Net.Receiving;
-using Com.Net.Sending;
+using DORVOZA.Common;
 
 public class LoginControl : BaseControl<LoginControl> {
 

@@ -6,11 +6,10 @@ using System.Collections.Generic;
 using System.Net.Sockets;
 using System.IO;
 using Com.Data;
-using Com.Seal;
-using Com.Utils;
 using LitJson;
 using Com.Net;
 using Com.SDK;
+using DORVOZA.Common;
 public class LoginEvent
 {
     public LoginEvent()

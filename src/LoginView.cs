@@ -6,6 +6,7 @@ using UnityEngine;
 using Com.Data;
 using Com.SDK;
 using Com.Net;
+using DORVOZA.Common;
 
 /// <summary>
 /// Lobby and login screen. It picks a server line, validates the nickname and starts matches, and

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using Com.Data;
 using Com.Net;
+using DORVOZA.Common;
 
 public class MailControl : BaseControl<MailControl>
 {

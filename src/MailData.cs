@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using Com.Data;
-using Utils;
+using DORVOZA.Common;
 /// <summary>
 /// 服务器发送的数据处理 
 /// </summary>

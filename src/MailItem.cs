@@ -1,5 +1,6 @@
 using UnityEngine;
 using Com.Data;
+using DORVOZA.Common;
 
 /// <summary>
 /// One row in the mail list, cloned from a hidden template row and placed under the same parent.

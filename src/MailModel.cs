@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using DORVOZA.Common;
 
 public class MailModel : BaseModel<MailModel>
 {

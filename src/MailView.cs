@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using Com.Data;
+using DORVOZA.Common;
 
 public class MailView : BaseView<MailView>
 {

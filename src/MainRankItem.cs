@@ -1,6 +1,7 @@
 using Com.Data;
 using System.Text;
 using UnityEngine;
+using DORVOZA.Common;
 
 public class MainRankItem : ItemView
 {

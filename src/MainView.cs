@@ -1,14 +1,10 @@
 using UnityEngine;
 
 using System.Collections.Generic;
-using Com.Game.Module;
-using Assets.Scripts.Model;
-using Com.Game.StampModel;
-using Assets.Scripts.Common;
-using Com.Game.Utils;
 using Com.Game.Data;
 using Com.Net;
 using Random=UnityEngine.Random;
+using DORVOZA.Common;
 
 /// <summary>
 /// 主界面

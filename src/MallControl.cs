@@ -1,11 +1,9 @@
 using Com.Data;
 using Com.Game;
-using Com.Game.Core;
-using Com.Game.Module;
-using Com.Game.Net;
 using Com.Net;
 using System.IO;
 using UnityEngine;
+using DORVOZA.Common;
 
 /// <summary>
 /// Registers the clothes/mall handlers for commands 1509–1517 (1514 is not registered). Every

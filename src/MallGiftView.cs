@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using Com.Data;
+using DORVOZA.Common;
 
 /// <summary>
 /// Gift dialog for sending the current mall product to a friend with a message; it sits on UI2 as a

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Com.Data;
 using Com.SDK;
+using DORVOZA.Common;
 
 /// <summary>
 /// Client-side mall state plus the requests for buying, gifting, chests, recharge and membership

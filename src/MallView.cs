@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using Com.Data;
+using DORVOZA.Common;
 
 public class MallView:BaseView<MallView> {
 	private const int FG_LEN = 370;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Com.Interface;
 
 /// <summary>
 /// One guestbook entry on the profile screen, built from a server message item.

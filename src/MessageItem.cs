@@ -1,15 +1,8 @@
 using System;
 using UnityEngine;
-using  Games.GlobeDefine;
-using Games.Events; 
-using Games.Global;
-using Games.Item;
-using Games;
-using Games.UserData;
 using Com.Game;
 using Com.Data;
-using Com.Game.Module;
-using Com.Game.Utils;
+using DORVOZA.Common;
 
 /// <summary>
 /// One guestbook row. Clicking the head closes the message view and opens the writer's profile.

@@ -3,6 +3,7 @@ using Com.Data;
 using Com.Net;
 using System.IO;
 using System.Collections.Generic;
+using DORVOZA.Common;
 
 
 /// <summary>

@@ -3,6 +3,7 @@ using Com.Data;
 using Com.Net;
 using System;
 using System.Collections.Generic;
+using DORVOZA.Common;
 
 /// <summary>
 /// One row of the come-back or recall reward list; id is the 1-based position in the server list,

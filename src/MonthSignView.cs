@@ -3,8 +3,8 @@ using System;
 using System.Collections.Generic;
 using Com.Data;
 using Com.Game;
-using Com.Game.Module;
 using Com.SDK;
+using DORVOZA.Common;
 
 
 public class MonthSignView : BaseView<MonthSignView>

@@ -1,10 +1,9 @@
 using UnityEngine;
 using System;
 using Com.Game.Data;
-using Com.Game.Module;
-using Com.Game.Utils;
 using Com.Game;
 using Type = System.Type;
+using DORVOZA.Common;
 
 /// <summary>
 /// Popup with the player's MVP count; closing it by click or after 6 s opens the fight result view.

@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using Com.Data;
+using DORVOZA.Common;
 
 /// <summary>
 /// 描述：我的弹幕层

@@ -1,4 +1,5 @@
 using System;
+using DORVOZA.Common;
 
 public class MyInfo
 {

@@ -1,6 +1,7 @@
 using System.IO;
 using Com.Data;
 using Com.Net;
+using DORVOZA.Common;
 
 /// <summary>
 /// 神秘商店实际操控类

@@ -2,6 +2,7 @@ using System;
 using Com.Data;
 using Com.Net;
 using UnityEngine;
+using DORVOZA.Common;
 
 /// <summary>
 /// 1518、1519增加了神秘商店商品信息

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using Com.Data;
 using Com.Net;
+using DORVOZA.Common;
 
 /// <summary>
 /// Empty type with no members.

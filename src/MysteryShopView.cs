@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using Com.Data;
 using Com.Net;
 using UnityEngine;
+using DORVOZA.Common;
 
 /// <summary>
 /// 神秘商店View界面

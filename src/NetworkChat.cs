@@ -1,6 +1,5 @@
 using Com.Data;
 using Com.SDK;
-using Com.Util;
 using UnityEngine;
 #region
 

@@ -1,5 +1,6 @@
 using UnityEngine;
 using Com.Data;
+using DORVOZA.Common;
 
 /// <summary>
 /// Tip bar for new followers; starts hidden and is shown only by Show with a non-zero count.

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Com.Data;
+using DORVOZA.Common;
 
 /// <summary>
 /// Carousel of three recycled banner items spaced itemWidth apart; curIdx is the slot shown

@@ -1,4 +1,5 @@
 using Com.Data;
+using DORVOZA.Common;
 
 public class NoticeModel : BaseModel<NoticeModel>
 {

@@ -2,6 +2,7 @@ using Com.Data;
 using Com.SDK;
 using System.Collections.Generic;
 using UnityEngine;
+using DORVOZA.Common;
 
 /// <summary>
 /// Notice popup with an activity tab holding the banner carousel and page dots, and a text notice

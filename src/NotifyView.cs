@@ -1,18 +1,7 @@
 using System;
-using Games.GlobeDefine;
 using System.Collections;
 using System.Collections.Generic;
-using Games.Events;
 using UnityEngine;
-using Com.Game.Utils;
-using Holoville.HOTween;
-using Com.Game.Module;
-using Com.Game.Manager;
-using Games;
-using  Maths;
-using Games.RoleData;
-using Games.Global;
-using Games.UserSkill;
 using Com.Game;
 using Com.Game.Data;
 

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using Com.Data;
-using Protocol;
 using UnityEngine;
+using DORVOZA.Common;
 
 public class OtherCenterView : BaseView<OtherCenterView>
 {

@@ -6,10 +6,7 @@ using System.Text;
 using System.Globalization;
 using UnityEngine;
 using Com.SDK;
-using com.lansaza.baselogic;
-using com.fy.sanguo;
-using Engine.Utility;
-using Engine.Source.Common.Components;
+using DORVOZA.Common;
 
 #region 系统日志输出类
 /// <summary>

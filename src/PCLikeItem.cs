@@ -1,7 +1,6 @@
 using UnityEngine;
-using  Games.GlobeDefine;
-using Games.Events; 
 using Com.Data;
+using DORVOZA.Common;
 
 /// <summary>
 /// One cell of the like grid, bound to a LikeData; clicking it opens that player's profile.

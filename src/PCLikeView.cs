@@ -1,10 +1,7 @@
 using System;
-using  Games.GlobeDefine;
 using System.Collections.Generic;
-using Games.Events; 
-using Games.Global;
-using Com.Game.Module;
 using UnityEngine;
+using DORVOZA.Common;
 
 /// <summary>
 /// Grid of players who liked the profile, five per row. The New tab lists recent likes and the All

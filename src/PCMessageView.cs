@@ -2,7 +2,7 @@ using Com.Game;
 using Com.Data;
 using UnityEngine;
 using System.Collections.Generic;
-using Com.Game.Module;
+using DORVOZA.Common;
 
 /// <summary>
 /// Message board panel for a player profile. Rows are pooled in itemList and reused by index, so a

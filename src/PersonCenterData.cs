@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using Com.Data;
-using Com.Interface;
 
 /// <summary>
 /// Holds one player's profile as shown on the profile screen. Every field is filled only by one of

@@ -2,16 +2,14 @@ using UnityEngine;
 using Com.Net;
 using System.Collections.Generic;
 using Com.Data;
-using Com.Proto;
 using LitJson;
 using System.IO;
 using Com.SDK;
+using DORVOZA.Common;
 
 //查看英雄个人信息
 public delegate void LoadRoleInfoFinish(string url);
 
-//加载玩家头像
-public delegate void LoadHeadUrlFinish(Dictionary<ulong, string> urlList);
 
 //加载礼物图片
 public delegate void LoadGiftPicFinish(Dictionary<int, string> dicGift);

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using Com.Data;
 using UnityEngine;
 using Com.SDK;
+using DORVOZA.Common;
 
 public class PersonCenterView : BaseView<PersonCenterView>
 {

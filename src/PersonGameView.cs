@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using Com.Data;
+using DORVOZA.Common;
 
 /// <summary>
 /// Stats tab of the profile: totals, play time and rank stars for the player whose pid is curPcPid

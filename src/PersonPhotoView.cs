@@ -1,6 +1,7 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
+using DORVOZA.Common;
 
 /// <summary>
 /// One of the three small photo slots; shows the photo at curPos for whichever player's photos are

@@ -1,4 +1,5 @@
 using UnityEngine;
+using DORVOZA.Common;
 
 /// <summary>
 /// Two screen-wide backgrounds placed side by side, scrolled on drag and wrapped around to make an

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.IO;
 using Com.Net;
 using UnityEngine;
+using DORVOZA.Common;
 public class PlantControl : BaseControl<PlantControl>
 {
     protected override void NetListener()

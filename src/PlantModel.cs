@@ -1,8 +1,8 @@
-using ProtoBuf;
 using Com.Data;
 using System.Collections.Generic;
 using Com.Game;
 using UnityEngine;
+using DORVOZA.Common;
 
 /// <summary>
 /// Holds the last flower, garland and watering state received, and sends the 2700-2704 plant

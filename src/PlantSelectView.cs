@@ -1,14 +1,9 @@
 using UnityEngine;
 using Com.Game;
 using System.Collections.Generic;
-using Com.Game.Module;
-using Com.Game.Module.View;
-using Com.Game.Container;
 using Com.Data;
-using Com.Game.Utils;
-using Com.Game.Manager;
 using Com.Core;
-using Com.Game.Common;
+using DORVOZA.Common;
 
 /// <summary>
 /// Two-step picker: step 0 chooses the pot, step 1 the flower type, then OK sends the create

@@ -1,14 +1,9 @@
 using UnityEngine;
 using System.Collections.Generic;
 using Com.Game;
-using Com.Game.Utils;
-using Com.Game.Manager;
 using Com.Core;
-using Com.Game.Module;
 using Com.Data;
-using Com.Game.Module.View;
-using Com.Game.Container;
-using Com.Game.Common;
+using DORVOZA.Common;
 
 /// <summary>
 /// Main plant screen: shows the flower with an experience animation, watering, the flower-language

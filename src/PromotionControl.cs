@@ -3,6 +3,7 @@ using System.IO;
 
 using Com.Data;
 using Com.Net;
+using DORVOZA.Common;
 
 public class PromotionControl: BaseControl<PromotionControl>
 {

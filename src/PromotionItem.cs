@@ -3,6 +3,7 @@ using UnityEngine;
 
 using Com.Data;
 using Com.Net;
+using DORVOZA.Common;
 
 /// <summary>
 /// 一个兑换商品的item

@@ -4,6 +4,7 @@ using System.Text;
 
 using Com.Data;
 using Com.Net;
+using DORVOZA.Common;
 
 public class PromotionModel : BaseModel<PromotionModel>
 {

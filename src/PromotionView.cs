@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using Com.Data;
 using Com.Net;
 using UnityEngine;
+using DORVOZA.Common;
 
 public class PromotionView : BaseView<PromotionView>
 {

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using Com.Net;
 using Com.Data;
 using UnityEngine;
+using DORVOZA.Common;
 
 public class RankAreaView : BaseView<RankAreaView>
 {

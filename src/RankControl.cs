@@ -4,6 +4,7 @@ using System.IO;
 using Com.Net;
 using Com.Data;
 using UnityEngine; 
+using DORVOZA.Common;
 
 public class RankControl: BaseControl<RankControl>
 {

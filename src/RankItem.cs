@@ -1,9 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System;
-using Module.Log;
 using Com.Data;
-using Com.Game.Module;
 using Com.Game.Data;
 using Random = UnityEngine.Random;
 

@@ -2,6 +2,7 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using Com.Data;
+using DORVOZA.Common;
 
 public class RankView : BaseView<RankView>
 {

@@ -1,8 +1,7 @@
 using Com.Data;
 using Com.Game.Data;
-using Com.Game.Manager;
-using Sydaza.Core;
 using UnityEngine;
+using DORVOZA.Common;
 
 public class RedPacketMainView : BaseView<RedPacketMainView>
 {

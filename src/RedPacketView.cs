@@ -1,6 +1,7 @@
 using UnityEngine;
 using Com.Net;
 using Com.Data;
+using DORVOZA.Common;
 //红包雨UI
 public class RedPacketView : BaseView<RedPacketView>
 {

@@ -2,6 +2,7 @@ using UnityEngine;
 using Com.Data;
 using System.Collections.Generic;
 using System;
+using DORVOZA.Common;
 
 public class ReportModel : BaseModel<ReportModel>
 {

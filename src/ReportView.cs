@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using Com.Data;
+using DORVOZA.Common;
 
 /// <summary>
 /// 举报界面

@@ -5,6 +5,7 @@ using System.Collections;
 using Com.Data;
 using Com.Core;
 using Com.Net;
+using DORVOZA.Common;
 
 public class RobotManager : Singleton<RobotManager>
 {

@@ -2,10 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 using Com.Net;
-using Com.Protobuf;
 using Com.Core;
 using Com.Data;
 using UnityEngine;
+using DORVOZA.Common;
 
 // 战斗场景管理器
 public class SceneManager

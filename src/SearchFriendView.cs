@@ -1,6 +1,7 @@
 using UnityEngine;
 using Com.Data;
 using System.Collections.Generic;
+using DORVOZA.Common;
 
 public class SearchFriendItem : MonoBehaviour{
 	private UILabel lbName;

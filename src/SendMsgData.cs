@@ -1,4 +1,5 @@
 using LitJson;
+using DORVOZA.Common;
 
 /// <summary>
 /// Outgoing message addressed to the partner currently in chat.

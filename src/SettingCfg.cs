@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
+using DORVOZA.Common;
 
 /// <summary>
 /// Player settings kept in PlayerPrefs under keys prefixed with Application.dataPath. Switch flags

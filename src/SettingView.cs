@@ -3,10 +3,7 @@ using System;
 using System.Security;
 using Com.Data;
 using System.Collections.Generic;
-using Com.Model;
-using Com.Game.Manager;
-using Com.HotFix.Manager;
-using Com.HotFix.Module;
+using DORVOZA.Common;
 
 /// <summary>
 /// 设置

@@ -1,9 +1,6 @@
 using UnityEngine;
-using Com.Model;
 using Com.Data;
 using Com.SDK;
-using BestHTTP;
-using Com.Game.Utils;
 
 /// <summary>
 /// 点评界面

@@ -1,6 +1,5 @@
-using Com.Model;
 using Com.Net;
-using Com.Game.Module;
+using DORVOZA.Common;
 
 public class ShareControl : BaseControl<ShareControl>
 {

@@ -1,10 +1,8 @@
 using System;
 using UnityEngine;
-using Com.Model;
 using Com.Data;
 using Com.SDK;
-using BestHTTP;
-using Com.Game.Utils;
+using DORVOZA.Common;
 
 /// <summary>
 /// 分享界面

@@ -1,8 +1,8 @@
 using Com.Data;
 using UnityEngine;
-using Com.Game.UI;
 using Com.SDK;
 using Com.Game;
+using DORVOZA.Common;
 
 public class SignInView : BaseView<SignInView>
 {

@@ -1,16 +1,10 @@
 using System;
 using UnityEngine;
-using Com.Proto;
 using Com.Data;
-using Com.Game.Module;
-using Com.Game.Protocol;
 using Com.Game;
-using Com.Game.Utils;
-using Com.Game.Manager;
 using Com.Game.Data;
-using Com.Game.Snake;
-using Com.Game.Snake.Proto;
 using System.Linq;
+using DORVOZA.Common;
 
 /// <summary>
 /// Detail view for one shop item: a snake skin from the chest or mall tab, or a speed effect, death

@@ -1,12 +1,11 @@
-using Com.Game.Utils;
 using System.Collections.Generic;
 using System.IO;
-using Com.Game.Module;
 using Com.Game;
 using Com.Net;
 using Com.Data;
 using Com.SDK;
 using Com.Game.Data;
+using DORVOZA.Common;
 
 public class SpeechEvent
 {

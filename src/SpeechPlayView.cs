@@ -1,9 +1,8 @@
 using Com.Data;
-using Com.Game.Module;
-using Com.Game.UI;
 using UnityEngine;
 using System.IO;
 using Com.SDK;
+using DORVOZA.Common;
 
 public class SpeechPlayView : BaseView<SpeechPlayView>
 {
@@ -152,8 +151,8 @@ public class SpeechPlayView : BaseView<SpeechPlayView>
         goVoiceTalk.SetActive(true);
 
         timerTalkCount = 5;
-        Com.Game.Module.TimerHeap.DelTimer(timerTalk);
-        timerTalk = Com.Game.Module.TimerHeap.AddTimer(0, 1000, TalkCdTimer);
+        TimerHeap.DelTimer(timerTalk);
+        timerTalk = TimerHeap.AddTimer(0, 1000, TalkCdTimer);
     }
 
     uint timerTalk;
@@ -192,7 +191,7 @@ public class SpeechPlayView : BaseView<SpeechPlayView>
 
     public void EndTalkHandle()
     {
-        Com.Game.Module.TimerHeap.DelTimer(timerTalk);
+        TimerHeap.DelTimer(timerTalk);
 
         Singleton<SpeechModel>.Instance.isTalking = false;
 

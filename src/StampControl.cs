@@ -3,6 +3,7 @@ using Com.Data;
 using Com.Net;
 using System.Collections.Generic;
 using System.IO;
+using DORVOZA.Common;
 
 /// <summary>
 /// Client side of the stamp feature: sends the 25xx requests and applies their replies to

@@ -1,6 +1,7 @@
 using Com.Data;
 using System.Collections.Generic;
 using UnityEngine;
+using DORVOZA.Common;
 
 /// <summary>
 /// One row of the exchange list, made by cloning the template row into the same parent.

@@ -1,6 +1,7 @@
 using Com.Data;
 using System.Collections.Generic;
 using UnityEngine;
+using DORVOZA.Common;
 
 /// <summary>
 /// One row of the friend list, cloned from the template row; the row's own Button selects that

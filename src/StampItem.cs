@@ -1,5 +1,6 @@
 using Com.Data;
 using UnityEngine;
+using DORVOZA.Common;
 
 /// <summary>
 /// One cell of the owned-stamp page; a count of zero shows it dimmed with a grey give button.

@@ -1,8 +1,6 @@
 using Com.Data;
-using Com.Proto;
-using Com.Proto.Enums;
-using SimpleJson;
 using UnityEngine;
+using DORVOZA.Common;
 
 /// <summary>
 /// No members.

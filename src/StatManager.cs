@@ -1,4 +1,5 @@
 using UnityEngine;
+using DORVOZA.Common;
 
 /// <summary>
 /// Sends connection quality and one-time analytics events; the flags keep each one-time event to

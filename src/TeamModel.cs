@@ -2,6 +2,7 @@ using UnityEngine;
 using System;
 using Com.Data;
 using System.Collections.Generic;
+using DORVOZA.Common;
 
 #region teamData
 public enum TeamType
@@ -90,7 +91,7 @@ public class TeamModel : BaseModel<TeamModel>
         bool isOpen = false;
         // The first two entries are start and end as minutes since midnight. With fewer than two
         // entries the activity counts as closed, and a non-numeric entry makes int.Parse throw.
-        List<string> time = Data.TGlobalParam.GetList("territory_daily_opentime");
+        List<string> time = Com.Data.TGlobalParam.GetList("territory_daily_opentime");
         if (time.Count > 1)
         {
             int start = int.Parse(time[0]);
@@ -118,8 +119,8 @@ public class TeamModel : BaseModel<TeamModel>
 	{
 		string time;
 		
-		int start = Data.TGlobalParam.GetInt("team_start_time");
-		int end = Data.TGlobalParam.GetInt("team_end_time");
+		int start = Com.Data.TGlobalParam.GetInt("team_start_time");
+		int end = Com.Data.TGlobalParam.GetInt("team_end_time");
 		// 570 minutes splits into 9 hours and 30 minutes, which formats as "09:30".
 		int beginHour = start / 60;
 		int beginMinute = start % 60;
@@ -132,8 +133,8 @@ public class TeamModel : BaseModel<TeamModel>
     public static bool IsTeamDayOpen()
     {
         bool isOpen = false;
-        int start = Data.TGlobalParam.GetInt("team_start_time");
-        int end = Data.TGlobalParam.GetInt("team_end_time");
+        int start = Com.Data.TGlobalParam.GetInt("team_start_time");
+        int end = Com.Data.TGlobalParam.GetInt("team_end_time");
         // serverTick is in milliseconds and is divided down to seconds. Unlike IsTeamActHourOpen,
         // no ToLocalTime is applied here.
         DateTime serverTime = CommonUtils.GetDateTimeBySecond(World.serverTick / 1000);
@@ -148,8 +149,8 @@ public class TeamModel : BaseModel<TeamModel>
     public static bool IsTeamActDayOpen()
     {
         bool isOpen = false;
-        DateTime start = DateTime.Parse(Data.TGlobalParam.GetString("territory_open"));
-        DateTime end = DateTime.Parse(Data.TGlobalParam.GetString("territory_end"));
+        DateTime start = DateTime.Parse(Com.Data.TGlobalParam.GetString("territory_open"));
+        DateTime end = DateTime.Parse(Com.Data.TGlobalParam.GetString("territory_end"));
         // The epoch is moved to local time so that the locally parsed config dates subtract to
         // Unix seconds. The range is half-open.
         DateTime time1970 = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc).ToLocalTime();

@@ -1,9 +1,9 @@
-using PureMVC.Interfaces;
 using UnityEngine;
 using System;
 using System.Collections.Generic;
 using Com.Data;
 using System.Linq;
+using DORVOZA.Common;
 
 /// <summary>
 /// 组队框架 类型：PK

@@ -1,14 +1,11 @@
 using System.Collections.Generic;
-using PureMVC.Patterns;
-using PureMVC.Interfaces;
 using UnityEngine;
 using System.IO;
 using Com.Net;
 using Com.Data;
+using DORVOZA.Common;
 
 
-using ProtoBuf;
-using PureMVC.Observer;
 
 /// <summary>
 /// 百宝阁消息

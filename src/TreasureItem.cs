@@ -1,7 +1,7 @@
 using UnityEngine;
 using Com.Data;
 using System;
-using DG.Tweening;
+using DORVOZA.Common;
 
 /// <summary>
 /// One map slot in the treasure grid, cloned from a template object and laid out in rows of three.

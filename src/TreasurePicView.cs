@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 using Com.Data;
 using Com.Net;
+using DORVOZA.Common;
 
 /// <summary>
 /// Detail screen for one treasure chest: picture or effect, countdown, possible rewards list, the

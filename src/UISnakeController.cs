@@ -2,6 +2,7 @@ using Com.Core;
 using Com.Data;
 using System.Collections.Generic;
 using UnityEngine;
+using DORVOZA.Common;
 
 public class UISnakeController : MonoBehaviour
 {

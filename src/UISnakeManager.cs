@@ -1,7 +1,6 @@
 using UnityEngine;
-using Com.Util;
 using System;
-using Com.Game.Module;
+using DORVOZA.Common;
 
 /// <summary>
 /// Creates the menu snake from one shared prefab that is loaded once and kept in a static field, so

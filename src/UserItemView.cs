@@ -1,6 +1,7 @@
 using UnityEngine;
 
 using System.Collections.Generic;
+using DORVOZA.Common;
 /// <summary>
 /// Base row showing a user, keyed by Pid, with its child components looked up by name.
 /// </summary>

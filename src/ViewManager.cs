@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Com.Data;
+using DORVOZA.Common;
 
 /// <summary>
 /// Keeps track of loading and open views, the top full-screen view, panel depths per layer, and the

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using Com.Res;
 using Com.Data;
 
 /// <summary>

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using Com.Data;
 using UnityEngine;
+using DORVOZA.Common;
 
 /// <summary>
 /// Poll window. State 1 shows selectable choices with confirm and cancel; state 2 hides selection

@@ -1,4 +1,5 @@
 using UnityEngine;
+using DORVOZA.Common;
 
 /// <summary>
 /// One player row in the results lists; the MVP shows the score in a separate, animated block.

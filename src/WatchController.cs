@@ -2,6 +2,7 @@ using System.IO;
 
 using Com.Net;
 using Com.Data;
+using DORVOZA.Common;
 
 //观战协议 1801-1900
 public class WatchController : BaseControl<WatchController>

@@ -2,7 +2,7 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using Com.Data;
-using Com.Game.Manager;
+using DORVOZA.Common;
 
 public class WatchGiftItem:UserItemView
 {

@@ -2,9 +2,9 @@ using System;
 using System.Collections.Generic;
 using Com.Core;
 using Com.Data;
-using Com.GameExcel;
 using Com.Net;
 using UnityEngine;
+using DORVOZA.Common;
 
 /// <summary>
 /// Holds the spectator session state shared by the watch UI: who is being followed, the team and

@@ -1,6 +1,6 @@
 using Com.Data;
-using Com.Game.Core;
 using UnityEngine;
+using DORVOZA.Common;
 
 /// <summary>
 /// Spectator widget: total and self-watch counts, barrage messages, and switching between the two

@@ -2,6 +2,7 @@ using Com.Core;
 using Com.Data;
 using Com.Net;
 using UnityEngine;
+using DORVOZA.Common;
 
 /// <summary>
 /// The spectator HUD: switching who or which team is followed, chat, gift total, free-camera zoom

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using Com.Data;
-using Com.Proto;
+using DORVOZA.Common;
 
 /// <summary>
 /// Picker of recommended matches in three tabs (0 match, 1 normal, 2 family), showing up to three

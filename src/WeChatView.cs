@@ -1,9 +1,8 @@
-using Com.Game.Utils;
 using Com.Data;
-using Com.Game.UI;
 using System.IO;
 using UnityEngine;
 using Com.SDK;
+using DORVOZA.Common;
 
 public class WeChatView : BaseView<WeChatView>
 {

@@ -1,6 +1,5 @@
 using Com.Core;
 using Com.Net;
-using Com.Props;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

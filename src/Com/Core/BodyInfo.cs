@@ -1,7 +1,4 @@
 using UnityEngine;
-using Fenratro.Hgame;
-using Com.Game.Module;
-using Com.Main;
 using Com.Game.Data;
 
 namespace Com.Core

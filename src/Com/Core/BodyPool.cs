@@ -1,5 +1,4 @@
 using Com.Game.Data;
-using Com.Game.Module;
 using System.Collections.Generic;
 using UnityEngine;
 

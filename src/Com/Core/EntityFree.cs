@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using Com.Data;
-using Com.Protocol;
 
 namespace Com.Core
 {

@@ -1,4 +1,5 @@
 using UnityEngine;
+using DORVOZA.Common;
 
     namespace Com.Core
     {

@@ -1,5 +1,6 @@
 using UnityEngine;
 using Com.Data;
+using DORVOZA.Common;
 
     namespace Com.Core {
         public class EntityStamp : EntityParent {

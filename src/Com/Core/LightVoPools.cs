@@ -1,7 +1,7 @@
 using Com.Game.Data;
-using Com.Game.Module;
 using System.Collections.Generic;
 using UnityEngine;
+using DORVOZA.Common;
 
 
 namespace Com.Core

@@ -1,5 +1,5 @@
 using UnityEngine;
-using Com.Game.Module;
+using DORVOZA.Common;
 
 namespace Com.Core
 {

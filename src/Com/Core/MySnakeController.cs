@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using Com.Net;
+using DORVOZA.Common;
 
 namespace Com.Core
 {

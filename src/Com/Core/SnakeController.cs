@@ -4,6 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 using UnityEngine;
+using DORVOZA.Common;
 namespace Com.Core
 {
     public class SnakeController : MonoBehaviour

@@ -1,8 +1,7 @@
 using Com.Game.Data;
-using Com.Game.Module;
-using Fenratro.Flow;
 using System.Collections.Generic;
 using UnityEngine;
+using DORVOZA.Common;
 
 
 namespace Com.Core

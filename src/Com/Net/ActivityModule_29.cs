@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using Com.Game.Module;
 
 namespace Com.Net { 
 	/// <summary>

@@ -1,4 +1,3 @@
-using Com.Proto;
 using System;
 using System.IO;
 

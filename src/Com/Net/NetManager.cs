@@ -1,6 +1,6 @@
-using Com.Proto;
 using System.Collections.Generic;
 using System;
+using DORVOZA.Common;
 
 namespace Com.Net
 {

@@ -57,7 +57,7 @@ namespace Com.Net {
             }
             else
             {
-                Com.Game.Module.OutLog.Error(null, "fight socket is net connect! cmd=" + cmd);
+                OutLog.Error(null, "fight socket is net connect! cmd=" + cmd);
                 World.socket.Send(msdata, cmd);
             }
 		}

@@ -1,6 +1,4 @@
 using System;
-using UnityExtensions;
-using CobraFrame;
 using System.IO;
 
 namespace Com.Net

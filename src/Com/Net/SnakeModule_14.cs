@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using UnityExtensions;
-using CobraFrame;
 using System.IO;
 
 namespace Com.Net

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Text;
 using UnityEngine;
 using Com.Data;
-using Com.Sound;
+using DORVOZA.Common;
 
 namespace Com.SDK
 {

@@ -4,12 +4,8 @@ using System.Collections.Generic;
 using UnityEngine;
 using Com.Data;
 using Com.Core;
-using Com.Unility;
-using Com.Logic;
-using Gsp.Net.Events;
-using Gsp.Net.TcpPackage;
-using Gsp.Net.TcpProtocol;
 using System.IO;
+using DORVOZA.Common;
 
 namespace Com.SDK
 {	

@@ -326,11 +326,11 @@ namespace DORVOZA.SDK
             DORVOZA.CCHalf.Util.CSSingleton<CSChatManager>.Instance.IsInMainView(flag);
         }
         public static void SetCanSpeak(bool canSpeak) {
-            UI.CSChatSystemMgr.Instance.SetBool(canSpeak);
+            CCHalf.UI.CSChatSystemMgr.Instance.SetBool(canSpeak);
         }
 
         public static void SetVisiable(bool isVisiable) {
-            UI.CSChatSystemMgr.Instance.SetVisible(isVisiable);
+            CCHalf.UI.CSChatSystemMgr.Instance.SetVisible(isVisiable);
         }
 
         private static void DebugLogHttpBack(string done, out System.Action onDone, out System.Action<string> onFail) {

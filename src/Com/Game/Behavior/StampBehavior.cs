@@ -1,22 +1,12 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using Com.Game.Module;
-using Com.Game.Manager;
-using Com.Game.Manager.State;
 using Com.Game.Data;
-using Com.Game.Surface;
-using Net;
 using Com.Net;
 using Com.Data;
 using Com.Game;
-using Google.ProtocolBuffers.Collections;
-using DG.Tweening;
-using Com.Game.Utility;
-using Com.Game.Net.SocketIO;
-using Boomlagoon.JSON;
-using Com.Game.Net.Rtm;
 using Com.Game.Behavior.View;
+using DORVOZA.Common;
 
 namespace Com.Game.Behavior
 {

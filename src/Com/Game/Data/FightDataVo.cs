@@ -1,5 +1,3 @@
-using Com.Game.Module;
-using Com.Game.Utils;
 using Com.Game.Data;
 
 namespace Com.Game.Data

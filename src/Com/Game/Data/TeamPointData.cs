@@ -1,6 +1,4 @@
 using Com.Net;
-using Com.Game.HotPoint;
-using Com.Game.Manager;
 
 
 namespace Com.Game.Data

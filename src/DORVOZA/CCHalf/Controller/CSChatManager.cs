@@ -5,12 +5,8 @@ using DORVOZA.Common;
 using DORVOZA.Common.Login;
 using DORVOZA.CCHalf.Model;
 using DORVOZA.CCHalf.Util;
-using DORVOZA.CCHalf.View;
-using DORVOZA.Common.ChatSystem;
 using DORVOZA.Common.HttpRequest;
 using DORVOZA.Common.Network;
-using DORVOZA.Common.ChatSystem.UI.Model;
-using DORVOZA.Common.ChatSystem.UI.Controller;
 
 namespace DORVOZA.CCHalf.Controller
 {

@@ -5,9 +5,7 @@ using UnityEngine;
 using DORVOZA.Common;
 using DORVOZA.CCHalf.Util;
 using DORVOZA.CCHalf.Model;
-using DORVOZA.Common.Chat.Voice;
 using DORVOZA.Common.Network;
-using DORVOZA.Common.ChatSystem.UI.Model;
 
 
 namespace DORVOZA.CCHalf.Controller

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using JsonFx.Json;
 using DORVOZA.Common;
 using DORVOZA.CCHalf.Util;
 using DORVOZA.CCHalf.Model;

@@ -4,8 +4,6 @@ using System.Collections.Generic;
 using DORVOZA.CCHalf.Util;
 using DORVOZA.CCHalf.Model;
 using DORVOZA.CCHalf.Controller;
-using Debuger = DORVOZA.Common.Debuger;
-using TimerHs = DORVOZA.Common.TimerHs;
 using Userself = DORVOZA.Common.Userself;
 
 namespace DORVOZA.CCHalf.UI

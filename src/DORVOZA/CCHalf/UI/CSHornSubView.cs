@@ -1,7 +1,6 @@
 using UnityEngine;
 
 using DORVOZA.Common;
-using DORVOZA.CCHalf.Enum;
 using DORVOZA.CCHalf.Controller;
 using DORVOZA.CCHalf.Model;
 using DORVOZA.CCHalf.Util;

@@ -2,7 +2,6 @@ using UnityEngine;
 
 using DORVOZA.Common;
 using DORVOZA.CCHalf.Util;
-using DORVOZA.CCHalf.Enum;
 using DORVOZA.CCHalf.Model;
 using DORVOZA.CCHalf.Controller;
 

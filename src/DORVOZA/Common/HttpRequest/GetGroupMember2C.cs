@@ -3,7 +3,6 @@ using DORVOZA.Common.Network;
 using DORVOZA.CCHalf;
 using DORVOZA.Common.HttpRequest;
 using System.Collections.Generic;
-using DORVOZA.Common.ChatServer;
 using System;
 
 namespace DORVOZA.Common.HttpRequest

@@ -1,7 +1,6 @@
 using UnityEngine;
 using DORVOZA.Common.Network;
 using System.Collections.Generic;
-using DORVOZA.Common.ChatServer;
 
 namespace DORVOZA.Common.HttpRequest
 {

@@ -1,17 +1,9 @@
 using UnityEngine;
-using Com.Game.Manager;
-using Com.Game.Module;
-using Com.Game.Manager.State;
-using Com.Game.PB;
 using Com.Game.Data;
 using Com.Data;
 using Com.Game;
-using Com.Game.Net.SocketIO;
-using Net;
-using Boomlagoon.JSON;
-using Com.Game.Net.Rtm;
 using Com.Game.Behavior.Model;
-using Com.Game.Utility;
+using DORVOZA.Common;
 
 namespace Com.Game.Behavior.View
 {

@@ -1,16 +1,9 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Com.Game.Manager;
-using Com.Game.Module;
-using Com.Game.Net.SocketIO;
-using Times = Com.Game.Utility.Times;
 using Com.Game.Data;
 using Com.Data;
-using Net;
 using Com.Game;
-using Com.Game.PB;
-using Com.Game.Net.Rtm;
-using Com.Game.Utility;
+using DORVOZA.Common;
 
 
 namespace Com.Game.Behavior.View
@@ -71,7 +64,7 @@ namespace Com.Game.Behavior.View
         }
 
        
-        public override void SetData(PB.WarResultPlayer data)
+        public override void SetData(WarResultPlayer data)
         {
            
             base.SetData(data);
