@@ -1,6 +1,7 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
+using Com.Data;
 
 /// <summary>
 /// Popup with the seven login-day tiles plus the timed-reward tile. Tiles are filled once the login

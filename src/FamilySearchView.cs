@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using DORVOZA.Common;
+using Com.Data;
 
 /// <summary>
 /// The constructor clones the given template and puts the clone under the template's parent. The

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using Com.Data;
 using Com.Net;
+using Com.Game.Behavior.View;
 
 /// <summary>
 /// Holds guild war state from the server and routes each message to the view that shows it.

@@ -1,4 +1,4 @@
-using System.Collections; using System.Collections.Generic; using GameUtils; using UnityEngine; using Game; using System.IO; using Com.SDK; using System.Text;
+using System.Collections; using System.Collections.Generic; using UnityEngine; using System.IO; using Com.SDK; using System.Text;
 using DORVOZA.Common;
 /// <summary>
 /// A pair of buttons for one switch setting, with only the one for the current state shown. Either

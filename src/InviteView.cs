@@ -1,5 +1,6 @@
 using Com.Net;
 using UnityEngine;
+using Com.Data;
 
 public class InviteView : BaseView<InviteView>
 {

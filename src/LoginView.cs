@@ -7,6 +7,8 @@ using Com.Data;
 using Com.SDK;
 using Com.Net;
 using DORVOZA.Common;
+using Com.Game.Behavior.Model;
+using Com.Game.Behavior.View;
 
 /// <summary>
 /// Lobby and login screen. It picks a server line, validates the nickname and starts matches, and

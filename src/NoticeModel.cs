@@ -1,5 +1,6 @@
 using Com.Data;
 using DORVOZA.Common;
+using Com.Game.Behavior.View;
 
 public class NoticeModel : BaseModel<NoticeModel>
 {

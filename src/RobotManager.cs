@@ -6,6 +6,7 @@ using Com.Data;
 using Com.Core;
 using Com.Net;
 using DORVOZA.Common;
+using Com.Game.Behavior.View;
 
 public class RobotManager : Singleton<RobotManager>
 {

@@ -6,6 +6,7 @@ using Com.Core;
 using Com.Data;
 using UnityEngine;
 using DORVOZA.Common;
+using Com.Game.Behavior.View;
 
 // 战斗场景管理器
 public class SceneManager

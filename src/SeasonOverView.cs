@@ -1,4 +1,4 @@
-using System.Collections; using System.Collections.Generic; using GameUtils; using Game; using Protocol; using UnityEngine; using NetMsg; using System;
+using System.Collections; using System.Collections.Generic; using UnityEngine; using System;
 public class SeasonOverView : BaseView<SeasonOverView>
 {
     public override string prefabName { get { return "SeasonOverView"; } }

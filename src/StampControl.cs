@@ -4,6 +4,8 @@ using Com.Net;
 using System.Collections.Generic;
 using System.IO;
 using DORVOZA.Common;
+using Com.Game.Behavior.Model;
+using Com.Game.Behavior.View;
 
 /// <summary>
 /// Client side of the stamp feature: sends the 25xx requests and applies their replies to

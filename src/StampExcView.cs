@@ -2,6 +2,7 @@ using Com.Data;
 using System.Collections.Generic;
 using UnityEngine;
 using DORVOZA.Common;
+using Com.Game.Behavior.Model;
 
 /// <summary>
 /// One row of the exchange list, made by cloning the template row into the same parent.

@@ -2,6 +2,7 @@ using Com.Data;
 using System.Collections.Generic;
 using UnityEngine;
 using DORVOZA.Common;
+using Com.Game.Behavior.Model;
 
 /// <summary>
 /// 印章获取视图，获得印章时显示，反复确认后消失

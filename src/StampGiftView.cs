@@ -2,6 +2,8 @@ using Com.Data;
 using System.Collections.Generic;
 using UnityEngine;
 using DORVOZA.Common;
+using Com.Game.Behavior.Model;
+using Com.Game.Behavior.View;
 
 /// <summary>
 /// One row of the friend list, cloned from the template row; the row's own Button selects that

@@ -1,6 +1,7 @@
 using Com.Data;
 using UnityEngine;
 using DORVOZA.Common;
+using Com.Game.Behavior.Model;
 
 /// <summary>
 /// One cell of the owned-stamp page; a count of zero shows it dimmed with a grey give button.

@@ -3,6 +3,7 @@ using System;
 using Com.Data;
 using System.Collections.Generic;
 using DORVOZA.Common;
+using Com.Game.Data;
 
 #region teamData
 public enum TeamType

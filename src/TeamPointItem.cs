@@ -1,5 +1,6 @@
 using Com.Data;
 using UnityEngine;
+using Com.Game.Data;
 
 /// <summary>
 /// Capture-progress widget for one contested point, showing my team's and the other team's fill and

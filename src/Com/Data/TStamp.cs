@@ -4,6 +4,7 @@
 using System.Collections.Generic;
 using Com.Data;
 using UnityEngine;
+using Com.Game.Behavior.Model;
 
 namespace Com.Data
 {
