@@ -196,7 +196,7 @@ public class LoginModel : BaseModel<LoginModel>
     {
         MemoryStream stream = new MemoryStream();
 
-        int iocn = 1;
+        byte iocn = 1;
         Com.Net.LoginModule_10.Send_1001(stream, userName, iocn, TLanguage.GetContent(240087));
 
     }

@@ -119,7 +119,7 @@ public class WatchController : BaseControl<WatchController>
             if (type == SocketType.WatchSocket || type == SocketType.MainSocket)
             {
                   if (Singleton<WatchManager>.Instance.IsWatching)
-                        Singleton<WatchManager>.Instance.OnJoinWatchFail();
+                        Singleton<WatchManager>.Instance.OnJoinWatchFail(0);
                   Singleton<WaitingView>.Instance.CloseView();
             }
       }
