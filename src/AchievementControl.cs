@@ -34,8 +34,8 @@ public class AchievementControl : BaseControl<AchievementControl>
         dic.Clear();
         for (int i = 0; i < lists.Count; i++)
         {
-            AchievementData data = new AchievementData(lists[i]);
-            dic.Add(data.id, data);
+            AchievementData achieve = new AchievementData(lists[i]);
+            dic.Add(achieve.id, achieve);
         }
 
         Singleton<AchievementModel>.Instance.achieveScore = _netData.sc_score;

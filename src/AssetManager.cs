@@ -68,7 +68,7 @@ public partial class AssetManager : MonoBehaviour {
 	// 加载中的队列
 	private Dictionary<string,AssetBundleLoader> loadingAssetsBundleDic = new Dictionary<string,AssetBundleLoader>();
 	//标识是否是加载assetbundle的模式
-	private bool isLoadAssetBundel = true;
+	private bool isLoadAssetBundel = AppStart.UseAssetbundle;
 	//最大同时加载的数量
 	private int maxLoadingNum = 1;
 	/// <summary>
@@ -332,7 +332,7 @@ public partial class AssetManager : MonoBehaviour {
 	}
 
 	IEnumerator LoadSceneLevel(AssetBundleLoader loader, string sceneName){
-		AsyncOperation ao = SceneManager.LoadSceneAsync (sceneName);
+		AsyncOperation ao = UnityEngine.SceneManagement.SceneManager.LoadSceneAsync (sceneName);
 		loader.loadSceneOperation = ao;
 		yield return ao;
 	}

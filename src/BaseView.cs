@@ -24,6 +24,9 @@ public class BaseView<T> : Singleton<T>, IView where T : new()
     private bool mIsOpened = false;
     /// View的Transform
     private Transform mTransform = null;
+    /// Unity's Object helpers, for the views that clone and destroy their items
+    protected static O Instantiate<O>(O original) where O : UnityEngine.Object { return UnityEngine.Object.Instantiate(original); }
+    protected static void Destroy(UnityEngine.Object obj) { UnityEngine.Object.Destroy(obj); }
     /// AssetBundle路径
     protected string path;
     /// Panel的Alpha动画

@@ -88,7 +88,7 @@ public class BeautyDescItem : ItemView {
             // The texture comes from an asset bundle by callback when bundles are on. Otherwise it
             // loads at once from the local resources path.
             if (AppStart.UseAssetbundle)
-                AssetManager.Instance.LoadAsset(url, (tex) => { texItem.mainTexture = tex; },null,false,true);
+                AssetManager.Instance.LoadAsset<Texture>(url, (tex) => { texItem.mainTexture = tex; },null,false,true);
             else
             {
                 Texture tex = ResManager.Instance.Load("AssetBundle/Image/snake/" + string.Format("{0}", url), typeof(Texture)) as Texture;

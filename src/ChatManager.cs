@@ -305,7 +305,7 @@ public class ChatManager : Singleton<ChatManager> , DORVOZA.IAudioManager
         }
     }
 
-    public void SetCheckHornUse(bool ret, string msg)
+    public void SetCheckHornUse(bool ret, string msg = null)
     {
         if (setHornSendCB != null)
             setHornSendCB(ret, msg);

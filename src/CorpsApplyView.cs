@@ -20,7 +20,7 @@ public class CorpsApplyMemberItem: ListItem<PPowerTeamApplyPlayer>
 		hasDeal = false;
 
 		SetText(data.name, "LblName");
-		SetGender((int)data.gender, "ImgSex");
+		SetGender((byte)data.gender, "ImgSex");
 		SetGradeSimple((int)data.score, "ImgGradeIcon", "LblGrade");
 
 		if(m_HeadItem == null) m_HeadItem = new HeadItem(GetComponentWithCache<UISprite>("HeadFg"), GetComponentWithCache<UITexture>("PcHeadTex"));

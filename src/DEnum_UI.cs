@@ -4,6 +4,7 @@ public enum ViewType
 {
     NormalView = 0,
     MainView,
+    BottomView,
 }
 
 public enum ReportType
@@ -29,6 +30,8 @@ public enum TalkType
 	FamilyWar = 3,
 	FamilyWarTeam = 4,
 	Match = 5,
+	Family = FamilyWar,
+	Team = FamilyWarTeam,
 }
 
 public enum RechargeType

@@ -142,8 +142,8 @@ public class FightControl : BaseControl<FightControl>
 
         if (rece.sc_result == 0)
         {
-            if (Singleton<TeamEloView>.Instance.isOpened) Singleton<TeamEloView>.Instance.ShowTeamReady();
-            if (Singleton<TeamView>.Instance.isOpened) Singleton<TeamView>.Instance.ShowTeamReady();
+            if (Singleton<TeamEloView>.Instance.isOpened) Singleton<TeamEloView>.Instance.ShowTeamReady(true);
+            if (Singleton<TeamView>.Instance.isOpened) Singleton<TeamView>.Instance.ShowTeamReady(true);
         }
         else if (rece.sc_result == 1)
         {
@@ -467,7 +467,7 @@ public class FightControl : BaseControl<FightControl>
                 }
                 EventDispatcher.TriggerEvent<FightMode>(GameEvent.Return_LoginView, fightMode);
             }
-            Singleton<LoginControl>.Instance.Send1014_MessageCacheMsg(MessageCacheType.Fight);
+            Singleton<LoginControl>.Instance.Send1014_MessageCacheMsg(MessageCacheType.Fight, "");
             Singleton<WatchManager>.Instance.ClearForbidden();
         }
         Singleton<ConfirmView>.Instance.CloseView();
@@ -503,7 +503,7 @@ public class FightControl : BaseControl<FightControl>
 
         if (rece.sc_result == 0)
         {
-            Singleton<TeamView>.Instance.ShowTeamReady();
+            Singleton<TeamView>.Instance.ShowTeamReady(true);
         }
         else if (rece.sc_result == 1)
         {
@@ -1106,8 +1106,8 @@ public class FightControl : BaseControl<FightControl>
         // Current and target node counts are set equal to the real length so the body does not
         // animate growth after reviving.
         World.myself.realNodeNum = rece.sc_real_len;
-        World.myself.currNodeNum = (int)rece.sc_real_len;
-        World.myself.destNodeNum = (int)rece.sc_real_len;
+        World.myself.currNodeNum = (uint)rece.sc_real_len;
+        World.myself.destNodeNum = (uint)rece.sc_real_len;
         World.myself.statLength = rece.sc_len;
         World.myself.Protected(rece.sc_protect_sec);
 

@@ -30,6 +30,7 @@ public enum DayLoginStatus
     CanSign = 0,
     Signed = 1,
     UnableSign = 2,
+    NotSign = CanSign,
 }
 
 public enum DaySignStatus

@@ -470,7 +470,7 @@ public class HelperView : BaseView<HelperView>
             string content;
             LitJson.JsonData data = CommonUtils.StringToJson(text, out isSuccess, out content, "json");
             // A reply is accepted only when it has a client IP. The DNS list is optional.
-            if (isSuccess && data.Contains("cli"))
+            if (isSuccess && data.ContainsKey("cli"))
             {
                 ipList.Clear();
                 string iplistStr = "";

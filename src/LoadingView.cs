@@ -354,7 +354,7 @@ public class LoadingView : BaseView<LoadingView>
                     else
                     {
                         // An unknown flag hides the notice and keeps the previous text.
-                        OutLog2.Error(null, "unkown flag=" + flag);
+                        OutLog.Error(null, "unkown flag=" + flag);
                         return;
                     }
                     loadingNotice.text = text;

@@ -251,7 +251,7 @@ public class LoginControl : BaseControl<LoginControl> {
     private void Cmd1008_PlayerChat(INetData data)
     {
         PlayerChatMsg_1008 msg = new PlayerChatMsg_1008(data);
-        PlayerVoiceData playerVoice;
+        PlayerVoiceData playerVoice = new PlayerVoiceData();
         playerVoice.pid = msg.sc_pid;
         playerVoice.type = msg.type;
         playerVoice.name = msg.sc_name;
@@ -356,7 +356,7 @@ public class LoginControl : BaseControl<LoginControl> {
         NewPlayerRequestVoiceMsg_1020 msg = new NewPlayerRequestVoiceMsg_1020(data);
         isReqVoiceList = false;
         foreach (PVoiceInfo voice in msg.sc_voice) {
-            PlayerVoiceData playerVoice;
+            PlayerVoiceData playerVoice = new PlayerVoiceData();
             playerVoice.pid = voice.pid;
             playerVoice.type = 0;
             playerVoice.name = voice.name;

@@ -91,11 +91,11 @@ public class MallControl : BaseControl<MallControl>
             Singleton<MallView>.Instance.UpdateView();
 
             // Types 2, 3 and 5 are equipped at once; other types are only added to the owned list.
-            TMall data = TData<TMall>.GetData((int)msg.clothes_id);
+            TMall mall = TData<TMall>.GetData((int)msg.clothes_id);
             //切换皮肤
-            if(data.type == 2) Singleton<ChestModel>.Instance.AddSpeedFxAndUse(data.id);
-            else if(data.type == 3) Singleton<ChestModel>.Instance.AddLightAndUse(data.id);
-            else if(data.type == 5) Singleton<ChestModel>.Instance.AddWingsAndUse(data.id);
+            if(mall.type == 2) Singleton<ChestModel>.Instance.AddSpeedFxAndUse(mall.id);
+            else if(mall.type == 3) Singleton<ChestModel>.Instance.AddLightAndUse(mall.id);
+            else if(mall.type == 5) Singleton<ChestModel>.Instance.AddWingsAndUse(mall.id);
         }
         else if (msg.sc_result == 2) Singleton<NotifyView>.Instance.ShowMiddleAutoClose(Com.Data.TLanguage.GetContent(240759), 2f);
         else Singleton<NotifyView>.Instance.ShowMiddleAutoClose(Com.Data.TLanguage.GetContent(240760), 2f);
@@ -124,12 +124,12 @@ public class MallControl : BaseControl<MallControl>
             if (msg.sc_type == 1)
             {
                 Singleton<MallModel>.Instance.clothes.Add(msg.sc_num);
-                TMall data = TData<TMall>.GetData((int)msg.sc_num);
+                TMall mall = TData<TMall>.GetData((int)msg.sc_num);
 
                 //切换皮肤
-                if (data.type == 2) Singleton<ChestModel>.Instance.AddSpeedFxAndUse(data.id);
-                else if (data.type == 3) Singleton<ChestModel>.Instance.AddLightAndUse(data.id);
-                else if (data.type == 5) Singleton<ChestModel>.Instance.AddWingsAndUse(data.id);
+                if (mall.type == 2) Singleton<ChestModel>.Instance.AddSpeedFxAndUse(mall.id);
+                else if (mall.type == 3) Singleton<ChestModel>.Instance.AddLightAndUse(mall.id);
+                else if (mall.type == 5) Singleton<ChestModel>.Instance.AddWingsAndUse(mall.id);
             }
             else
             {

@@ -56,7 +56,7 @@ public class MonthSignControl : BaseControl<MonthSignControl>
             Dictionary<int , int> signReward = new Dictionary<int, int>(); 
             for(int i = 0; i < temp.sc_rewards.Count; i++)
             {
-                signReward.Add(temp.sc_rewards[i].reward_type, temp.sc_rewards[i].info);
+                signReward.Add(temp.sc_rewards[i].reward_type, (int)temp.sc_rewards[i].info);
             }
             Singleton<MonthSignView>.Instance.ShowDaySignReward(signReward);
         }

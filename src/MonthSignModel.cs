@@ -71,7 +71,7 @@ public class MonthSignModel : BaseModel<MonthSignModel>
         curYear = int.Parse(dateList[0]);
         curMonth = int.Parse(dateList[1]);
         curDay = int.Parse(dateList[2]);
-        continueSign = msg.sc_continues_sign;
+        continueSign = (int)msg.sc_continues_sign;
         daysCount = DateTime.DaysInMonth(curYear, curMonth);
 
         alreadySignList.Clear();

@@ -447,7 +447,7 @@ public class MonthSignView : BaseView<MonthSignView>
 
     private void ClickShare(GameObject go)
     {
-        Singleton<LoginModel>.Instance.SetShareLogData(4);
+        Singleton<LoginModel>.Instance.SetShareLogData(4, 0);
         SDKManager.sdkShare(TLanguage.GetContent(240944), TLanguage.GetContent(240945), TLanguage.GetContent(240943), PersonCenterModule.LOGO_LOCAL_PATH);
     }
 

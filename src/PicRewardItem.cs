@@ -93,7 +93,7 @@ public class PicRewardItem : ItemView
     {
         for (int i = 0; i < listShowItems.Count; i++)
         {
-            if (listShowItems[i].m_data.id == data.item_id)
+            if (listShowItems[i].m_data.id == (int)data.item_id)
             {
                 listShowItems[i].SetReward(data.item_num);
                 return true;

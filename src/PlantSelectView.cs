@@ -156,7 +156,7 @@ public class PlantSelectView : BaseView<PlantSelectView>
                 if (isForce)
                 {
                     // Level 0 is passed so the preview shows the flower in its starting form.
-                    flower.SetFlower(currentFlowerType,0);
+                    flower.SetFlower(currentFlowerType,0,false);
 	                }
                 else
                     flower.SetModeVisible(true);
@@ -164,7 +164,7 @@ public class PlantSelectView : BaseView<PlantSelectView>
             else
             {
                 flower = new EntityFlower(FlowerSelect);
-                flower.SetFlower(currentFlowerType,0);
+                flower.SetFlower(currentFlowerType,0,false);
             }
             if (plant != null)
                 plant.SetModeVisible(false);

@@ -85,13 +85,13 @@ public class PromotionControl: BaseControl<PromotionControl>
 		// On success the shop is requested again so owned counts and balance come from the server;
 		// results 1 and 2 only show a message, and other codes show nothing.
 		if (info.sc_result == 0) {
-			Singleton<NotifyView>.Instance.ShowMiddleAutoClose (TLanguage.GetContent (240744), showTime: 2.0f);
+			Singleton<NotifyView>.Instance.ShowMiddleAutoClose (TLanguage.GetContent (240744), duration: 2.0f);
 			Singleton<PromotionModel> .Instance.GetPromotionMsg ();
 		}
 		else if(info.sc_result == 1)
-			Singleton<NotifyView>.Instance.ShowMiddleAutoClose (TLanguage.GetContent (240745), showTime: 2.0f);
+			Singleton<NotifyView>.Instance.ShowMiddleAutoClose (TLanguage.GetContent (240745), duration: 2.0f);
 		else if(info.sc_result == 2)
-			Singleton<NotifyView>.Instance.ShowMiddleAutoClose (TLanguage.GetContent (240746), showTime: 2.0f);
+			Singleton<NotifyView>.Instance.ShowMiddleAutoClose (TLanguage.GetContent (240746), duration: 2.0f);
 	}
 
 

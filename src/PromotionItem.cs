@@ -134,7 +134,7 @@ public class PromotionItem : ItemView
                 // A head already owned once is refused on the client with a message; stamps are
                 // sent to the server no matter how many are owned.
                 if (tdata.type == (uint)PromotionData.PromotionType.kHead && tdata.gotNum >= 1)
-                    Singleton<NotifyView>.Instance.ShowMiddleAutoClose(TLanguage.GetContent(240018), showTime: 2.0f);
+                    Singleton<NotifyView>.Instance.ShowMiddleAutoClose(TLanguage.GetContent(240018), duration: 2.0f);
                 else
                     Singleton<PromotionModel>.Instance.ExchangePromotionItem(tdata.costType, tdata.itemID);
             },

@@ -12,7 +12,7 @@ public class RankAreaView : BaseView<RankAreaView>
     private List<string> areaList;
 
     public static float itemHeight = 75f;                   //ITEM间隔高度
-	private ListItemView<RankAreaItem> listItemView= new ListItemView<RankAreaItem>(itemHeight);
+	private ListItemView<RankAreaItem> listItemView= new ListItemView<RankAreaItem>(itemHeight, 0);
 	private List<RankAreaItem> listBtnArea = new  List<RankAreaItem> ();
 
 	private UIScrollView scrollView;

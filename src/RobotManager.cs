@@ -401,10 +401,10 @@ public class RobotManager : Singleton<RobotManager>
             robot.wearId = 0;
         }
 
-        robot.realNodeNum = World.cfg.snakeInitalRLen + robot.cfg.addRLen;
-        robot.currNodeNum = World.cfg.snakeInitalRLen + robot.cfg.addRLen;
-        robot.destNodeNum = World.cfg.snakeInitalRLen + robot.cfg.addRLen;
-        robot.statLength = World.cfg.snakeInitalLen + robot.cfg.addLen;
+        robot.realNodeNum = (uint)(World.cfg.snakeInitalRLen + robot.cfg.addRLen);
+        robot.currNodeNum = (uint)(World.cfg.snakeInitalRLen + robot.cfg.addRLen);
+        robot.destNodeNum = (uint)(World.cfg.snakeInitalRLen + robot.cfg.addRLen);
+        robot.statLength = (uint)(World.cfg.snakeInitalLen + robot.cfg.addLen);
         robot.camp = 0;
         robot.sso = SceneManager.Instance.GetUnuseLayer(robot.camp);
         // Only respawned robots get spawn protection, which lasts protectSec seconds from server
@@ -518,19 +518,19 @@ public class RobotManager : Singleton<RobotManager>
         World.myself.speedEffectId = 0;
         if (AppStart.IsFormalServer)
         {
-            World.myself.realNodeNum = World.cfg.snakeInitalRLen + World.myself.cfg.addRLen;
-            World.myself.currNodeNum = World.cfg.snakeInitalRLen + World.myself.cfg.addRLen;
-            World.myself.destNodeNum = World.cfg.snakeInitalRLen + World.myself.cfg.addRLen;
-            World.myself.statLength = World.cfg.snakeInitalLen + World.myself.cfg.addLen;
+            World.myself.realNodeNum = (uint)(World.cfg.snakeInitalRLen + World.myself.cfg.addRLen);
+            World.myself.currNodeNum = (uint)(World.cfg.snakeInitalRLen + World.myself.cfg.addRLen);
+            World.myself.destNodeNum = (uint)(World.cfg.snakeInitalRLen + World.myself.cfg.addRLen);
+            World.myself.statLength = (uint)(World.cfg.snakeInitalLen + World.myself.cfg.addLen);
         }
         else
         {
             // Off the formal server, GM initial node and length values replace the configured ones
             // when they are above 0.
-            World.myself.realNodeNum = (GmCfg.aiInitNode > 0 ? (uint)GmCfg.aiInitNode : World.cfg.snakeInitalRLen) + World.myself.cfg.addRLen;
-            World.myself.currNodeNum = (GmCfg.aiInitNode > 0 ? (uint)GmCfg.aiInitNode : World.cfg.snakeInitalRLen) + World.myself.cfg.addRLen;
-            World.myself.destNodeNum = (GmCfg.aiInitNode > 0 ? (uint)GmCfg.aiInitNode : World.cfg.snakeInitalRLen) + World.myself.cfg.addRLen;
-            World.myself.statLength = (GmCfg.aiInitLen > 0 ? (uint)GmCfg.aiInitLen : World.cfg.snakeInitalLen) + World.myself.cfg.addLen;
+            World.myself.realNodeNum = (uint)((GmCfg.aiInitNode > 0 ? (uint)GmCfg.aiInitNode : World.cfg.snakeInitalRLen) + World.myself.cfg.addRLen);
+            World.myself.currNodeNum = (uint)((GmCfg.aiInitNode > 0 ? (uint)GmCfg.aiInitNode : World.cfg.snakeInitalRLen) + World.myself.cfg.addRLen);
+            World.myself.destNodeNum = (uint)((GmCfg.aiInitNode > 0 ? (uint)GmCfg.aiInitNode : World.cfg.snakeInitalRLen) + World.myself.cfg.addRLen);
+            World.myself.statLength = (uint)((GmCfg.aiInitLen > 0 ? (uint)GmCfg.aiInitLen : World.cfg.snakeInitalLen) + World.myself.cfg.addLen);
         }
 
         World.myself.face = 0;

@@ -1260,7 +1260,7 @@ public class SceneManager
     private bool NeedNewTeach()
     {
         if (FightModel.Instance.mode == FightMode.Team && SettingCfg.teamTeach) return true;
-        else return (FightModel.Instance.mode == FightMode.Novice || FightModel.Instance.mode == FightMode.AI) && World.isNewAccount && World.isNewDevice && !SettingCfg.isFreeTeach;
+        else return (FightModel.Instance.mode == FightMode.Free || FightModel.Instance.mode == FightMode.AI) && World.isNewAccount && World.isNewDevice && !SettingCfg.isFreeTeach;
     }
 
     public void MyselfEnterScene()

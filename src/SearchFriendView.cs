@@ -247,6 +247,7 @@ public class SearchFriendView : BaseView<SearchFriendView>
 	}
 
 	float itemHight = 85f;
+	float itemStartX, itemStartY;
 	void ClickSearch(GameObject go){
 		SearchFriend ();
 	}

@@ -446,13 +446,13 @@ public class SnakeDetailView : BaseView<SnakeDetailView>
                     // Chest skins cost balloons when costBallon is above 0, otherwise candy.
                     if (m_data.costBallon > 0)
                     {
-                        costNum = m_data.costBallon;
+                        costNum = (uint)m_data.costBallon;
                         m_lblBollExNum.text = costNum.ToString();
                         m_spBollExIcon.spriteName = "panel-qiqiu";
                     }
                     else
                     {
-                        costNum = m_data.costCandy;
+                        costNum = (uint)m_data.costCandy;
                         m_lblBollExNum.text = costNum.ToString();
                         m_spBollExIcon.spriteName = "icon-tangguo";
                     }

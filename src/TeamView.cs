@@ -323,7 +323,7 @@ public class TeamView : BaseView<TeamView>
         if (lblNextTalkCdTime == null) return;
         if (timerNextTalkCount > 0)
         {
-            lblNextTalkCdTime.text = Data.TLanguage.GetContent(240085, timerNextTalkCount);
+            lblNextTalkCdTime.text = Com.Data.TLanguage.GetContent(240085, timerNextTalkCount);
             NGUITools.SetActive(lblNextTalkCdTime, true);
             timerNextTalkCount--;
         }

@@ -219,10 +219,10 @@ public class TreasureControl : BaseControl<TreasureControl>
                 }
             }
             // The same precondition holds here: td is the matched map.
-            int addExp = Data.TData<TTreasure>.GetData(td.id).get_exp;
+            int addExp = Com.Data.TData<TTreasure>.GetData(td.id).get_exp;
             Singleton<TreasureModel>.Instance.TreasureRewardList = _data.sc_item_id_list;
             Singleton<TreasureModel>.Instance.TreasureAddExp = addExp;
-            int exp1 = Data.TData<TTreasureLevel>.GetData(td.level).exp;
+            int exp1 = Com.Data.TData<TTreasureLevel>.GetData(td.level).exp;
             int exp2 = (int)Singleton<TreasureModel>.Instance.TreasureExp;
             int exp3 = TTreasureLevel.GetMaxExp();
             // Level-up shows when the new total reaches the level's exp without passing the
@@ -296,10 +296,10 @@ public class TreasureControl : BaseControl<TreasureControl>
                     break;
                 }
             }
-            int addExp = Data.TData<TTreasure>.GetData(td.id).get_exp;
+            int addExp = Com.Data.TData<TTreasure>.GetData(td.id).get_exp;
             Singleton<TreasureModel>.Instance.TreasureRewardList = _data.sc_item_id_list;
             Singleton<TreasureModel>.Instance.TreasureAddExp = addExp;
-            int exp1 = Data.TData<TTreasureLevel>.GetData(td.level).exp;
+            int exp1 = Com.Data.TData<TTreasureLevel>.GetData(td.level).exp;
             int exp2 = (int)Singleton<TreasureModel>.Instance.TreasureExp;
             int exp3 = TTreasureLevel.GetMaxExp();
             Singleton<TreasureModel>.Instance.TreasureLevelUp = (exp1 <= exp2 + addExp && !(exp2 + addExp > exp3));

@@ -12,4 +12,8 @@ public enum UIMessageBoxType
 	OtherText= 1,
 	MyVoice  = 2,
 	OtherVoice = 3,
+	MyCard   = 4,
+	OtherCard = 5,
+	MyCanvass = 6,
+	OtherCanvass = 7,
 }

@@ -97,7 +97,7 @@ public class UserItemView : ItemView
     {
         InitButton(btnName, go =>
             {
-                Singleton<PersonCenterModule>.Instance.OpenPersonInfoView(Pid, isOpenManipulation: true, isFromOther: true);
+                Singleton<PersonCenterModule>.Instance.OpenPersonInfoView(Pid, true, true);
             });
     }
 

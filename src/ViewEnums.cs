@@ -34,7 +34,8 @@ public enum ChestSTabType
 }
 
 /// <summary>
-/// Values run from 0 to 18 without gaps, and Ok is the default value.
+/// Values run from 0 to 20 without gaps, and Ok is the default value. OK, Type6, Type7, Quit and
+/// BindPhone are other names for Ok, NewGame, OldGame, ExitTeam and Recharge.
 /// </summary>
 public enum ConfirmBtnType
 {
@@ -57,6 +58,13 @@ public enum ConfirmBtnType
     Delete = 16,
     Buy = 17,
     Know = 18,
+    LeftMoney = 19,
+    Yes = 20,
+    OK = Ok,
+    Type6 = NewGame,
+    Type7 = OldGame,
+    Quit = ExitTeam,
+    BindPhone = Recharge,
 }
 
 public enum FamilyCreateTab
@@ -71,6 +79,9 @@ public enum FamilyNoticeType
     FamilyNoticeList = 1,
     PersonNotice = 2,
     InviteNotice = 3,
+    main = FamilyNoticeList,
+    person = PersonNotice,
+    invite = InviteNotice,
 }
 
 public enum FamilyViewTab
@@ -123,6 +134,7 @@ public enum LiveTab
     Anchor = 1,
     Week = 2,
     AllRank = 3,
+    ReceiveGift = 1,
 }
 
 public enum PcViewTab

@@ -33,5 +33,10 @@ namespace Com.Data
         /// Name of the data file this table is loaded from.
         /// </summary>
         public readonly static string fileName = "mall_discount";
+
+        // moneyType values.
+        public const int USE_MONEY = 1;
+        public const int USE_BALLON = 2;
+        public const int USE_CANDY = 3;
     }
 }

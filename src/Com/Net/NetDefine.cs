@@ -23,5 +23,6 @@ namespace Com.Net
         MainSocket = 0,
         FightSocket,
         WatchSocket,
+        Game = MainSocket,
     }
 }

@@ -359,7 +359,7 @@ namespace DORVOZA.SDK
             commonIsInit = true;
             // Server types 2 and 3 select the test and release base URLs and turn logging on; any
             // other value uses the default URL with logging left as is.
-            Main.Init(serverType == 2 || serverType == 3);
+            Common.Main.Init(serverType == 2 || serverType == 3);
             SystemLog.Init();
             SystemLog.Info("聊天公共模块初始化：版本0.6,  serverType" + serverType);
             if (serverType == 2)

@@ -7,7 +7,7 @@ namespace DORVOZA.CCHalf.UI
     /// </summary>
     public class CSFactory<T> where T : CSFactoryInterface<T>
     {
-        private T prefab = null;
+        private T prefab = default(T);
         private List<T> rest = new List<T>();
 
         public CSFactory(T sourcePrefab)

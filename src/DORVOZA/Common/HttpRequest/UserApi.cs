@@ -180,7 +180,7 @@ namespace DORVOZA.Common.HttpRequest
         /// <param name="act"></param>
         /// <param name="onDone"></param>
         /// <param name="onFail"></param>
-        public static void UserOperate(string to_uid, UserAct act, Action onDone, Action<string> onFail)
+        public static void UserOperate(string to_uid, UserAct act, Action onDone = null, Action<string> onFail = null)
         {
             var url = new URL("/v2/user/operate?");
             url.Add("to_uid", to_uid);
