@@ -58,8 +58,10 @@ public class Main : MonoBehaviour
                 typeof(Singleton<>).MakeGenericType(type).GetField("Instance").GetValue(null);
         }
 
-        // 4. the player's settings, read before TDataController.InitData
+        // 4. the player's settings, read before TDataController.InitData; the sound sources
+        // (children of this "driver" object) take their volumes from them
         SettingCfg.LoadSetting();
+        SoundManager.Init();
     }
 
     IEnumerator Start()
@@ -166,6 +168,7 @@ public class Main : MonoBehaviour
             SceneManager.Instance.AIMove(Time.deltaTime);
         SceneManager.Instance.UpdateShow();
         ViewManager.Update();
+        SoundManager.Update();
         Singleton<StatManager>.Instance.Update();
     }
 }

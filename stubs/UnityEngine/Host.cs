@@ -35,6 +35,17 @@ namespace UnityEngine
             PersistentDataPath = persistentDataPath;
             System.IO.Directory.CreateDirectory(persistentDataPath);
             PlayerPrefs.Reset();
+            // The player logs an exception thrown on a socket or pool thread and goes on; .NET
+            // would end the process. The handler can be set once a process (a test boots many times).
+            try
+            {
+                System.Runtime.ExceptionServices.ExceptionHandling.SetUnhandledExceptionHandler(e =>
+                {
+                    Console.Error.WriteLine("[Exception] " + e);
+                    return true;
+                });
+            }
+            catch (InvalidOperationException) { }
         }
 
         // One call = one frame.
@@ -110,7 +121,8 @@ namespace UnityEngine
         {
             if (types.TryGetValue(name, out Type hit)) return hit;
             Type found = null;
-            foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
+            // only the assemblies of this engine's own load context (a test may load the game twice)
+            foreach (Assembly a in System.Runtime.Loader.AssemblyLoadContext.GetLoadContext(typeof(Host).Assembly).Assemblies)
             {
                 Type[] all;
                 try { all = a.GetTypes(); }

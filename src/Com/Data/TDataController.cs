@@ -50,7 +50,7 @@ namespace Com.Data
 
         public void InitData(AssetBundle ab)
         {
-            string[] allAssetNames = ab.GetAllAssetNames();
+            string[] allAssetNames = ab != null ? ab.GetAllAssetNames() : new string[0];
             for (int i = 0; i < allAssetNames.Length; i++)
             {
                 // Cuts the folder and extension out of the path. For "a/b/chest_reward.xml", index

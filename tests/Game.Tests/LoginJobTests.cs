@@ -1,0 +1,94 @@
+using System;
+using System.IO;
+using System.Net;
+using System.Net.Http;
+using System.Reflection;
+using System.Runtime.ExceptionServices;
+using System.Runtime.Loader;
+using DORVOZA.Common;
+using UnityEngine;
+using Xunit;
+
+/// The log-in job through Main on the engine stand-in against the game server stand-in. Each run
+/// loads the game (with the engine and NGUI) into a fresh load context, since all of its state is static.
+public class LoginJobTests
+{
+    [Fact]
+    public void LoginReachesTheLobbyWithThePlayer()
+    {
+        Run(nameof(Lobby), "on 1000\n  send 1000 u64:1001 u8:0 u8:0 str:Tester u8:0\n"
+            + "on 1002\n  send 1002 u8:0 str:Tester u32:1 str:Home str:127.0.0.1 str:$tcp\n");
+    }
+
+    [Fact]
+    public void VerifyFailureShowsItsMessageAndReturnsToLogin()
+    {
+        Run(nameof(VerifyFailed), "on 1000\n  send 1000 u64:1001 u8:2 u8:0 str: u8:0\n");
+    }
+
+    public static void Lobby()
+    {
+        Boot();
+        Host.Wait(3f);
+        LoginModel model = Singleton<LoginModel>.Instance;
+        Assert.Equal(1001UL, World.pid);
+        Assert.True(model.isVerify && model.loginSuc);
+        Assert.Equal("token-1001", model.token);
+        Assert.Equal("1001", model.pid);
+        Assert.Equal("Tester", model.fightName);
+        Assert.True(Singleton<LoginView>.Instance.isOpened);
+        Assert.Contains(Host.Screen(), l => l.EndsWith("Login/inputName/lblName  [UILabel Tester]"));
+        Assert.True(World.serverTick > 0);
+    }
+
+    public static void VerifyFailed()
+    {
+        Boot();
+        Host.Wait(3f);
+        Assert.Contains(Host.Screen(), l => l.Contains("[UILabel 验证失败，返回登录界面重新进入]"));
+        Host.Command("click ConfirmView(Clone)/BtnOk");
+        Host.Wait(0.5f);
+        Assert.False(Singleton<LoginView>.Instance.isOpened);
+        Assert.True(Singleton<LoadingView>.Instance.isOpened);
+        Assert.False(Singleton<LoadingView>.Instance.isLogin);
+    }
+
+    /// The example's start, with the test's own persistent-data folder.
+    private static void Boot()
+    {
+        Host.Init(Path.Combine(AppContext.BaseDirectory, "Resources"), Path.Combine(Path.GetTempPath(), "loginjob-" + Guid.NewGuid().ToString("N")));
+        Program.BootScene();
+    }
+
+    private static void Run(string session, string script)
+    {
+        string sample = AppContext.BaseDirectory;
+        while (!Directory.Exists(Path.Combine(sample, "stubs/GameServer/sample/http")))
+            sample = Path.GetDirectoryName(sample);
+        // not stopped: the game left behind in its load context would see a disconnect and reconnect
+        // from a socket thread; the server ends with the test process
+        GameServer.Server server = new GameServer.Server(script, Path.Combine(sample, "stubs/GameServer/sample/http"), 0, 0);
+        server.Start();
+        // what HTTP_PROXY does for a process, for this process's next HttpClient
+        HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:" + server.HttpPort);
+        Assembly tests = new GameContext().LoadFromAssemblyPath(typeof(LoginJobTests).Assembly.Location);
+        try
+        {
+            tests.GetType(nameof(LoginJobTests)).GetMethod(session).Invoke(null, null);
+        }
+        catch (TargetInvocationException e)
+        {
+            ExceptionDispatchInfo.Capture(e.InnerException).Throw();
+        }
+    }
+
+    /// Loads the game, the engine and NGUI stand-ins, the example and these tests anew; the rest is shared.
+    private class GameContext : AssemblyLoadContext
+    {
+        protected override Assembly Load(AssemblyName name)
+        {
+            string path = Path.Combine(AppContext.BaseDirectory, name.Name + ".dll");
+            return name.Name is "Game" or "UnityEngine" or "NGUI" or "Example" ? LoadFromAssemblyPath(path) : null;
+        }
+    }
+}
