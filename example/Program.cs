@@ -48,6 +48,11 @@ public static class Program
         World.cameraUI2 = cam.AddComponent<Camera>();
         ViewTree.mainui = new GameObject("MainUI");
         ViewTree.mainui.transform.parent = root.transform;
+        // the slot the snakes' name boards hang in, seen through the UI camera
+        GameObject billboards = new GameObject("Billboard");
+        billboards.transform.parent = root.transform;
+        BillboardManager.Instance.slotBillboard = billboards;
+        BillboardManager.Instance.ViewCamera = World.cameraUI2;
 
         GameObject driver = new GameObject("driver");
         driver.AddComponent<AudioListener>();

@@ -81,6 +81,10 @@ public class Main : MonoBehaviour
         AssetManager.Instance.FirstLoad(obj =>
         {
             isAssetInited = true;
+            // the entity pools, filled once the models and tables are loaded (nothing else starts them)
+            LightPools.Instance.Init();
+            SnakePools.Instance.Init();
+            RobotPools.Instance.Init();
             // 8. SDK init; off Android no SdkInitComplete comes back, so the login starts here
             SDKManager.SDKInit();
             if (Application.platform != RuntimePlatform.Android)

@@ -179,7 +179,16 @@ namespace UnityEngine
         }
         public static ResourceRequest LoadAsync(string path, Type type) { return new ResourceRequest { asset = Load(path, type) }; }
         public static ResourceRequest LoadAsync<T>(string path) where T : Object { return LoadAsync(path, typeof(T)); }
-        public static T[] LoadAll<T>(string path) where T : Object { return new T[0]; }
+        // Art is not shipped: a sheet loads as 16 blank pieces named "<sheet>_<i>", the way the code
+        // names a sheet's pieces ("light_sprite_0", "shine_sprite_14").
+        public static T[] LoadAll<T>(string path) where T : Object
+        {
+            if (Placeholder(typeof(T), "") == null) return new T[0];
+            T[] pieces = new T[16];
+            for (int i = 0; i < pieces.Length; i++)
+                pieces[i] = (T)Placeholder(typeof(T), Path.GetFileName(path) + "_" + i);
+            return pieces;
+        }
         public static Object[] LoadAll(string path) { return new Object[0]; }
         public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation(); }
         public static void UnloadAsset(Object o) { }

@@ -66,7 +66,9 @@ namespace UnityEngine
     public class Renderer : Component
     {
         public bool enabled { get; set; } = true;
-        public Material material { get; set; }
+        private Material mat;
+        // a renderer always has a material: a blank one until one is set
+        public Material material { get { return mat ?? (mat = new Material()); } set { mat = value; } }
         public Material sharedMaterial { get { return material; } set { material = value; } }
         public int sortingLayerID { get; set; }
         public string sortingLayerName { get; set; }

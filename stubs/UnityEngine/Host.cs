@@ -446,9 +446,10 @@ namespace UnityEngine
             Vector2 start = StickScreenPoint() + dir * 40f;
             SetTouch(TouchPhase.Began, start);
             RunFrame(FrameTime);
-            SetTouch(TouchPhase.Moved, start + dir * 40f);
+            // a long drag, so that what the stick keeps of the last heading weighs little
+            SetTouch(TouchPhase.Moved, start + dir * 200f);
             RunFrame(FrameTime);
-            SetTouch(TouchPhase.Stationary, start + dir * 40f);
+            SetTouch(TouchPhase.Stationary, start + dir * 200f);
             stickHeld = true;
             return "stick " + deg;
         }

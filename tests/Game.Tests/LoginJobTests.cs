@@ -13,17 +13,20 @@ using Xunit;
 /// loads the game (with the engine and NGUI) into a fresh load context, since all of its state is static.
 public class LoginJobTests
 {
+    /// The replies of a log-in of player 1001, "Tester".
+    internal const string LoginScript = "on 1000\n  send 1000 u64:1001 u8:0 u8:0 str:Tester u8:0\n"
+        + "on 1002\n  send 1002 u8:0 str:Tester u32:1 str:Home str:127.0.0.1 str:$tcp\n";
+
     [Fact]
     public void LoginReachesTheLobbyWithThePlayer()
     {
-        Run(nameof(Lobby), "on 1000\n  send 1000 u64:1001 u8:0 u8:0 str:Tester u8:0\n"
-            + "on 1002\n  send 1002 u8:0 str:Tester u32:1 str:Home str:127.0.0.1 str:$tcp\n");
+        Run(typeof(LoginJobTests), nameof(Lobby), LoginScript);
     }
 
     [Fact]
     public void VerifyFailureShowsItsMessageAndReturnsToLogin()
     {
-        Run(nameof(VerifyFailed), "on 1000\n  send 1000 u64:1001 u8:2 u8:0 str: u8:0\n");
+        Run(typeof(LoginJobTests), nameof(VerifyFailed), "on 1000\n  send 1000 u64:1001 u8:2 u8:0 str: u8:0\n");
     }
 
     public static void Lobby()
@@ -54,13 +57,15 @@ public class LoginJobTests
     }
 
     /// The example's start, with the test's own persistent-data folder.
-    private static void Boot()
+    internal static void Boot()
     {
         Host.Init(Path.Combine(AppContext.BaseDirectory, "Resources"), Path.Combine(Path.GetTempPath(), "loginjob-" + Guid.NewGuid().ToString("N")));
         Program.BootScene();
     }
 
-    private static void Run(string session, string script)
+    /// Runs the static method `session` of `suite` in a fresh load context against a game server
+    /// stand-in that answers with `script`.
+    internal static void Run(Type suite, string session, string script)
     {
         string sample = AppContext.BaseDirectory;
         while (!Directory.Exists(Path.Combine(sample, "stubs/GameServer/sample/http")))
@@ -74,7 +79,7 @@ public class LoginJobTests
         Assembly tests = new GameContext().LoadFromAssemblyPath(typeof(LoginJobTests).Assembly.Location);
         try
         {
-            tests.GetType(nameof(LoginJobTests)).GetMethod(session).Invoke(null, null);
+            tests.GetType(suite.FullName).GetMethod(session).Invoke(null, null);
         }
         catch (TargetInvocationException e)
         {

@@ -1,0 +1,55 @@
+using Com.Core;
+using DORVOZA.Common;
+using UnityEngine;
+using Xunit;
+
+/// The offline battle against robots, entered from the lobby after log-in.
+public class AiBattleTests
+{
+    [Fact]
+    public void AiBattleSteersEatsAndLeavesToTheLobby()
+    {
+        LoginJobTests.Run(typeof(AiBattleTests), nameof(Battle), LoginJobTests.LoginScript);
+    }
+
+    public static void Battle()
+    {
+        LoginJobTests.Boot();
+        Host.Wait(3f);
+        Host.Command("click LoginView(Clone)/Login/btnAi");
+        Host.Wait(2f);
+        Assert.True(World.isInAIBattle && Singleton<MainView>.Instance.isOpened);
+        Assert.False(Singleton<LoadingView>.Instance.isOpened);
+        Assert.True(SceneManager.Instance.SnakeIdList.Count > 1);
+
+        // the stick turns the snake toward the middle of the map: first along x, then along y
+        float sx = World.myself.pos.x > 0 ? -1 : 1, sy = World.myself.pos.y > 0 ? -1 : 1;
+        Host.Command("stick " + (sx > 0 ? 0 : 180));
+        Host.Wait(1.5f);
+        Vector3 from = World.myself.pos;
+        Host.Wait(0.5f);
+        Assert.True((World.myself.pos.x - from.x) * sx > 1f, "along x: " + from + " -> " + World.myself.pos);
+        Host.Command("stick " + (sy > 0 ? 90 : 270));
+        Host.Wait(1.5f);
+        from = World.myself.pos;
+        Host.Wait(0.5f);
+        Assert.True((World.myself.pos.y - from.y) * sy > 1f, "along y: " + from + " -> " + World.myself.pos);
+
+        // a light put in its way is eaten and adds length
+        uint length = World.myself.statLength;
+        float face = World.myself.controller.currAiFace * Mathf.Deg2Rad;
+        Vector3 ahead = World.myself.pos + new Vector3(Mathf.Cos(face), Mathf.Sin(face), 0) * 3f;
+        RobotManager.Instance.AddSmallLight(1, ahead.x, ahead.y);
+        Host.Wait(1f);
+        Assert.True(World.myself.statLength > length, "dead " + World.myself.isDead + " at " + World.myself.pos + ", light at " + ahead);
+
+        Host.Command("click MainView(Clone)/TopRight/BtnSetting");
+        Host.Wait(0.5f);
+        Host.Command("click SettingView(Clone)/BtnBack");
+        Host.Wait(0.5f);
+        Host.Command("click ConfirmView(Clone)/BtnSure");
+        Host.Wait(2f);
+        Assert.True(Singleton<LoginView>.Instance.isOpened);
+        Assert.False(World.isInBattle);
+    }
+}
