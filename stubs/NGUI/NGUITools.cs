@@ -144,18 +144,27 @@ public class UISpriteData
 }
 
 // An atlas's sprite list; art that is not shipped loads as an atlas with no sprites.
+// A UI layout file names an atlas's sprites as the child nodes of its object; they are read on first use.
 public class UIAtlas : MonoBehaviour
 {
     public List<UISpriteData> spriteList = new List<UISpriteData>();
 
+    private void ReadSprites()
+    {
+        if (spriteList.Count == 0)
+            foreach (Transform child in transform) spriteList.Add(new UISpriteData { name = child.name });
+    }
+
     public UISpriteData GetSprite(string name)
     {
+        ReadSprites();
         foreach (UISpriteData sp in spriteList) if (sp.name == name) return sp;
         return null;
     }
 
     public BetterList<string> GetListOfSprites()
     {
+        ReadSprites();
         BetterList<string> list = new BetterList<string>();
         foreach (UISpriteData sp in spriteList) list.Add(sp.name);
         return list;

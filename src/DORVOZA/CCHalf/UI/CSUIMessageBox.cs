@@ -77,6 +77,7 @@ namespace DORVOZA.CCHalf.UI
                 if (wordTr != null)
                 {
                     m_text = wordTr.GetComponent<CSText>();
+                    m_text.faceAtlas = CSFaceModel.Instance.atlas;
                 }
             }
         }
