@@ -2,8 +2,8 @@
 # Starts the game server stand-in with the sample login script and HTTP folder and the chat service
 # replacement, whose HTTP port is the proxy in front of the game server's; then the example pointed
 # at it through HTTP_PROXY. Logs: example/bin/gameserver.log, example/bin/chatserver.log.
-# PLAYER=2, while a first run is up: a second player (pid 2002) with its own game server stand-in,
-# on the first run's chat server.
+# PLAYER=1: the chat example's first player (stubs/ChatServer/sample/player1.txt); PLAYER=2, while
+# that run is up: a second player (pid 2002) with its own game server stand-in, on the same chat server.
 set -e
 cd "$(dirname "$0")/.."
 dotnet build -v q -nologo stubs/GameServer/GameServer.csproj
@@ -15,7 +15,9 @@ if [ "${PLAYER:-1}" = 2 ]; then
     HTTP_PROXY=http://127.0.0.1:17181 dotnet example/bin/Debug/net10.0/Example.dll example/bin/playerdata2
     exit
 fi
-dotnet stubs/GameServer/bin/Debug/net10.0/GameServer.dll stubs/GameServer/sample/${1:-login}.txt stubs/GameServer/sample/http 17000 17080 > example/bin/gameserver.log &
+script=stubs/GameServer/sample/${1:-login}.txt
+[ "$PLAYER" = 1 ] && script=stubs/ChatServer/sample/player1.txt
+dotnet stubs/GameServer/bin/Debug/net10.0/GameServer.dll $script stubs/GameServer/sample/http 17000 17080 > example/bin/gameserver.log &
 game=$!
 dotnet stubs/ChatServer/bin/Debug/net10.0/ChatServer.dll 17883 17081=127.0.0.1:17080 17181=127.0.0.1:17180 > example/bin/chatserver.log &
 trap "kill $game $!" EXIT
