@@ -11,8 +11,12 @@ using Xunit;
 
 /// The log-in job through Main on the engine stand-in against the game server stand-in. Each run
 /// loads the game (with the engine and NGUI) into a fresh load context, since all of its state is static.
+[Collection(LoginJobTests.Proxy)]
 public class LoginJobTests
 {
+    /// Job tests set the process's HttpClient.DefaultProxy, so they run one at a time.
+    internal const string Proxy = "HttpClient.DefaultProxy";
+
     [Fact]
     public void LoginReachesTheLobbyWithThePlayer()
     {
@@ -54,7 +58,7 @@ public class LoginJobTests
     }
 
     /// The example's start, with the test's own persistent-data folder.
-    private static void Boot()
+    internal static void Boot()
     {
         Host.Init(Path.Combine(AppContext.BaseDirectory, "Resources"), Path.Combine(Path.GetTempPath(), "loginjob-" + Guid.NewGuid().ToString("N")));
         Program.BootScene();
@@ -62,24 +66,39 @@ public class LoginJobTests
 
     private static void Run(string session, string script)
     {
-        string sample = AppContext.BaseDirectory;
-        while (!Directory.Exists(Path.Combine(sample, "stubs/GameServer/sample/http")))
-            sample = Path.GetDirectoryName(sample);
+        Run(typeof(LoginJobTests), session, script, null);
+    }
+
+    /// Starts the game server stand-in with the script and runs tests.session in a fresh load context
+    /// with its args; front, when given, starts what HTTP_PROXY points at (in front of the game
+    /// server's HTTP port) and returns its port.
+    internal static void Run(Type tests, string session, string script, Func<int, int> front, params object[] args)
+    {
+        string sample = SampleDir();
         // not stopped: the game left behind in its load context would see a disconnect and reconnect
         // from a socket thread; the server ends with the test process
         GameServer.Server server = new GameServer.Server(script, Path.Combine(sample, "stubs/GameServer/sample/http"), 0, 0);
         server.Start();
         // what HTTP_PROXY does for a process, for this process's next HttpClient
-        HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:" + server.HttpPort);
-        Assembly tests = new GameContext().LoadFromAssemblyPath(typeof(LoginJobTests).Assembly.Location);
+        HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:" + (front == null ? server.HttpPort : front(server.HttpPort)));
+        Assembly assembly = new GameContext().LoadFromAssemblyPath(tests.Assembly.Location);
         try
         {
-            tests.GetType(nameof(LoginJobTests)).GetMethod(session).Invoke(null, null);
+            assembly.GetType(tests.FullName).GetMethod(session).Invoke(null, args);
         }
         catch (TargetInvocationException e)
         {
             ExceptionDispatchInfo.Capture(e.InnerException).Throw();
         }
+    }
+
+    /// The repository folder (it holds stubs/).
+    internal static string SampleDir()
+    {
+        string sample = AppContext.BaseDirectory;
+        while (!Directory.Exists(Path.Combine(sample, "stubs/GameServer/sample/http")))
+            sample = Path.GetDirectoryName(sample);
+        return sample;
     }
 
     /// Loads the game, the engine and NGUI stand-ins, the example and these tests anew; the rest is shared.

@@ -1,0 +1,184 @@
+using System;
+using System.Collections.Concurrent;
+using System.IO;
+using System.Linq;
+using System.Net.Http;
+using System.Text;
+using System.Text.Json.Nodes;
+using DORVOZA.CCHalf;
+using DORVOZA.CCHalf.Controller;
+using DORVOZA.CCHalf.Model;
+using DORVOZA.CCHalf.Util;
+using DORVOZA.Common;
+using MQTTnet;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The chat jobs through ChatManager, from the lobby after log-in, against the chat service
+/// replacement in-process; the other chat user is a plain MQTT client.
+/// </summary>
+[Collection(LoginJobTests.Proxy)]
+public class ChatJobTests
+{
+    [Fact]
+    public void LoggedInPlayersChatBothWaysInTheWorldChannel()
+    {
+        Run(nameof(WorldChat));
+    }
+
+    [Fact]
+    public void AMessageWhereThePlayerIsNoMemberFails()
+    {
+        Run(nameof(NotAMember));
+    }
+
+    public static void WorldChat(ChatServer.Server chat)
+    {
+        LoginJobTests.Boot();
+        Until(() => chat.Log.Contains("1001 joined world-1"));
+        Peer other = new Peer(chat, "2002");
+        Assert.Equal(0, other.Join("world-1", 1115, uint.MaxValue));
+
+        Say("hello [face_02]");
+        JsonObject relayed = other.Next(104000);
+        Assert.Equal("1001", (string)relayed["fromuid"]);
+        Assert.Equal("hello [face_02]", (string)JsonNode.Parse((string)relayed["msgdata"])["content"]);
+        Until(() => Sent().state == CSMessageState.Success);
+
+        other.Say("world-1", 1115, "hi there");
+        Until(() => Host.Screen().Any(l => l.EndsWith("[UILabel [00f5bc]Other：[-]hi there]")));
+    }
+
+    public static void NotAMember(ChatServer.Server chat)
+    {
+        LoginJobTests.Boot();
+        Until(() => chat.Log.Contains("1001 joined world-1"));
+        // the family channel holds one member: the player's join is refused
+        Peer other = new Peer(chat, "2002");
+        Assert.Equal(0, other.Join("77", 1116, 1));
+        Singleton<ChatManager>.Instance.ChangeFamily(77, "Clan");
+        Until(() => chat.Log.Contains("1001 refused (full) 77"));
+
+        Say("", "click ChatSystem(Clone)/ChatRoot/ChatTopView/GangBtn");
+        Say("anyone?");
+        Until(() => Sent().state == CSMessageState.Fail);
+        Assert.Contains(Host.Screen(), l => l.EndsWith("TipBg/TipText  [UILabel 您不在频道中]"));
+        Assert.Contains("1001 chat on 77 refused: not a member", chat.Log);
+    }
+
+    private static void Run(string session)
+    {
+        string script = File.ReadAllText(Path.Combine(LoginJobTests.SampleDir(), "stubs/ChatServer/sample/player1.txt"));
+        // the session gets the chat server, which starts once the game server's HTTP port is known
+        object[] chat = new object[1];
+        LoginJobTests.Run(typeof(ChatJobTests), session, script, gameHttp =>
+        {
+            ChatServer.Server server = new ChatServer.Server(0, "0=127.0.0.1:" + gameHttp);
+            server.Start();
+            chat[0] = server;
+            return server.HttpPorts[0];
+        }, chat);
+    }
+
+    private const string Input = "ChatSystem(Clone)/ChatRoot/BottomInputPanel/BottomInput/";
+
+    /// Types the line into the open chat panel and sends it.
+    private static void Say(string text, string first = null)
+    {
+        Host.Command("click LoginView(Clone)/GoChatMsg");
+        Host.Wait(1.5f);
+        if (first != null)
+            Host.Command(first);
+        Host.Command("type " + Input + "ChatInput " + text);
+        Host.Command("click " + Input + "SendBtn");
+    }
+
+    /// The last message of the current channel.
+    private static CSMessage Sent()
+    {
+        return CSSingleton<CSMessageController>.Instance.PullMessage(CSChatManager.Instance.CurrentChannel).Last.Value;
+    }
+
+    /// Runs frames until the condition holds (at most 10 s).
+    private static void Until(Func<bool> condition)
+    {
+        for (int i = 0; i < 200 && !condition(); i++)
+            Host.Wait(0.05f);
+        Assert.True(condition());
+    }
+
+    /// A chat user without the game: getips over HTTP, then the chat protocol over a plain MQTT client.
+    private class Peer
+    {
+        private readonly string uuid;
+        private readonly IMqttClient client = new MqttClientFactory().CreateMqttClient();
+        private readonly BlockingCollection<JsonObject> frames = new BlockingCollection<JsonObject>();
+
+        public Peer(ChatServer.Server chat, string uuid)
+        {
+            this.uuid = uuid;
+            string ips = new HttpClient().GetStringAsync("http://api.chat.example/v2/getips?uuid=" + uuid).GetAwaiter().GetResult();
+            client.ApplicationMessageReceivedAsync += e =>
+            {
+                foreach (JsonNode frame in JsonNode.Parse(Encoding.UTF8.GetString(e.ApplicationMessage.Payload)).AsArray())
+                    frames.Add(frame.AsObject());
+                return System.Threading.Tasks.Task.CompletedTask;
+            };
+            client.ConnectAsync(new MqttClientOptionsBuilder().WithTcpServer("127.0.0.1", chat.MqttPort).WithClientId(uuid).Build()).GetAwaiter().GetResult();
+            client.SubscribeAsync("/sys/" + uuid + "/r").GetAwaiter().GetResult();
+            client.SubscribeAsync("/chat/user/" + uuid).GetAwaiter().GetResult();
+            Publish("/sys/" + uuid + "/w", 100000, new JsonObject
+            {
+                ["uuid"] = uuid, ["token"] = (string)JsonNode.Parse(ips)["data"]["token"],
+                ["uinfo"] = new JsonObject { ["name"] = "Other", ["headimg"] = "", ["sex"] = 1, ["level"] = "1", ["addr"] = "", ["desc"] = "" }
+            });
+            Assert.Equal(0, (int)Next(100001)["ret"]);
+        }
+
+        public int Join(string channel, int type, long limit)
+        {
+            Publish("/sys/" + uuid + "/w", 104001, new JsonObject
+            {
+                ["channelid"] = channel, ["channelname"] = channel, ["savetype"] = 0, ["joinlimit"] = limit, ["channeltype"] = type
+            });
+            return (int)Next(104004)["ret"];
+        }
+
+        public void Say(string channel, int type, string text)
+        {
+            string msgId = Guid.NewGuid().ToString("N");
+            JsonObject msgData = new JsonObject
+            {
+                ["time"] = DateTimeOffset.UtcNow.ToUnixTimeSeconds(), ["msgid"] = msgId, ["stime"] = 0, ["status"] = 1, ["dir"] = 1,
+                ["msgtype"] = 1, ["fromname"] = "Other", ["fromid"] = uuid, ["toname"] = channel, ["toid"] = channel,
+                ["content"] = text, ["subtype"] = type, ["isHorn"] = false, ["chattype"] = 3
+            };
+            Publish("/chat/channel/" + channel, 104000, new JsonObject
+            {
+                ["channelid"] = channel, ["channelname"] = channel, ["channeltype"] = type, ["fromuid"] = uuid, ["fromname"] = "Other",
+                ["msgtype"] = 1, ["msgdata"] = msgData.ToJsonString(), ["msgid"] = msgId
+            });
+            Assert.Equal(0, (int)Next(104050)["ret"]);
+        }
+
+        /// The data of the next frame with this code, while the game runs frames.
+        public JsonObject Next(int code)
+        {
+            for (int i = 0; i < 200; i++)
+            {
+                while (frames.TryTake(out JsonObject frame))
+                    if ((int)frame["code"] == code)
+                        return frame["data"].AsObject();
+                Host.Wait(0.05f);
+            }
+            throw new TimeoutException("no frame " + code);
+        }
+
+        private void Publish(string topic, int code, JsonObject data)
+        {
+            JsonArray frame = new JsonArray(new JsonObject { ["code"] = code, ["data"] = data });
+            client.PublishStringAsync(topic, frame.ToJsonString()).GetAwaiter().GetResult();
+        }
+    }
+}
