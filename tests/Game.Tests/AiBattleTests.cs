@@ -4,6 +4,7 @@ using UnityEngine;
 using Xunit;
 
 /// The offline battle against robots, entered from the lobby after log-in.
+[Collection(LoginJobTests.Proxy)]
 public class AiBattleTests
 {
     [Fact]

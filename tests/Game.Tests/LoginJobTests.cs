@@ -11,11 +11,15 @@ using Xunit;
 
 /// The log-in job through Main on the engine stand-in against the game server stand-in. Each run
 /// loads the game (with the engine and NGUI) into a fresh load context, since all of its state is static.
+[Collection(LoginJobTests.Proxy)]
 public class LoginJobTests
 {
     /// The replies of a log-in of player 1001, "Tester".
     internal const string LoginScript = "on 1000\n  send 1000 u64:1001 u8:0 u8:0 str:Tester u8:0\n"
         + "on 1002\n  send 1002 u8:0 str:Tester u32:1 str:Home str:127.0.0.1 str:$tcp\n";
+
+    /// Job tests set the process's HttpClient.DefaultProxy, so they run one at a time.
+    internal const string Proxy = "HttpClient.DefaultProxy";
 
     [Fact]
     public void LoginReachesTheLobbyWithThePlayer()
@@ -67,24 +71,39 @@ public class LoginJobTests
     /// stand-in that answers with `script`.
     internal static void Run(Type suite, string session, string script)
     {
-        string sample = AppContext.BaseDirectory;
-        while (!Directory.Exists(Path.Combine(sample, "stubs/GameServer/sample/http")))
-            sample = Path.GetDirectoryName(sample);
+        Run(suite, session, script, null);
+    }
+
+    /// Starts the game server stand-in with the script and runs tests.session in a fresh load context
+    /// with its args; front, when given, starts what HTTP_PROXY points at (in front of the game
+    /// server's HTTP port) and returns its port.
+    internal static void Run(Type tests, string session, string script, Func<int, int> front, params object[] args)
+    {
+        string sample = SampleDir();
         // not stopped: the game left behind in its load context would see a disconnect and reconnect
         // from a socket thread; the server ends with the test process
         GameServer.Server server = new GameServer.Server(script, Path.Combine(sample, "stubs/GameServer/sample/http"), 0, 0);
         server.Start();
         // what HTTP_PROXY does for a process, for this process's next HttpClient
-        HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:" + server.HttpPort);
-        Assembly tests = new GameContext().LoadFromAssemblyPath(typeof(LoginJobTests).Assembly.Location);
+        HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:" + (front == null ? server.HttpPort : front(server.HttpPort)));
+        Assembly assembly = new GameContext().LoadFromAssemblyPath(tests.Assembly.Location);
         try
         {
-            tests.GetType(suite.FullName).GetMethod(session).Invoke(null, null);
+            assembly.GetType(tests.FullName).GetMethod(session).Invoke(null, args);
         }
         catch (TargetInvocationException e)
         {
             ExceptionDispatchInfo.Capture(e.InnerException).Throw();
         }
+    }
+
+    /// The repository folder (it holds stubs/).
+    internal static string SampleDir()
+    {
+        string sample = AppContext.BaseDirectory;
+        while (!Directory.Exists(Path.Combine(sample, "stubs/GameServer/sample/http")))
+            sample = Path.GetDirectoryName(sample);
+        return sample;
     }
 
     /// Loads the game, the engine and NGUI stand-ins, the example and these tests anew; the rest is shared.
