@@ -342,6 +342,7 @@ namespace UnityEngine
             List<string> lines = new List<string>();
             foreach (GameObject go in AllObjects(false))
             {
+                if (!Drawn(go)) continue;
                 StringBuilder sb = new StringBuilder(PathOf(go));
                 foreach (Component c in go.components)
                 {
@@ -353,6 +354,23 @@ namespace UnityEngine
                 lines.Add(sb.ToString());
             }
             return lines.ToArray();
+        }
+
+        // What the UI camera draws: objects in a panel (NGUI's UIPanel) that no panel above faded out.
+        private static bool Drawn(GameObject go)
+        {
+            return PanelAlpha(go) > 0f;
+        }
+
+        // The alpha of the panels above go multiplied (1 for none), or -1 when go is in no panel.
+        private static float PanelAlpha(GameObject go)
+        {
+            float alpha = -1f;
+            for (Transform t = go.transform; t != null; t = t.parent)
+                foreach (Component c in t.gameObject.components)
+                    if (c.GetType().Name == "UIPanel")
+                        alpha = Math.Abs(alpha) * ((c.GetType().GetProperty("alpha")?.GetValue(c) ?? c.GetType().GetField("alpha")?.GetValue(c)) is float a ? a : 1f);
+            return alpha;
         }
 
         public static GameObject FindPath(string path)
@@ -382,6 +400,7 @@ namespace UnityEngine
                 {
                     GameObject go = FindPath(arg);
                     if (go == null) return "no active object " + arg;
+                    if (PanelAlpha(go) == 0f) return "not shown: " + arg;
                     if (cmd == "click") go.SendMessage("OnClick");
                     else if (cmd == "press" || cmd == "release") go.SendMessage("OnPress", cmd == "press");
                     else

@@ -34,7 +34,7 @@ public class AiBattleTests
         Host.Wait(1.5f);
         from = World.myself.pos;
         Host.Wait(0.5f);
-        Assert.True((World.myself.pos.y - from.y) * sy > 1f, "along y: " + from + " -> " + World.myself.pos);
+        Assert.True((World.myself.pos.y - from.y) * sy > 1f, "along y: " + from + " -> " + World.myself.pos + " face " + World.myself.controller.destAiFace + "/" + World.myself.controller.currAiFace);
 
         // a light put in its way is eaten and adds length
         uint length = World.myself.statLength;

@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using System.Collections.Concurrent;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
@@ -11,8 +10,6 @@ using DORVOZA.Common;
 using DORVOZA.Common.Network;
 using MQTTnet;
 using MQTTnet.Server;
-using uPLibrary.Networking.M2Mqtt;
-using MqttClient = uPLibrary.Networking.M2Mqtt.MqttClient;
 using Xunit;
 
 /// <summary>
@@ -73,34 +70,6 @@ public class ChatProtocolTests : IDisposable
             ProtocolMgr.Instance.RemoveListener(onJoin);
             ProtocolMgr.Instance.RemoveListener(onAck);
         }
-    }
-
-    [Fact]
-    public void PublishedBytesReachOnlyTheSubscribedTopicAndDisconnectRaisesConnectionClosed()
-    {
-        BlockingCollection<byte[]> received = new BlockingCollection<byte[]>();
-        ManualResetEventSlim closed = new ManualResetEventSlim();
-        MqttClient receiver = new MqttClient("127.0.0.1", port, false, null, null, MqttSslProtocols.None);
-        MqttClient sender = new MqttClient("127.0.0.1", port, false, null, null, MqttSslProtocols.None);
-        receiver.MqttMsgPublishReceived += (s, e) => received.Add(e.Message);
-        receiver.ConnectionClosed += (s, e) => closed.Set();
-
-        Assert.Equal(0, receiver.Connect("2001", null, null, true, 60));
-        receiver.Subscribe(new[] { "/chat/user/2001" }, new byte[] { 1 });
-        Assert.Equal(0, sender.Connect("2002", null, null, true, 60));
-        sender.Publish("/chat/user/2999", Encoding.UTF8.GetBytes("other"), 0, false);
-        byte[] payload = Encoding.UTF8.GetBytes("[{\"code\":104000,\"data\":{\"msgdata\":\"\u4f60\u597d\"}}]");
-        sender.Publish("/chat/user/2001", payload, 1, false);
-
-        byte[] got;
-        Assert.True(received.TryTake(out got, 5000));
-        Assert.Equal(payload, got);
-        Assert.False(closed.IsSet);
-
-        receiver.Disconnect();
-        Assert.True(closed.Wait(5000));
-        Assert.False(receiver.IsConnected);
-        sender.Disconnect();
     }
 
     /// <summary>

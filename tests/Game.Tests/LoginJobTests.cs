@@ -9,6 +9,9 @@ using DORVOZA.Common;
 using UnityEngine;
 using Xunit;
 
+// the game's state is static and job tests set the process's HTTP proxy: one test at a time
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 /// The log-in job through Main on the engine stand-in against the game server stand-in. Each run
 /// loads the game (with the engine and NGUI) into a fresh load context, since all of its state is static.
 [Collection(LoginJobTests.Proxy)]

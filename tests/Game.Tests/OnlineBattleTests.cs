@@ -1,0 +1,63 @@
+using DORVOZA.Common;
+using UnityEngine;
+using Xunit;
+
+/// An online battle driven by the game server stand-in: match, enter, own snake, a move, a death, leave.
+[Collection(LoginJobTests.Proxy)]
+public class OnlineBattleTests
+{
+    [Fact]
+    public void BattleFollowsTheServerUntilDeathAndLeavesToTheLobby()
+    {
+        LoginJobTests.Run(typeof(OnlineBattleTests), nameof(Battle), LoginJobTests.LoginScript
+            + "on 1100\n  send 1100 i8:2\n  after 0.5 send 1101 u32:110004 i32:0 i32:0 u8:3 u8:0 u8:0\n"
+            + "  after 1 send 1410 u64:1001 u16:1 str:Tester u32:140003 u32:0 u32:1 u32:0 u32:0 u8:0 u8:0 u8:0 str:Home u32:0"
+            + " u16:0 u16:500 u16:10 u16:10 u32:10 i16:0 i16:0 u8:0 u8:0 i16:1 i16:-300 i16:0\n"
+            + "  after 2 send 1416 u16:1 i16:300 i16:0 u16:0\n"
+            + "  after 3.5 send 1414 u16:1 i16:300 i16:0 u64:2002 str:Rival u32:10 u8:0 u8:0 u8:0 u8:3 u8:0\n"
+            + "on 1104\n  send 1104 i32:1\n");
+    }
+
+    public static void Battle()
+    {
+        LoginJobTests.Boot();
+        Host.Wait(3f);
+        Host.Command("click LoginView(Clone)/Login/btnPvp2");
+        Host.Wait(0.3f);
+        Assert.Contains(Host.Screen(), l => l.EndsWith("Match/LblMatch  [UILabel Matching... 2]"));
+        Host.Wait(1.5f);
+        Assert.True(World.isInBattle && Singleton<MainView>.Instance.isOpened);
+        Assert.Equal(FightMode.Kill, Singleton<FightModel>.Instance.mode);
+        Assert.Equal(1UL, World.myself.sceneId);
+
+        // the own snake moves only toward the server's target
+        Host.Wait(1f);
+        Assert.True(World.myself.pos.x > 1f, "toward (3, 0): " + World.myself.pos);
+
+        Host.Wait(4f);
+        Assert.True(World.myself.isDead && Singleton<EndView>.Instance.isOpened);
+        Assert.Contains(Host.Screen(), l => l.EndsWith("Other/LbSnake  [UILabel Knocked out by Rival (length 10)]"));
+        Host.Command("click EndView(Clone)/BtnBack");
+        Host.Command("click ConfirmView(Clone)/BtnSure");
+        Host.Wait(1f);
+        Assert.True(Singleton<LoginView>.Instance.isOpened);
+        Assert.False(World.isInBattle);
+    }
+
+    [Fact]
+    public void RefusedMatchShowsItsMessageAndStaysInTheLobby()
+    {
+        LoginJobTests.Run(typeof(OnlineBattleTests), nameof(Refused), LoginJobTests.LoginScript + "on 1100\n  send 1100 i8:-4\n");
+    }
+
+    public static void Refused()
+    {
+        LoginJobTests.Boot();
+        Host.Wait(3f);
+        Host.Command("click LoginView(Clone)/Login/btnPvp2");
+        Host.Wait(0.5f);
+        Assert.Contains(Host.Screen(), l => l.EndsWith("Middle/LblMiddleText  [UILabel This mode is not open now]"));
+        Assert.Contains(Host.Screen(), l => l.EndsWith("LoginView(Clone)/Login/btnPvp2"));
+        Assert.False(World.isInBattle);
+    }
+}
