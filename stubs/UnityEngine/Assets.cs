@@ -232,7 +232,7 @@ namespace UnityEngine
             return o;
         }
 
-        // A UI layout file: one line per node, "path/from/root: Comp1, Comp2". Built as an asset (not in the scene).
+        // A UI layout file: one line per node, "path/from/root: Comp1, Comp2" ("inactive": the node starts inactive). Built as an asset (not in the scene).
         internal static GameObject LoadLayout(string file, string fallbackName)
         {
             GameObject root = null;
@@ -260,6 +260,7 @@ namespace UnityEngine
                 {
                     string typeName = comp.Trim();
                     if (typeName.Length == 0) continue;
+                    if (typeName == "inactive") { t.gameObject.SetActive(false); continue; }
                     Type type = Host.FindType(typeName);
                     if (type == null) Debug.LogWarning("layout " + file + ": no component type " + typeName);
                     else if (t.gameObject.GetComponent(type) == null || type != typeof(Transform)) t.gameObject.AddComponent(type);

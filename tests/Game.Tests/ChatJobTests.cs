@@ -33,6 +33,12 @@ public class ChatJobTests
         Run(nameof(NotAMember));
     }
 
+    [Fact]
+    public void AHornFromTheChestCountReachesTheOtherPlayerAndAHornShowsInTheMarquee()
+    {
+        Run(nameof(Horn));
+    }
+
     public static void WorldChat(ChatServer.Server chat)
     {
         LoginJobTests.Boot();
@@ -67,6 +73,24 @@ public class ChatJobTests
         Assert.Contains("1001 chat on 77 refused: not a member", chat.Log);
     }
 
+    public static void Horn(ChatServer.Server chat)
+    {
+        LoginJobTests.Boot();
+        Until(() => chat.Log.Contains("1001 joined world-1"));
+        Peer other = new Peer(chat, "2002");
+        other.Join("world-1", 1115, uint.MaxValue);
+
+        // the count (3) comes from the player script's 1520
+        Say(null, "click " + Input + "HornBtn");
+        Host.Command("type ChatSystem(Clone)/ChatRoot/HornSendPanel/EditZone/Input big news");
+        Host.Command("click ChatSystem(Clone)/ChatRoot/HornSendPanel/EditZone/SendBtn");
+        JsonObject horn = JsonNode.Parse((string)other.Next(104000)["msgdata"]).AsObject();
+        Assert.True((bool)horn["isHorn"] && (string)horn["content"] == "big news");
+
+        other.Say("world-1", 1115, "hear me", true);
+        Until(() => Host.Screen().Any(l => l.EndsWith("GoChatLaba/lblChatText3  [UILabel [00f5bc]Other：[-]hear me]")));
+    }
+
     private static void Run(string session)
     {
         string script = File.ReadAllText(Path.Combine(LoginJobTests.SampleDir(), "stubs/ChatServer/sample/player1.txt"));
@@ -83,13 +107,15 @@ public class ChatJobTests
 
     private const string Input = "ChatSystem(Clone)/ChatRoot/BottomInputPanel/BottomInput/";
 
-    /// Types the line into the open chat panel and sends it.
+    /// Opens the chat panel, clicks first, then types the line and sends it (unless null).
     private static void Say(string text, string first = null)
     {
         Host.Command("click LoginView(Clone)/GoChatMsg");
         Host.Wait(1.5f);
         if (first != null)
             Host.Command(first);
+        if (text == null)
+            return;
         Host.Command("type " + Input + "ChatInput " + text);
         Host.Command("click " + Input + "SendBtn");
     }
@@ -145,14 +171,14 @@ public class ChatJobTests
             return (int)Next(104004)["ret"];
         }
 
-        public void Say(string channel, int type, string text)
+        public void Say(string channel, int type, string text, bool horn = false)
         {
             string msgId = Guid.NewGuid().ToString("N");
             JsonObject msgData = new JsonObject
             {
                 ["time"] = DateTimeOffset.UtcNow.ToUnixTimeSeconds(), ["msgid"] = msgId, ["stime"] = 0, ["status"] = 1, ["dir"] = 1,
                 ["msgtype"] = 1, ["fromname"] = "Other", ["fromid"] = uuid, ["toname"] = channel, ["toid"] = channel,
-                ["content"] = text, ["subtype"] = type, ["isHorn"] = false, ["chattype"] = 3
+                ["content"] = text, ["subtype"] = type, ["isHorn"] = horn, ["chattype"] = 3
             };
             Publish("/chat/channel/" + channel, 104000, new JsonObject
             {
