@@ -21,30 +21,21 @@ using Xunit;
 [Collection(LoginJobTests.Proxy)]
 public class ChatJobTests
 {
-    [Fact]
-    public void LoggedInPlayersChatBothWaysInTheWorldChannel()
+    /// Each session runs from the start: log-in, the lobby, chat log-in and the world channel.
+    [Theory]
+    [InlineData(nameof(WorldChat))]
+    [InlineData(nameof(NotAMember))]
+    [InlineData(nameof(Horn))]
+    [InlineData(nameof(Cooldown))]
+    [InlineData(nameof(Shield))]
+    public void ChatJob(string session)
     {
-        Run(nameof(WorldChat));
-    }
-
-    [Fact]
-    public void AMessageWhereThePlayerIsNoMemberFails()
-    {
-        Run(nameof(NotAMember));
-    }
-
-    [Fact]
-    public void AHornFromTheChestCountReachesTheOtherPlayerAndAHornShowsInTheMarquee()
-    {
-        Run(nameof(Horn));
+        Run(session);
     }
 
     public static void WorldChat(ChatServer.Server chat)
     {
-        LoginJobTests.Boot();
-        Until(() => chat.Log.Contains("1001 joined world-1"));
-        Peer other = new Peer(chat, "2002");
-        Assert.Equal(0, other.Join("world-1", 1115, uint.MaxValue));
+        Peer other = InWorld(chat);
 
         Say("hello [face_02]");
         JsonObject relayed = other.Next(104000);
@@ -75,10 +66,7 @@ public class ChatJobTests
 
     public static void Horn(ChatServer.Server chat)
     {
-        LoginJobTests.Boot();
-        Until(() => chat.Log.Contains("1001 joined world-1"));
-        Peer other = new Peer(chat, "2002");
-        other.Join("world-1", 1115, uint.MaxValue);
+        Peer other = InWorld(chat);
 
         // the count (3) comes from the player script's 1520
         Say(null, "click " + Input + "HornBtn");
@@ -89,6 +77,46 @@ public class ChatJobTests
 
         other.Say("world-1", 1115, "hear me", true);
         Until(() => Host.Screen().Any(l => l.EndsWith("GoChatLaba/lblChatText3  [UILabel [00f5bc]Other：[-]hear me]")));
+    }
+
+    public static void Cooldown(ChatServer.Server chat)
+    {
+        Peer other = InWorld(chat);
+
+        Say("a badword");
+        Assert.DoesNotContain("badword", (string)JsonNode.Parse((string)other.Next(104000)["msgdata"])["content"]);
+        Say("too soon");
+        Assert.Contains(Host.Screen(), l => l.EndsWith("秒后才能发言!]"));
+        Host.Wait(4f);
+        Say("now");
+        Assert.Equal("now", (string)JsonNode.Parse((string)other.Next(104000)["msgdata"])["content"]);
+        Assert.Equal(2, chat.Log.Count(l => l == "1001 chat on world-1 relayed to 1"));
+    }
+
+    public static void Shield(ChatServer.Server chat)
+    {
+        Peer other = InWorld(chat);
+
+        // the world channel only: no family, no location
+        Singleton<ChatManager>.Instance.OpenOrCloseMsg(false);
+        Until(() => chat.Log.Contains("1001 request 104013"));
+        other.Say("world-1", 1115, "muted");
+        Singleton<ChatManager>.Instance.OpenOrCloseMsg(true);
+        Until(() => chat.Log.Count(l => l == "1001 request 104013") == 2);
+        other.Say("world-1", 1115, "back");
+        Until(() => Host.Screen().Any(l => l.EndsWith("[UILabel [00f5bc]Other：[-]back]")));
+        Assert.Contains("2002 chat on world-1 relayed to 0", chat.Log);
+        Assert.DoesNotContain(Host.Screen(), l => l.Contains("muted"));
+    }
+
+    /// Boots to the lobby and waits for the player in the world channel, which the other player joins too.
+    private static Peer InWorld(ChatServer.Server chat)
+    {
+        LoginJobTests.Boot();
+        Until(() => chat.Log.Contains("1001 joined world-1"));
+        Peer other = new Peer(chat, "2002");
+        Assert.Equal(0, other.Join("world-1", 1115, uint.MaxValue));
+        return other;
     }
 
     private static void Run(string session)
