@@ -28,6 +28,7 @@ public class ChatJobTests
     [InlineData(nameof(Horn))]
     [InlineData(nameof(Cooldown))]
     [InlineData(nameof(Shield))]
+    [InlineData(nameof(Follow))]
     public void ChatJob(string session)
     {
         Run(session);
@@ -107,6 +108,22 @@ public class ChatJobTests
         Until(() => Host.Screen().Any(l => l.EndsWith("[UILabel [00f5bc]Other：[-]back]")));
         Assert.Contains("2002 chat on world-1 relayed to 0", chat.Log);
         Assert.DoesNotContain(Host.Screen(), l => l.Contains("muted"));
+    }
+
+    public static void Follow(ChatServer.Server chat)
+    {
+        Peer other = InWorld(chat);
+        Say(null);
+        other.Say("world-1", 1115, "follow me");
+        // the other player's message box, then the follow button on the person card its head opens
+        string card = "ChatSystem(Clone)/ChatRoot/ChatTopView/PersonInfoBox/Bg/AttentionBtn";
+        Until(() => Host.Screen().Any(l => l.EndsWith("/00000000/CSWord/Word  [UILabel follow me]")));
+        Host.Command("click ChatSystem(Clone)/ChatRoot/ChatTopView/MsgScrollView/MsgTable/00000000/HeadBg/sHeadIcon");
+        Host.Command("click " + card);
+        Until(() => Host.Screen().Any(l => l.EndsWith(card + "/Label  [UILabel 已关注]")));
+        Host.Command("click " + card);
+        Until(() => Host.Screen().Any(l => l.EndsWith(card + "/Label  [UILabel +关注]")));
+        Assert.Equal(2, chat.Log.Count(l => l.Contains("/v2/user/operate?")));
     }
 
     /// Boots to the lobby and waits for the player in the world channel, which the other player joins too.
