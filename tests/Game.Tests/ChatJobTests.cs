@@ -21,24 +21,22 @@ using Xunit;
 [Collection(LoginJobTests.Proxy)]
 public class ChatJobTests
 {
-    [Fact]
-    public void LoggedInPlayersChatBothWaysInTheWorldChannel()
+    /// Each session runs from the start: log-in, the lobby, chat log-in and the world channel.
+    [Theory]
+    [InlineData(nameof(WorldChat))]
+    [InlineData(nameof(NotAMember))]
+    [InlineData(nameof(Horn))]
+    [InlineData(nameof(Cooldown))]
+    [InlineData(nameof(Shield))]
+    [InlineData(nameof(Follow))]
+    public void ChatJob(string session)
     {
-        Run(nameof(WorldChat));
-    }
-
-    [Fact]
-    public void AMessageWhereThePlayerIsNoMemberFails()
-    {
-        Run(nameof(NotAMember));
+        Run(session);
     }
 
     public static void WorldChat(ChatServer.Server chat)
     {
-        LoginJobTests.Boot();
-        Until(() => chat.Log.Contains("1001 joined world-1"));
-        Peer other = new Peer(chat, "2002");
-        Assert.Equal(0, other.Join("world-1", 1115, uint.MaxValue));
+        Peer other = InWorld(chat);
 
         Say("hello [face_02]");
         JsonObject relayed = other.Next(104000);
@@ -67,6 +65,77 @@ public class ChatJobTests
         Assert.Contains("1001 chat on 77 refused: not a member", chat.Log);
     }
 
+    public static void Horn(ChatServer.Server chat)
+    {
+        Peer other = InWorld(chat);
+
+        // the count (3) comes from the player script's 1520
+        Say(null, "click " + Input + "HornBtn");
+        Host.Command("type ChatSystem(Clone)/ChatRoot/HornSendPanel/EditZone/Input big news");
+        Host.Command("click ChatSystem(Clone)/ChatRoot/HornSendPanel/EditZone/SendBtn");
+        JsonObject horn = JsonNode.Parse((string)other.Next(104000)["msgdata"]).AsObject();
+        Assert.True((bool)horn["isHorn"] && (string)horn["content"] == "big news");
+
+        other.Say("world-1", 1115, "hear me", true);
+        Until(() => Host.Screen().Any(l => l.EndsWith("GoChatLaba/lblChatText3  [UILabel [00f5bc]Other：[-]hear me]")));
+    }
+
+    public static void Cooldown(ChatServer.Server chat)
+    {
+        Peer other = InWorld(chat);
+
+        Say("a badword");
+        Assert.DoesNotContain("badword", (string)JsonNode.Parse((string)other.Next(104000)["msgdata"])["content"]);
+        Say("too soon");
+        Assert.Contains(Host.Screen(), l => l.EndsWith("秒后才能发言!]"));
+        Host.Wait(4f);
+        Say("now");
+        Assert.Equal("now", (string)JsonNode.Parse((string)other.Next(104000)["msgdata"])["content"]);
+        Assert.Equal(2, chat.Log.Count(l => l == "1001 chat on world-1 relayed to 1"));
+    }
+
+    public static void Shield(ChatServer.Server chat)
+    {
+        Peer other = InWorld(chat);
+
+        // the world channel only: no family, no location
+        Singleton<ChatManager>.Instance.OpenOrCloseMsg(false);
+        Until(() => chat.Log.Contains("1001 request 104013"));
+        other.Say("world-1", 1115, "muted");
+        Singleton<ChatManager>.Instance.OpenOrCloseMsg(true);
+        Until(() => chat.Log.Count(l => l == "1001 request 104013") == 2);
+        other.Say("world-1", 1115, "back");
+        Until(() => Host.Screen().Any(l => l.EndsWith("[UILabel [00f5bc]Other：[-]back]")));
+        Assert.Contains("2002 chat on world-1 relayed to 0", chat.Log);
+        Assert.DoesNotContain(Host.Screen(), l => l.Contains("muted"));
+    }
+
+    public static void Follow(ChatServer.Server chat)
+    {
+        Peer other = InWorld(chat);
+        Say(null);
+        other.Say("world-1", 1115, "follow me");
+        // the other player's message box, then the follow button on the person card its head opens
+        string card = "ChatSystem(Clone)/ChatRoot/ChatTopView/PersonInfoBox/Bg/AttentionBtn";
+        Until(() => Host.Screen().Any(l => l.EndsWith("/00000000/CSWord/Word  [UILabel follow me]")));
+        Host.Command("click ChatSystem(Clone)/ChatRoot/ChatTopView/MsgScrollView/MsgTable/00000000/HeadBg/sHeadIcon");
+        Host.Command("click " + card);
+        Until(() => Host.Screen().Any(l => l.EndsWith(card + "/Label  [UILabel 已关注]")));
+        Host.Command("click " + card);
+        Until(() => Host.Screen().Any(l => l.EndsWith(card + "/Label  [UILabel +关注]")));
+        Assert.Equal(2, chat.Log.Count(l => l.Contains("/v2/user/operate?")));
+    }
+
+    /// Boots to the lobby and waits for the player in the world channel, which the other player joins too.
+    private static Peer InWorld(ChatServer.Server chat)
+    {
+        LoginJobTests.Boot();
+        Until(() => chat.Log.Contains("1001 joined world-1"));
+        Peer other = new Peer(chat, "2002");
+        Assert.Equal(0, other.Join("world-1", 1115, uint.MaxValue));
+        return other;
+    }
+
     private static void Run(string session)
     {
         string script = File.ReadAllText(Path.Combine(LoginJobTests.SampleDir(), "stubs/ChatServer/sample/player1.txt"));
@@ -83,13 +152,15 @@ public class ChatJobTests
 
     private const string Input = "ChatSystem(Clone)/ChatRoot/BottomInputPanel/BottomInput/";
 
-    /// Types the line into the open chat panel and sends it.
+    /// Opens the chat panel, clicks first, then types the line and sends it (unless null).
     private static void Say(string text, string first = null)
     {
         Host.Command("click LoginView(Clone)/GoChatMsg");
         Host.Wait(1.5f);
         if (first != null)
             Host.Command(first);
+        if (text == null)
+            return;
         Host.Command("type " + Input + "ChatInput " + text);
         Host.Command("click " + Input + "SendBtn");
     }
@@ -145,14 +216,14 @@ public class ChatJobTests
             return (int)Next(104004)["ret"];
         }
 
-        public void Say(string channel, int type, string text)
+        public void Say(string channel, int type, string text, bool horn = false)
         {
             string msgId = Guid.NewGuid().ToString("N");
             JsonObject msgData = new JsonObject
             {
                 ["time"] = DateTimeOffset.UtcNow.ToUnixTimeSeconds(), ["msgid"] = msgId, ["stime"] = 0, ["status"] = 1, ["dir"] = 1,
                 ["msgtype"] = 1, ["fromname"] = "Other", ["fromid"] = uuid, ["toname"] = channel, ["toid"] = channel,
-                ["content"] = text, ["subtype"] = type, ["isHorn"] = false, ["chattype"] = 3
+                ["content"] = text, ["subtype"] = type, ["isHorn"] = horn, ["chattype"] = 3
             };
             Publish("/chat/channel/" + channel, 104000, new JsonObject
             {
