@@ -17,6 +17,7 @@ public class AiBattleTests
     {
         LoginJobTests.Boot();
         Host.Wait(3f);
+        UnityEngine.Random.seed = 1; // where the snakes are born and head at first
         Host.Command("click LoginView(Clone)/Login/btnAi");
         Host.Wait(2f);
         Assert.True(World.isInAIBattle && Singleton<MainView>.Instance.isOpened);
@@ -34,7 +35,7 @@ public class AiBattleTests
         Host.Wait(1.5f);
         from = World.myself.pos;
         Host.Wait(0.5f);
-        Assert.True((World.myself.pos.y - from.y) * sy > 1f, "along y: " + from + " -> " + World.myself.pos + " face " + World.myself.controller.destAiFace + "/" + World.myself.controller.currAiFace);
+        Assert.True((World.myself.pos.y - from.y) * sy > 1f, "along y: " + from + " -> " + World.myself.pos);
 
         // a light put in its way is eaten and adds length
         uint length = World.myself.statLength;
