@@ -9,23 +9,60 @@ using Xunit;
 public class LobbyRankProfileAchievementTests
 {
     /// The area board (type 100 = area 20 + 80): two rivals and the player at rank 3.
-    private const string RankReplies = "on 1300\n  send 1300 u16:100 u16:1 u16:15 u32:1 u64:1001 u8:3 str:Tester u8:1 str:Home i32:7 i8:0 i16:0 i8:0 i16:3"
-        + " u64:2002 u8:1 str:Rival u8:1 str:Lakeside i32:120 i8:0 i16:0 i8:0 u64:3003 u8:2 str:Third u8:2 str:Hilltop i32:60 i8:0 i16:0 i8:0"
-        + " u64:1001 u8:3 str:Tester u8:1 str:Home i32:7 i8:0 i16:0 i8:0\n";
-
     [Fact]
-    public void RankViewRequestsTheBoardAndShowsItsRows() => LoginJobTests.Run(typeof(LobbyRankProfileAchievementTests), nameof(Ranks), LoginJobTests.LoginScript + RankReplies);
+    public void RankViewRequestsTheBoardAndShowsItsRows() => Lobby(nameof(Ranks), "on 1300\n  send 1300 u16:100 u16:1 u16:15 u32:1 u64:1001 u8:3 str:Tester u8:1 str:Home i32:7 i8:0 i16:0 i8:0 i16:3"
+        + " u64:2002 u8:1 str:Rival u8:1 str:Lakeside i32:120 i8:0 i16:0 i8:0 u64:3003 u8:2 str:Third u8:2 str:Hilltop i32:60 i8:0 i16:0 i8:0"
+        + " u64:1001 u8:3 str:Tester u8:1 str:Home i32:7 i8:0 i16:0 i8:0\n");
 
     public static void Ranks()
     {
-        LoginJobTests.Boot();
-        Host.Wait(3f);
-        Host.Command("click LoginView(Clone)/btnRank");
-        Host.Wait(1f);
+        OpenFromLobby("btnRank");
         string[] rows = Host.Screen().Where(l => l.Contains("RankList/RankItem(Clone)/")).ToArray();
         Assert.Equal(new[] { "Rival", "Third", "Tester" }, rows.Where(l => l.Contains("/LblName ")).Select(l => l.Split("[UILabel ")[1].TrimEnd(']')));
         Assert.Equal(new[] { "Gold", "Gold", "Silver" }, rows.Where(l => l.Contains("/LblGrade ")).Select(l => l.Split("[UILabel ")[1].TrimEnd(']')));
         Assert.Equal(2, rows.Count(l => l.Contains("/LblLocation  [UILabel Lakeside]") || l.Contains("/LblLocation  [UILabel Hilltop]")));
         Assert.Contains(Host.Screen(), l => l.EndsWith("RankView(Clone)/MyItem/ImgRank  [UISprite NO3]"));
+    }
+
+    /// The player's own profile (push flag 0: the view opens), and the answers to a new name and gender.
+    [Fact]
+    public void ProfileShowsThePlayerAndSendsTheEdits() => Lobby(nameof(Profile), "on 1316\n  send 1316 u64:1001 str: u32:0 str:Tester str:\"Hi there\" u32:42 u32:7 u8:0 u32:30 u8:1 u8:1"
+        + " str:Home u8:3 u8:5 u8:0 u8:0 u64:3600 u64:0 u32:0 u64:0 str: i16:0 u64:0 u32:0 u32:0 u32:0 u32:0 u32:0 u32:0\n"
+        + "on 1306\n  send 1306 u8:0\non 1314\n  send 1314 u8:1 u8:0\n");
+
+    public static void Profile()
+    {
+        const string pc = "PersonCenterView(Clone)/GoPCView/";
+        OpenFromLobby("GoPersonInfo");
+        Assert.Contains(Host.Screen(), l => l.EndsWith(pc + "LblPersonName  [UILabel Tester]"));
+        Assert.Contains(Host.Screen(), l => l.EndsWith(pc + "inputDesc  [UIInput Hi there]"));
+        Assert.Contains(Host.Screen(), l => l.EndsWith(pc + "GoLocation/LblLocation  [UILabel Home]"));
+        Assert.Contains(Host.Screen(), l => l.EndsWith(pc + "GoMyStar/LblMyStar  [UILabel Gemini]"));
+        Assert.Contains(Host.Screen(), l => l.EndsWith(pc + "GoSex/ImgSexIcon  [UISprite icon_boy]"));
+
+        Host.Command("click " + pc + "BtnEditName");
+        Host.Command("type PersonCenterView(Clone)/GoEditName/inputName Newname");
+        Host.Command("click PersonCenterView(Clone)/GoEditName/BtnEditNameDo");
+        Host.Command("click " + pc + "GoSex");
+        Host.Command("click PersonCenterView(Clone)/GoSexSelect/BtnGirl");
+        Host.Wait(1f);
+        Assert.Contains(Host.Screen(), l => l.EndsWith(pc + "LblPersonName  [UILabel Newname]"));
+        Assert.Equal("Newname", Singleton<PersonCenterModule>.Instance.myPcData.name);
+        Assert.Contains(Host.Screen(), l => l.EndsWith(pc + "GoSex/ImgSexIcon  [UISprite icon_girl]"));
+    }
+
+    /// Runs a session against the log-in replies plus the job's own.
+    private static void Lobby(string session, string replies)
+    {
+        LoginJobTests.Run(typeof(LobbyRankProfileAchievementTests), session, LoginJobTests.LoginScript + replies);
+    }
+
+    /// Boots to the lobby and clicks one of its buttons.
+    private static void OpenFromLobby(string button)
+    {
+        LoginJobTests.Boot();
+        Host.Wait(3f);
+        Host.Command("click LoginView(Clone)/" + button);
+        Host.Wait(1f);
     }
 }
