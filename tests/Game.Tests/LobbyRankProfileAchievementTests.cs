@@ -24,11 +24,13 @@ public class LobbyRankProfileAchievementTests
         Assert.Contains(Host.Screen(), l => l.EndsWith("RankView(Clone)/MyItem/ImgRank  [UISprite NO3]"));
     }
 
-    /// The player's own profile (push flag 0: the view opens), and the answers to a new name and gender.
+    /// The player's own profile (push flag 0: the view opens).
+    private const string OwnProfile = "on 1316\n  send 1316 u64:1001 str: u32:0 str:Tester str:\"Hi there\" u32:42 u32:7 u8:0 u32:30 u8:1 u8:1"
+        + " str:Home u8:3 u8:5 u8:0 u8:0 u64:3600 u64:0 u32:0 u64:0 str: i16:0 u64:0 u32:0 u32:0 u32:0 u32:0 u32:0 u32:0\n";
+
+    /// The profile and the answers to a new name and gender.
     [Fact]
-    public void ProfileShowsThePlayerAndSendsTheEdits() => Lobby(nameof(Profile), "on 1316\n  send 1316 u64:1001 str: u32:0 str:Tester str:\"Hi there\" u32:42 u32:7 u8:0 u32:30 u8:1 u8:1"
-        + " str:Home u8:3 u8:5 u8:0 u8:0 u64:3600 u64:0 u32:0 u64:0 str: i16:0 u64:0 u32:0 u32:0 u32:0 u32:0 u32:0 u32:0\n"
-        + "on 1306\n  send 1306 u8:0\non 1314\n  send 1314 u8:1 u8:0\n");
+    public void ProfileShowsThePlayerAndSendsTheEdits() => Lobby(nameof(Profile), OwnProfile + "on 1306\n  send 1306 u8:0\non 1314\n  send 1314 u8:1 u8:0\n");
 
     public static void Profile()
     {
@@ -49,6 +51,30 @@ public class LobbyRankProfileAchievementTests
         Assert.Contains(Host.Screen(), l => l.EndsWith(pc + "LblPersonName  [UILabel Newname]"));
         Assert.Equal("Newname", Singleton<PersonCenterModule>.Instance.myPcData.name);
         Assert.Contains(Host.Screen(), l => l.EndsWith(pc + "GoSex/ImgSexIcon  [UISprite icon_girl]"));
+    }
+
+    /// The list: 1 "First win" earned (3 wins, level 1), 2 "Big eater" not yet; wearing 1 is accepted.
+    [Fact]
+    public void AchievementsShowAndWearingOneIsSentAndShown() => Lobby(nameof(Achievements), OwnProfile
+        + "on 3500\n  send 3500 u64:1001 u16:15 u8:4 u32:0 i16:2 u32:1 u8:1 u32:3 i16:1 u32:$now-86400 u32:2 u8:0 u32:20 i16:0\n"
+        + "on 3501\n  send 3501 u32:1 i8:0\n");
+
+    public static void Achievements()
+    {
+        OpenFromLobby("GoPersonInfo");
+        Host.Command("click PersonCenterView(Clone)/GoPCView/GoAchievement");
+        Host.Wait(1f);
+        const string cell = "AchievementView(Clone)/ACMList/ACMItem(Clone)/";
+        Assert.Contains(Host.Screen(), l => l.EndsWith("AchievementView(Clone)/LblScore  [UILabel Score: 15]"));
+        Assert.Equal(new[] { "First win", "Big eater" }, Host.Screen().Where(l => l.Contains(cell + "LblName ")).Select(l => l.Split("[UILabel ")[1].TrimEnd(']')));
+        Assert.Contains(Host.Screen(), l => l.EndsWith(cell + "LblTime  [UILabel Not earned yet]"));
+        Assert.Single(Host.Screen(), l => l.EndsWith(cell + "BtnWear/Label  [UILabel Wear]"));
+
+        Host.Command("click " + cell + "BtnWear");
+        Host.Wait(1f);
+        Assert.Contains(Host.Screen(), l => l.EndsWith(cell + "BtnWear/Label  [UILabel Worn]"));
+        Assert.Equal(1, Singleton<AchievementModel>.Instance.curAchieve);
+        Assert.Equal(1, Singleton<AchievementModel>.Instance.curAchieveLevel);
     }
 
     /// Runs a session against the log-in replies plus the job's own.
