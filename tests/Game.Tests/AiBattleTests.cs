@@ -19,20 +19,19 @@ public class AiBattleTests
         Host.Wait(3f);
         UnityEngine.Random.seed = 1; // where the snakes are born and head at first
         Host.Command("click LoginView(Clone)/Login/btnAi");
-        Host.Wait(2f);
+        for (int i = 0; i < 100 && !(Singleton<MainView>.Instance.isOpened && World.myself.canStartMove); i++)
+            Host.Wait(0.05f);
         Assert.True(World.isInAIBattle && Singleton<MainView>.Instance.isOpened);
         Assert.False(Singleton<LoadingView>.Instance.isOpened);
         Assert.True(SceneManager.Instance.SnakeIdList.Count > 1);
 
         // the stick turns the snake toward the middle of the map: first along x, then along y
         float sx = World.myself.pos.x > 0 ? -1 : 1, sy = World.myself.pos.y > 0 ? -1 : 1;
-        Host.Command("stick " + (sx > 0 ? 0 : 180));
-        Host.Wait(1.5f);
+        Steer(sx > 0 ? 0 : 180);
         Vector3 from = World.myself.pos;
         Host.Wait(0.5f);
         Assert.True((World.myself.pos.x - from.x) * sx > 1f, "along x: " + from + " -> " + World.myself.pos);
-        Host.Command("stick " + (sy > 0 ? 90 : 270));
-        Host.Wait(1.5f);
+        Steer(sy > 0 ? 90 : 270);
         from = World.myself.pos;
         Host.Wait(0.5f);
         Assert.True((World.myself.pos.y - from.y) * sy > 1f, "along y: " + from + " -> " + World.myself.pos);
@@ -53,5 +52,13 @@ public class AiBattleTests
         Host.Wait(2f);
         Assert.True(Singleton<LoginView>.Instance.isOpened);
         Assert.False(World.isInBattle);
+    }
+
+    /// Holds the stick toward degrees until the snake heads that way (within 10 degrees, at most 3 s).
+    private static void Steer(int degrees)
+    {
+        Host.Command("stick " + degrees);
+        for (int i = 0; i < 60 && Mathf.Abs(Mathf.Repeat(World.myself.controller.currAiFace - degrees + 180, 360) - 180) > 10; i++)
+            Host.Wait(0.05f);
     }
 }
