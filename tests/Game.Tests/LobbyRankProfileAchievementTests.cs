@@ -84,7 +84,7 @@ public class LobbyRankProfileAchievementTests
     }
 
     /// Boots to the lobby and clicks one of its buttons.
-    private static void OpenFromLobby(string button)
+    internal static void OpenFromLobby(string button)
     {
         LoginJobTests.Boot();
         Host.Wait(3f);

@@ -1,0 +1,39 @@
+using System.Linq;
+using DORVOZA.Common;
+using UnityEngine;
+using Xunit;
+
+/// Lobby jobs from the lobby's own buttons against the game server stand-in: the wardrobe (chest),
+/// friends, the family.
+[Collection(LoginJobTests.Proxy)]
+public class LobbyWardrobeFriendFamilyTests
+{
+    /// 50 balloons, 20 candies, 5 leaves, skin 140001 owned, lights 1 and 2, no shines or wings;
+    /// no sales limits; using 140001 is accepted.
+    [Fact]
+    public void WardrobeShowsTheOwnedSkinsAndUsingOneIsSentAndShown() => Lobby(nameof(Wardrobe),
+        "on 1500\n  send 1500 u32:50 u32:20 u32:5 i16:1 u32:140001 i16:2 u8:1 u8:2 i16:0 u8:1 u32:0 i16:0 u32:0\n"
+        + "on 1504\n  send 1504 i16:0\non 1505\n  send 1505 u32:140001 u8:1\n");
+
+    public static void Wardrobe()
+    {
+        const string cell = "ChestView(Clone)/ChestDetail/GoChestList/ChestList/ChestListRoot/SnakeItem(Clone)/";
+        OpenFromLobby("btnChest");
+        Assert.Contains(Host.Screen(), l => l.EndsWith("ChestView(Clone)/GoTopView/BallNum  [UILabel 50]"));
+        Assert.Contains(Host.Screen(), l => l.EndsWith(cell + "LblName  [UILabel Blue snake]"));
+        Assert.Single(Host.Screen(), l => l.EndsWith(cell + "BtnUse"));
+
+        Host.Command("click " + cell + "BtnUse");
+        Host.Wait(1f);
+        Assert.Equal(140001, Singleton<LoginModel>.Instance.snakeModel);
+        // the name label of each cell, then its status when in use: only the Blue snake is in use now
+        string[] shown = Host.Screen().Where(l => l.Contains(cell + "LblName ") || l.EndsWith(cell + "GoStatus/LblUseStatus  [UILabel In use]")).ToArray();
+        Assert.Single(shown, l => l.EndsWith("[UILabel In use]"));
+        Assert.EndsWith("[UILabel Blue snake]", shown[System.Array.FindIndex(shown, l => l.EndsWith("[UILabel In use]")) - 1]);
+    }
+
+    /// Runs a session against the log-in replies plus the job's own.
+    private static void Lobby(string session, string replies) => LoginJobTests.Run(typeof(LobbyWardrobeFriendFamilyTests), session, LoginJobTests.LoginScript + replies);
+
+    private static void OpenFromLobby(string button) => LobbyRankProfileAchievementTests.OpenFromLobby(button);
+}
