@@ -32,6 +32,35 @@ public class LobbyWardrobeFriendFamilyTests
         Assert.EndsWith("[UILabel Blue snake]", shown[System.Array.FindIndex(shown, l => l.EndsWith("[UILabel In use]")) - 1]);
     }
 
+    /// Rival (2002), the one player followed.
+    private const string Rival = "u64:2002 str:Rival u8:1 u8:1 u32:120 str:Lakeside str: u8:1 u8:0 u8:0";
+
+    /// The counts (1600), the follow list (1614), then unfollowing (1608) and following again (1603).
+    [Fact]
+    public void FriendsShowTheFollowsAndUnfollowAndFollowAreSentAndShown() => Lobby(nameof(Friends),
+        "on 1600\n  send 1600 u64:1001 u32:1 u32:0 u32:0\non 1614\n  send 1614 u64:1001 u32:0 u32:1 u8:1 u32:1 i16:1 " + Rival + "\n"
+        + "on 1608\n  send 1608 u8:0\non 1603\n  send 1603 u8:0 " + Rival + "\n");
+
+    public static void Friends()
+    {
+        const string item = "FriendView(Clone)/FriendList/FriendItem(Clone)/";
+        OpenFromLobby("btnFriend");
+        Assert.Contains(Host.Screen(), l => l.EndsWith(item + "LbName  [UILabel Rival]"));
+        Assert.Contains(Host.Screen(), l => l.EndsWith(item + "LbLocation  [UILabel Lakeside]"));
+        Assert.Contains(Host.Screen(), l => l.EndsWith("FriendView(Clone)/BtnFollow/LbFollow  [UILabel Following 1]"));
+        Assert.Contains(Host.Screen(), l => l.EndsWith(item + "BtnRight/BtnAddFollow/background  [UISprite button-yiguanzhu]"));
+
+        Host.Command("click " + item + "BtnRight/BtnAddFollow");
+        Host.Wait(1f);
+        Assert.Equal(0, Singleton<FriendModel>.Instance.GetFollowCount());
+        Assert.Contains(Host.Screen(), l => l.EndsWith(item + "BtnRight/BtnAddFollow/background  [UISprite button-guanzhu]"));
+
+        Host.Command("click " + item + "BtnRight/BtnAddFollow");
+        Host.Wait(1f);
+        Assert.Equal(1, Singleton<FriendModel>.Instance.GetFollowCount());
+        Assert.Contains(Host.Screen(), l => l.EndsWith(item + "BtnRight/BtnAddFollow/background  [UISprite button-yiguanzhu]"));
+    }
+
     /// Runs a session against the log-in replies plus the job's own.
     private static void Lobby(string session, string replies) => LoginJobTests.Run(typeof(LobbyWardrobeFriendFamilyTests), session, LoginJobTests.LoginScript + replies);
 
