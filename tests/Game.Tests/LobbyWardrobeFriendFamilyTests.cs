@@ -61,6 +61,24 @@ public class LobbyWardrobeFriendFamilyTests
         Assert.Contains(Host.Screen(), l => l.EndsWith(item + "BtnRight/BtnAddFollow/background  [UISprite button-yiguanzhu]"));
     }
 
+    /// No family yet: the nearby families (1927) show "Snakepit" (fid 501, level 1, 12 members,
+    /// 800 m away, head Rival); applying to join it (1901) is accepted.
+    [Fact]
+    public void FamilyNearbyShowsAFamilyAndJoiningIsSentAndAnswered() => Lobby(nameof(Family),
+        "on 1927\n  send 1927 i16:1 u64:501 u8:1 str:Snakepit u16:12 u8:1 u32:800 u64:2002 u8:1 str:Rival\non 1901\n  send 1901 u8:0\n");
+
+    public static void Family()
+    {
+        const string item = "FamilyNearView(Clone)/GoNear/NearList/NearRoot/NearItem(Clone)/";
+        OpenFromLobby("btnFamily");
+        foreach (string shown in new[] { "LblName  [UILabel Snakepit]", "LblMember  [UILabel 12/30]", "GoPatriarch/LblPName  [UILabel Rival]" })
+            Assert.Contains(Host.Screen(), l => l.EndsWith(item + shown));
+
+        Host.Command("click " + item + "BtnJoin");
+        Host.Wait(0.5f);
+        Assert.Contains(Host.Screen(), l => l.EndsWith("[UILabel Application sent]"));
+    }
+
     /// Runs a session against the log-in replies plus the job's own.
     private static void Lobby(string session, string replies) => LoginJobTests.Run(typeof(LobbyWardrobeFriendFamilyTests), session, LoginJobTests.LoginScript + replies);
 
