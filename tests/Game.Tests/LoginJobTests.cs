@@ -67,6 +67,9 @@ public class LoginJobTests
     internal static void Boot()
     {
         Host.Init(Path.Combine(AppContext.BaseDirectory, "Resources"), Path.Combine(Path.GetTempPath(), "loginjob-" + Guid.NewGuid().ToString("N")));
+        // a player who has logged in as Tester before: the lobby's name, which is the account on
+        // the desktop, is the role's, so the game does not log in again under a new account
+        PlayerPrefs.SetString(Application.dataPath + ":UserName", "Tester");
         Program.BootScene();
     }
 
