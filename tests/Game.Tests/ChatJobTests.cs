@@ -29,6 +29,7 @@ public class ChatJobTests
     [InlineData(nameof(Cooldown))]
     [InlineData(nameof(Shield))]
     [InlineData(nameof(Follow))]
+    [InlineData(nameof(Card))]
     public void ChatJob(string session)
     {
         Run(session);
@@ -124,6 +125,20 @@ public class ChatJobTests
         Host.Command("click " + card);
         Until(() => Host.Screen().Any(l => l.EndsWith(card + "/Label  [UILabel +关注]")));
         Assert.Equal(2, chat.Log.Count(l => l.Contains("/v2/user/operate?")));
+    }
+
+    public static void Card(ChatServer.Server chat)
+    {
+        Peer other = InWorld(chat);
+
+        // the lobby's beauty button, the view's 3400 (signed up, 12 flowers received), the share
+        Host.Command("click LoginView(Clone)/btnBeauty");
+        Until(() => Host.Screen().Any(l => l.EndsWith("BeautyView(Clone)/btnChatShare")));
+        Host.Command("click BeautyView(Clone)/btnChatShare");
+        Host.Command("click ConfirmView(Clone)/BtnSure");
+        JsonNode card = JsonNode.Parse((string)other.Next(104000)["msgdata"])["attach"];
+        Assert.True((string)card["id"] == "1001" && (string)card["signature"] == "12");
+        Until(() => Host.Screen().Any(l => l.EndsWith("/00000000/Card/Id  [UILabel ID:1001]")));
     }
 
     /// Boots to the lobby and waits for the player in the world channel, which the other player joins too.
