@@ -33,6 +33,35 @@ public class LobbyMailSignSettingsTests
         Assert.DoesNotContain(Host.Screen(), l => l.EndsWith("[UILabel Reward]"));
     }
 
+    /// The 10th of May, days 1 to 8 signed (box 1 open); signing today answers with the month again.
+    private const string SignReplies = "on 2000\n  send 2000 str:2024.5.10 u32:8 i16:8 u8:1 u8:2 u8:3 u8:4 u8:5 u8:6 u8:7 u8:8 i16:0\n"
+        + "on 2001\n  send 2001 u8:1 u8:10 u8:0 i16:1 u8:1 u32:5\n"
+        + "  send 2000 str:2024.5.10 u32:9 i16:9 u8:1 u8:2 u8:3 u8:4 u8:5 u8:6 u8:7 u8:8 u8:10 i16:0\n"
+        + "on 2002\n  send 2002 u8:1 u8:0 i16:1 u8:1 u32:20\n";
+
+    [Fact]
+    public void SigningTodayMarksTheDayAndTheOpenBoxIsTaken()
+    {
+        LoginJobTests.Run(typeof(LobbyMailSignSettingsTests), nameof(Sign), LoginJobTests.LoginScript + SignReplies);
+    }
+
+    public static void Sign()
+    {
+        OpenFromLobby("goLeftTweenBtns/btnMonthSign");
+        MonthSignModel model = Singleton<MonthSignModel>.Instance;
+        Assert.Equal(DaySignStatus.CanSign, model.GetDaySignStatus(10));
+        Assert.Contains(Host.Screen(), l => l.EndsWith("GoMonthSign/LblMonthCount  [UILabel Month 5: 8 days signed]"));
+        Host.Command("click MonthSignView(Clone)/GoMonthSign/BtnSignIn");
+        Host.Wait(0.5f);
+        Assert.Equal(DaySignStatus.Signed, model.GetDaySignStatus(10));
+        Assert.Contains(Host.Screen(), l => l.EndsWith("GoReward0/RewardText0  [UILabel x5]"));
+        Assert.Contains(Host.Screen(), l => l.EndsWith("GoMonthSign/BtnSignIn/background  [UISprite panel-tongyongdi]"));
+        Host.Command("click MonthSignView(Clone)/GoMonthSign/GoRewardItem0");
+        Host.Command("click MonthSignView(Clone)/GoRewardTip/BtnKnow");
+        Host.Wait(0.5f);
+        Assert.Contains(Host.Screen(), l => l.EndsWith("Middle/LblMiddleText  [UILabel Reward claimed]"));
+    }
+
     /// Logs in and clicks the lobby button at `path` under LoginView.
     private static void OpenFromLobby(string path)
     {
