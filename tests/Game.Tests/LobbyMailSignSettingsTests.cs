@@ -21,14 +21,12 @@ public class LobbyMailSignSettingsTests
     public static void Mail()
     {
         OpenFromLobby("goLeftTweenBtns/btnMail");
-        Assert.Contains(Host.Screen(), l => l.EndsWith("MailItem(Clone)/MailTitle  [UILabel Reward]"));
-        Assert.Contains(Host.Screen(), l => l.EndsWith("MailItem(Clone)/MailTitle  [UILabel Notice]"));
-        Host.Command("click MailView(Clone)/MailList/MailItem(Clone)");
-        Host.Wait(0.5f);
-        Assert.Contains(Host.Screen(), l => l.EndsWith("ContentPanel/MailContent  [UILabel Thanks]"));
-        Assert.Contains(Host.Screen(), l => l.EndsWith("RewardItem(Clone)/RewardNum  [UILabel x100]"));
-        Host.Command("click MailView(Clone)/GoContent/BtnRead");
-        Host.Wait(0.5f);
+        Shows("MailItem(Clone)/MailTitle  [UILabel Reward]");
+        Shows("MailItem(Clone)/MailTitle  [UILabel Notice]");
+        Click("MailView(Clone)/MailList/MailItem(Clone)");
+        Shows("ContentPanel/MailContent  [UILabel Thanks]");
+        Shows("RewardItem(Clone)/RewardNum  [UILabel x100]");
+        Click("MailView(Clone)/GoContent/BtnRead");
         Assert.Equal(new ulong[] { 12 }, Singleton<MailModel>.Instance.mails.Select(m => m.mailID));
         Assert.DoesNotContain(Host.Screen(), l => l.EndsWith("[UILabel Reward]"));
     }
@@ -50,24 +48,55 @@ public class LobbyMailSignSettingsTests
         OpenFromLobby("goLeftTweenBtns/btnMonthSign");
         MonthSignModel model = Singleton<MonthSignModel>.Instance;
         Assert.Equal(DaySignStatus.CanSign, model.GetDaySignStatus(10));
-        Assert.Contains(Host.Screen(), l => l.EndsWith("GoMonthSign/LblMonthCount  [UILabel Month 5: 8 days signed]"));
-        Host.Command("click MonthSignView(Clone)/GoMonthSign/BtnSignIn");
-        Host.Wait(0.5f);
+        Shows("GoMonthSign/LblMonthCount  [UILabel Month 5: 8 days signed]");
+        Click("MonthSignView(Clone)/GoMonthSign/BtnSignIn");
         Assert.Equal(DaySignStatus.Signed, model.GetDaySignStatus(10));
-        Assert.Contains(Host.Screen(), l => l.EndsWith("GoReward0/RewardText0  [UILabel x5]"));
-        Assert.Contains(Host.Screen(), l => l.EndsWith("GoMonthSign/BtnSignIn/background  [UISprite panel-tongyongdi]"));
-        Host.Command("click MonthSignView(Clone)/GoMonthSign/GoRewardItem0");
-        Host.Command("click MonthSignView(Clone)/GoRewardTip/BtnKnow");
-        Host.Wait(0.5f);
-        Assert.Contains(Host.Screen(), l => l.EndsWith("Middle/LblMiddleText  [UILabel Reward claimed]"));
+        Shows("GoReward0/RewardText0  [UILabel x5]");
+        Shows("GoMonthSign/BtnSignIn/background  [UISprite panel-tongyongdi]");
+        Click("MonthSignView(Clone)/GoMonthSign/GoRewardItem0");
+        Click("MonthSignView(Clone)/GoRewardTip/BtnKnow");
+        Shows("Middle/LblMiddleText  [UILabel Reward claimed]");
     }
 
-    /// Logs in and clicks the lobby button at `path` under LoginView.
+    [Fact]
+    public void SettingsSwitchAndThemeAreSaved()
+    {
+        LoginJobTests.Run(typeof(LobbyMailSignSettingsTests), nameof(Settings), LoginJobTests.LoginScript);
+    }
+
+    public static void Settings()
+    {
+        OpenFromLobby("btnSetting");
+        Shows("SettingView(Clone)/LblMyId  [UILabel My ID: 1001]");
+        Click("SettingView(Clone)/ScrollView/BtnMusicOn");
+        Click("SettingView(Clone)/Theme/BtnYouth");
+        Shows("SettingView(Clone)/ScrollView/BtnMusicOff");
+        Shows("Theme/BtnYouth/imgYouthSelect  [UISprite ]");
+        Click("SettingView(Clone)/BtnSure");
+        Assert.False(Singleton<SettingView>.Instance.isOpened);
+        Assert.Equal("False", PlayerPrefs.GetString(Application.dataPath + ":Music"));
+        Assert.Equal(((int)ThemeType.Youth).ToString(), PlayerPrefs.GetString(Application.dataPath + ":Theme"));
+    }
+
+    /// Logs in, waits for the lobby and clicks its button at `path` under LoginView.
     private static void OpenFromLobby(string path)
     {
         LoginJobTests.Boot();
-        Host.Wait(3f);
-        Host.Command("click LoginView(Clone)/" + path);
-        Host.Wait(0.5f);
+        for (int i = 0; i < 20 && !Singleton<LoginView>.Instance.isOpened; i++)
+            Host.Wait(0.5f);
+        Host.Wait(1f);
+        Click("LoginView(Clone)/" + path);
+    }
+
+    /// A click, then a second for the server's answer.
+    private static void Click(string path)
+    {
+        Host.Command("click " + path);
+        Host.Wait(1f);
+    }
+
+    private static void Shows(string lineEnd)
+    {
+        Assert.Contains(Host.Screen(), l => l.EndsWith(lineEnd));
     }
 }
