@@ -13,10 +13,7 @@ public class LobbyMailSignSettingsTests
         + "on 2102\n  send 2102 u64:1001 u64:11 u8:0\n";
 
     [Fact]
-    public void MailListShowsTheMailAndClaimingRemovesIt()
-    {
-        LoginJobTests.Run(typeof(LobbyMailSignSettingsTests), nameof(Mail), LoginJobTests.LoginScript + MailReplies);
-    }
+    public void MailListShowsTheMailAndClaimingRemovesIt() => Run(nameof(Mail), MailReplies);
 
     public static void Mail()
     {
@@ -38,10 +35,7 @@ public class LobbyMailSignSettingsTests
         + "on 2002\n  send 2002 u8:1 u8:0 i16:1 u8:1 u32:20\n";
 
     [Fact]
-    public void SigningTodayMarksTheDayAndTheOpenBoxIsTaken()
-    {
-        LoginJobTests.Run(typeof(LobbyMailSignSettingsTests), nameof(Sign), LoginJobTests.LoginScript + SignReplies);
-    }
+    public void SigningTodayMarksTheDayAndTheOpenBoxIsTaken() => Run(nameof(Sign), SignReplies);
 
     public static void Sign()
     {
@@ -58,11 +52,28 @@ public class LobbyMailSignSettingsTests
         Shows("Middle/LblMiddleText  [UILabel Reward claimed]");
     }
 
+    /// The server clock in the event week (2020-01-01 12:00), day 1 open; the claim, then day 1 claimed.
+    private const string SevenDayReplies = "on 1004\n  send 1004 u64:1577880000000\n"
+        + "on 2003\n  send 2003 u8:0 u8:0 u8:2 u8:1\n"
+        + "on 2004\n  send 2004 u8:1 i8:0\n  after 0.5 send 2003 u8:1 u8:1 u8:2 u8:1\n";
+
     [Fact]
-    public void SettingsSwitchAndThemeAreSaved()
+    public void SevenDayRewardIsClaimedForToday() => Run(nameof(SevenDay), SevenDayReplies);
+
+    public static void SevenDay()
     {
-        LoginJobTests.Run(typeof(LobbyMailSignSettingsTests), nameof(Settings), LoginJobTests.LoginScript);
+        OpenFromLobby("btnSevenDay");
+        Shows("DayItem(Clone)/LblReward  [UILabel Balloonsx10]");
+        Shows("DayItem(Clone)/BtnGet/Label  [UILabel Claim]");
+        Click("DayLoginView(Clone)/DayList/DayListRoot/DayItem(Clone)/BtnGet");
+        Shows("Middle/LblMiddleText  [UILabel Reward claimed]");
+        Assert.Equal(DayLoginStatus.Signed, Singleton<MonthSignModel>.Instance.curDayStatus);
+        Assert.DoesNotContain(Host.Screen(), l => l.EndsWith("DayItem(Clone)/BtnGet/Label  [UILabel Claim]"));
+        Assert.DoesNotContain(Host.Screen(), l => l.EndsWith("btnSevenDay/sevenDayMark"));
     }
+
+    [Fact]
+    public void SettingsSwitchAndThemeAreSaved() => Run(nameof(Settings), "");
 
     public static void Settings()
     {
@@ -78,20 +89,26 @@ public class LobbyMailSignSettingsTests
         Assert.Equal(((int)ThemeType.Youth).ToString(), PlayerPrefs.GetString(Application.dataPath + ":Theme"));
     }
 
-    /// Logs in, waits for the lobby and clicks its button at `path` under LoginView.
+    /// The session in a fresh game against the log-in replies and these.
+    private static void Run(string session, string replies)
+    {
+        LoginJobTests.Run(typeof(LobbyMailSignSettingsTests), session, LoginJobTests.LoginScript + replies);
+    }
+
+    /// Logs in, waits for the log-in's end, a heartbeat and the link and clicks its button at `path` under LoginView.
     private static void OpenFromLobby(string path)
     {
         LoginJobTests.Boot();
-        for (int i = 0; i < 20 && !Singleton<LoginView>.Instance.isOpened; i++)
+        Host.Wait(3f);
+        for (int i = 0; i < 20 && !(Singleton<LoginModel>.Instance.loginSuc && World.serverTick > 0 && World.socket.IsConnected()); i++)
             Host.Wait(0.5f);
-        Host.Wait(1f);
         Click("LoginView(Clone)/" + path);
     }
 
     /// A click, then a second for the server's answer.
     private static void Click(string path)
     {
-        Host.Command("click " + path);
+        Assert.Equal("click " + path, Host.Command("click " + path));
         Host.Wait(1f);
     }
 
