@@ -15,8 +15,7 @@ public class AiBattleTests
 
     public static void Battle()
     {
-        LoginJobTests.Boot();
-        Host.Wait(3f);
+        LoginJobTests.BootToLobby();
         UnityEngine.Random.seed = 1; // where the snakes are born and head at first
         Host.Command("click LoginView(Clone)/Login/btnAi");
         for (int i = 0; i < 100 && !(Singleton<MainView>.Instance.isOpened && World.myself.canStartMove); i++)

@@ -43,25 +43,25 @@ public class ChatJobTests
         JsonObject relayed = other.Next(104000);
         Assert.Equal("1001", (string)relayed["fromuid"]);
         Assert.Equal("hello [face_02]", (string)JsonNode.Parse((string)relayed["msgdata"])["content"]);
-        Until(() => Sent().state == CSMessageState.Success);
+        LoginJobTests.Until(() => Sent().state == CSMessageState.Success);
 
         other.Say("world-1", 1115, "hi there");
-        Until(() => Host.Screen().Any(l => l.EndsWith("[UILabel [00f5bc]Other：[-]hi there]")));
+        LoginJobTests.Until(() => Host.Screen().Any(l => l.EndsWith("[UILabel [00f5bc]Other：[-]hi there]")));
     }
 
     public static void NotAMember(ChatServer.Server chat)
     {
         LoginJobTests.Boot();
-        Until(() => chat.Log.Contains("1001 joined world-1"));
+        LoginJobTests.Until(() => chat.Log.Contains("1001 joined world-1"));
         // the family channel holds one member: the player's join is refused
         Peer other = new Peer(chat, "2002");
         Assert.Equal(0, other.Join("77", 1116, 1));
         Singleton<ChatManager>.Instance.ChangeFamily(77, "Clan");
-        Until(() => chat.Log.Contains("1001 refused (full) 77"));
+        LoginJobTests.Until(() => chat.Log.Contains("1001 refused (full) 77"));
 
         Say("", "click ChatSystem(Clone)/ChatRoot/ChatTopView/GangBtn");
         Say("anyone?");
-        Until(() => Sent().state == CSMessageState.Fail);
+        LoginJobTests.Until(() => Sent().state == CSMessageState.Fail);
         Assert.Contains(Host.Screen(), l => l.EndsWith("TipBg/TipText  [UILabel 您不在频道中]"));
         Assert.Contains("1001 chat on 77 refused: not a member", chat.Log);
     }
@@ -78,7 +78,7 @@ public class ChatJobTests
         Assert.True((bool)horn["isHorn"] && (string)horn["content"] == "big news");
 
         other.Say("world-1", 1115, "hear me", true);
-        Until(() => Host.Screen().Any(l => l.EndsWith("GoChatLaba/lblChatText3  [UILabel [00f5bc]Other：[-]hear me]")));
+        LoginJobTests.Until(() => Host.Screen().Any(l => l.EndsWith("GoChatLaba/lblChatText3  [UILabel [00f5bc]Other：[-]hear me]")));
     }
 
     public static void Cooldown(ChatServer.Server chat)
@@ -101,12 +101,12 @@ public class ChatJobTests
 
         // the world channel only: no family, no location
         Singleton<ChatManager>.Instance.OpenOrCloseMsg(false);
-        Until(() => chat.Log.Contains("1001 request 104013"));
+        LoginJobTests.Until(() => chat.Log.Contains("1001 request 104013"));
         other.Say("world-1", 1115, "muted");
         Singleton<ChatManager>.Instance.OpenOrCloseMsg(true);
-        Until(() => chat.Log.Count(l => l == "1001 request 104013") == 2);
+        LoginJobTests.Until(() => chat.Log.Count(l => l == "1001 request 104013") == 2);
         other.Say("world-1", 1115, "back");
-        Until(() => Host.Screen().Any(l => l.EndsWith("[UILabel [00f5bc]Other：[-]back]")));
+        LoginJobTests.Until(() => Host.Screen().Any(l => l.EndsWith("[UILabel [00f5bc]Other：[-]back]")));
         Assert.Contains("2002 chat on world-1 relayed to 0", chat.Log);
         Assert.DoesNotContain(Host.Screen(), l => l.Contains("muted"));
     }
@@ -118,12 +118,12 @@ public class ChatJobTests
         other.Say("world-1", 1115, "follow me");
         // the other player's message box, then the follow button on the person card its head opens
         string card = "ChatSystem(Clone)/ChatRoot/ChatTopView/PersonInfoBox/Bg/AttentionBtn";
-        Until(() => Host.Screen().Any(l => l.EndsWith("/00000000/CSWord/Word  [UILabel follow me]")));
+        LoginJobTests.Until(() => Host.Screen().Any(l => l.EndsWith("/00000000/CSWord/Word  [UILabel follow me]")));
         Host.Command("click ChatSystem(Clone)/ChatRoot/ChatTopView/MsgScrollView/MsgTable/00000000/HeadBg/sHeadIcon");
         Host.Command("click " + card);
-        Until(() => Host.Screen().Any(l => l.EndsWith(card + "/Label  [UILabel 已关注]")));
+        LoginJobTests.Until(() => Host.Screen().Any(l => l.EndsWith(card + "/Label  [UILabel 已关注]")));
         Host.Command("click " + card);
-        Until(() => Host.Screen().Any(l => l.EndsWith(card + "/Label  [UILabel +关注]")));
+        LoginJobTests.Until(() => Host.Screen().Any(l => l.EndsWith(card + "/Label  [UILabel +关注]")));
         Assert.Equal(2, chat.Log.Count(l => l.Contains("/v2/user/operate?")));
     }
 
@@ -133,19 +133,19 @@ public class ChatJobTests
 
         // the lobby's beauty button, the view's 3400 (signed up, 12 flowers received), the share
         Host.Command("click LoginView(Clone)/btnBeauty");
-        Until(() => Host.Screen().Any(l => l.EndsWith("BeautyView(Clone)/btnChatShare")));
+        LoginJobTests.Until(() => Host.Screen().Any(l => l.EndsWith("BeautyView(Clone)/btnChatShare")));
         Host.Command("click BeautyView(Clone)/btnChatShare");
         Host.Command("click ConfirmView(Clone)/BtnSure");
         JsonNode card = JsonNode.Parse((string)other.Next(104000)["msgdata"])["attach"];
         Assert.True((string)card["id"] == "1001" && (string)card["signature"] == "12");
-        Until(() => Host.Screen().Any(l => l.EndsWith("/00000000/Card/Id  [UILabel ID:1001]")));
+        LoginJobTests.Until(() => Host.Screen().Any(l => l.EndsWith("/00000000/Card/Id  [UILabel ID:1001]")));
     }
 
     /// Boots to the lobby and waits for the player in the world channel, which the other player joins too.
     private static Peer InWorld(ChatServer.Server chat)
     {
         LoginJobTests.Boot();
-        Until(() => chat.Log.Contains("1001 joined world-1"));
+        LoginJobTests.Until(() => chat.Log.Contains("1001 joined world-1"));
         Peer other = new Peer(chat, "2002");
         Assert.Equal(0, other.Join("world-1", 1115, uint.MaxValue));
         return other;
@@ -184,14 +184,6 @@ public class ChatJobTests
     private static CSMessage Sent()
     {
         return CSSingleton<CSMessageController>.Instance.PullMessage(CSChatManager.Instance.CurrentChannel).Last.Value;
-    }
-
-    /// Runs frames until the condition holds (at most 10 s).
-    private static void Until(Func<bool> condition)
-    {
-        for (int i = 0; i < 200 && !condition(); i++)
-            Host.Wait(0.05f);
-        Assert.True(condition());
     }
 
     /// A chat user without the game: getips over HTTP, then the chat protocol over a plain MQTT client.

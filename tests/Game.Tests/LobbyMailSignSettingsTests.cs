@@ -95,13 +95,10 @@ public class LobbyMailSignSettingsTests
         LoginJobTests.Run(typeof(LobbyMailSignSettingsTests), session, LoginJobTests.LoginScript + replies);
     }
 
-    /// Logs in, waits for the log-in's end, a heartbeat and the link and clicks its button at `path` under LoginView.
+    /// Logs in and clicks its button at `path` under LoginView.
     private static void OpenFromLobby(string path)
     {
-        LoginJobTests.Boot();
-        Host.Wait(3f);
-        for (int i = 0; i < 20 && !(Singleton<LoginModel>.Instance.loginSuc && World.serverTick > 0 && World.socket.IsConnected()); i++)
-            Host.Wait(0.5f);
+        LoginJobTests.BootToLobby();
         Click("LoginView(Clone)/" + path);
     }
 

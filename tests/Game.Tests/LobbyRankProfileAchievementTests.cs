@@ -86,8 +86,7 @@ public class LobbyRankProfileAchievementTests
     /// Boots to the lobby and clicks one of its buttons.
     internal static void OpenFromLobby(string button)
     {
-        LoginJobTests.Boot();
-        Host.Wait(3f);
+        LoginJobTests.BootToLobby();
         Host.Command("click LoginView(Clone)/" + button);
         Host.Wait(1f);
     }

@@ -73,6 +73,22 @@ public class LoginJobTests
         Program.BootScene();
     }
 
+    /// The example's start up to the lobby: the game line's log-in answered, the link up, a heartbeat back.
+    internal static void BootToLobby()
+    {
+        Boot();
+        Until(() => Singleton<LoginView>.Instance.isOpened && !string.IsNullOrEmpty(Singleton<LoginModel>.Instance.fightName)
+            && World.socket.IsConnected() && World.serverTick > 0);
+    }
+
+    /// Runs frames until the condition holds (at most 10 s).
+    internal static void Until(Func<bool> condition)
+    {
+        for (int i = 0; i < 200 && !condition(); i++)
+            Host.Wait(0.05f);
+        Assert.True(condition());
+    }
+
     /// Runs the static method `session` of `suite` in a fresh load context against a game server
     /// stand-in that answers with `script`.
     internal static void Run(Type suite, string session, string script)

@@ -1,3 +1,4 @@
+using System.Linq;
 using DORVOZA.Common;
 using UnityEngine;
 using Xunit;
@@ -20,27 +21,21 @@ public class OnlineBattleTests
 
     public static void Battle()
     {
-        LoginJobTests.Boot();
-        Host.Wait(3f);
+        LoginJobTests.BootToLobby();
         Host.Command("click LoginView(Clone)/Login/btnPvp2");
-        Host.Wait(0.3f);
-        Assert.Contains(Host.Screen(), l => l.EndsWith("Match/LblMatch  [UILabel Matching... 2]"));
-        Host.Wait(1.5f);
-        Assert.True(World.isInBattle && Singleton<MainView>.Instance.isOpened);
+        LoginJobTests.Until(() => Host.Screen().Any(l => l.EndsWith("Match/LblMatch  [UILabel Matching... 2]")));
+        LoginJobTests.Until(() => World.isInBattle && Singleton<MainView>.Instance.isOpened);
         Assert.Equal(FightMode.Kill, Singleton<FightModel>.Instance.mode);
         Assert.Equal(1UL, World.myself.sceneId);
 
         // the own snake moves only toward the server's target
-        Host.Wait(1f);
-        Assert.True(World.myself.pos.x > 1f, "toward (3, 0): " + World.myself.pos);
+        LoginJobTests.Until(() => World.myself.pos.x > 1f);
 
-        Host.Wait(4f);
-        Assert.True(World.myself.isDead && Singleton<EndView>.Instance.isOpened);
+        LoginJobTests.Until(() => World.myself.isDead && Singleton<EndView>.Instance.isOpened);
         Assert.Contains(Host.Screen(), l => l.EndsWith("Other/LbSnake  [UILabel Knocked out by Rival (length 10)]"));
         Host.Command("click EndView(Clone)/BtnBack");
         Host.Command("click ConfirmView(Clone)/BtnSure");
-        Host.Wait(1f);
-        Assert.True(Singleton<LoginView>.Instance.isOpened);
+        LoginJobTests.Until(() => Singleton<LoginView>.Instance.isOpened);
         Assert.False(World.isInBattle);
     }
 
@@ -52,11 +47,9 @@ public class OnlineBattleTests
 
     public static void Refused()
     {
-        LoginJobTests.Boot();
-        Host.Wait(3f);
+        LoginJobTests.BootToLobby();
         Host.Command("click LoginView(Clone)/Login/btnPvp2");
-        Host.Wait(0.5f);
-        Assert.Contains(Host.Screen(), l => l.EndsWith("Middle/LblMiddleText  [UILabel This mode is not open now]"));
+        LoginJobTests.Until(() => Host.Screen().Any(l => l.EndsWith("Middle/LblMiddleText  [UILabel This mode is not open now]")));
         Assert.Contains(Host.Screen(), l => l.EndsWith("LoginView(Clone)/Login/btnPvp2"));
         Assert.False(World.isInBattle);
     }
