@@ -25,7 +25,7 @@ public class LobbyRankProfileAchievementTests
     }
 
     /// The player's own profile (push flag 0: the view opens).
-    private const string OwnProfile = "on 1316\n  send 1316 u64:1001 str: u32:0 str:Tester str:\"Hi there\" u32:42 u32:7 u8:0 u32:30 u8:1 u8:1"
+    internal const string OwnProfile = "on 1316\n  send 1316 u64:1001 str: u32:0 str:Tester str:\"Hi there\" u32:42 u32:7 u8:0 u32:30 u8:1 u8:1"
         + " str:Home u8:3 u8:5 u8:0 u8:0 u64:3600 u64:0 u32:0 u64:0 str: i16:0 u64:0 u32:0 u32:0 u32:0 u32:0 u32:0 u32:0\n";
 
     /// The profile and the answers to a new name and gender.
