@@ -111,6 +111,6 @@ public class LobbyMailSignSettingsTests
 
     private static void Shows(string lineEnd)
     {
-        Assert.Contains(Host.Screen(), l => l.EndsWith(lineEnd));
+        LoginJobTests.Until(() => Host.Screen().Any(l => l.EndsWith(lineEnd)));
     }
 }

@@ -29,7 +29,7 @@ public class LobbyRedeemNoticeShareTests
     public static void Notice()
     {
         LobbyRankProfileAchievementTests.OpenFromLobby("goLeftTweenBtns/btnNotice");
-        Assert.Contains(Host.Screen(), l => l.EndsWith("NoticeView(Clone)/BtnActivity/Label  [UILabel Activities (2)]"));
+        LoginJobTests.Until(() => Host.Screen().Any(l => l.EndsWith("NoticeView(Clone)/BtnActivity/Label  [UILabel Activities (2)]")));
         Assert.Equal(3, Host.Screen().Count(l => l.EndsWith("NoticeView(Clone)/Activity/ActPicList/ActPic(Clone)")));
         Host.Command("click NoticeView(Clone)/Activity/BtnOpenView");
         LoginJobTests.Until(() => Singleton<ChestView>.Instance.isOpened && !Singleton<NoticeView>.Instance.isOpened);
@@ -45,12 +45,12 @@ public class LobbyRedeemNoticeShareTests
         const string view = "ShareView(Clone)/";
         LobbyRankProfileAchievementTests.OpenFromLobby("btnShare");
         LoginJobTests.Until(() => Host.Screen().Any(l => l.EndsWith(view + "GoFriend/GoFLSlider/LblProgress  [UILabel 3/3]")));
-        Assert.Contains(Host.Screen(), l => l.EndsWith(view + "GoGet/LblBallToday  [UILabel Balloons today: 2/5]"));
-        Assert.Contains(Host.Screen(), l => l.EndsWith(view + "GoGet/LblBallAll  [UILabel Balloons this month: 9/50]"));
+        LoginJobTests.Until(() => Host.Screen().Any(l => l.EndsWith(view + "GoGet/LblBallToday  [UILabel Balloons today: 2/5]")));
+        LoginJobTests.Until(() => Host.Screen().Any(l => l.EndsWith(view + "GoGet/LblBallAll  [UILabel Balloons this month: 9/50]")));
 
         Host.Command("click " + view + "GoFriend/BtnBox");
         LoginJobTests.Until(() => Host.Screen().Any(l => l.EndsWith(view + "GoRewardTip/LblTipDesc  [UILabel Reward claimed]")));
-        Assert.Contains(Host.Screen(), l => l.EndsWith(view + "GoRewardTip/LblBallNum  [UILabel 20]"));
-        Assert.Contains(Host.Screen(), l => l.EndsWith(view + "GoFriend/GoFLSlider/LblProgress  [UILabel 3/10]"));
+        LoginJobTests.Until(() => Host.Screen().Any(l => l.EndsWith(view + "GoRewardTip/LblBallNum  [UILabel 20]")));
+        LoginJobTests.Until(() => Host.Screen().Any(l => l.EndsWith(view + "GoFriend/GoFLSlider/LblProgress  [UILabel 3/10]")));
     }
 }

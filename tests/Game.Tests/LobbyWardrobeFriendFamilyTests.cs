@@ -19,13 +19,12 @@ public class LobbyWardrobeFriendFamilyTests
     {
         const string cell = "ChestView(Clone)/ChestDetail/GoChestList/ChestList/ChestListRoot/SnakeItem(Clone)/";
         OpenFromLobby("btnChest");
-        Assert.Contains(Host.Screen(), l => l.EndsWith("ChestView(Clone)/GoTopView/BallNum  [UILabel 50]"));
-        Assert.Contains(Host.Screen(), l => l.EndsWith(cell + "LblName  [UILabel Blue snake]"));
+        LoginJobTests.Until(() => Host.Screen().Any(l => l.EndsWith("ChestView(Clone)/GoTopView/BallNum  [UILabel 50]")));
+        LoginJobTests.Until(() => Host.Screen().Any(l => l.EndsWith(cell + "LblName  [UILabel Blue snake]")));
         Assert.Single(Host.Screen(), l => l.EndsWith(cell + "BtnUse"));
 
         Host.Command("click " + cell + "BtnUse");
-        Host.Wait(1f);
-        Assert.Equal(140001, Singleton<LoginModel>.Instance.snakeModel);
+        LoginJobTests.Until(() => Singleton<LoginModel>.Instance.snakeModel == 140001);
         // the name label of each cell, then its status when in use: only the Blue snake is in use now
         string[] shown = Host.Screen().Where(l => l.Contains(cell + "LblName ") || l.EndsWith(cell + "GoStatus/LblUseStatus  [UILabel In use]")).ToArray();
         Assert.Single(shown, l => l.EndsWith("[UILabel In use]"));
@@ -45,20 +44,18 @@ public class LobbyWardrobeFriendFamilyTests
     {
         const string item = "FriendView(Clone)/FriendList/FriendItem(Clone)/";
         OpenFromLobby("btnFriend");
-        Assert.Contains(Host.Screen(), l => l.EndsWith(item + "LbName  [UILabel Rival]"));
-        Assert.Contains(Host.Screen(), l => l.EndsWith(item + "LbLocation  [UILabel Lakeside]"));
-        Assert.Contains(Host.Screen(), l => l.EndsWith("FriendView(Clone)/BtnFollow/LbFollow  [UILabel Following 1]"));
-        Assert.Contains(Host.Screen(), l => l.EndsWith(item + "BtnRight/BtnAddFollow/background  [UISprite button-yiguanzhu]"));
+        LoginJobTests.Until(() => Host.Screen().Any(l => l.EndsWith(item + "LbName  [UILabel Rival]")));
+        LoginJobTests.Until(() => Host.Screen().Any(l => l.EndsWith(item + "LbLocation  [UILabel Lakeside]")));
+        LoginJobTests.Until(() => Host.Screen().Any(l => l.EndsWith("FriendView(Clone)/BtnFollow/LbFollow  [UILabel Following 1]")));
+        LoginJobTests.Until(() => Host.Screen().Any(l => l.EndsWith(item + "BtnRight/BtnAddFollow/background  [UISprite button-yiguanzhu]")));
 
         Host.Command("click " + item + "BtnRight/BtnAddFollow");
-        Host.Wait(1f);
-        Assert.Equal(0, Singleton<FriendModel>.Instance.GetFollowCount());
-        Assert.Contains(Host.Screen(), l => l.EndsWith(item + "BtnRight/BtnAddFollow/background  [UISprite button-guanzhu]"));
+        LoginJobTests.Until(() => Singleton<FriendModel>.Instance.GetFollowCount() == 0);
+        LoginJobTests.Until(() => Host.Screen().Any(l => l.EndsWith(item + "BtnRight/BtnAddFollow/background  [UISprite button-guanzhu]")));
 
         Host.Command("click " + item + "BtnRight/BtnAddFollow");
-        Host.Wait(1f);
-        Assert.Equal(1, Singleton<FriendModel>.Instance.GetFollowCount());
-        Assert.Contains(Host.Screen(), l => l.EndsWith(item + "BtnRight/BtnAddFollow/background  [UISprite button-yiguanzhu]"));
+        LoginJobTests.Until(() => Singleton<FriendModel>.Instance.GetFollowCount() == 1);
+        LoginJobTests.Until(() => Host.Screen().Any(l => l.EndsWith(item + "BtnRight/BtnAddFollow/background  [UISprite button-yiguanzhu]")));
     }
 
     /// No family yet: the nearby families (1927) show "Snakepit" (fid 501, level 1, 12 members,
@@ -72,11 +69,10 @@ public class LobbyWardrobeFriendFamilyTests
         const string item = "FamilyNearView(Clone)/GoNear/NearList/NearRoot/NearItem(Clone)/";
         OpenFromLobby("btnFamily");
         foreach (string shown in new[] { "LblName  [UILabel Snakepit]", "LblMember  [UILabel 12/30]", "GoPatriarch/LblPName  [UILabel Rival]" })
-            Assert.Contains(Host.Screen(), l => l.EndsWith(item + shown));
+            LoginJobTests.Until(() => Host.Screen().Any(l => l.EndsWith(item + shown)));
 
         Host.Command("click " + item + "BtnJoin");
-        Host.Wait(0.5f);
-        Assert.Contains(Host.Screen(), l => l.EndsWith("[UILabel Application sent]"));
+        LoginJobTests.Until(() => Host.Screen().Any(l => l.EndsWith("[UILabel Application sent]")));
     }
 
     /// Runs a session against the log-in replies plus the job's own.
