@@ -4,10 +4,33 @@ using DORVOZA.Common;
 using UnityEngine;
 using Xunit;
 
-/// Lobby jobs from LoginView's buttons against the game server stand-in: stamps (J13).
+/// Lobby jobs from LoginView's buttons against the game server stand-in: the mall (J7), stamps (J13).
 [Collection(LoginJobTests.Proxy)]
 public class LobbyMallStampTests
 {
+    /// The mall's new product is the Lucky snake (140002) with the chest of chest_reward row 1; 50 gold
+    /// leaves, 12 fragments, the Blue snake owned; the chest's draw (1511) gives 5 fragments.
+    [Fact]
+    public void MallShowsTheNewProductAndTheChestDrawGivesFragments() => LoginJobTests.Run(typeof(LobbyMallStampTests), nameof(Mall),
+        LoginJobTests.LoginScript + "on 1509\n  send 1509 u32:140002 u32:12 u32:50 u8:0 i16:1 u32:140001\n"
+        + "on 1511\n  send 1511 u32:1 u8:0 u32:2 u32:5\n");
+
+    public static void Mall()
+    {
+        LoginJobTests.BootToLobby();
+        Host.Command("click LoginView(Clone)/btnMall");
+        Shows("MallView(Clone)/CostInfo/CostInfo0/GLCount1  [UILabel 50]");
+        Shows("NewProduct/BtnGoldLeaf/Label  [UILabel 10 leaves]");
+        Shows("NewProduct/BtnOpenChest/Label  [UILabel Open for 3]");
+        Shows("NewProduct/ChestRewardList/ChestRewardItem(Clone)/ItemCountBg/ChestCount  [UILabel x5]");
+
+        Host.Command("click MallView(Clone)/NewProduct/BtnOpenChest");
+        Shows("ConfirmView(Clone)/BtnSure");
+        Host.Command("click ConfirmView(Clone)/BtnSure");
+        LoginJobTests.Until(() => World.myInfo.skinFragment == 17);
+        Shows("MallView(Clone)/GoConfirm/ChestTitle  [UILabel You won]");
+    }
+
     /// Stamps 1 (new, x2) and 2 (x1) owned, no set exchanged; exchanging set 1 is accepted, then
     /// the exchanged sets hold it.
     [Fact]
