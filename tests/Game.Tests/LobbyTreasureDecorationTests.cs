@@ -1,0 +1,30 @@
+using System.Linq;
+using DORVOZA.Common;
+using UnityEngine;
+using Xunit;
+
+/// Lobby jobs against the game server stand-in: treasure pictures (J11).
+[Collection(LoginJobTests.Proxy)]
+public class LobbyTreasureDecorationTests
+{
+    /// The treasure state is 2, so the chest button opens the treasure page (3201): the Old map waits
+    /// in slot 1, and the level's special map (Golden map) fills the last slot.
+    [Fact]
+    public void ChestButtonOpensTheTreasurePageWithTheMaps() => LoginJobTests.Run(typeof(LobbyTreasureDecorationTests), nameof(Treasure),
+        LoginJobTests.LoginScript + "on 3200\n  send 3200 u8:2 u16:0\non 1500\n  send 1500 u32:50 u32:20 u32:5 i16:1 u32:140001 i16:2 u8:1 u8:2 i16:0 u8:1 u32:0 i16:0 u32:0\n"
+        + "on 1504\n  send 1504 i16:0\non 3201\n  send 3201 u8:1 u32:40 i16:1 u8:1 u8:1 u8:1 u8:1 u8:0 u32:600\n");
+
+    public static void Treasure()
+    {
+        const string item = "TreasureView(Clone)/TreasureList/TreasureItem(Clone)";
+        LoginJobTests.BootToLobby();
+        Shows("LoginView(Clone)/treasureTip/treasureLabel  [UILabel Treasure is open]");
+        Host.Command("click LoginView(Clone)/btnChest");
+        Shows(item + "/GoInfo/LblName  [UILabel Old map]");
+        Shows(item + "/GoInfo/LblName  [UILabel Golden map]");
+        LoginJobTests.Until(() => Singleton<TreasureModel>.Instance.TreasureLevel == 1 && Singleton<TreasureModel>.Instance.TreasureExp == 40);
+    }
+
+    /// Waits until a line of the screen ends so.
+    private static void Shows(string lineEnd) => LoginJobTests.Until(() => Host.Screen().Any(l => l.EndsWith(lineEnd)));
+}
