@@ -8,11 +8,13 @@ using Xunit;
 public class LobbyTreasureDecorationTests
 {
     /// The treasure state is 2, so the chest button opens the treasure page (3201): the Old map waits
-    /// in slot 1, and the level's special map (Golden map) fills the last slot.
+    /// in slot 1, and the level's special map (Golden map) fills the last slot; opening the Old map
+    /// (3203) starts its countdown.
     [Fact]
-    public void ChestButtonOpensTheTreasurePageWithTheMaps() => LoginJobTests.Run(typeof(LobbyTreasureDecorationTests), nameof(Treasure),
+    public void ChestButtonOpensTheTreasurePageAndTheMapIsOpened() => LoginJobTests.Run(typeof(LobbyTreasureDecorationTests), nameof(Treasure),
         LoginJobTests.LoginScript + "on 3200\n  send 3200 u8:2 u16:0\non 1500\n  send 1500 u32:50 u32:20 u32:5 i16:1 u32:140001 i16:2 u8:1 u8:2 i16:0 u8:1 u32:0 i16:0 u32:0\n"
-        + "on 1504\n  send 1504 i16:0\non 3201\n  send 3201 u8:1 u32:40 i16:1 u8:1 u8:1 u8:1 u8:1 u8:0 u32:600\n");
+        + "on 1504\n  send 1504 i16:0\non 3201\n  send 3201 u8:1 u32:40 i16:1 u8:1 u8:1 u8:1 u8:1 u8:0 u32:600\n"
+        + "on 3203\n  send 3203 u8:0 u8:1 u8:0 u16:600\n");
 
     public static void Treasure()
     {
@@ -23,6 +25,12 @@ public class LobbyTreasureDecorationTests
         Shows(item + "/GoInfo/LblName  [UILabel Old map]");
         Shows(item + "/GoInfo/LblName  [UILabel Golden map]");
         LoginJobTests.Until(() => Singleton<TreasureModel>.Instance.TreasureLevel == 1 && Singleton<TreasureModel>.Instance.TreasureExp == 40);
+
+        Host.Command("click " + item);
+        Shows("TreasurePicView(Clone)/Introduct/IntroductName  [UILabel Old map]");
+        Host.Command("click TreasurePicView(Clone)/BtnOpen");
+        LoginJobTests.Until(() => Singleton<TreasureModel>.Instance.isOpening
+            && Singleton<TreasureModel>.Instance.TreasureList.Any(d => d.id == 1 && d.state == 1));
     }
 
     /// Waits until a line of the screen ends so.
