@@ -3,7 +3,7 @@ using DORVOZA.Common;
 using UnityEngine;
 using Xunit;
 
-/// Lobby jobs against the game server stand-in: treasure pictures (J11).
+/// Lobby jobs against the game server stand-in: treasure pictures (J11), decoration (J10).
 [Collection(LoginJobTests.Proxy)]
 public class LobbyTreasureDecorationTests
 {
@@ -31,6 +31,23 @@ public class LobbyTreasureDecorationTests
         Host.Command("click TreasurePicView(Clone)/BtnOpen");
         LoginJobTests.Until(() => Singleton<TreasureModel>.Instance.isOpening
             && Singleton<TreasureModel>.Instance.TreasureList.Any(d => d.id == 1 && d.state == 1));
+    }
+
+    /// The chest view's decoration button opens the decoration view, which asks for its info (3300):
+    /// 7 Red beads in the material bag, no formula yet.
+    [Fact]
+    public void DecorationViewShowsTheMaterialBag() => LoginJobTests.Run(typeof(LobbyTreasureDecorationTests), nameof(Decoration),
+        LoginJobTests.LoginScript + "on 1500\n  send 1500 u32:50 u32:20 u32:5 i16:1 u32:140001 i16:2 u8:1 u8:2 i16:0 u8:1 u32:0 i16:0 u32:0\n"
+        + "on 1504\n  send 1504 i16:0\non 3300\n  send 3300 i16:1 u32:301 u32:7 u32:0 u32:30 i16:0\n");
+
+    public static void Decoration()
+    {
+        LoginJobTests.BootToLobby();
+        Host.Command("click LoginView(Clone)/btnChest");
+        Shows("ChestView(Clone)/BtnDecoration");
+        Host.Command("click ChestView(Clone)/BtnDecoration");
+        Shows("DecorationView(Clone)/MaterialsList/MaterialsRoot/MaterialsItem(Clone)/LblItemNum  [UILabel 7]");
+        LoginJobTests.Until(() => World.myInfo.stone == 30);
     }
 
     /// Waits until a line of the screen ends so.
