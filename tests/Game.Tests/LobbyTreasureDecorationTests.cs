@@ -34,11 +34,13 @@ public class LobbyTreasureDecorationTests
     }
 
     /// The chest view's decoration button opens the decoration view, which asks for its info (3300):
-    /// 7 Red beads in the material bag, no formula yet.
+    /// 7 Red beads in the material bag, no formula yet; five beads in the holes make the Bead crown
+    /// formula, and composing it (3303) is accepted.
     [Fact]
-    public void DecorationViewShowsTheMaterialBag() => LoginJobTests.Run(typeof(LobbyTreasureDecorationTests), nameof(Decoration),
+    public void DecorationViewShowsTheMaterialBagAndComposesTheFormula() => LoginJobTests.Run(typeof(LobbyTreasureDecorationTests), nameof(Decoration),
         LoginJobTests.LoginScript + "on 1500\n  send 1500 u32:50 u32:20 u32:5 i16:1 u32:140001 i16:2 u8:1 u8:2 i16:0 u8:1 u32:0 i16:0 u32:0\n"
-        + "on 1504\n  send 1504 i16:0\non 3300\n  send 3300 i16:1 u32:301 u32:7 u32:0 u32:30 i16:0\n");
+        + "on 1504\n  send 1504 i16:0\non 3300\n  send 3300 i16:1 u32:301 u32:7 u32:0 u32:30 i16:0\n"
+        + "on 3303\n  send 3303 u8:0\n");
 
     public static void Decoration()
     {
@@ -48,6 +50,11 @@ public class LobbyTreasureDecorationTests
         Host.Command("click ChestView(Clone)/BtnDecoration");
         Shows("DecorationView(Clone)/MaterialsList/MaterialsRoot/MaterialsItem(Clone)/LblItemNum  [UILabel 7]");
         LoginJobTests.Until(() => World.myInfo.stone == 30);
+
+        for (int i = 0; i < 5; i++)
+            Host.Command("click DecorationView(Clone)/MaterialsList/MaterialsRoot/MaterialsItem(Clone)");
+        LoginJobTests.Until(() => Singleton<DecorationModel>.Instance.curFormula == 1);
+        Shows("DecorationView(Clone)/LblGetCandyNum  [UILabel 3]");
     }
 
     /// Waits until a line of the screen ends so.
