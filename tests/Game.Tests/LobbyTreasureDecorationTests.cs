@@ -9,12 +9,12 @@ public class LobbyTreasureDecorationTests
 {
     /// The treasure state is 2, so the chest button opens the treasure page (3201): the Old map waits
     /// in slot 1, and the level's special map (Golden map) fills the last slot; opening the Old map
-    /// (3203) starts its countdown.
+    /// (3203) starts its 1 s countdown, and claiming it then (3204) reveals 2 Red beads.
     [Fact]
-    public void ChestButtonOpensTheTreasurePageAndTheMapIsOpened() => LoginJobTests.Run(typeof(LobbyTreasureDecorationTests), nameof(Treasure),
+    public void ChestButtonOpensTheTreasurePageAndTheMapIsOpenedAndClaimed() => LoginJobTests.Run(typeof(LobbyTreasureDecorationTests), nameof(Treasure),
         LoginJobTests.LoginScript + "on 3200\n  send 3200 u8:2 u16:0\non 1500\n  send 1500 u32:50 u32:20 u32:5 i16:1 u32:140001 i16:2 u8:1 u8:2 i16:0 u8:1 u32:0 i16:0 u32:0\n"
         + "on 1504\n  send 1504 i16:0\non 3201\n  send 3201 u8:1 u32:40 i16:1 u8:1 u8:1 u8:1 u8:1 u8:0 u32:600\n"
-        + "on 3203\n  send 3203 u8:0 u8:1 u8:0 u16:600\n");
+        + "on 3203\n  send 3203 u8:0 u8:1 u8:0 u16:1\non 3204\n  send 3204 u8:1 u8:0 i16:1 u64:301 u16:2\n");
 
     public static void Treasure()
     {
@@ -31,6 +31,10 @@ public class LobbyTreasureDecorationTests
         Host.Command("click TreasurePicView(Clone)/BtnOpen");
         LoginJobTests.Until(() => Singleton<TreasureModel>.Instance.isOpening
             && Singleton<TreasureModel>.Instance.TreasureList.Any(d => d.id == 1 && d.state == 1));
+        LoginJobTests.Until(() => Singleton<TreasureModel>.Instance.TreasureList.Any(d => d.id == 1 && d.state == 2));
+        Host.Command("click TreasurePicView(Clone)/BtnOpen");
+        LoginJobTests.Until(() => Singleton<TreasureModel>.Instance.TreasureAddExp == 10);
+        Shows("TreasurePicView(Clone)/GoRewardInfo/RewardItem/RewardItemName  [UILabel Red bead]");
     }
 
     /// The chest view's decoration button opens the decoration view, which asks for its info (3300):
