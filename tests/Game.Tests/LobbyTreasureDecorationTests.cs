@@ -1,0 +1,66 @@
+using System.Linq;
+using DORVOZA.Common;
+using UnityEngine;
+using Xunit;
+
+/// Lobby jobs against the game server stand-in: treasure pictures (J11), decoration (J10).
+[Collection(LoginJobTests.Proxy)]
+public class LobbyTreasureDecorationTests
+{
+    /// The treasure state is 2, so the chest button opens the treasure page (3201): the Old map waits
+    /// in slot 1, and the level's special map (Golden map) fills the last slot; opening the Old map
+    /// (3203) starts its 1 s countdown, and claiming it then (3204) reveals 2 Red beads.
+    [Fact]
+    public void ChestButtonOpensTheTreasurePageAndTheMapIsOpenedAndClaimed() => LoginJobTests.Run(typeof(LobbyTreasureDecorationTests), nameof(Treasure),
+        LoginJobTests.LoginScript + "on 3200\n  send 3200 u8:2 u16:0\non 1500\n  send 1500 u32:50 u32:20 u32:5 i16:1 u32:140001 i16:2 u8:1 u8:2 i16:0 u8:1 u32:0 i16:0 u32:0\n"
+        + "on 1504\n  send 1504 i16:0\non 3201\n  send 3201 u8:1 u32:40 i16:1 u8:1 u8:1 u8:1 u8:1 u8:0 u32:600\n"
+        + "on 3203\n  send 3203 u8:0 u8:1 u8:0 u16:1\non 3204\n  send 3204 u8:1 u8:0 i16:1 u64:301 u16:2\n");
+
+    public static void Treasure()
+    {
+        const string item = "TreasureView(Clone)/TreasureList/TreasureItem(Clone)";
+        LoginJobTests.BootToLobby();
+        Shows("LoginView(Clone)/treasureTip/treasureLabel  [UILabel Treasure is open]");
+        Host.Command("click LoginView(Clone)/btnChest");
+        Shows(item + "/GoInfo/LblName  [UILabel Old map]");
+        Shows(item + "/GoInfo/LblName  [UILabel Golden map]");
+        LoginJobTests.Until(() => Singleton<TreasureModel>.Instance.TreasureLevel == 1 && Singleton<TreasureModel>.Instance.TreasureExp == 40);
+
+        Host.Command("click " + item);
+        Shows("TreasurePicView(Clone)/Introduct/IntroductName  [UILabel Old map]");
+        Host.Command("click TreasurePicView(Clone)/BtnOpen");
+        LoginJobTests.Until(() => Singleton<TreasureModel>.Instance.isOpening
+            && Singleton<TreasureModel>.Instance.TreasureList.Any(d => d.id == 1 && d.state == 1));
+        LoginJobTests.Until(() => Singleton<TreasureModel>.Instance.TreasureList.Any(d => d.id == 1 && d.state == 2));
+        Host.Command("click TreasurePicView(Clone)/BtnOpen");
+        LoginJobTests.Until(() => Singleton<TreasureModel>.Instance.TreasureAddExp == 10);
+        Shows("TreasurePicView(Clone)/GoRewardInfo/RewardItem/RewardItemName  [UILabel Red bead]");
+    }
+
+    /// The chest view's decoration button opens the decoration view, which asks for its info (3300):
+    /// 7 Red beads in the material bag, no formula yet; five beads in the holes make the Bead crown
+    /// formula, and composing it (3303) is accepted.
+    [Fact]
+    public void DecorationViewShowsTheMaterialBagAndComposesTheFormula() => LoginJobTests.Run(typeof(LobbyTreasureDecorationTests), nameof(Decoration),
+        LoginJobTests.LoginScript + "on 1500\n  send 1500 u32:50 u32:20 u32:5 i16:1 u32:140001 i16:2 u8:1 u8:2 i16:0 u8:1 u32:0 i16:0 u32:0\n"
+        + "on 1504\n  send 1504 i16:0\non 3300\n  send 3300 i16:1 u32:301 u32:7 u32:0 u32:30 i16:0\n"
+        + "on 3303\n  send 3303 u8:0\n");
+
+    public static void Decoration()
+    {
+        LoginJobTests.BootToLobby();
+        Host.Command("click LoginView(Clone)/btnChest");
+        Shows("ChestView(Clone)/BtnDecoration");
+        Host.Command("click ChestView(Clone)/BtnDecoration");
+        Shows("DecorationView(Clone)/MaterialsList/MaterialsRoot/MaterialsItem(Clone)/LblItemNum  [UILabel 7]");
+        LoginJobTests.Until(() => World.myInfo.stone == 30);
+
+        for (int i = 0; i < 5; i++)
+            Host.Command("click DecorationView(Clone)/MaterialsList/MaterialsRoot/MaterialsItem(Clone)");
+        LoginJobTests.Until(() => Singleton<DecorationModel>.Instance.curFormula == 1);
+        Shows("DecorationView(Clone)/LblGetCandyNum  [UILabel 3]");
+    }
+
+    /// Waits until a line of the screen ends so.
+    private static void Shows(string lineEnd) => LoginJobTests.Until(() => Host.Screen().Any(l => l.EndsWith(lineEnd)));
+}
