@@ -362,14 +362,14 @@ namespace UnityEngine
             return PanelAlpha(go) > 0f;
         }
 
-        // The alpha of the panels above go multiplied (1 for none), or -1 when go is in no panel.
-        private static float PanelAlpha(GameObject go)
+        // The alpha of the panels above go multiplied, or null when go is in no panel.
+        private static float? PanelAlpha(GameObject go)
         {
-            float alpha = -1f;
+            float? alpha = null;
             for (Transform t = go.transform; t != null; t = t.parent)
                 foreach (Component c in t.gameObject.components)
                     if (c.GetType().Name == "UIPanel")
-                        alpha = Math.Abs(alpha) * ((c.GetType().GetProperty("alpha")?.GetValue(c) ?? c.GetType().GetField("alpha")?.GetValue(c)) is float a ? a : 1f);
+                        alpha = (alpha ?? 1f) * ((c.GetType().GetProperty("alpha")?.GetValue(c) ?? c.GetType().GetField("alpha")?.GetValue(c)) is float a ? a : 1f);
             return alpha;
         }
 

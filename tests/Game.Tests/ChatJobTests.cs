@@ -46,7 +46,7 @@ public class ChatJobTests
         LoginJobTests.Until(() => Sent().state == CSMessageState.Success);
 
         other.Say("world-1", 1115, "hi there");
-        LoginJobTests.Until(() => Host.Screen().Any(l => l.EndsWith("[UILabel [00f5bc]Other：[-]hi there]")));
+        LoginJobTests.Shows("[UILabel [00f5bc]Other：[-]hi there]");
     }
 
     public static void NotAMember(ChatServer.Server chat)
@@ -78,7 +78,7 @@ public class ChatJobTests
         Assert.True((bool)horn["isHorn"] && (string)horn["content"] == "big news");
 
         other.Say("world-1", 1115, "hear me", true);
-        LoginJobTests.Until(() => Host.Screen().Any(l => l.EndsWith("GoChatLaba/lblChatText3  [UILabel [00f5bc]Other：[-]hear me]")));
+        LoginJobTests.Shows("GoChatLaba/lblChatText3  [UILabel [00f5bc]Other：[-]hear me]");
     }
 
     public static void Cooldown(ChatServer.Server chat)
@@ -106,7 +106,7 @@ public class ChatJobTests
         Singleton<ChatManager>.Instance.OpenOrCloseMsg(true);
         LoginJobTests.Until(() => chat.Log.Count(l => l == "1001 request 104013") == 2);
         other.Say("world-1", 1115, "back");
-        LoginJobTests.Until(() => Host.Screen().Any(l => l.EndsWith("[UILabel [00f5bc]Other：[-]back]")));
+        LoginJobTests.Shows("[UILabel [00f5bc]Other：[-]back]");
         Assert.Contains("2002 chat on world-1 relayed to 0", chat.Log);
         Assert.DoesNotContain(Host.Screen(), l => l.Contains("muted"));
     }
@@ -118,12 +118,12 @@ public class ChatJobTests
         other.Say("world-1", 1115, "follow me");
         // the other player's message box, then the follow button on the person card its head opens
         string card = "ChatSystem(Clone)/ChatRoot/ChatTopView/PersonInfoBox/Bg/AttentionBtn";
-        LoginJobTests.Until(() => Host.Screen().Any(l => l.EndsWith("/00000000/CSWord/Word  [UILabel follow me]")));
+        LoginJobTests.Shows("/00000000/CSWord/Word  [UILabel follow me]");
         Host.Command("click ChatSystem(Clone)/ChatRoot/ChatTopView/MsgScrollView/MsgTable/00000000/HeadBg/sHeadIcon");
         Host.Command("click " + card);
-        LoginJobTests.Until(() => Host.Screen().Any(l => l.EndsWith(card + "/Label  [UILabel 已关注]")));
+        LoginJobTests.Shows(card + "/Label  [UILabel 已关注]");
         Host.Command("click " + card);
-        LoginJobTests.Until(() => Host.Screen().Any(l => l.EndsWith(card + "/Label  [UILabel +关注]")));
+        LoginJobTests.Shows(card + "/Label  [UILabel +关注]");
         Assert.Equal(2, chat.Log.Count(l => l.Contains("/v2/user/operate?")));
     }
 
@@ -133,12 +133,12 @@ public class ChatJobTests
 
         // the lobby's beauty button, the view's 3400 (signed up, 12 flowers received), the share
         Host.Command("click LoginView(Clone)/btnBeauty");
-        LoginJobTests.Until(() => Host.Screen().Any(l => l.EndsWith("BeautyView(Clone)/btnChatShare")));
+        LoginJobTests.Shows("BeautyView(Clone)/btnChatShare");
         Host.Command("click BeautyView(Clone)/btnChatShare");
         Host.Command("click ConfirmView(Clone)/BtnSure");
         JsonNode card = JsonNode.Parse((string)other.Next(104000)["msgdata"])["attach"];
         Assert.True((string)card["id"] == "1001" && (string)card["signature"] == "12");
-        LoginJobTests.Until(() => Host.Screen().Any(l => l.EndsWith("/00000000/Card/Id  [UILabel ID:1001]")));
+        LoginJobTests.Shows("/00000000/Card/Id  [UILabel ID:1001]");
     }
 
     /// Boots to the lobby and waits for the player in the world channel, which the other player joins too.

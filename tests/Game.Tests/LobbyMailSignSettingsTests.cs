@@ -18,11 +18,11 @@ public class LobbyMailSignSettingsTests
     public static void Mail()
     {
         OpenFromLobby("goLeftTweenBtns/btnMail");
-        Shows("MailItem(Clone)/MailTitle  [UILabel Reward]");
-        Shows("MailItem(Clone)/MailTitle  [UILabel Notice]");
+        LoginJobTests.Shows("MailItem(Clone)/MailTitle  [UILabel Reward]");
+        LoginJobTests.Shows("MailItem(Clone)/MailTitle  [UILabel Notice]");
         Click("MailView(Clone)/MailList/MailItem(Clone)");
-        Shows("ContentPanel/MailContent  [UILabel Thanks]");
-        Shows("RewardItem(Clone)/RewardNum  [UILabel x100]");
+        LoginJobTests.Shows("ContentPanel/MailContent  [UILabel Thanks]");
+        LoginJobTests.Shows("RewardItem(Clone)/RewardNum  [UILabel x100]");
         Click("MailView(Clone)/GoContent/BtnRead");
         Assert.Equal(new ulong[] { 12 }, Singleton<MailModel>.Instance.mails.Select(m => m.mailID));
         Assert.DoesNotContain(Host.Screen(), l => l.EndsWith("[UILabel Reward]"));
@@ -42,14 +42,14 @@ public class LobbyMailSignSettingsTests
         OpenFromLobby("goLeftTweenBtns/btnMonthSign");
         MonthSignModel model = Singleton<MonthSignModel>.Instance;
         Assert.Equal(DaySignStatus.CanSign, model.GetDaySignStatus(10));
-        Shows("GoMonthSign/LblMonthCount  [UILabel Month 5: 8 days signed]");
+        LoginJobTests.Shows("GoMonthSign/LblMonthCount  [UILabel Month 5: 8 days signed]");
         Click("MonthSignView(Clone)/GoMonthSign/BtnSignIn");
         Assert.Equal(DaySignStatus.Signed, model.GetDaySignStatus(10));
-        Shows("GoReward0/RewardText0  [UILabel x5]");
-        Shows("GoMonthSign/BtnSignIn/background  [UISprite panel-tongyongdi]");
+        LoginJobTests.Shows("GoReward0/RewardText0  [UILabel x5]");
+        LoginJobTests.Shows("GoMonthSign/BtnSignIn/background  [UISprite panel-tongyongdi]");
         Click("MonthSignView(Clone)/GoMonthSign/GoRewardItem0");
         Click("MonthSignView(Clone)/GoRewardTip/BtnKnow");
-        Shows("Middle/LblMiddleText  [UILabel Reward claimed]");
+        LoginJobTests.Shows("Middle/LblMiddleText  [UILabel Reward claimed]");
     }
 
     /// The server clock in the event week (2020-01-01 12:00), day 1 open; the claim, then day 1 claimed.
@@ -63,10 +63,10 @@ public class LobbyMailSignSettingsTests
     public static void SevenDay()
     {
         OpenFromLobby("btnSevenDay");
-        Shows("DayItem(Clone)/LblReward  [UILabel Balloonsx10]");
-        Shows("DayItem(Clone)/BtnGet/Label  [UILabel Claim]");
+        LoginJobTests.Shows("DayItem(Clone)/LblReward  [UILabel Balloonsx10]");
+        LoginJobTests.Shows("DayItem(Clone)/BtnGet/Label  [UILabel Claim]");
         Click("DayLoginView(Clone)/DayList/DayListRoot/DayItem(Clone)/BtnGet");
-        Shows("Middle/LblMiddleText  [UILabel Reward claimed]");
+        LoginJobTests.Shows("Middle/LblMiddleText  [UILabel Reward claimed]");
         Assert.Equal(DayLoginStatus.Signed, Singleton<MonthSignModel>.Instance.curDayStatus);
         Assert.DoesNotContain(Host.Screen(), l => l.EndsWith("DayItem(Clone)/BtnGet/Label  [UILabel Claim]"));
         Assert.DoesNotContain(Host.Screen(), l => l.EndsWith("btnSevenDay/sevenDayMark"));
@@ -78,11 +78,11 @@ public class LobbyMailSignSettingsTests
     public static void Settings()
     {
         OpenFromLobby("btnSetting");
-        Shows("SettingView(Clone)/LblMyId  [UILabel My ID: 1001]");
+        LoginJobTests.Shows("SettingView(Clone)/LblMyId  [UILabel My ID: 1001]");
         Click("SettingView(Clone)/ScrollView/BtnMusicOn");
         Click("SettingView(Clone)/Theme/BtnYouth");
-        Shows("SettingView(Clone)/ScrollView/BtnMusicOff");
-        Shows("Theme/BtnYouth/imgYouthSelect  [UISprite ]");
+        LoginJobTests.Shows("SettingView(Clone)/ScrollView/BtnMusicOff");
+        LoginJobTests.Shows("Theme/BtnYouth/imgYouthSelect  [UISprite ]");
         Click("SettingView(Clone)/BtnSure");
         Assert.False(Singleton<SettingView>.Instance.isOpened);
         Assert.Equal("False", PlayerPrefs.GetString(Application.dataPath + ":Music"));
@@ -109,8 +109,4 @@ public class LobbyMailSignSettingsTests
         Host.Wait(1f);
     }
 
-    private static void Shows(string lineEnd)
-    {
-        LoginJobTests.Until(() => Host.Screen().Any(l => l.EndsWith(lineEnd)));
-    }
 }

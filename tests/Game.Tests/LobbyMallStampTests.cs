@@ -19,16 +19,16 @@ public class LobbyMallStampTests
     {
         LoginJobTests.BootToLobby();
         Host.Command("click LoginView(Clone)/btnMall");
-        Shows("MallView(Clone)/CostInfo/CostInfo0/GLCount1  [UILabel 50]");
-        Shows("NewProduct/BtnGoldLeaf/Label  [UILabel 10 leaves]");
-        Shows("NewProduct/BtnOpenChest/Label  [UILabel Open for 3]");
-        Shows("NewProduct/ChestRewardList/ChestRewardItem(Clone)/ItemCountBg/ChestCount  [UILabel x5]");
+        LoginJobTests.Shows("MallView(Clone)/CostInfo/CostInfo0/GLCount1  [UILabel 50]");
+        LoginJobTests.Shows("NewProduct/BtnGoldLeaf/Label  [UILabel 10 leaves]");
+        LoginJobTests.Shows("NewProduct/BtnOpenChest/Label  [UILabel Open for 3]");
+        LoginJobTests.Shows("NewProduct/ChestRewardList/ChestRewardItem(Clone)/ItemCountBg/ChestCount  [UILabel x5]");
 
         Host.Command("click MallView(Clone)/NewProduct/BtnOpenChest");
-        Shows("ConfirmView(Clone)/BtnSure");
+        LoginJobTests.Shows("ConfirmView(Clone)/BtnSure");
         Host.Command("click ConfirmView(Clone)/BtnSure");
         LoginJobTests.Until(() => World.myInfo.skinFragment == 17);
-        Shows("MallView(Clone)/GoConfirm/ChestTitle  [UILabel You won]");
+        LoginJobTests.Shows("MallView(Clone)/GoConfirm/ChestTitle  [UILabel You won]");
     }
 
     /// Stamps 1 (new, x2) and 2 (x1) owned, no set exchanged; exchanging set 1 is accepted, then
@@ -43,10 +43,10 @@ public class LobbyMallStampTests
         const string exc = "StampExcView(Clone)/StampExcList/StampExcItem(Clone)/";
         LoginJobTests.BootToLobby();
         Host.Command("click LoginView(Clone)/btnStamp");
-        Shows("StampItem(Clone)/StampName  [UILabel Red appleX2]");
-        Shows("StampItem(Clone)/StampName  [UILabel Green pearX1]");
+        LoginJobTests.Shows("StampItem(Clone)/StampName  [UILabel Red appleX2]");
+        LoginJobTests.Shows("StampItem(Clone)/StampName  [UILabel Green pearX1]");
         Host.Command("click StampView(Clone)/BtnExchange");
-        Shows(exc + "LblStampCount  [UILabel 2/2]");
+        LoginJobTests.Shows(exc + "LblStampCount  [UILabel 2/2]");
         Assert.Single(Host.Screen(), l => l.EndsWith(exc + "BtnExchange"));
 
         Host.Command("click " + exc + "BtnExchange");
@@ -56,5 +56,4 @@ public class LobbyMallStampTests
     }
 
     /// Waits until a line of the screen ends so.
-    private static void Shows(string lineEnd) => LoginJobTests.Until(() => Host.Screen().Any(l => l.EndsWith(lineEnd)));
 }

@@ -21,7 +21,7 @@ public class LobbyRankProfileAchievementTests
         Assert.Equal(new[] { "Rival", "Third", "Tester" }, rows.Where(l => l.Contains("/LblName ")).Select(l => l.Split("[UILabel ")[1].TrimEnd(']')));
         Assert.Equal(new[] { "Gold", "Gold", "Silver" }, rows.Where(l => l.Contains("/LblGrade ")).Select(l => l.Split("[UILabel ")[1].TrimEnd(']')));
         Assert.Equal(2, rows.Count(l => l.Contains("/LblLocation  [UILabel Lakeside]") || l.Contains("/LblLocation  [UILabel Hilltop]")));
-        LoginJobTests.Until(() => Host.Screen().Any(l => l.EndsWith("RankView(Clone)/MyItem/ImgRank  [UISprite NO3]")));
+        LoginJobTests.Shows("RankView(Clone)/MyItem/ImgRank  [UISprite NO3]");
     }
 
     /// The player's own profile (push flag 0: the view opens).
@@ -36,11 +36,11 @@ public class LobbyRankProfileAchievementTests
     {
         const string pc = "PersonCenterView(Clone)/GoPCView/";
         OpenFromLobby("GoPersonInfo");
-        LoginJobTests.Until(() => Host.Screen().Any(l => l.EndsWith(pc + "LblPersonName  [UILabel Tester]")));
-        LoginJobTests.Until(() => Host.Screen().Any(l => l.EndsWith(pc + "inputDesc  [UIInput Hi there]")));
-        LoginJobTests.Until(() => Host.Screen().Any(l => l.EndsWith(pc + "GoLocation/LblLocation  [UILabel Home]")));
-        LoginJobTests.Until(() => Host.Screen().Any(l => l.EndsWith(pc + "GoMyStar/LblMyStar  [UILabel Gemini]")));
-        LoginJobTests.Until(() => Host.Screen().Any(l => l.EndsWith(pc + "GoSex/ImgSexIcon  [UISprite icon_boy]")));
+        LoginJobTests.Shows(pc + "LblPersonName  [UILabel Tester]");
+        LoginJobTests.Shows(pc + "inputDesc  [UIInput Hi there]");
+        LoginJobTests.Shows(pc + "GoLocation/LblLocation  [UILabel Home]");
+        LoginJobTests.Shows(pc + "GoMyStar/LblMyStar  [UILabel Gemini]");
+        LoginJobTests.Shows(pc + "GoSex/ImgSexIcon  [UISprite icon_boy]");
 
         Host.Command("click " + pc + "BtnEditName");
         Host.Command("type PersonCenterView(Clone)/GoEditName/inputName Newname");
@@ -48,9 +48,9 @@ public class LobbyRankProfileAchievementTests
         Host.Command("click " + pc + "GoSex");
         Host.Command("click PersonCenterView(Clone)/GoSexSelect/BtnGirl");
         Host.Wait(1f);
-        LoginJobTests.Until(() => Host.Screen().Any(l => l.EndsWith(pc + "LblPersonName  [UILabel Newname]")));
+        LoginJobTests.Shows(pc + "LblPersonName  [UILabel Newname]");
         Assert.Equal("Newname", Singleton<PersonCenterModule>.Instance.myPcData.name);
-        LoginJobTests.Until(() => Host.Screen().Any(l => l.EndsWith(pc + "GoSex/ImgSexIcon  [UISprite icon_girl]")));
+        LoginJobTests.Shows(pc + "GoSex/ImgSexIcon  [UISprite icon_girl]");
     }
 
     /// The list: 1 "First win" earned (3 wins, level 1), 2 "Big eater" not yet; wearing 1 is accepted.
@@ -65,14 +65,14 @@ public class LobbyRankProfileAchievementTests
         Host.Command("click PersonCenterView(Clone)/GoPCView/GoAchievement");
         Host.Wait(1f);
         const string cell = "AchievementView(Clone)/ACMList/ACMItem(Clone)/";
-        LoginJobTests.Until(() => Host.Screen().Any(l => l.EndsWith("AchievementView(Clone)/LblScore  [UILabel Score: 15]")));
+        LoginJobTests.Shows("AchievementView(Clone)/LblScore  [UILabel Score: 15]");
         Assert.Equal(new[] { "First win", "Big eater" }, Host.Screen().Where(l => l.Contains(cell + "LblName ")).Select(l => l.Split("[UILabel ")[1].TrimEnd(']')));
-        LoginJobTests.Until(() => Host.Screen().Any(l => l.EndsWith(cell + "LblTime  [UILabel Not earned yet]")));
+        LoginJobTests.Shows(cell + "LblTime  [UILabel Not earned yet]");
         Assert.Single(Host.Screen(), l => l.EndsWith(cell + "BtnWear/Label  [UILabel Wear]"));
 
         Host.Command("click " + cell + "BtnWear");
         Host.Wait(1f);
-        LoginJobTests.Until(() => Host.Screen().Any(l => l.EndsWith(cell + "BtnWear/Label  [UILabel Worn]")));
+        LoginJobTests.Shows(cell + "BtnWear/Label  [UILabel Worn]");
         Assert.Equal(1, Singleton<AchievementModel>.Instance.curAchieve);
         Assert.Equal(1, Singleton<AchievementModel>.Instance.curAchieveLevel);
     }

@@ -19,7 +19,7 @@ public class LobbyRedeemNoticeShareTests
         Host.Command("click PersonCenterView(Clone)/GoPCView/BtnExchange");
         Host.Command("type RedeemCodeView(Clone)/InputDesc SNAKE2024");
         Host.Command("click RedeemCodeView(Clone)/BtnExchange");
-        LoginJobTests.Until(() => Host.Screen().Any(l => l.EndsWith("NotifyView(Clone)/Middle/LblMiddleText  [UILabel That code has been used already]")));
+        LoginJobTests.Shows("NotifyView(Clone)/Middle/LblMiddleText  [UILabel That code has been used already]");
     }
 
     /// Two banners of notice_view.xml; the shown one (the second) opens the wardrobe.
@@ -29,7 +29,7 @@ public class LobbyRedeemNoticeShareTests
     public static void Notice()
     {
         LobbyRankProfileAchievementTests.OpenFromLobby("goLeftTweenBtns/btnNotice");
-        LoginJobTests.Until(() => Host.Screen().Any(l => l.EndsWith("NoticeView(Clone)/BtnActivity/Label  [UILabel Activities (2)]")));
+        LoginJobTests.Shows("NoticeView(Clone)/BtnActivity/Label  [UILabel Activities (2)]");
         Assert.Equal(3, Host.Screen().Count(l => l.EndsWith("NoticeView(Clone)/Activity/ActPicList/ActPic(Clone)")));
         Host.Command("click NoticeView(Clone)/Activity/BtnOpenView");
         LoginJobTests.Until(() => Singleton<ChestView>.Instance.isOpened && !Singleton<NoticeView>.Instance.isOpened);
@@ -44,13 +44,13 @@ public class LobbyRedeemNoticeShareTests
     {
         const string view = "ShareView(Clone)/";
         LobbyRankProfileAchievementTests.OpenFromLobby("btnShare");
-        LoginJobTests.Until(() => Host.Screen().Any(l => l.EndsWith(view + "GoFriend/GoFLSlider/LblProgress  [UILabel 3/3]")));
-        LoginJobTests.Until(() => Host.Screen().Any(l => l.EndsWith(view + "GoGet/LblBallToday  [UILabel Balloons today: 2/5]")));
-        LoginJobTests.Until(() => Host.Screen().Any(l => l.EndsWith(view + "GoGet/LblBallAll  [UILabel Balloons this month: 9/50]")));
+        LoginJobTests.Shows(view + "GoFriend/GoFLSlider/LblProgress  [UILabel 3/3]");
+        LoginJobTests.Shows(view + "GoGet/LblBallToday  [UILabel Balloons today: 2/5]");
+        LoginJobTests.Shows(view + "GoGet/LblBallAll  [UILabel Balloons this month: 9/50]");
 
         Host.Command("click " + view + "GoFriend/BtnBox");
-        LoginJobTests.Until(() => Host.Screen().Any(l => l.EndsWith(view + "GoRewardTip/LblTipDesc  [UILabel Reward claimed]")));
-        LoginJobTests.Until(() => Host.Screen().Any(l => l.EndsWith(view + "GoRewardTip/LblBallNum  [UILabel 20]")));
-        LoginJobTests.Until(() => Host.Screen().Any(l => l.EndsWith(view + "GoFriend/GoFLSlider/LblProgress  [UILabel 3/10]")));
+        LoginJobTests.Shows(view + "GoRewardTip/LblTipDesc  [UILabel Reward claimed]");
+        LoginJobTests.Shows(view + "GoRewardTip/LblBallNum  [UILabel 20]");
+        LoginJobTests.Shows(view + "GoFriend/GoFLSlider/LblProgress  [UILabel 3/10]");
     }
 }

@@ -20,21 +20,21 @@ public class LobbyTreasureDecorationTests
     {
         const string item = "TreasureView(Clone)/TreasureList/TreasureItem(Clone)";
         LoginJobTests.BootToLobby();
-        Shows("LoginView(Clone)/treasureTip/treasureLabel  [UILabel Treasure is open]");
+        LoginJobTests.Shows("LoginView(Clone)/treasureTip/treasureLabel  [UILabel Treasure is open]");
         Host.Command("click LoginView(Clone)/btnChest");
-        Shows(item + "/GoInfo/LblName  [UILabel Old map]");
-        Shows(item + "/GoInfo/LblName  [UILabel Golden map]");
+        LoginJobTests.Shows(item + "/GoInfo/LblName  [UILabel Old map]");
+        LoginJobTests.Shows(item + "/GoInfo/LblName  [UILabel Golden map]");
         LoginJobTests.Until(() => Singleton<TreasureModel>.Instance.TreasureLevel == 1 && Singleton<TreasureModel>.Instance.TreasureExp == 40);
 
         Host.Command("click " + item);
-        Shows("TreasurePicView(Clone)/Introduct/IntroductName  [UILabel Old map]");
+        LoginJobTests.Shows("TreasurePicView(Clone)/Introduct/IntroductName  [UILabel Old map]");
         Host.Command("click TreasurePicView(Clone)/BtnOpen");
         LoginJobTests.Until(() => Singleton<TreasureModel>.Instance.isOpening
             && Singleton<TreasureModel>.Instance.TreasureList.Any(d => d.id == 1 && d.state == 1));
         LoginJobTests.Until(() => Singleton<TreasureModel>.Instance.TreasureList.Any(d => d.id == 1 && d.state == 2));
         Host.Command("click TreasurePicView(Clone)/BtnOpen");
         LoginJobTests.Until(() => Singleton<TreasureModel>.Instance.TreasureAddExp == 10);
-        Shows("TreasurePicView(Clone)/GoRewardInfo/RewardItem/RewardItemName  [UILabel Red bead]");
+        LoginJobTests.Shows("TreasurePicView(Clone)/GoRewardInfo/RewardItem/RewardItemName  [UILabel Red bead]");
     }
 
     /// The chest view's decoration button opens the decoration view, which asks for its info (3300):
@@ -50,17 +50,16 @@ public class LobbyTreasureDecorationTests
     {
         LoginJobTests.BootToLobby();
         Host.Command("click LoginView(Clone)/btnChest");
-        Shows("ChestView(Clone)/BtnDecoration");
+        LoginJobTests.Shows("ChestView(Clone)/BtnDecoration");
         Host.Command("click ChestView(Clone)/BtnDecoration");
-        Shows("DecorationView(Clone)/MaterialsList/MaterialsRoot/MaterialsItem(Clone)/LblItemNum  [UILabel 7]");
+        LoginJobTests.Shows("DecorationView(Clone)/MaterialsList/MaterialsRoot/MaterialsItem(Clone)/LblItemNum  [UILabel 7]");
         LoginJobTests.Until(() => World.myInfo.stone == 30);
 
         for (int i = 0; i < 5; i++)
             Host.Command("click DecorationView(Clone)/MaterialsList/MaterialsRoot/MaterialsItem(Clone)");
         LoginJobTests.Until(() => Singleton<DecorationModel>.Instance.curFormula == 1);
-        Shows("DecorationView(Clone)/LblGetCandyNum  [UILabel 3]");
+        LoginJobTests.Shows("DecorationView(Clone)/LblGetCandyNum  [UILabel 3]");
     }
 
     /// Waits until a line of the screen ends so.
-    private static void Shows(string lineEnd) => LoginJobTests.Until(() => Host.Screen().Any(l => l.EndsWith(lineEnd)));
 }

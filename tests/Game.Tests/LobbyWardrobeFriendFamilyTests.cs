@@ -19,8 +19,8 @@ public class LobbyWardrobeFriendFamilyTests
     {
         const string cell = "ChestView(Clone)/ChestDetail/GoChestList/ChestList/ChestListRoot/SnakeItem(Clone)/";
         OpenFromLobby("btnChest");
-        LoginJobTests.Until(() => Host.Screen().Any(l => l.EndsWith("ChestView(Clone)/GoTopView/BallNum  [UILabel 50]")));
-        LoginJobTests.Until(() => Host.Screen().Any(l => l.EndsWith(cell + "LblName  [UILabel Blue snake]")));
+        LoginJobTests.Shows("ChestView(Clone)/GoTopView/BallNum  [UILabel 50]");
+        LoginJobTests.Shows(cell + "LblName  [UILabel Blue snake]");
         Assert.Single(Host.Screen(), l => l.EndsWith(cell + "BtnUse"));
 
         Host.Command("click " + cell + "BtnUse");
@@ -44,18 +44,18 @@ public class LobbyWardrobeFriendFamilyTests
     {
         const string item = "FriendView(Clone)/FriendList/FriendItem(Clone)/";
         OpenFromLobby("btnFriend");
-        LoginJobTests.Until(() => Host.Screen().Any(l => l.EndsWith(item + "LbName  [UILabel Rival]")));
-        LoginJobTests.Until(() => Host.Screen().Any(l => l.EndsWith(item + "LbLocation  [UILabel Lakeside]")));
-        LoginJobTests.Until(() => Host.Screen().Any(l => l.EndsWith("FriendView(Clone)/BtnFollow/LbFollow  [UILabel Following 1]")));
-        LoginJobTests.Until(() => Host.Screen().Any(l => l.EndsWith(item + "BtnRight/BtnAddFollow/background  [UISprite button-yiguanzhu]")));
+        LoginJobTests.Shows(item + "LbName  [UILabel Rival]");
+        LoginJobTests.Shows(item + "LbLocation  [UILabel Lakeside]");
+        LoginJobTests.Shows("FriendView(Clone)/BtnFollow/LbFollow  [UILabel Following 1]");
+        LoginJobTests.Shows(item + "BtnRight/BtnAddFollow/background  [UISprite button-yiguanzhu]");
 
         Host.Command("click " + item + "BtnRight/BtnAddFollow");
         LoginJobTests.Until(() => Singleton<FriendModel>.Instance.GetFollowCount() == 0);
-        LoginJobTests.Until(() => Host.Screen().Any(l => l.EndsWith(item + "BtnRight/BtnAddFollow/background  [UISprite button-guanzhu]")));
+        LoginJobTests.Shows(item + "BtnRight/BtnAddFollow/background  [UISprite button-guanzhu]");
 
         Host.Command("click " + item + "BtnRight/BtnAddFollow");
         LoginJobTests.Until(() => Singleton<FriendModel>.Instance.GetFollowCount() == 1);
-        LoginJobTests.Until(() => Host.Screen().Any(l => l.EndsWith(item + "BtnRight/BtnAddFollow/background  [UISprite button-yiguanzhu]")));
+        LoginJobTests.Shows(item + "BtnRight/BtnAddFollow/background  [UISprite button-yiguanzhu]");
     }
 
     /// No family yet: the nearby families (1927) show "Snakepit" (fid 501, level 1, 12 members,
@@ -69,10 +69,10 @@ public class LobbyWardrobeFriendFamilyTests
         const string item = "FamilyNearView(Clone)/GoNear/NearList/NearRoot/NearItem(Clone)/";
         OpenFromLobby("btnFamily");
         foreach (string shown in new[] { "LblName  [UILabel Snakepit]", "LblMember  [UILabel 12/30]", "GoPatriarch/LblPName  [UILabel Rival]" })
-            LoginJobTests.Until(() => Host.Screen().Any(l => l.EndsWith(item + shown)));
+            LoginJobTests.Shows(item + shown);
 
         Host.Command("click " + item + "BtnJoin");
-        LoginJobTests.Until(() => Host.Screen().Any(l => l.EndsWith("[UILabel Application sent]")));
+        LoginJobTests.Shows("[UILabel Application sent]");
     }
 
     /// Runs a session against the log-in replies plus the job's own.

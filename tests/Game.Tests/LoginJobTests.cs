@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Http;
 using System.Reflection;
@@ -79,6 +80,12 @@ public class LoginJobTests
         Boot();
         Until(() => Singleton<LoginView>.Instance.isOpened && !string.IsNullOrEmpty(Singleton<LoginModel>.Instance.fightName)
             && World.socket.IsConnected() && World.serverTick > 0);
+    }
+
+    /// Runs frames until a line of the screen ends with lineEnd (at most 10 s).
+    internal static void Shows(string lineEnd)
+    {
+        Until(() => Host.Screen().Any(l => l.EndsWith(lineEnd)));
     }
 
     /// Runs frames until the condition holds (at most 10 s).

@@ -23,7 +23,7 @@ public class OnlineBattleTests
     {
         LoginJobTests.BootToLobby();
         Host.Command("click LoginView(Clone)/Login/btnPvp2");
-        LoginJobTests.Until(() => Host.Screen().Any(l => l.EndsWith("Match/LblMatch  [UILabel Matching... 2]")));
+        LoginJobTests.Shows("Match/LblMatch  [UILabel Matching... 2]");
         LoginJobTests.Until(() => World.isInBattle && Singleton<MainView>.Instance.isOpened);
         Assert.Equal(FightMode.Kill, Singleton<FightModel>.Instance.mode);
         Assert.Equal(1UL, World.myself.sceneId);
@@ -49,7 +49,7 @@ public class OnlineBattleTests
     {
         LoginJobTests.BootToLobby();
         Host.Command("click LoginView(Clone)/Login/btnPvp2");
-        LoginJobTests.Until(() => Host.Screen().Any(l => l.EndsWith("Middle/LblMiddleText  [UILabel This mode is not open now]")));
+        LoginJobTests.Shows("Middle/LblMiddleText  [UILabel This mode is not open now]");
         Assert.Contains(Host.Screen(), l => l.EndsWith("LoginView(Clone)/Login/btnPvp2"));
         Assert.False(World.isInBattle);
     }
