@@ -67,10 +67,8 @@ public class LoginJobTests
     /// The example's start, with the test's own persistent-data folder.
     internal static void Boot()
     {
+        // a new user: a fresh persistent-data folder
         Host.Init(Path.Combine(AppContext.BaseDirectory, "Resources"), Path.Combine(Path.GetTempPath(), "loginjob-" + Guid.NewGuid().ToString("N")));
-        // a player who has logged in as Tester before: the lobby's name, which is the account on
-        // the desktop, is the role's, so the game does not log in again under a new account
-        PlayerPrefs.SetString(Application.dataPath + ":UserName", "Tester");
         Program.BootScene();
     }
 

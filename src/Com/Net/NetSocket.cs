@@ -353,7 +353,7 @@ namespace Com.Net
 		{
 			// Runs on a socket thread, so queued messages are only handed over under the netDatas
 			// lock and are processed later in Update.
-			int n = tcpClient.Client.EndReceive(ar, out socketError);
+			int n = ((Socket)ar.AsyncState).EndReceive(ar, out socketError);
 			if (socketError != SocketError.Success)
 			{
 				OutLog.Error(null, "NetSocket OnReceive ERROR:" + socketError);
