@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine: yield instructions, AsyncOperation, WWW/WWWForm as real HTTP through
-// HttpClient (so HTTP_PROXY is honoured), and scene loading, which gives an empty scene.
+// HttpClient (so HTTP_PROXY is honoured), and scene loading, which gives an empty scene or the scene's
+// layout file (Resources/Scenes/<name>.prefab) when there is one.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -183,6 +184,8 @@ namespace UnityEngine.SceneManagement
             {
                 pending.Remove(p);
                 if (p.mode == LoadSceneMode.Single) Host.ClearScene();
+                string layout = Path.Combine(Host.ResourcesDir ?? "", "Scenes", p.name + ".prefab");
+                if (File.Exists(layout)) Object.Instantiate(Resources.LoadLayout(layout, p.name)).name = p.name;
                 current = p.name;
                 p.op.isDone = true;
                 sceneLoaded?.Invoke(new Scene { name = p.name }, p.mode);

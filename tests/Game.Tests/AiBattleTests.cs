@@ -16,6 +16,7 @@ public class AiBattleTests
     public static void Battle()
     {
         LoginJobTests.BootToLobby();
+        var errors = LoginJobTests.Errors();
         UnityEngine.Random.seed = 1; // where the snakes are born and head at first
         Host.Command("click LoginView(Clone)/Login/btnAi");
         for (int i = 0; i < 100 && !(Singleton<MainView>.Instance.isOpened && World.myself.canStartMove); i++)
@@ -23,6 +24,7 @@ public class AiBattleTests
         Assert.True(World.isInAIBattle && Singleton<MainView>.Instance.isOpened);
         Assert.False(Singleton<LoadingView>.Instance.isOpened);
         Assert.True(SceneManager.Instance.SnakeIdList.Count > 1);
+        Assert.Empty(errors); // the map's scene holds what LoadMapCallback looks up
 
         // the stick turns the snake toward the middle of the map: first along x, then along y
         float sx = World.myself.pos.x > 0 ? -1 : 1, sy = World.myself.pos.y > 0 ? -1 : 1;

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -80,6 +81,14 @@ public class LoginJobTests
         Boot();
         Until(() => Singleton<LoginView>.Instance.isOpened && !string.IsNullOrEmpty(Singleton<LoginModel>.Instance.fightName)
             && World.socket.IsConnected() && World.serverTick > 0);
+    }
+
+    /// The errors the game logs from now on.
+    internal static List<string> Errors()
+    {
+        List<string> errors = new List<string>();
+        Application.logMessageReceived += (message, trace, type) => { if (type == LogType.Error || type == LogType.Exception) errors.Add(message); };
+        return errors;
     }
 
     /// Runs frames until a line of the screen ends with lineEnd (at most 10 s).

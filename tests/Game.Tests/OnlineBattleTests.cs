@@ -22,11 +22,13 @@ public class OnlineBattleTests
     public static void Battle()
     {
         LoginJobTests.BootToLobby();
+        var errors = LoginJobTests.Errors();
         Host.Command("click LoginView(Clone)/Login/btnPvp2");
         LoginJobTests.Shows("Match/LblMatch  [UILabel Matching... 2]");
         LoginJobTests.Until(() => World.isInBattle && Singleton<MainView>.Instance.isOpened);
         Assert.Equal(FightMode.Kill, Singleton<FightModel>.Instance.mode);
         Assert.Equal(1UL, World.myself.sceneId);
+        Assert.Empty(errors);
 
         // the own snake moves only toward the server's target
         LoginJobTests.Until(() => World.myself.pos.x > 1f);
