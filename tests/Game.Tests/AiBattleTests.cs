@@ -37,13 +37,13 @@ public class AiBattleTests
         Host.Wait(0.5f);
         Assert.True((World.myself.pos.y - from.y) * sy > 1f, "along y: " + from + " -> " + World.myself.pos);
 
-        // a light put in its way is eaten and adds length
+        // each light in its way is eaten and adds length
         uint length = World.myself.statLength;
         float face = World.myself.controller.currAiFace * Mathf.Deg2Rad;
         Vector3 ahead = World.myself.pos + new Vector3(Mathf.Cos(face), Mathf.Sin(face), 0) * 3f;
-        RobotManager.Instance.AddSmallLight(1, ahead.x, ahead.y);
-        Host.Wait(1f);
-        Assert.True(World.myself.statLength > length, "dead " + World.myself.isDead + " at " + World.myself.pos + ", light at " + ahead);
+        for (int i = 0; i < 3; i++)
+            RobotManager.Instance.AddSmallLight(1, ahead.x + Mathf.Cos(face) * i, ahead.y + Mathf.Sin(face) * i);
+        LoginJobTests.Until(() => World.myself.statLength >= length + 3);
 
         Host.Command("click MainView(Clone)/TopRight/BtnSetting");
         Host.Wait(0.5f);
