@@ -356,9 +356,12 @@ namespace UnityEngine
             return lines.ToArray();
         }
 
-        // What the UI camera draws: objects in a panel (NGUI's UIPanel) that no panel above faded out.
+        // What the UI camera draws: objects in a panel (NGUI's UIPanel) that no panel above faded out, and
+        // not parked a screen or more away from their parent (as the code hides pooled objects).
         private static bool Drawn(GameObject go)
         {
+            for (Transform t = go.transform; t != null; t = t.parent)
+                if (Mathf.Abs(t.localPosition.x) >= UnityEngine.Screen.width || Mathf.Abs(t.localPosition.y) >= UnityEngine.Screen.height) return false;
             return PanelAlpha(go) > 0f;
         }
 

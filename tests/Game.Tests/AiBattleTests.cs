@@ -53,6 +53,7 @@ public class AiBattleTests
         Host.Wait(2f);
         Assert.True(Singleton<LoginView>.Instance.isOpened);
         Assert.False(World.isInBattle);
+        Assert.DoesNotContain(Host.Screen(), l => l.Contains("BillboardView(Clone)/")); // the name boards are pooled out of sight
     }
 
     /// Holds the stick toward degrees until the snake heads that way (within 10 degrees, at most 3 s).
