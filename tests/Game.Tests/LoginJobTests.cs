@@ -73,11 +73,13 @@ public class LoginJobTests
         Program.BootScene();
     }
 
-    /// The example's start up to the lobby: the game line's log-in answered, the link up, a heartbeat back.
+    /// The example's start up to the lobby: the game line's log-in answered, the link up (again, under
+    /// the role's name, for a new user), a heartbeat back.
     internal static void BootToLobby()
     {
         Boot();
         Until(() => Singleton<LoginView>.Instance.isOpened && !string.IsNullOrEmpty(Singleton<LoginModel>.Instance.fightName)
+            && Singleton<LoginView>.Instance.lastConnectAccount == Singleton<LoginModel>.Instance.fightName
             && World.socket.IsConnected() && World.serverTick > 0);
     }
 

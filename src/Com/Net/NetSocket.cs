@@ -353,7 +353,10 @@ namespace Com.Net
 		{
 			// Runs on a socket thread, so queued messages are only handed over under the netDatas
 			// lock and are processed later in Update.
-			int n = ((Socket)ar.AsyncState).EndReceive(ar, out socketError);
+			Socket socket = (Socket)ar.AsyncState;
+			int n = socket.EndReceive(ar, out socketError);
+			// The read of a socket that Close or a new Connect has replaced ends here.
+			if (tcpClient == null || socket != tcpClient.Client) return;
 			if (socketError != SocketError.Success)
 			{
 				OutLog.Error(null, "NetSocket OnReceive ERROR:" + socketError);
