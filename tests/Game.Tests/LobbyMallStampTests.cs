@@ -45,6 +45,8 @@ public class LobbyMallStampTests
         Host.Command("click LoginView(Clone)/btnStamp");
         LoginJobTests.Shows("StampItem(Clone)/StampName  [UILabel Red appleX2]");
         LoginJobTests.Shows("StampItem(Clone)/StampName  [UILabel Green pearX1]");
+        LoginJobTests.Shows("StampView(Clone)/LeftNum  [UILabel 1/2]");
+        LoginJobTests.Shows("StampView(Clone)/RightNum  [UILabel 2/2]");
         Host.Command("click StampView(Clone)/BtnExchange");
         LoginJobTests.Shows(exc + "LblStampCount  [UILabel 2/2]");
         Assert.Single(Host.Screen(), l => l.EndsWith(exc + "BtnExchange"));
