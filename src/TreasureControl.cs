@@ -222,7 +222,7 @@ public class TreasureControl : BaseControl<TreasureControl>
             int addExp = Com.Data.TData<TTreasure>.GetData(td.id).get_exp;
             Singleton<TreasureModel>.Instance.TreasureRewardList = _data.sc_item_id_list;
             Singleton<TreasureModel>.Instance.TreasureAddExp = addExp;
-            int exp1 = Com.Data.TData<TTreasureLevel>.GetData(td.level).exp;
+            int exp1 = Com.Data.TData<TTreasureLevel>.GetData(Singleton<TreasureModel>.Instance.TreasureLevel).exp;
             int exp2 = (int)Singleton<TreasureModel>.Instance.TreasureExp;
             int exp3 = TTreasureLevel.GetMaxExp();
             // Level-up shows when the new total reaches the level's exp without passing the
@@ -299,7 +299,7 @@ public class TreasureControl : BaseControl<TreasureControl>
             int addExp = Com.Data.TData<TTreasure>.GetData(td.id).get_exp;
             Singleton<TreasureModel>.Instance.TreasureRewardList = _data.sc_item_id_list;
             Singleton<TreasureModel>.Instance.TreasureAddExp = addExp;
-            int exp1 = Com.Data.TData<TTreasureLevel>.GetData(td.level).exp;
+            int exp1 = Com.Data.TData<TTreasureLevel>.GetData(Singleton<TreasureModel>.Instance.TreasureLevel).exp;
             int exp2 = (int)Singleton<TreasureModel>.Instance.TreasureExp;
             int exp3 = TTreasureLevel.GetMaxExp();
             Singleton<TreasureModel>.Instance.TreasureLevelUp = (exp1 <= exp2 + addExp && !(exp2 + addExp > exp3));

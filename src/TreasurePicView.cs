@@ -395,7 +395,7 @@ public class TreasurePicView : BaseView<TreasurePicView>
 
     /// <summary>
     /// Scrolls the list to the row holding this item, flies the reward icon to it, then plays the
-    /// item's effect. If no row holds the item, index and showIndex stay 0.
+    /// item's effect. If no row holds the item, index stays 0, showIndex is -1 and nothing flies.
     /// </summary>
     private void UpdateScrollItem(TItems data)
     {
@@ -439,7 +439,7 @@ public class TreasurePicView : BaseView<TreasurePicView>
         // view closing before the timer fires.
         timerTPID = TimerHeap.AddTimer(rewardShowTime / 2, 0, () =>
         {
-            if (!isOpened || !isLoaded)
+            if (!isOpened || !isLoaded || showIndex < 0)
                 return;
             goRewardFX.SetActive(true);
             tpRewardItem.ResetToBeginning();
@@ -449,7 +449,7 @@ public class TreasurePicView : BaseView<TreasurePicView>
         // 500 ms after the fly starts, the target item plays its effect.
         timerTP1ID = TimerHeap.AddTimer(rewardShowTime / 2 + 500, 0, () =>
         {
-            if (!isOpened || !isLoaded)
+            if (!isOpened || !isLoaded || showIndex < 0)
                 return;
             listPicReward[index].listShowItems[showIndex].PlayEffect(true);
         });

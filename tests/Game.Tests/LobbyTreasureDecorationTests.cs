@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using DORVOZA.Common;
 using UnityEngine;
@@ -7,14 +8,15 @@ using Xunit;
 [Collection(LoginJobTests.Proxy)]
 public class LobbyTreasureDecorationTests
 {
-    /// The treasure state is 2, so the chest button opens the treasure page (3201): the Old map waits
-    /// in slot 1, and the level's special map (Golden map) fills the last slot; opening the Old map
-    /// (3203) starts its 1 s countdown, and claiming it then (3204) reveals 2 Red beads.
+    /// The treasure state is 2, so the chest button opens the treasure page (3201): house level 2 with
+    /// 170 exp, the Old map waits in slot 1, and the level's special map (Golden map) fills the last
+    /// slot; opening the Old map (3203) starts its 1 s countdown, and claiming it then (3204) reveals
+    /// 2 Red beads and a Bead crown, which is not among the map's rewards; +10 exp is no level-up.
     [Fact]
     public void ChestButtonOpensTheTreasurePageAndTheMapIsOpenedAndClaimed() => LoginJobTests.Run(typeof(LobbyTreasureDecorationTests), nameof(Treasure),
         LoginJobTests.LoginScript + "on 3200\n  send 3200 u8:2 u16:0\non 1500\n  send 1500 u32:50 u32:20 u32:5 i16:1 u32:140001 i16:2 u8:1 u8:2 i16:0 u8:1 u32:0 i16:0 u32:0\n"
-        + "on 1504\n  send 1504 i16:0\non 3201\n  send 3201 u8:1 u32:40 i16:1 u8:1 u8:1 u8:1 u8:1 u8:0 u32:600\n"
-        + "on 3203\n  send 3203 u8:0 u8:1 u8:0 u16:1\non 3204\n  send 3204 u8:1 u8:0 i16:1 u64:301 u16:2\n");
+        + "on 1504\n  send 1504 i16:0\non 3201\n  send 3201 u8:2 u32:170 i16:1 u8:1 u8:1 u8:1 u8:1 u8:0 u32:600\n"
+        + "on 3203\n  send 3203 u8:0 u8:1 u8:0 u16:1\non 3204\n  send 3204 u8:1 u8:0 i16:2 u64:301 u16:2 u64:302 u16:1\n");
 
     public static void Treasure()
     {
@@ -24,7 +26,7 @@ public class LobbyTreasureDecorationTests
         Host.Command("click LoginView(Clone)/btnChest");
         LoginJobTests.Shows(item + "/GoInfo/LblName  [UILabel Old map]");
         LoginJobTests.Shows(item + "/GoInfo/LblName  [UILabel Golden map]");
-        LoginJobTests.Until(() => Singleton<TreasureModel>.Instance.TreasureLevel == 1 && Singleton<TreasureModel>.Instance.TreasureExp == 40);
+        LoginJobTests.Until(() => Singleton<TreasureModel>.Instance.TreasureLevel == 2 && Singleton<TreasureModel>.Instance.TreasureExp == 170);
 
         Host.Command("click " + item);
         LoginJobTests.Shows("TreasurePicView(Clone)/Introduct/IntroductName  [UILabel Old map]");
@@ -32,9 +34,18 @@ public class LobbyTreasureDecorationTests
         LoginJobTests.Until(() => Singleton<TreasureModel>.Instance.isOpening
             && Singleton<TreasureModel>.Instance.TreasureList.Any(d => d.id == 1 && d.state == 1));
         LoginJobTests.Until(() => Singleton<TreasureModel>.Instance.TreasureList.Any(d => d.id == 1 && d.state == 2));
+        List<string> exceptions = new List<string>();
+        Application.logMessageReceived += (message, trace, type) => { if (type == LogType.Exception) exceptions.Add(message); };
         Host.Command("click TreasurePicView(Clone)/BtnOpen");
         LoginJobTests.Until(() => Singleton<TreasureModel>.Instance.TreasureAddExp == 10);
         LoginJobTests.Shows("TreasurePicView(Clone)/GoRewardInfo/RewardItem/RewardItemName  [UILabel Red bead]");
+        LoginJobTests.Shows("TreasurePicView(Clone)/GoRewardInfo/RewardItem/RewardItemName  [UILabel Bead crown]");
+        LoginJobTests.Shows("TreasurePicView(Clone)/GoRewardCount/RewardCount  [UILabel 0]");
+        Host.Wait(0.5f);
+        Assert.Empty(exceptions);
+        Host.Command("click TreasurePicView(Clone)/BtnClose");
+        LoginJobTests.Shows("TreasureView(Clone)/LblExpUp  [UILabel +10]");
+        Assert.DoesNotContain(Host.Screen(), l => l.Contains("TreasureView(Clone)/LblLevelUp"));
     }
 
     /// The chest view's decoration button opens the decoration view, which asks for its info (3300):
