@@ -55,6 +55,7 @@ public class FxLightItem : ItemView
         m_btnUse = this.FindComponent<Button>("BtnUse");
         m_btnUse.onClick = ClickUse;
         this.FindComponent<UILabel>("BollExBtnUseText").text = TLanguage.GetContent(240004);
+        m_labUseStatus.text = TLanguage.GetContent(240005);
     }
 
     /// <summary>

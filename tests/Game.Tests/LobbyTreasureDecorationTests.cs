@@ -49,8 +49,8 @@ public class LobbyTreasureDecorationTests
     }
 
     /// The chest view's decoration button opens the decoration view, which asks for its info (3300):
-    /// 7 Red beads in the material bag, no formula yet; five beads in the holes make the Bead crown
-    /// formula, and composing it (3303) is accepted.
+    /// 7 Red beads in the material bag, 30 stones, no formula yet; five beads in the holes make the Bead
+    /// crown formula, and composing it (3303) is accepted; the bag shows the stones.
     [Fact]
     public void DecorationViewShowsTheMaterialBagAndComposesTheFormula() => LoginJobTests.Run(typeof(LobbyTreasureDecorationTests), nameof(Decoration),
         LoginJobTests.LoginScript + "on 1500\n  send 1500 u32:50 u32:20 u32:5 i16:1 u32:140001 i16:2 u8:1 u8:2 i16:0 u8:1 u32:0 i16:0 u32:0\n"
@@ -64,12 +64,13 @@ public class LobbyTreasureDecorationTests
         LoginJobTests.Shows("ChestView(Clone)/BtnDecoration");
         Host.Command("click ChestView(Clone)/BtnDecoration");
         LoginJobTests.Shows("DecorationView(Clone)/MaterialsList/MaterialsRoot/MaterialsItem(Clone)/LblItemNum  [UILabel 7]");
-        LoginJobTests.Until(() => World.myInfo.stone == 30);
 
         for (int i = 0; i < 5; i++)
             Host.Command("click DecorationView(Clone)/MaterialsList/MaterialsRoot/MaterialsItem(Clone)");
         LoginJobTests.Until(() => Singleton<DecorationModel>.Instance.curFormula == 1);
         LoginJobTests.Shows("DecorationView(Clone)/LblGetCandyNum  [UILabel 3]");
+        Host.Command("click DecorationView(Clone)/BtnBuy");
+        LoginJobTests.Shows("DecorationBagView(Clone)/LblStoneNum  [UILabel 30]");
     }
 
     /// Waits until a line of the screen ends so.

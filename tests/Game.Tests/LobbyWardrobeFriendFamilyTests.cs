@@ -8,8 +8,9 @@ using Xunit;
 [Collection(LoginJobTests.Proxy)]
 public class LobbyWardrobeFriendFamilyTests
 {
-    /// 50 balloons, 20 candies, 5 leaves, skin 140001 owned, lights 1 and 2, no shines or wings;
-    /// no sales limits; using 140001 is accepted.
+    /// 50 balloons, 20 candies, 5 leaves, skin 140001 owned, the Lucky draw (model 1) in use, lights 1
+    /// and 2, light 1 in use, no shines or wings; no sales limits; using 140001 is accepted; a tapped
+    /// skin opens its detail.
     [Fact]
     public void WardrobeShowsTheOwnedSkinsAndUsingOneIsSentAndShown() => Lobby(nameof(Wardrobe),
         "on 1500\n  send 1500 u32:50 u32:20 u32:5 i16:1 u32:140001 i16:2 u8:1 u8:2 i16:0 u8:1 u32:0 i16:0 u32:0\n"
@@ -22,6 +23,7 @@ public class LobbyWardrobeFriendFamilyTests
         LoginJobTests.Shows("ChestView(Clone)/GoTopView/BallNum  [UILabel 50]");
         LoginJobTests.Shows(cell + "LblName  [UILabel Blue snake]");
         Assert.Single(Host.Screen(), l => l.EndsWith(cell + "BtnUse"));
+        Assert.Single(Host.Screen(), l => l.EndsWith(cell + "GoStatus/LblUseStatus  [UILabel In use]"));
 
         Host.Command("click " + cell + "BtnUse");
         LoginJobTests.Until(() => Singleton<LoginModel>.Instance.snakeModel == 140001);
@@ -29,6 +31,13 @@ public class LobbyWardrobeFriendFamilyTests
         string[] shown = Host.Screen().Where(l => l.Contains(cell + "LblName ") || l.EndsWith(cell + "GoStatus/LblUseStatus  [UILabel In use]")).ToArray();
         Assert.Single(shown, l => l.EndsWith("[UILabel In use]"));
         Assert.EndsWith("[UILabel Blue snake]", shown[System.Array.FindIndex(shown, l => l.EndsWith("[UILabel In use]")) - 1]);
+
+        Host.Command("click " + cell.TrimEnd('/'));
+        LoginJobTests.Shows("SnakeDetailView(Clone)/BtnUse/Label  [UILabel Use]");
+        Host.Command("click SnakeDetailView(Clone)/ImgMask");
+        Host.Command("click ChestView(Clone)/ChestDetail/ChestSecondTab/BtnStab3");
+        LoginJobTests.Shows("FxLightItem(Clone)/LblName  [UILabel Red light]");
+        LoginJobTests.Shows("FxLightItem(Clone)/GoStatus/LblUseStatus  [UILabel In use]");
     }
 
     /// Rival (2002), the one player followed.
