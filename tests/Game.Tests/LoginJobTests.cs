@@ -73,14 +73,18 @@ public class LoginJobTests
         Program.BootScene();
     }
 
-    /// The example's start up to the lobby: the game line's log-in answered, the link up (again, under
-    /// the role's name, for a new user), a heartbeat back.
+    /// The example's start up to the lobby: the game line's log-in answered, the link up, a heartbeat
+    /// back; and a second later still up under the lobby's account, which for a new user may have
+    /// become the role's name and logged in again.
     internal static void BootToLobby()
     {
         Boot();
-        Until(() => Singleton<LoginView>.Instance.isOpened && !string.IsNullOrEmpty(Singleton<LoginModel>.Instance.fightName)
-            && Singleton<LoginView>.Instance.lastConnectAccount == Singleton<LoginModel>.Instance.fightName
-            && World.socket.IsConnected() && World.serverTick > 0);
+        Func<bool> inLobby = () => Singleton<LoginView>.Instance.isOpened && !string.IsNullOrEmpty(Singleton<LoginModel>.Instance.fightName)
+            && Singleton<LoginView>.Instance.lastConnectAccount == Singleton<LoginModel>.Instance.platformAccount
+            && World.socket.IsConnected() && World.serverTick > 0;
+        Until(inLobby);
+        Host.Wait(1f);
+        Until(inLobby);
     }
 
     /// The errors the game logs from now on.
