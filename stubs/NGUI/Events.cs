@@ -107,7 +107,7 @@ public class UIPopupList : UIWidgetContainer
     public Color textColor = Color.white;
     public bool isOpen { get; private set; }
 
-    private string mValue;
+    [SerializeField] private string mValue;
     public string value
     {
         get { return mValue; }
@@ -138,7 +138,7 @@ public class UIInput : MonoBehaviour
     public int characterLimit;
     public Color activeTextColor = Color.white;
 
-    private UILabel mLabel;
+    [SerializeField] private UILabel mLabel;
     public UILabel label
     {
         get { return mLabel != null ? mLabel : (mLabel = GetComponentInChildren<UILabel>(true)); }
@@ -152,7 +152,7 @@ public class UIInput : MonoBehaviour
         set { mDefaultText = value ?? ""; UpdateLabel(); }
     }
 
-    private string mValue = "";
+    [SerializeField] private string mValue = "";
     public string value
     {
         get { return mValue; }
@@ -177,7 +177,7 @@ public class UIInput : MonoBehaviour
 
 public class UISlider : MonoBehaviour
 {
-    private float mValue;
+    [SerializeField] private float mValue;
     public float value { get { return mValue; } set { mValue = Mathf.Clamp01(value); } }
 
     private UILabel mLabel;
@@ -190,7 +190,7 @@ public class UISlider : MonoBehaviour
 
 public class UIScrollBar : UISlider
 {
-    private float mSize = 1f;
+    [SerializeField] private float mSize = 1f;
     public float barSize { get { return mSize; } set { mSize = Mathf.Clamp01(value); } }
 }
 

@@ -33,7 +33,7 @@ public class UILabel : UIWidget
 {
     public enum Effect { None, Shadow, Outline, Outline8 }
 
-    private string mText = "";
+    [SerializeField] private string mText = "";
     public string text { get { return mText; } set { mText = value ?? ""; } }
 
     public int fontSize = 20;
@@ -66,10 +66,10 @@ public class UILabel : UIWidget
 public class UISprite : UIWidget
 {
     public UIAtlas atlas;
-    private string mSpriteName;
+    [SerializeField] private string mSpriteName;
     public string spriteName { get { return mSpriteName; } set { mSpriteName = value; } }
 
-    private float mFill = 1f;
+    [SerializeField] private float mFill = 1f;
     public float fillAmount { get { return mFill; } set { mFill = Mathf.Clamp01(value); } }
 
     // Takes the sprite's size from the atlas.

@@ -1,7 +1,8 @@
 // Stand-in for the Unity engine: Instantiate as a deep copy of a GameObject tree and its components.
-// Fields are copied the way Unity's serializer copies them: values, strings, engine objects (remapped into
-// the copy when they point inside the copied tree), arrays and Lists of those, and [Serializable] classes;
-// other references (dictionaries, delegates, plain classes) keep the value the new instance's constructor gave.
+// Fields are copied the way Unity's serializer copies them: public and [SerializeField] fields (all fields of the
+// engine's own components, whose state Unity keeps natively) holding values, strings, engine objects (remapped into
+// the copy when they point inside the copied tree), arrays and Lists of those, and [Serializable] classes; other
+// fields and references (dictionaries, delegates, plain classes) keep the value the new instance's constructor gave.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -74,6 +75,7 @@ namespace UnityEngine
             {
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
+                    if (!(f.IsPublic || f.IsDefined(typeof(SerializeField)) || t.Assembly == typeof(Object).Assembly) || f.IsNotSerialized) continue;
                     object v = Copy(f.GetValue(src), map);
                     if (v != Keep && !f.IsInitOnly) f.SetValue(dst, v);
                 }

@@ -44,6 +44,8 @@ public class ChatJobTests
         Assert.Equal("1001", (string)relayed["fromuid"]);
         Assert.Equal("hello [face_02]", (string)JsonNode.Parse((string)relayed["msgdata"])["content"]);
         LoginJobTests.Until(() => Sent().state == CSMessageState.Success);
+        // the own message box draws the face as a sprite of the face atlas
+        LoginJobTests.Shows("/00000000/CSWord/Sprite  [UISprite face_02]");
 
         other.Say("world-1", 1115, "hi there");
         LoginJobTests.Shows("[UILabel [00f5bc]Other：[-]hi there]");
