@@ -110,11 +110,19 @@ namespace UnityEngine
             }
         }
 
-        internal static string PathOf(GameObject go)
+        // The names from the root down; numbered, the n-th (n >= 2) of the active siblings of a name is "name#n".
+        internal static string PathOf(GameObject go, bool numbered = false)
         {
-            string p = go.name;
-            for (Transform t = go.transform.parent; t != null; t = t.parent) p = t.name + "/" + p;
+            string p = Name(go.transform, numbered);
+            for (Transform t = go.transform.parent; t != null; t = t.parent) p = Name(t, numbered) + "/" + p;
             return p;
+        }
+
+        private static string Name(Transform t, bool numbered)
+        {
+            IEnumerable<Transform> siblings = t.parent != null ? t.parent.children : roots.Select(r => r.transform);
+            int n = numbered ? siblings.TakeWhile(s => s != t).Count(s => s.name == t.name && s.gameObject.activeSelf) + 1 : 1;
+            return n > 1 ? t.name + "#" + n : t.name;
         }
 
         internal static Type FindType(string name)
@@ -336,14 +344,14 @@ namespace UnityEngine
 
         // ---- the text screen and typed input ----
 
-        // Every active GameObject with its path, plus UILabel text, UISprite name and UIInput value.
-        public static string[] Screen()
+        // Every active GameObject with its path (numbered for the typed screen), plus UILabel text, UISprite name and UIInput value.
+        public static string[] Screen(bool numbered = false)
         {
             List<string> lines = new List<string>();
             foreach (GameObject go in AllObjects(false))
             {
                 if (!Drawn(go)) continue;
-                StringBuilder sb = new StringBuilder(PathOf(go));
+                StringBuilder sb = new StringBuilder(PathOf(go, numbered));
                 foreach (Component c in go.components)
                 {
                     string prop = c.GetType().Name switch { "UILabel" => "text", "UISprite" => "spriteName", "UIInput" => "value", _ => null };
@@ -378,7 +386,7 @@ namespace UnityEngine
             GameObject suffix = null;
             foreach (GameObject go in AllObjects(false))
             {
-                string p = PathOf(go);
+                string p = PathOf(go, true);
                 if (p == path) return go;
                 if (suffix == null && p.EndsWith("/" + path)) suffix = go;
             }
@@ -425,7 +433,7 @@ namespace UnityEngine
                     return "key " + key;
                 }
                 case "screen":
-                    return string.Join("\n", Screen());
+                    return string.Join("\n", Screen(true));
                 case "wait":
                 {
                     if (!float.TryParse(arg, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out float secs)) return "wait <seconds>";

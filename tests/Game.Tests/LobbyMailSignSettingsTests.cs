@@ -52,10 +52,10 @@ public class LobbyMailSignSettingsTests
         LoginJobTests.Shows("Middle/LblMiddleText  [UILabel Reward claimed]");
     }
 
-    /// The server clock in the event week (2020-01-01 12:00), day 1 open; the claim, then day 1 claimed.
+    /// The server clock in the event week (2020-01-01 12:00), day 1 claimed and day 2 open; the claim, then day 2 claimed.
     private const string SevenDayReplies = "on 1004\n  send 1004 u64:1577880000000\n"
-        + "on 2003\n  send 2003 u8:0 u8:0 u8:2 u8:1\n"
-        + "on 2004\n  send 2004 u8:1 i8:0\n  after 0.5 send 2003 u8:1 u8:1 u8:2 u8:1\n";
+        + "on 2003\n  send 2003 u8:1 u8:0 u8:2 u8:1\n"
+        + "on 2004\n  send 2004 u8:1 i8:0\n  after 0.5 send 2003 u8:2 u8:1 u8:2 u8:1\n";
 
     [Fact]
     public void SevenDayRewardIsClaimedForToday() => Run(nameof(SevenDay), SevenDayReplies);
@@ -65,7 +65,8 @@ public class LobbyMailSignSettingsTests
         OpenFromLobby("btnSevenDay");
         LoginJobTests.Shows("DayItem(Clone)/LblReward  [UILabel Balloonsx10]");
         LoginJobTests.Shows("DayItem(Clone)/BtnGet/Label  [UILabel Claim]");
-        Click("DayLoginView(Clone)/DayList/DayListRoot/DayItem(Clone)/BtnGet");
+        Assert.Contains("DayItem(Clone)#2/BtnGet/Label  [UILabel Claim]", Host.Command("screen"));
+        Click("DayLoginView(Clone)/DayList/DayListRoot/DayItem(Clone)#2/BtnGet");
         LoginJobTests.Shows("Middle/LblMiddleText  [UILabel Reward claimed]");
         Assert.Equal(DayLoginStatus.Signed, Singleton<MonthSignModel>.Instance.curDayStatus);
         Assert.DoesNotContain(Host.Screen(), l => l.EndsWith("DayItem(Clone)/BtnGet/Label  [UILabel Claim]"));
