@@ -1,9 +1,10 @@
 // Stand-in for the Unity engine: yield instructions, AsyncOperation, WWW/WWWForm as real HTTP through
-// HttpClient (so HTTP_PROXY is honoured), and scene loading, which gives an empty scene.
+// HttpClient (so HTTP_PROXY is honoured, for https too), and scene loading, which gives an empty scene.
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
+using System.Net;
 using System.Net.Http;
 using System.Text;
 using System.Threading.Tasks;
@@ -74,7 +75,7 @@ namespace UnityEngine
 
     public class WWW : IDisposable
     {
-        private static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
+        private static readonly HttpClient client = new HttpClient(new HttpClientHandler { Proxy = new HttpProxy() }) { Timeout = TimeSpan.FromSeconds(30) };
         private volatile bool mDone;
         private byte[] mBytes = new byte[0];
         private string mError;
@@ -147,6 +148,15 @@ namespace UnityEngine
 
         public static string EscapeURL(string s) { return Uri.EscapeDataString(s ?? "").Replace("%20", "+"); }
         public static string UnEscapeURL(string s) { return Uri.UnescapeDataString((s ?? "").Replace("+", " ")); }
+
+        // The default proxy that http requests take (HTTP_PROXY), for https requests too.
+        private sealed class HttpProxy : IWebProxy
+        {
+            public ICredentials Credentials { get; set; }
+            public Uri GetProxy(Uri u) { return HttpClient.DefaultProxy.GetProxy(AsHttp(u)); }
+            public bool IsBypassed(Uri u) { return HttpClient.DefaultProxy.IsBypassed(AsHttp(u)); }
+            private static Uri AsHttp(Uri u) { return new UriBuilder(u) { Scheme = "http" }.Uri; }
+        }
     }
 }
 
