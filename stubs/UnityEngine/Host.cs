@@ -381,15 +381,16 @@ namespace UnityEngine
             return alpha;
         }
 
+        // The object at a path as the typed screen prints it or at a plain one (the first that has it), else ending with it.
         public static GameObject FindPath(string path)
         {
             GameObject suffix = null;
             foreach (GameObject go in AllObjects(false))
-            {
-                string p = PathOf(go, true);
-                if (p == path) return go;
-                if (suffix == null && p.EndsWith("/" + path)) suffix = go;
-            }
+                foreach (string p in new[] { PathOf(go, true), PathOf(go) })
+                {
+                    if (p == path) return go;
+                    if (suffix == null && p.EndsWith("/" + path)) suffix = go;
+                }
             return suffix;
         }
 
