@@ -53,7 +53,7 @@ public class ChatJobTests
 
     public static void NotAMember(ChatServer.Server chat)
     {
-        LoginJobTests.Boot();
+        LoginJobTests.BootToLobby();
         LoginJobTests.Until(() => chat.Log.Contains("1001 joined world-1"));
         // the family channel holds one member: the player's join is refused
         Peer other = new Peer(chat, "2002");
@@ -146,7 +146,7 @@ public class ChatJobTests
     /// Boots to the lobby and waits for the player in the world channel, which the other player joins too.
     private static Peer InWorld(ChatServer.Server chat)
     {
-        LoginJobTests.Boot();
+        LoginJobTests.BootToLobby();
         LoginJobTests.Until(() => chat.Log.Contains("1001 joined world-1"));
         Peer other = new Peer(chat, "2002");
         Assert.Equal(0, other.Join("world-1", 1115, uint.MaxValue));

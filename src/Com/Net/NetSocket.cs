@@ -353,10 +353,9 @@ namespace Com.Net
 		{
 			// Runs on a socket thread, so queued messages are only handed over under the netDatas
 			// lock and are processed later in Update.
-			Socket socket = (Socket)ar.AsyncState;
-			int n = socket.EndReceive(ar, out socketError);
-			// The read of a socket that Close or a new Connect has replaced ends here.
-			if (tcpClient == null || socket != tcpClient.Client) return;
+			int n = ((Socket)ar.AsyncState).EndReceive(ar, out socketError);
+			// A read that Close (or a new Connect) aborted ends here; the closer links again.
+			if (socketError == SocketError.OperationAborted) return;
 			if (socketError != SocketError.Success)
 			{
 				OutLog.Error(null, "NetSocket OnReceive ERROR:" + socketError);
