@@ -65,19 +65,22 @@ public class LoginJobTests
         Assert.False(Singleton<LoadingView>.Instance.isLogin);
     }
 
-    /// The example's start, with the test's own persistent-data folder.
-    internal static void Boot()
+    /// The example's start, with the test's own persistent-data folder; with a name, a player who has
+    /// played under it before (it is the account on the desktop).
+    internal static void Boot(string savedName = null)
     {
         // a new user: a fresh persistent-data folder
         Host.Init(Path.Combine(AppContext.BaseDirectory, "Resources"), Path.Combine(Path.GetTempPath(), "loginjob-" + Guid.NewGuid().ToString("N")));
+        if (savedName != null) PlayerPrefs.SetString(Application.dataPath + ":UserName", savedName);
         Program.BootScene();
     }
 
-    /// The example's start up to the lobby: the game line's log-in answered, the link up, a heartbeat back.
-    internal static void BootToLobby()
+    /// The example's start up to the lobby: the game line's log-in answered, the link up, a heartbeat
+    /// back, the loading view gone (until then it covers the lobby's buttons).
+    internal static void BootToLobby(string savedName = null)
     {
-        Boot();
-        Until(() => Singleton<LoginView>.Instance.isOpened && !string.IsNullOrEmpty(Singleton<LoginModel>.Instance.fightName)
+        Boot(savedName);
+        Until(() => Singleton<LoginView>.Instance.isOpened && !Singleton<LoadingView>.Instance.isOpened && !string.IsNullOrEmpty(Singleton<LoginModel>.Instance.fightName)
             && World.socket.IsConnected() && World.serverTick > 0);
     }
 

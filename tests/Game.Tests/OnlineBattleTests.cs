@@ -21,7 +21,7 @@ public class OnlineBattleTests
 
     public static void Battle()
     {
-        LoginJobTests.BootToLobby();
+        LoginJobTests.BootToLobby("Tester");
         var errors = LoginJobTests.Errors();
         Host.Command("click LoginView(Clone)/Login/btnPvp2");
         LoginJobTests.Shows("Match/LblMatch  [UILabel Matching... 2]");
@@ -49,7 +49,7 @@ public class OnlineBattleTests
 
     public static void Refused()
     {
-        LoginJobTests.BootToLobby();
+        LoginJobTests.BootToLobby("Tester");
         Host.Command("click LoginView(Clone)/Login/btnPvp2");
         LoginJobTests.Shows("Middle/LblMiddleText  [UILabel This mode is not open now]");
         Assert.Contains(Host.Screen(), l => l.EndsWith("LoginView(Clone)/Login/btnPvp2"));
