@@ -36,4 +36,30 @@ public class BattleModeTests
         Assert.False(World.isInBattle);
         Assert.Empty(errors);
     }
+
+    /// Time-limited mode (btnPvp while the kill mode is closed, 1100 type 1): the room's end time
+    /// counts down on the HUD; at its end the room times out, the final ranks and result follow.
+    [Fact]
+    public void LimitModeCountsDownAndEndsWithTheFinalRanks() => Play(nameof(Limit), "limit.txt");
+
+    public static void Limit()
+    {
+        LoginJobTests.BootToLobby("Tester");
+        var errors = LoginJobTests.Errors();
+        Assert.DoesNotContain(Host.Screen(), l => l.EndsWith("LoginView(Clone)/Login/btnPvp2"));
+        Host.Command("click LoginView(Clone)/Login/btnPvp");
+        LoginJobTests.Until(() => World.isInBattle && Singleton<MainView>.Instance.isOpened);
+        Assert.Equal(FightMode.Limit, Singleton<FightModel>.Instance.mode);
+        LoginJobTests.Shows("MainView(Clone)/TopLeft/TodayBest/lblBest  [UILabel Best ever: Third (20)]");
+        LoginJobTests.Until(() => Host.Screen().Any(l => l.Contains("MainView(Clone)/TopLeft/Time/lblTime  [UILabel [FF5045]00:0")));
+
+        LoginJobTests.Shows("MainView(Clone)/TopLeft/Time/lblTime  [UILabel 00:00]");
+        Assert.True(World.isRoomTimeout);
+        LoginJobTests.Until(() => Singleton<FightRankView>.Instance.isOpened);
+        LoginJobTests.Shows("FightRankView(Clone)/RankList/RankItem(Clone)/LblName  [UILabel Rival]");
+        Host.Command("click FightRankView(Clone)/BtnClose");
+        LoginJobTests.Until(() => Singleton<LoginView>.Instance.isOpened);
+        Assert.False(World.isInBattle);
+        Assert.Empty(errors);
+    }
 }

@@ -7,10 +7,13 @@ using Xunit;
 [Collection(LoginJobTests.Proxy)]
 public class OnlineBattleTests
 {
+    /// The heartbeat's clock a Saturday noon: the kill mode is open on Saturdays (survivalOpenLimit_w).
+    private const string KillModeClock = "on 1004\n  send 1004 u64:1716033600000\n";
+
     [Fact]
     public void BattleFollowsTheServerUntilDeathAndLeavesToTheLobby()
     {
-        LoginJobTests.Run(typeof(OnlineBattleTests), nameof(Battle), LoginJobTests.LoginScript
+        LoginJobTests.Run(typeof(OnlineBattleTests), nameof(Battle), LoginJobTests.LoginScript + KillModeClock
             + "on 1100\n  send 1100 i8:2\n  after 0.5 send 1101 u32:110004 i32:0 i32:0 u8:3 u8:0 u8:0\n"
             + "  after 1 send 1410 u64:1001 u16:1 str:Tester u32:140003 u32:0 u32:1 u32:0 u32:0 u8:0 u8:0 u8:0 str:Home u32:0"
             + " u16:0 u16:500 u16:10 u16:10 u32:10 i16:0 i16:0 u8:0 u8:0 i16:1 i16:-300 i16:0\n"
@@ -44,7 +47,7 @@ public class OnlineBattleTests
     [Fact]
     public void RefusedMatchShowsItsMessageAndStaysInTheLobby()
     {
-        LoginJobTests.Run(typeof(OnlineBattleTests), nameof(Refused), LoginJobTests.LoginScript + "on 1100\n  send 1100 i8:-4\n");
+        LoginJobTests.Run(typeof(OnlineBattleTests), nameof(Refused), LoginJobTests.LoginScript + KillModeClock + "on 1100\n  send 1100 i8:-4\n");
     }
 
     public static void Refused()
