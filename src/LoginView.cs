@@ -232,6 +232,9 @@ public class LoginView : BaseView<LoginView>
         btnTeam = FindComponent<Button>("btnTeam");
         btnTeam.onClick += ClickBtnTeam;
 
+        btnSurvival = FindComponent<Button>("btnSurvival");
+        btnSurvival.onClick += ClickBtnSurvival;
+
         btnPvp = FindComponent<Button>("btnPvp");
         btnPvp.onClick += ClickBtnPvp;
 

@@ -62,4 +62,29 @@ public class BattleModeTests
         Assert.False(World.isInBattle);
         Assert.Empty(errors);
     }
+
+    /// Team mode (btnSurvival, 1100 type 2): the player leads team Red; the team ranks on the HUD
+    /// (1422) and at the end (1423) in the final ranks, each name after its team.
+    [Fact]
+    public void TeamModeShowsTheTeamRanks() => Play(nameof(Team), "team.txt");
+
+    public static void Team()
+    {
+        LoginJobTests.BootToLobby("Tester");
+        var errors = LoginJobTests.Errors();
+        Host.Command("click LoginView(Clone)/Login/btnSurvival");
+        LoginJobTests.Until(() => World.isInBattle && Singleton<MainView>.Instance.isOpened);
+        Assert.Equal(FightMode.Team, Singleton<FightModel>.Instance.mode);
+        Assert.Equal(1, World.myself.camp);
+        Assert.True(World.myself.isFamilyWarTeamLeader);
+        LoginJobTests.Shows("my/lblMyName  [UILabel Red队（1）]");
+        LoginJobTests.Shows("other/lblName  [UILabel Blue队（1）]");
+
+        LoginJobTests.Until(() => Singleton<FightRankView>.Instance.isOpened);
+        LoginJobTests.Shows("RankItem(Clone)/LblName  [UILabel [Blue][Rival]]");
+        LoginJobTests.Shows("RankItem(Clone)/LblName  [UILabel [Red][Tester]]");
+        Host.Command("click FightRankView(Clone)/BtnClose");
+        LoginJobTests.Until(() => Singleton<LoginView>.Instance.isOpened);
+        Assert.Empty(errors);
+    }
 }
