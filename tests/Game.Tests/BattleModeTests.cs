@@ -87,4 +87,49 @@ public class BattleModeTests
         LoginJobTests.Until(() => Singleton<LoginView>.Instance.isOpened);
         Assert.Empty(errors);
     }
+
+    /// Reporting from the final ranks (J31): Rival reported with a reason of report.xml (1115, its
+    /// row then says Reported), the robot Botty reported locally.
+    [Fact]
+    public void ReportFromTheFinalRanksMarksTheRows() => Play(nameof(Report), "report.txt");
+
+    public static void Report()
+    {
+        const string row = "FightRankView(Clone)/RankList/RankItem(Clone)/GoReport/";
+        LoginJobTests.BootToLobby("Tester");
+        var errors = LoginJobTests.Errors();
+        Host.Command("click LoginView(Clone)/Login/btnPvp");
+        LoginJobTests.Shows("FightRankView(Clone)/RankList/RankItem(Clone)/LblName  [UILabel Botty]");
+        Host.Command("click FightRankView(Clone)/Title/BtnTitleReport");
+        LoginJobTests.Until(() => Host.Screen().Count(l => l.EndsWith(row + "BtnReport")) == 2);
+
+        Host.Command("click " + row + "BtnReport");
+        LoginJobTests.Shows("ReportView(Clone)/LblReportName  [UILabel Rival]");
+        Host.Command("click ReportView(Clone)/BtnDefault");
+        LoginJobTests.Shows("ActionList/ActionItem(Clone)/LblAct  [UILabel Rude name]");
+        Host.Command("click ReportView(Clone)/GoAction/ActionList/ActionItem(Clone)");
+        LoginJobTests.Shows("ReportView(Clone)/BtnDefault/Label  [UILabel Cheating]");
+        Host.Command("click ReportView(Clone)/BtnSure");
+        LoginJobTests.Until(() => Singleton<ReportModel>.Instance.IsPlayerBeReport(2002));
+        Assert.False(Singleton<ReportView>.Instance.isOpened);
+
+        Host.Command("click " + row + "BtnReport");
+        LoginJobTests.Shows("ReportView(Clone)/LblReportName  [UILabel Botty]");
+        Host.Command("click ReportView(Clone)/BtnSure");
+        Assert.True(Singleton<ReportModel>.Instance.IsPlayerBeReport(3003));
+        LoginJobTests.Until(() => Host.Screen().Count(l => l.EndsWith(row + "LblReported  [UILabel Reported]")) == 2);
+        Assert.DoesNotContain(Host.Screen(), l => l.EndsWith(row + "BtnReport"));
+
+        // Rival's honesty (1316 repute 80) from Rival's profile, reached from the friend list
+        Host.Command("click FightRankView(Clone)/BtnClose");
+        LoginJobTests.Until(() => Singleton<LoginView>.Instance.isOpened);
+        Host.Command("click LoginView(Clone)/btnFriend");
+        LoginJobTests.Shows("FriendItem(Clone)/LbName  [UILabel Rival]");
+        Host.Command("click FriendView(Clone)/FriendList/FriendItem(Clone)/BtnPersonCenter");
+        LoginJobTests.Shows("OtherCenterView(Clone)/GoPCView/LblPersonName  [UILabel Rival]");
+        Host.Command("click OtherCenterView(Clone)/GoPCView/GoHonesty");
+        LoginJobTests.Shows("HonestyView(Clone)/LblHonesty  [UILabel 80]");
+        LoginJobTests.Shows("HonestyView(Clone)/LblTips  [UILabel A fair player]");
+        Assert.Empty(errors);
+    }
 }
