@@ -26,7 +26,9 @@ public class StampControl : BaseControl<StampControl>
         NetManager.Instance.AddCmd(2502, Rece2502_StampGained);
         NetManager.Instance.AddCmd(2503, Rece2503_StampGiving);
         NetManager.Instance.AddCmd(2504, Rece2504_PersonStampReflesh);
+        NetManager.Instance.AddCmd(2505, Rece2505_ServerStampReflash);
         NetManager.Instance.AddCmd(2507, Rece2507_ServerStampDisp);
+        NetManager.Instance.AddCmd(2508, Rece2508_CollideStamp);
         NetManager.Instance.AddCmd(2509, Rece2509_PlayerCollisionNewStampMsg);
         NetManager.Instance.AddCmd(2513, Rece2513_StampExchangeInfoMsg);
         NetManager.Instance.AddCmd(2514, Rece2514_StampExchangeMsg);
@@ -186,6 +188,17 @@ public class StampControl : BaseControl<StampControl>
     }
 
     /// <summary>
+    /// A stamp the server shows on the map at its place (hundredths, as every other position) and
+    /// moves itself, until it leaves with 2507.
+    /// </summary>
+    private void Rece2505_ServerStampReflash(INetData data)
+    {
+        ServerStampReflashMsg_2505 msg = new ServerStampReflashMsg_2505(data);
+        OutLog.Debug(null, msg.ToString());
+        SceneManager.Instance.EntityAdd(new EntityStamp { id = msg.sc_stamp_id, cfgId = (int)msg.sc_stamp_id, isServerCtl = true, posX = msg.sc_show_x / 100f, posY = msg.sc_show_y / 100f });
+    }
+
+    /// <summary>
     /// 服务器印章显隐
     /// 服务器因为超时或超出数量限制时将印章从玩法移除
     /// </summary>
@@ -207,6 +220,14 @@ public class StampControl : BaseControl<StampControl>
     {
         // The id is narrowed to uint for the request, so only the low 32 bits reach the server.
         StampModule_25.Send_2508(new MemoryStream(), (uint)stampId );
+    }
+
+    /// <summary>
+    /// The server's answer to a collision has no body; the stamp got comes with 2509.
+    /// </summary>
+    private void Rece2508_CollideStamp(INetData data)
+    {
+        OutLog.Debug(null, new PlayerCollisionStampMsg_2508(data).ToString());
     }
 
     /// <summary>

@@ -1,5 +1,6 @@
 using System.IO;
 using System.Linq;
+using Com.Game.Behavior.Model;
 using DORVOZA.Common;
 using UnityEngine;
 using Xunit;
@@ -130,6 +131,28 @@ public class BattleModeTests
         Host.Command("click OtherCenterView(Clone)/GoPCView/GoHonesty");
         LoginJobTests.Shows("HonestyView(Clone)/LblHonesty  [UILabel 80]");
         LoginJobTests.Shows("HonestyView(Clone)/LblTips  [UILabel A fair player]");
+        Assert.Empty(errors);
+    }
+
+    /// A stamp picked up in battle (J13): the server's stamp (2505) on the map, the own snake runs
+    /// into it (2508); it is shown in the battle (2509), owned (2501), and the lobby tips it (2502).
+    [Fact]
+    public void StampOnTheMapIsPickedUpAndTippedInTheLobby() => Play(nameof(Pickup), "pickup.txt");
+
+    public static void Pickup()
+    {
+        LoginJobTests.BootToLobby("Tester");
+        var errors = LoginJobTests.Errors();
+        Host.Command("click LoginView(Clone)/Login/btnStart");
+        LoginJobTests.Until(() => SceneManager.Instance.EntityList.ContainsKey(390001));
+        LoginJobTests.Shows("MainView(Clone)/TopRight/NewStamp/LblStampName  [UILabel Gold snake]");
+        LoginJobTests.Until(() => !SceneManager.Instance.EntityList.ContainsKey(390001));
+        Assert.Equal(1u, Singleton<StampModel>.Instance.stamps[390001].count);
+
+        Host.Command("click MainView(Clone)/TopRight/BtnSetting");
+        Host.Command("click SettingView(Clone)/BtnBack");
+        Host.Command("click ConfirmView(Clone)/BtnSure");
+        LoginJobTests.Shows("LoginView(Clone)/NewStampTips/btnStampGain/lblStampGain  [UILabel 1 new stamps]");
         Assert.Empty(errors);
     }
 }
