@@ -155,4 +155,29 @@ public class BattleModeTests
         LoginJobTests.Shows("LoginView(Clone)/NewStampTips/btnStampGain/lblStampGain  [UILabel 1 new stamps]");
         Assert.Empty(errors);
     }
+
+    /// An achievement earned in battle (J15): the 3502 push waits while the battle goes on and
+    /// AchieveGotView shows it when the lobby opens again.
+    [Fact]
+    public void AchievementGotInBattleShowsInTheLobby() => Play(nameof(AchieveGot), "achievegot.txt");
+
+    public static void AchieveGot()
+    {
+        LoginJobTests.BootToLobby("Tester");
+        var errors = LoginJobTests.Errors();
+        Host.Command("click LoginView(Clone)/Login/btnStart");
+        LoginJobTests.Until(() => Singleton<AchievementModel>.Instance.fightAchieveGot.Count == 1);
+        Assert.False(Singleton<AchieveGotView>.Instance.isOpened);
+
+        Host.Command("click MainView(Clone)/TopRight/BtnSetting");
+        Host.Command("click SettingView(Clone)/BtnBack");
+        Host.Command("click ConfirmView(Clone)/BtnSure");
+        LoginJobTests.Shows("AchievementGotView(Clone)/LblName  [UILabel First win]");
+        LoginJobTests.Shows("AchievementGotView(Clone)/LblDescTip  [UILabel Win 1 battle]");
+        LoginJobTests.Shows("AchievementGotView(Clone)/LblAddScore  [UILabel  +5]");
+        Assert.Empty(Singleton<AchievementModel>.Instance.fightAchieveGot);
+        Host.Command("click AchievementGotView(Clone)/BtnClose");
+        LoginJobTests.Until(() => !Singleton<AchieveGotView>.Instance.isOpened);
+        Assert.Empty(errors);
+    }
 }
