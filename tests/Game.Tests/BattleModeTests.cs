@@ -13,6 +13,14 @@ public class BattleModeTests
     private static void Play(string session, string sample) => LoginJobTests.Run(typeof(BattleModeTests), session,
         File.ReadAllText(Path.Combine(LoginJobTests.SampleDir(), "stubs/GameServer/sample", sample)));
 
+    /// Leaves the battle from the HUD's settings, as a player does.
+    private static void Leave()
+    {
+        Host.Command("click MainView(Clone)/TopRight/BtnSetting");
+        Host.Command("click SettingView(Clone)/BtnBack");
+        Host.Command("click ConfirmView(Clone)/BtnSure");
+    }
+
     /// Free mode (btnStart, 1100 type 0): today's best on the HUD, a death, relive, and leaving to the lobby.
     [Fact]
     public void FreeModeShowsTodaysBestRelivesAndLeaves() => Play(nameof(Free), "free.txt");
@@ -30,9 +38,7 @@ public class BattleModeTests
         LoginJobTests.Until(() => World.myself.isDead && Singleton<EndView>.Instance.isOpened);
         Host.Command("click EndView(Clone)/BtnCancel");
         LoginJobTests.Until(() => !World.myself.isDead);
-        Host.Command("click MainView(Clone)/TopRight/BtnSetting");
-        Host.Command("click SettingView(Clone)/BtnBack");
-        Host.Command("click ConfirmView(Clone)/BtnSure");
+        Leave();
         LoginJobTests.Until(() => Singleton<LoginView>.Instance.isOpened);
         Assert.False(World.isInBattle);
         Assert.Empty(errors);
@@ -149,9 +155,7 @@ public class BattleModeTests
         LoginJobTests.Until(() => !SceneManager.Instance.EntityList.ContainsKey(390001));
         Assert.Equal(1u, Singleton<StampModel>.Instance.stamps[390001].count);
 
-        Host.Command("click MainView(Clone)/TopRight/BtnSetting");
-        Host.Command("click SettingView(Clone)/BtnBack");
-        Host.Command("click ConfirmView(Clone)/BtnSure");
+        Leave();
         LoginJobTests.Shows("LoginView(Clone)/NewStampTips/btnStampGain/lblStampGain  [UILabel 1 new stamps]");
         Assert.Empty(errors);
     }
@@ -169,9 +173,7 @@ public class BattleModeTests
         LoginJobTests.Until(() => Singleton<AchievementModel>.Instance.fightAchieveGot.Count == 1);
         Assert.False(Singleton<AchieveGotView>.Instance.isOpened);
 
-        Host.Command("click MainView(Clone)/TopRight/BtnSetting");
-        Host.Command("click SettingView(Clone)/BtnBack");
-        Host.Command("click ConfirmView(Clone)/BtnSure");
+        Leave();
         LoginJobTests.Shows("AchievementGotView(Clone)/LblName  [UILabel First win]");
         LoginJobTests.Shows("AchievementGotView(Clone)/LblDescTip  [UILabel Win 1 battle]");
         LoginJobTests.Shows("AchievementGotView(Clone)/LblAddScore  [UILabel  +5]");

@@ -75,12 +75,11 @@ public class LoginJobTests
         Program.BootScene();
     }
 
-    /// The example's start up to the lobby: the game line's log-in answered, the link up, a heartbeat
-    /// back, the loading view gone (until then it covers the lobby's buttons).
+    /// The example's start up to the lobby: the game line's log-in answered, the link up, a heartbeat back.
     internal static void BootToLobby(string savedName = null)
     {
         Boot(savedName);
-        Until(() => Singleton<LoginView>.Instance.isOpened && !Singleton<LoadingView>.Instance.isOpened && !string.IsNullOrEmpty(Singleton<LoginModel>.Instance.fightName)
+        Until(() => Singleton<LoginView>.Instance.isOpened && !string.IsNullOrEmpty(Singleton<LoginModel>.Instance.fightName)
             && World.socket.IsConnected() && World.serverTick > 0);
     }
 
