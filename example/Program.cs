@@ -1,6 +1,7 @@
 // The Unity player's part: points the engine stand-in at the Resources and a persistent-data folder,
 // builds the boot scene (the "driver" object carrying Main, the UI root with ViewTree), runs frames
-// and reads typed commands (click, type, screen, wait, quit) from stdin.
+// and reads typed commands (click, type, screen, wait, quit) from stdin. PHONE=<raw platform id> (and
+// PHONE_ACCOUNTS) starts the phone player on the phone platform's stand-in instead of the desktop player.
 using System;
 using System.Collections.Concurrent;
 using System.IO;
@@ -13,6 +14,8 @@ public static class Program
     public static void Main(string[] args)
     {
         Host.Init(Path.Combine(AppContext.BaseDirectory, "Resources"), Path.GetFullPath(args.Length > 0 ? args[0] : "playerdata"));
+        if (!string.IsNullOrEmpty(Environment.GetEnvironmentVariable("PHONE")))
+            PhonePlayer(Environment.GetEnvironmentVariable("PHONE"), Environment.GetEnvironmentVariable("PHONE_ACCOUNTS"));
         BootScene();
         // stdin is read on its own thread so that frames keep running while nothing is typed
         BlockingCollection<string> lines = new BlockingCollection<string>();
@@ -35,6 +38,14 @@ public static class Program
             else
                 Host.Wait(Host.FrameTime);
         }
+    }
+
+    /// The phone build on the phone platform's stand-in: Application.platform Android, the build's RunMode
+    /// (2, the Fengniao SDK, which every platform call of Com/SDK has a case for).
+    public static void PhonePlayer(string platformId, string accounts)
+    {
+        Phone.Select(platformId, accounts);
+        AppStart.RunMode = 2;
     }
 
     /// The objects the boot scene holds; Main's Awake runs when it is added.

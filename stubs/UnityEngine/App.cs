@@ -1,6 +1,7 @@
-// Stand-in for the Unity engine: Application (a Windows desktop player), Time, Screen, Debug (to the console),
-// PlayerPrefs (a file under persistentDataPath), SystemInfo, Input (fed by the host's typed commands), Ping and
-// the Android bridge classes (never reached off Android).
+// Stand-in for the Unity engine: Application (a Windows desktop player, or an Android one when the start selects
+// the phone platform's stand-in, Phone.cs), Time, Screen, Debug (to the console), PlayerPrefs (a file under
+// persistentDataPath), SystemInfo, Input (fed by the host's typed commands), Ping and the Android bridge classes
+// (the phone's activity; never reached off Android).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -21,7 +22,7 @@ namespace UnityEngine
         public delegate void LogCallback(string condition, string stackTrace, LogType type);
         public static event LogCallback logMessageReceived;
 
-        public static RuntimePlatform platform { get { return RuntimePlatform.WindowsPlayer; } }
+        public static RuntimePlatform platform { get { return Phone.selected ? RuntimePlatform.Android : RuntimePlatform.WindowsPlayer; } }
         public static bool isEditor { get { return false; } }
         public static bool isMobilePlatform { get { return false; } }
         public static string persistentDataPath { get { return Host.PersistentDataPath; } }
@@ -256,15 +257,16 @@ namespace UnityEngine
         public void DestroyPing() { }
     }
 
-    // The Android bridge: src only reaches it when platform is Android, which this player is not.
+    // The Android bridge: src only reaches it when platform is Android; every call goes to the phone's activity
+    // (Phone.cs), the one Java object src names.
     public class AndroidJavaObject : IDisposable
     {
         public AndroidJavaObject(string className, params object[] args) { }
-        public void Call(string methodName, params object[] args) { }
+        public void Call(string methodName, params object[] args) { Phone.Call(methodName, args); }
         public T Call<T>(string methodName, params object[] args) { return default(T); }
-        public void CallStatic(string methodName, params object[] args) { }
+        public void CallStatic(string methodName, params object[] args) { Phone.Call(methodName, args); }
         public T CallStatic<T>(string methodName, params object[] args) { return default(T); }
-        public T GetStatic<T>(string fieldName) { return default(T); }
+        public T GetStatic<T>(string fieldName) { return (T)(object)new AndroidJavaObject(fieldName); }
         public void Dispose() { }
     }
 

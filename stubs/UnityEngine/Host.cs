@@ -57,6 +57,7 @@ namespace UnityEngine
             Time.unscaledTime += deltaSeconds;
             Time.realtimeSinceStartup += deltaSeconds;
             Time.frameCount++;
+            Phone.Deliver();
 
             List<MonoBehaviour> live = Behaviours();
             foreach (MonoBehaviour b in live)

@@ -1,0 +1,65 @@
+// Stand-in for the phone platform: the Android activity (UnityPlayer.currentActivity) of the phone build with the
+// platform SDK in it, the Java side that src's Com/SDK reaches through AndroidJavaObject.Call. The start selects it
+// (Select); Application.platform is then Android. Each method name it serves does the platform's part on this
+// machine and answers as the platform does, with UnitySendMessage: the named public method of SDKCallback (on the
+// scene object carrying it) with one string, on the next frame. A name it does not serve is logged, unanswered.
+// Its setting: the raw platform id (the channel build it stands for) and the accounts of its login dialog,
+// "account:uid:token" each, comma-separated.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+    public static class Phone
+    {
+        internal static bool selected;
+        private static string platformId;
+        private static readonly List<string[]> accounts = new List<string[]>();
+        private static List<(string method, string text)> messages = new List<(string, string)>();
+
+        /// The activity's methods that this stand-in serves, by name, each given the call's arguments.
+        private static readonly Dictionary<string, Action<object[]>> methods = new Dictionary<string, Action<object[]>>
+        {
+        };
+
+        /// The phone player instead of the desktop one: the platform of raw id platformId with these accounts.
+        public static void Select(string platformId, string accounts)
+        {
+            selected = true;
+            Phone.platformId = platformId;
+            foreach (string account in (accounts ?? "").Split(',', StringSplitOptions.RemoveEmptyEntries))
+                Phone.accounts.Add(account.Split(':'));
+        }
+
+        internal static void Call(string method, object[] args)
+        {
+            if (methods.TryGetValue(method, out Action<object[]> serve))
+                serve(args);
+            else
+                Log(method + " is not stood in: unanswered", args);
+        }
+
+        private static void Log(string what, object[] args)
+        {
+            Debug.Log("[phone] " + what + (args.Length > 0 ? " (" + string.Join(", ", args) + ")" : ""));
+        }
+
+        /// UnitySendMessage to SDKCallback, delivered on the next frame.
+        private static void Send(string method, string text)
+        {
+            messages.Add((method, text));
+        }
+
+        /// Called by the host at the start of each frame.
+        internal static void Deliver()
+        {
+            if (messages.Count == 0) return;
+            List<(string method, string text)> due = messages;
+            messages = new List<(string, string)>();
+            GameObject target = Host.AllObjects(false).FirstOrDefault(go => go.GetComponent("SDKCallback") != null);
+            foreach ((string method, string text) in due)
+                target?.SendMessage(method, text);
+        }
+    }
+}
