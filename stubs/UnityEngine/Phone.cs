@@ -4,7 +4,8 @@
 // machine and answers as the platform does, with UnitySendMessage: the named public method of SDKCallback (on the
 // scene object carrying it) with one string, on the next frame. A name it does not serve is logged, unanswered.
 // Its setting: the raw platform id (the channel build it stands for) and the accounts of its login dialog,
-// "account:uid:token" each, comma-separated.
+// "account:uid:token" each, comma-separated; the first is the one that logs in. Its own facts: the game id
+// the platform knows this game by.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -16,11 +17,23 @@ namespace UnityEngine
         internal static bool selected;
         private static string platformId;
         private static readonly List<string[]> accounts = new List<string[]>();
+        private static int signedIn = -1;
+        private const string GameId = "1";
         private static List<(string method, string text)> messages = new List<(string, string)>();
 
         /// The activity's methods that this stand-in serves, by name, each given the call's arguments.
         private static readonly Dictionary<string, Action<object[]>> methods = new Dictionary<string, Action<object[]>>
         {
+            // the start: the SDK is up (platform id, tag, game id, init ok), no newer client, the login dialog
+            ["InitFengniaoSDK"] = args => Send("SdkInitComplete", platformId + "$android$" + GameId + "$1"),
+            ["AutoUpdate_FN"] = args => Send("NotNewVersion", ""),
+            ["Login_FN"] = args => SignIn("LoginComplete", Math.Max(signedIn, 0)),
+            ["ShowFloatBar_FN"] = Recorded,
+            // the role logs go to the platform's statistics: the call's log line is all
+            ["LoginServerLog_FN"] = Recorded,
+            ["CreateRoleLog_FN"] = Recorded,
+            ["EnterGameLog_FN"] = Recorded,
+            ["RoleLevelLog_FN"] = Recorded,
         };
 
         /// The phone player instead of the desktop one: the platform of raw id platformId with these accounts.
@@ -32,15 +45,34 @@ namespace UnityEngine
                 Phone.accounts.Add(account.Split(':'));
         }
 
+        /// Each call is logged, "[phone] name (args)", then served.
         internal static void Call(string method, object[] args)
         {
+            Log(method, args);
             if (methods.TryGetValue(method, out Action<object[]> serve))
                 serve(args);
             else
-                Log(method + " is not stood in: unanswered", args);
+                Log(method + " is not stood in: unanswered");
         }
 
-        private static void Log(string what, object[] args)
+        private static void Recorded(object[] args) { }
+
+        /// The account at index logs in through the login dialog: account$timestamp$sign$uid$targetServer$token
+        /// to callback; with no account on the phone the dialog can only be closed: LoginCancel.
+        private static void SignIn(string callback, int index)
+        {
+            if (index >= accounts.Count)
+            {
+                Send("LoginCancel", "");
+                return;
+            }
+            signedIn = index;
+            string[] account = accounts[index];
+            Log("login dialog: " + account[0] + " logs in");
+            Send(callback, string.Join("$", account[0], DateTimeOffset.UtcNow.ToUnixTimeSeconds(), "", account[1], "", account[2]));
+        }
+
+        private static void Log(string what, params object[] args)
         {
             Debug.Log("[phone] " + what + (args.Length > 0 ? " (" + string.Join(", ", args) + ")" : ""));
         }

@@ -65,18 +65,20 @@ public class LoginJobTests
         Assert.False(Singleton<LoadingView>.Instance.isLogin);
     }
 
-    /// The example's start, with the test's own persistent-data folder.
-    internal static void Boot()
+    /// The example's start, with the test's own persistent-data folder; player, when given, selects
+    /// another player than the desktop one (as Program.Main does from its settings).
+    internal static void Boot(Action player = null)
     {
         // a new user: a fresh persistent-data folder
         Host.Init(Path.Combine(AppContext.BaseDirectory, "Resources"), Path.Combine(Path.GetTempPath(), "loginjob-" + Guid.NewGuid().ToString("N")));
+        player?.Invoke();
         Program.BootScene();
     }
 
     /// The example's start up to the lobby: the game line's log-in answered, the link up, a heartbeat back.
-    internal static void BootToLobby()
+    internal static void BootToLobby(Action player = null)
     {
-        Boot();
+        Boot(player);
         Until(() => Singleton<LoginView>.Instance.isOpened && !string.IsNullOrEmpty(Singleton<LoginModel>.Instance.fightName)
             && World.socket.IsConnected() && World.serverTick > 0);
     }
