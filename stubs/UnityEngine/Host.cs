@@ -440,7 +440,7 @@ namespace UnityEngine
                     quitRequested = true;
                     return "quit";
                 default:
-                    return "unknown command " + cmd;
+                    return Phone.Command(parts) ?? "unknown command " + cmd;
             }
         }
 

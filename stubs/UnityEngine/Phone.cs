@@ -29,6 +29,8 @@ namespace UnityEngine
             ["AutoUpdate_FN"] = args => Send("NotNewVersion", ""),
             ["Login_FN"] = args => SignIn("LoginComplete", Math.Max(signedIn, 0)),
             ["ShowFloatBar_FN"] = Recorded,
+            // the login dialog again, where the phone's next account logs in
+            ["SwitchUser_FN"] = args => SignIn("LoginSwitchUserComplete", (signedIn + 1) % Math.Max(accounts.Count, 1)),
             // the role logs go to the platform's statistics: the call's log line is all
             ["LoginServerLog_FN"] = Recorded,
             ["CreateRoleLog_FN"] = Recorded,
@@ -56,6 +58,23 @@ namespace UnityEngine
         }
 
         private static void Recorded(object[] args) { }
+
+        /// What the user does on the phone outside the game, typed: `phone logout` (the platform's own
+        /// log-out, from its float bar). Null for a command that is not the phone's.
+        internal static string Command(string[] parts)
+        {
+            if (!selected) return null;
+            switch (parts[0] + " " + (parts.Length > 1 ? parts[1] : ""))
+            {
+                case "phone logout":
+                    signedIn = -1;
+                    Send("LogoutComplete", "");
+                    Host.RunFrame(Host.FrameTime);
+                    return "phone logout";
+                default:
+                    return null;
+            }
+        }
 
         /// The account at index logs in through the login dialog: account$timestamp$sign$uid$targetServer$token
         /// to callback; with no account on the phone the dialog can only be closed: LoginCancel.

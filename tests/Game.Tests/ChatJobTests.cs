@@ -153,10 +153,15 @@ public class ChatJobTests
 
     private static void Run(string session)
     {
-        string script = File.ReadAllText(Path.Combine(LoginJobTests.SampleDir(), "stubs/ChatServer/sample/player1.txt"));
+        Run(typeof(ChatJobTests), session, File.ReadAllText(Path.Combine(LoginJobTests.SampleDir(), "stubs/ChatServer/sample/player1.txt")));
+    }
+
+    /// Runs tests.session against the game server stand-in with script and the chat service replacement.
+    internal static void Run(Type tests, string session, string script)
+    {
         // the session gets the chat server, which starts once the game server's HTTP port is known
         object[] chat = new object[1];
-        LoginJobTests.Run(typeof(ChatJobTests), session, script, gameHttp =>
+        LoginJobTests.Run(tests, session, script, gameHttp =>
         {
             ChatServer.Server server = new ChatServer.Server(0, "0=127.0.0.1:" + gameHttp);
             server.Start();

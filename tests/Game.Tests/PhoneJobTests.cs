@@ -1,4 +1,7 @@
+using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Linq;
 using Com.SDK;
 using DORVOZA.Common;
 using UnityEngine;
@@ -20,7 +23,7 @@ public class PhoneJobTests
     public static void Start()
     {
         List<string> logs = Logs();
-        LoginJobTests.BootToLobby(() => Program.PhonePlayer("1", Accounts));
+        LoginJobTests.BootToLobby(Player("1"));
         Assert.Equal(RuntimePlatform.Android, Application.platform);
         Assert.Equal(1, SDKManager.fnRawPlatformId);
         LoginModel model = Singleton<LoginModel>.Instance;
@@ -30,6 +33,43 @@ public class PhoneJobTests
         Assert.True(model.isVerify);
         Assert.Contains(Host.Screen(), l => l.EndsWith("Login/inputName/lblName  [UILabel Tester]"));
         Assert.Contains("[phone] LoginServerLog_FN (1, 5001, 1)", logs);
+    }
+
+    [Fact]
+    public void SwitchUserLogsTheLobbyAndChatInAsTheNextAccountAndLogoutGoesBackToLogin()
+    {
+        ChatJobTests.Run(typeof(PhoneJobTests), nameof(SwitchAndLogout), File.ReadAllText(Path.Combine(LoginJobTests.SampleDir(), "stubs/GameServer/sample/profile.txt")));
+    }
+
+    public static void SwitchAndLogout(ChatServer.Server chat)
+    {
+        LoginJobTests.BootToLobby(Player("1"));
+        LoginJobTests.Until(() => chat.Log.Contains("1001 joined world-1"));
+        LoginModel model = Singleton<LoginModel>.Instance;
+        Host.Command("click LoginView(Clone)/GoPersonInfo");
+        LoginJobTests.Until(() => Singleton<PersonCenterView>.Instance.isOpened);
+        List<string> logs = Logs();
+        Host.Command("click PersonCenterView(Clone)/BtnSwitch");
+        // the lobby verifies the second account and logs in to the game line with it, up to the start (1002)
+        LoginJobTests.Until(() => logs.Any(l => l.StartsWith("[phone] getShareInfo (5002, 1001,")));
+        Assert.Equal("5002", Singleton<LoginView>.Instance.lastConnectAccount);
+        Assert.Equal("t5002", model.chatToken);
+        // the profile that follows the new log-in logs the chat kit out and in again with the new token
+        Host.Command("click LoginView(Clone)/GoPersonInfo");
+        LoginJobTests.Until(() => chat.Log.Count(l => l == "1001 request 100000") == 2);
+        Assert.Contains(chat.Log, l => l.Contains("/v2/getips?") && l.Contains("uid=5002&") && l.Contains("token=t5002&"));
+
+        // the platform's own log-out: back to the login, where the first account logs in again
+        Host.Command("phone logout");
+        LoginJobTests.Shows("Confirm/LblConfirm  [UILabel 账号已注销，请重新登录]");
+        Host.Command("click LoadingView(Clone)/Confirm/BtnConfirm");
+        LoginJobTests.Until(() => Singleton<LoginView>.Instance.isOpened && Singleton<LoginView>.Instance.lastConnectAccount == "5001");
+    }
+
+    /// The phone player of raw platform id with the test's accounts, as the example starts it.
+    private static Action Player(string platformId)
+    {
+        return () => Program.PhonePlayer(platformId, Accounts);
     }
 
     /// Everything the game and the stand-in log from now on.

@@ -354,6 +354,9 @@ namespace Com.Net
 			// Runs on a socket thread, so queued messages are only handed over under the netDatas
 			// lock and are processed later in Update.
 			int n = ((Socket)ar.AsyncState).EndReceive(ar, out socketError);
+			// The read of a socket that Connect has since closed and replaced ends here; it must
+			// not drop the new link.
+			if (tcpClient != null && ar.AsyncState != tcpClient.Client) return;
 			if (socketError != SocketError.Success)
 			{
 				OutLog.Error(null, "NetSocket OnReceive ERROR:" + socketError);
