@@ -85,8 +85,11 @@ public class Main : MonoBehaviour
             LightPools.Instance.Init();
             SnakePools.Instance.Init();
             RobotPools.Instance.Init();
-            // 8. SDK init; off Android no SdkInitComplete comes back, so the login starts here
+            // 8. SDK init; off Android no SdkInitComplete comes back, so the login starts here. The
+            // device facts are asked of the platform too (each comes back to PhoneUtil through
+            // SDKCallback before the log-in sends them; the desktop keeps SystemInfo's)
             SDKManager.SDKInit();
+            SDKManager.GetPhoneInfo();
             if (Application.platform != RuntimePlatform.Android)
                 Start9_SdkLogin();
         });

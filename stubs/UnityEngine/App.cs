@@ -187,10 +187,10 @@ namespace UnityEngine
 
     public static class SystemInfo
     {
-        public static string deviceModel { get { return "Desktop"; } }
+        public static string deviceModel { get { return Phone.selected ? Phone.Brand + " " + Phone.Model : "Desktop"; } }
         public static string deviceName { get { return Environment.MachineName; } }
-        public static string operatingSystem { get { return Environment.OSVersion.ToString(); } }
-        public static string deviceUniqueIdentifier { get { return Host.DeviceId; } }
+        public static string operatingSystem { get { return Phone.selected ? Phone.OSName + " " + Phone.OSVersion : Environment.OSVersion.ToString(); } }
+        public static string deviceUniqueIdentifier { get { return Phone.selected ? Phone.DeviceId : Host.DeviceId; } }
         public static int systemMemorySize { get { return 4096; } }
     }
 

@@ -5,7 +5,8 @@
 // scene object carrying it) with one string, on the next frame. A name it does not serve is logged, unanswered.
 // Its setting: the raw platform id (the channel build it stands for) and the accounts of its login dialog,
 // "account:uid:token" each, comma-separated; the first is the one that logs in. Its own facts: the game id
-// the platform knows this game by.
+// the platform knows this game by and the device (id, operator, network, OS, brand, model), which the
+// engine's SystemInfo reports too.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -19,6 +20,8 @@ namespace UnityEngine
         private static readonly List<string[]> accounts = new List<string[]>();
         private static int signedIn = -1;
         private const string GameId = "1";
+        internal const string DeviceId = "860000000000001", Operator = "Test Mobile", Network = "WIFI";
+        internal const string OSName = "Android", OSVersion = "10", Brand = "Standin", Model = "Phone 1";
         private static List<(string method, string text)> messages = new List<(string, string)>();
 
         /// The activity's methods that this stand-in serves, by name, each given the call's arguments.
@@ -31,6 +34,15 @@ namespace UnityEngine
             ["ShowFloatBar_FN"] = Recorded,
             // the login dialog again, where the phone's next account logs in
             ["SwitchUser_FN"] = args => SignIn("LoginSwitchUserComplete", (signedIn + 1) % Math.Max(accounts.Count, 1)),
+            // the device's facts
+            ["getDeviceID"] = args => Send("ReceiveDeviceID", DeviceId),
+            ["getOperator"] = args => Send("ReceiveOperator", Operator),
+            ["getNetWorkType"] = args => Send("ReceiveNetWorkType", Network),
+            ["getWeithAndHeight"] = args => Send("ReceiveWeithAndHeight", Screen.width + "*" + Screen.height),
+            ["getOSVersion"] = args => Send("ReceiveOSVersion", OSVersion),
+            ["getOSName"] = args => Send("ReceiveOSName", OSName),
+            ["getPhoneBrand"] = args => Send("ReceivePhoneBrand", Brand),
+            ["getPhoneType"] = args => Send("ReceivePhoneType", Model),
             // the role logs go to the platform's statistics: the call's log line is all
             ["LoginServerLog_FN"] = Recorded,
             ["CreateRoleLog_FN"] = Recorded,

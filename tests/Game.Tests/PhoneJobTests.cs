@@ -2,8 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Text;
+using System.Text.Json.Nodes;
+using System.Threading.Tasks;
 using Com.SDK;
 using DORVOZA.Common;
+using MQTTnet;
 using UnityEngine;
 using Xunit;
 
@@ -64,6 +68,34 @@ public class PhoneJobTests
         LoginJobTests.Shows("Confirm/LblConfirm  [UILabel 账号已注销，请重新登录]");
         Host.Command("click LoadingView(Clone)/Confirm/BtnConfirm");
         LoginJobTests.Until(() => Singleton<LoginView>.Instance.isOpened && Singleton<LoginView>.Instance.lastConnectAccount == "5001");
+    }
+
+    [Fact]
+    public void DeviceFactsOfThePhoneReachTheChatLogIn()
+    {
+        ChatJobTests.Run(typeof(PhoneJobTests), nameof(DeviceFacts), LoginJobTests.LoginScript);
+    }
+
+    public static void DeviceFacts(ChatServer.Server chat)
+    {
+        // what the player sends the chat service (Login2S on /sys/1001/w), seen by a second subscriber
+        List<JsonNode> sent = new List<JsonNode>();
+        IMqttClient spy = new MqttClientFactory().CreateMqttClient();
+        spy.ApplicationMessageReceivedAsync += e =>
+        {
+            lock (sent) sent.AddRange(JsonNode.Parse(Encoding.UTF8.GetString(e.ApplicationMessage.Payload)).AsArray());
+            return Task.CompletedTask;
+        };
+        spy.ConnectAsync(new MqttClientOptionsBuilder().WithTcpServer("127.0.0.1", chat.MqttPort).WithClientId("spy").Build()).GetAwaiter().GetResult();
+        spy.SubscribeAsync("/sys/1001/w").GetAwaiter().GetResult();
+
+        LoginJobTests.BootToLobby(Player("1"));
+        LoginJobTests.Until(() => chat.Log.Contains("1001 request 100000"));
+        JsonNode login;
+        lock (sent) login = sent.First(frame => (int)frame["code"] == 100000)["data"];
+        Assert.Equal("860000000000001", (string)login["dinfo"]["did"]);
+        Assert.Equal("Test Mobile", (string)login["dinfo"]["mno"]);
+        Assert.Equal("WIFI", (string)login["dinfo"]["nm"]);
     }
 
     /// The phone player of raw platform id with the test's accounts, as the example starts it.
