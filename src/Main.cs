@@ -115,6 +115,8 @@ public class Main : MonoBehaviour
 
     public void Start9_SdkLogin()
     {
+        // whether the platform takes payments (asked on the platforms that say, see SDKIsSupportPay)
+        SDKManager.SDKIsSupportPay();
         SDKManager.SDKLogin();
     }
 

@@ -43,6 +43,10 @@ namespace UnityEngine
             ["getOSName"] = args => Send("ReceiveOSName", OSName),
             ["getPhoneBrand"] = args => Send("ReceivePhoneBrand", Brand),
             ["getPhoneType"] = args => Send("ReceivePhoneType", Model),
+            // payment: the platform has its pay page, but no payment service is reachable from this machine,
+            // so every order ends unpaid (PayFailed), never PaySuccess
+            ["IsSupportPay"] = args => Send("IsSupportPayBack", "1"),
+            ["Pay_FN"] = args => Send("PayFailed", "no payment service reachable"),
             // the role logs go to the platform's statistics: the call's log line is all
             ["LoginServerLog_FN"] = Recorded,
             ["CreateRoleLog_FN"] = Recorded,

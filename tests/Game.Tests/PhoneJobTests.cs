@@ -98,6 +98,26 @@ public class PhoneJobTests
         Assert.Equal("WIFI", (string)login["dinfo"]["nm"]);
     }
 
+    /// The mall's recharge goes to the platform's pay page, which pays nothing here: the code's own
+    /// message shows and nothing is delivered.
+    [Fact]
+    public void PayIsAnsweredUnpaid() => LoginJobTests.Run(typeof(PhoneJobTests), nameof(Pay), LoginJobTests.LoginScript
+        + "on 1509\n  send 1509 u32:140002 u32:12 u32:50 u8:0 i16:1 u32:140001\non 1512\n  send 1512 u8:1 u8:0\n");
+
+    public static void Pay()
+    {
+        List<string> logs = Logs();
+        LoginJobTests.BootToLobby(Player("1"));
+        Host.Command("click LoginView(Clone)/btnMall");
+        LoginJobTests.Shows("MallView(Clone)/CostInfo/CostInfo0/GLCount1  [UILabel 50]");
+        Host.Command("click MallView(Clone)/Tabs/BtnRecharge");
+        Host.Command("click MallView(Clone)/Recharge/RechargeList/RechargeItem(Clone)");
+        LoginJobTests.Shows("[UILabel Payment failed]");
+        Assert.Contains(logs, l => l.StartsWith("[phone] Pay_FN (1, 5001, 1001, Tester, 1, 1, Leaf pouch, 60 gold leaves, 1, 6, 1001_1)"));
+        Assert.DoesNotContain(logs, l => l.Contains("PaySuccess"));
+        Assert.False(Singleton<WaitingView>.Instance.isOpened);
+    }
+
     /// The phone player of raw platform id with the test's accounts, as the example starts it.
     private static Action Player(string platformId)
     {
