@@ -4,7 +4,8 @@
 // machine and answers as the platform does, with UnitySendMessage: the named public method of SDKCallback (on the
 // scene object carrying it) with one string, on the next frame. A name it does not serve is logged, unanswered.
 // Its setting: the raw platform id (the channel build it stands for) and the accounts of its login dialog,
-// "account:uid:token" each, comma-separated; the first is the one that logs in. Its own facts: the game id
+// "account:uid:token[:phone]" each, comma-separated (the phone the user binds to the account in the
+// platform's account settings); the first is the one that logs in. Its own facts: the game id
 // the platform knows this game by and the device (id, operator, network, OS, brand, model), which the
 // engine's SystemInfo reports too.
 using System;
@@ -19,6 +20,7 @@ namespace UnityEngine
         private static string platformId;
         private static readonly List<string[]> accounts = new List<string[]>();
         private static int signedIn = -1;
+        private static readonly HashSet<int> bound = new HashSet<int>();
         private const string GameId = "1";
         internal const string DeviceId = "860000000000001", Operator = "Test Mobile", Network = "WIFI";
         internal const string OSName = "Android", OSVersion = "10", Brand = "Standin", Model = "Phone 1";
@@ -47,6 +49,16 @@ namespace UnityEngine
             // so every order ends unpaid (PayFailed), never PaySuccess
             ["IsSupportPay"] = args => Send("IsSupportPayBack", "1"),
             ["Pay_FN"] = args => Send("PayFailed", "no payment service reachable"),
+            // the platform's pages: each shows (logged) until the user closes it; the web video's close is
+            // answered, the exit quits; in the account settings the user binds the account's phone
+            ["openWebView"] = args => { Log("shows the web video"); Send("OpenWebViewBack", "closed"); },
+            ["Open4399BoxSign"] = Shows("the game box sign-in"),
+            ["ShowUserCenter_FN_4399"] = Shows("the user center"),
+            ["OpenUserCenter_FN"] = Shows("the user center"),
+            ["ShowQQServices_FN_4399"] = Shows("the QQ services"),
+            ["openAccountSet"] = args => { Log("shows the account settings"); BindPhone(); },
+            ["ExitApp_FN"] = args => Send("SdkExitComplete", ""),
+            ["getBandPhoneInfo"] = args => Send(bound.Contains(signedIn) ? "GetBindPhoneInfo" : "GetBindPhoneInfoUnBind", bound.Contains(signedIn) ? accounts[signedIn][3] : ""),
             // the role logs go to the platform's statistics: the call's log line is all
             ["LoginServerLog_FN"] = Recorded,
             ["CreateRoleLog_FN"] = Recorded,
@@ -74,6 +86,19 @@ namespace UnityEngine
         }
 
         private static void Recorded(object[] args) { }
+
+        private static Action<object[]> Shows(string page)
+        {
+            return args => Log("shows " + page);
+        }
+
+        /// The signed-in account's phone, when it has one, is bound: GetBindPhoneReward.
+        private static void BindPhone()
+        {
+            if (signedIn < 0 || accounts[signedIn].Length < 4 || !bound.Add(signedIn)) return;
+            Log("the user binds " + accounts[signedIn][3]);
+            Send("GetBindPhoneReward", accounts[signedIn][3]);
+        }
 
         /// What the user does on the phone outside the game, typed: `phone logout` (the platform's own
         /// log-out, from its float bar). Null for a command that is not the phone's.

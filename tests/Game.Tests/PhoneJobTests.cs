@@ -18,6 +18,9 @@ public class PhoneJobTests
     /// The phone's accounts: the first logs in.
     private const string Accounts = "tester:5001:t5001,second:5002:t5002";
 
+    /// The log-in and the own profile on request (its view opens), as the README's profile job has them.
+    private static readonly string Profile = File.ReadAllText(Path.Combine(LoginJobTests.SampleDir(), "stubs/GameServer/sample/profile.txt"));
+
     [Fact]
     public void PhoneStartReachesTheLobbyAsThePlatformsAccount()
     {
@@ -42,7 +45,7 @@ public class PhoneJobTests
     [Fact]
     public void SwitchUserLogsTheLobbyAndChatInAsTheNextAccountAndLogoutGoesBackToLogin()
     {
-        ChatJobTests.Run(typeof(PhoneJobTests), nameof(SwitchAndLogout), File.ReadAllText(Path.Combine(LoginJobTests.SampleDir(), "stubs/GameServer/sample/profile.txt")));
+        ChatJobTests.Run(typeof(PhoneJobTests), nameof(SwitchAndLogout), Profile);
     }
 
     public static void SwitchAndLogout(ChatServer.Server chat)
@@ -116,6 +119,23 @@ public class PhoneJobTests
         Assert.Contains(logs, l => l.StartsWith("[phone] Pay_FN (1, 5001, 1001, Tester, 1, 1, Leaf pouch, 60 gold leaves, 1, 6, 1001_1)"));
         Assert.DoesNotContain(logs, l => l.Contains("PaySuccess"));
         Assert.False(Singleton<WaitingView>.Instance.isOpened);
+    }
+
+    /// On raw platform 274 the profile's bind button opens the platform's account settings, where the
+    /// account's phone is bound; the platform says so and the game claims the reward (1526).
+    [Fact]
+    public void PhoneBoundInThePlatformsAccountSettingsClaimsTheReward() => LoginJobTests.Run(typeof(PhoneJobTests), nameof(BindPhone),
+        Profile);
+
+    public static void BindPhone()
+    {
+        LoginJobTests.BootToLobby(() => Program.PhonePlayer("274", "tester:5001:t5001:13800000001"));
+        Assert.Equal("", World.myInfo.bindPhone);
+        Host.Command("click LoginView(Clone)/GoPersonInfo");
+        LoginJobTests.Until(() => Singleton<PersonCenterView>.Instance.isOpened);
+        Host.Command("click PersonCenterView(Clone)/GoPCView/BtnBindPhone");
+        LoginJobTests.Shows("[UILabel Phone bound! You got 20 balloons]");
+        Assert.Equal("13800000001", World.myInfo.bindPhone);
     }
 
     /// The phone player of raw platform id with the test's accounts, as the example starts it.
