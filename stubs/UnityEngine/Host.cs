@@ -447,6 +447,8 @@ namespace UnityEngine
         // Runs frames for that long, paced to the wall clock so that network answers can arrive.
         public static void Wait(float seconds)
         {
+            // a phone in the background runs no frames; only its clock goes on
+            if (Phone.paused) { Time.realtimeSinceStartup += seconds; return; }
             Stopwatch sw = Stopwatch.StartNew();
             for (int n = 1; n * FrameTime <= seconds + 1e-4f && !quitRequested; n++)
             {

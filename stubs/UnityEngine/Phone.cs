@@ -16,7 +16,7 @@ namespace UnityEngine
 {
     public static class Phone
     {
-        internal static bool selected;
+        internal static bool selected, paused;
         private static string platformId;
         private static readonly List<string[]> accounts = new List<string[]>();
         private static int signedIn = -1;
@@ -101,20 +101,32 @@ namespace UnityEngine
         }
 
         /// What the user does on the phone outside the game, typed: `phone logout` (the platform's own
-        /// log-out, from its float bar). Null for a command that is not the phone's.
+        /// log-out, from its float bar), `pause` (the game goes to the background: the activity's onPause,
+        /// then no frames run and `wait` only moves the clock on) and `resume` (back to the foreground).
+        /// Null for a command that is not the phone's.
         internal static string Command(string[] parts)
         {
             if (!selected) return null;
-            switch (parts[0] + " " + (parts.Length > 1 ? parts[1] : ""))
+            switch (string.Join(" ", parts))
             {
                 case "phone logout":
                     signedIn = -1;
                     Send("LogoutComplete", "");
-                    Host.RunFrame(Host.FrameTime);
-                    return "phone logout";
+                    break;
+                case "pause":
+                    Send("ReceiveOnPause", "");
+                    break;
+                case "resume":
+                    paused = false;
+                    Send("ReceiveOnResume", "");
+                    break;
                 default:
                     return null;
             }
+            // the frame that delivers the message; after a pause no more run
+            Host.RunFrame(Host.FrameTime);
+            if (parts[0] == "pause") paused = true;
+            return string.Join(" ", parts);
         }
 
         /// The account at index logs in through the login dialog: account$timestamp$sign$uid$targetServer$token

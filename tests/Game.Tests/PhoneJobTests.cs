@@ -138,6 +138,31 @@ public class PhoneJobTests
         Assert.Equal("13800000001", World.myInfo.bindPhone);
     }
 
+    /// The game goes to the background and back: a minute later it goes on, past 180 s it logs in afresh.
+    [Fact]
+    public void PauseAndResumeGoOnOrLogInAfreshPast180Seconds()
+    {
+        LoginJobTests.Run(typeof(PhoneJobTests), nameof(PauseAndResume), LoginJobTests.LoginScript);
+    }
+
+    public static void PauseAndResume()
+    {
+        LoginJobTests.BootToLobby(Player("1"));
+        Host.Command("pause");
+        Assert.True(PhoneUtil.isInBackground && World.isRunInBackgroud);
+        Host.Command("wait 60");
+        Host.Command("resume");
+        Host.Wait(1f);
+        Assert.False(PhoneUtil.isInBackground || World.isRunInBackgroud);
+        Assert.True(Singleton<LoginView>.Instance.isOpened && World.socket.IsConnected());
+
+        Host.Command("pause");
+        Host.Command("wait 200");
+        Host.Command("resume");
+        LoginJobTests.Shows("Confirm/LblConfirm  [UILabel 离开时间过长，请重新登录试试\n（1104）]");
+        Assert.False(World.socket.IsConnected());
+    }
+
     /// The phone player of raw platform id with the test's accounts, as the example starts it.
     private static Action Player(string platformId)
     {
