@@ -102,8 +102,9 @@ namespace UnityEngine
 
         /// What the user does on the phone outside the game, typed: `phone logout` (the platform's own
         /// log-out, from its float bar), `pause` (the game goes to the background: the activity's onPause,
-        /// then no frames run and `wait` only moves the clock on) and `resume` (back to the foreground).
-        /// Null for a command that is not the phone's.
+        /// then no frames run and `wait` only moves the clock on), `resume` (back to the foreground) and a
+        /// gamepad's `pad <button> down|up` or `pad <stick> <x> <y>` (BUTTON_A, STICK_L as the platform
+        /// names them; x right, y down). Null for a command that is not the phone's.
         internal static string Command(string[] parts)
         {
             if (!selected) return null;
@@ -121,7 +122,12 @@ namespace UnityEngine
                     Send("ReceiveOnResume", "");
                     break;
                 default:
-                    return null;
+                    if (parts[0] != "pad" || parts.Length < 3) return null;
+                    if (parts[2] == "down" || parts[2] == "up")
+                        Send(parts[2] == "down" ? "HandshankButtonDown" : "HandshankButtonUp", parts[1]);
+                    else
+                        Send("HandshankStick", parts[1] + "," + parts[2].Replace(' ', ','));
+                    break;
             }
             // the frame that delivers the message; after a pause no more run
             Host.RunFrame(Host.FrameTime);

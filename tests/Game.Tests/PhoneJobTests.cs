@@ -163,6 +163,42 @@ public class PhoneJobTests
         Assert.False(World.socket.IsConnected());
     }
 
+    /// In a battle against robots a gamepad on the phone turns the snake with its stick and speeds it
+    /// up with button A.
+    [Fact]
+    public void GamepadTurnsAndSpeedsUpTheSnake()
+    {
+        LoginJobTests.Run(typeof(PhoneJobTests), nameof(Gamepad), LoginJobTests.LoginScript);
+    }
+
+    public static void Gamepad()
+    {
+        LoginJobTests.BootToLobby(Player("1"));
+        UnityEngine.Random.seed = 1; // where the snakes are born
+        Host.Command("click LoginView(Clone)/Login/btnAi");
+        LoginJobTests.Until(() => Singleton<MainView>.Instance.isOpened && World.myself.canStartMove);
+        // the stick held up (y is down on the pad), then right
+        Host.Command("pad STICK_L 0 -1");
+        LoginJobTests.Until(() => Heads(90));
+        Host.Command("pad STICK_L 1 0");
+        LoginJobTests.Until(() => Heads(0));
+        // a snake longer than the start may speed up: three lights in its way
+        float face = World.myself.controller.currAiFace * Mathf.Deg2Rad;
+        for (int i = 3; i < 6; i++)
+            RobotManager.Instance.AddSmallLight(1, World.myself.pos.x + Mathf.Cos(face) * i, World.myself.pos.y + Mathf.Sin(face) * i);
+        LoginJobTests.Until(() => World.myself.statLength > World.cfg.snakeLimitLen);
+        Host.Command("pad BUTTON_A down");
+        Assert.True(World.myself.isSpeedUp);
+        Host.Command("pad BUTTON_A up");
+        LoginJobTests.Until(() => !World.myself.isSpeedUp);
+    }
+
+    /// Whether the own snake heads that way (within 10 degrees).
+    private static bool Heads(int degrees)
+    {
+        return Mathf.Abs(Mathf.Repeat(World.myself.controller.currAiFace - degrees + 180, 360) - 180) < 10;
+    }
+
     /// The phone player of raw platform id with the test's accounts, as the example starts it.
     private static Action Player(string platformId)
     {
