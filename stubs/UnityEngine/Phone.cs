@@ -58,7 +58,8 @@ namespace UnityEngine
             ["ShowQQServices_FN_4399"] = Shows("the QQ services"),
             ["openAccountSet"] = args => { Log("shows the account settings"); BindPhone(); },
             ["ExitApp_FN"] = args => Send("SdkExitComplete", ""),
-            ["getBandPhoneInfo"] = args => Send(bound.Contains(signedIn) ? "GetBindPhoneInfo" : "GetBindPhoneInfoUnBind", bound.Contains(signedIn) ? accounts[signedIn][3] : ""),
+            ["getBandPhoneInfo"] = args => Send(bound.Contains(signedIn) ? "GetBindPhoneInfo" : "GetBindPhoneInfoUnBind",
+                bound.Contains(signedIn) ? accounts[signedIn][3] : ""),
             // the role logs go to the platform's statistics: the call's log line is all
             ["LoginServerLog_FN"] = Recorded,
             ["CreateRoleLog_FN"] = Recorded,
