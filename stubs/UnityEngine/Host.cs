@@ -57,6 +57,7 @@ namespace UnityEngine
             Time.unscaledTime += deltaSeconds;
             Time.realtimeSinceStartup += deltaSeconds;
             Time.frameCount++;
+            Phone.Deliver();
 
             List<MonoBehaviour> live = Behaviours();
             foreach (MonoBehaviour b in live)
@@ -448,13 +449,15 @@ namespace UnityEngine
                     quitRequested = true;
                     return "quit";
                 default:
-                    return "unknown command " + cmd;
+                    return Phone.Command(parts) ?? "unknown command " + cmd;
             }
         }
 
         // Runs frames for that long, paced to the wall clock so that network answers can arrive.
         public static void Wait(float seconds)
         {
+            // a phone in the background runs no frames; only its clock goes on
+            if (Phone.paused) { Time.realtimeSinceStartup += seconds; return; }
             Stopwatch sw = Stopwatch.StartNew();
             for (int n = 1; n * FrameTime <= seconds + 1e-4f && !quitRequested; n++)
             {
