@@ -116,7 +116,8 @@ public class UIPopupList : UIWidgetContainer
             if (mValue == value) return;
             mValue = value;
             isOpen = false;
-            EventDelegate.Execute(onChange);
+            // as NGUI: clearing the choice (null) notifies no one
+            if (value != null) EventDelegate.Execute(onChange);
         }
     }
 

@@ -418,7 +418,8 @@ namespace UnityEngine
                     else if (cmd == "press" || cmd == "release") go.SendMessage("OnPress", cmd == "press");
                     else
                     {
-                        Component input = go.GetComponent("UIInput");
+                        // into a UIInput, or an entry of a UIPopupList chosen by its text
+                        Component input = go.GetComponent("UIInput") ?? go.GetComponent("UIPopupList");
                         if (input == null) return "no UIInput on " + arg;
                         input.GetType().GetProperty("value").SetValue(input, parts.Length > 2 ? parts[2] : "");
                     }

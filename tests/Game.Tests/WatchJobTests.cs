@@ -1,0 +1,60 @@
+using System.IO;
+using System.Linq;
+using DORVOZA.Common;
+using UnityEngine;
+using Xunit;
+
+/// The spectating jobs against the game server stand-in, played from stubs/GameServer/sample/watch.txt
+/// (census core.md 2.6, modules.md J29, J30, chat.md job 25).
+[Collection(LoginJobTests.Proxy)]
+public class WatchJobTests
+{
+    private static string Sample() => File.ReadAllText(Path.Combine(LoginJobTests.SampleDir(), "stubs/GameServer/sample/watch.txt"));
+
+    /// From the lobby's btnWatch to the watch view's rooms and into Rival's room.
+    private static void Watch()
+    {
+        LoginJobTests.BootToLobby();
+        Host.Command("click LoginView(Clone)/btnWatch");
+        LoginJobTests.Shows("WatchView(Clone)/Items/WatchItem0/LblName  [UILabel Rival]");
+        Host.Command("click WatchView(Clone)/Items/WatchItem0/btnWatch");
+    }
+
+    /// Watching a room (1801, 1802, the watch socket's 1811, 1825, 1101 watch = 1) up to the watched
+    /// snake's move, the watcher list (1814), switching to Third (1813) and leaving (1812, 1104).
+    [Fact]
+    public void WatchingARoomFollowsItsSnakeSwitchesAndLeaves() => LoginJobTests.Run(typeof(WatchJobTests), nameof(WatchRoom), Sample());
+
+    public static void WatchRoom()
+    {
+        Watch();
+        var errors = LoginJobTests.Errors();
+        LoginJobTests.Until(() => Singleton<WatchUIView>.Instance.isOpened && World.myself.name == "Rival");
+        Assert.True(Singleton<WatchManager>.Instance.IsWatching && World.watchSocket.IsConnected());
+        Assert.Equal(7UL, Singleton<WatchManager>.Instance.Gift);
+        LoginJobTests.Until(() => World.myself.pos.x > 16f);
+        Assert.Equal(new[] { "Rival", "Third" }, Singleton<WatchManager>.Instance.Watchers.Select(w => w.name));
+
+        Host.Command("type WatchUIView(Clone)/TopRight/WatchList Third");
+        LoginJobTests.Shows("WatchUIView(Clone)/TopRight/WatchList/lblWatchName  [UILabel Third]");
+        Assert.Equal(3003UL, Singleton<WatchManager>.Instance.Pid);
+
+        Host.Command("click WatchUIView(Clone)/BottomRight/WatchUI/BtnWatchQuit");
+        LoginJobTests.Until(() => Singleton<LoginView>.Instance.isOpened && !World.isInBattle);
+        Assert.False(Singleton<WatchManager>.Instance.IsWatching || World.watchSocket.IsConnected());
+        Assert.Empty(errors);
+    }
+
+    /// A full room (1802 result 2) shows the code's message and keeps the watch view.
+    [Fact]
+    public void AFullRoomIsRefusedWithItsMessage() => LoginJobTests.Run(typeof(WatchJobTests), nameof(FullRoom),
+        Sample().Replace("send 1802 str:127.0.0.1 u32:$tcp i8:1", "send 1802 str: u32:0 i8:2"));
+
+    public static void FullRoom()
+    {
+        Watch();
+        LoginJobTests.Shows("Middle/LblMiddleText  [UILabel The room is full]");
+        Assert.True(Singleton<WatchView>.Instance.isOpened);
+        Assert.False(Singleton<WatchManager>.Instance.IsWatching || World.watchSocket.IsConnected());
+    }
+}
