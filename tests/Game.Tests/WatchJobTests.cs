@@ -45,6 +45,33 @@ public class WatchJobTests
         Assert.Empty(errors);
     }
 
+    /// A barrage line: an empty one is refused; a typed one goes out (1816) and the room's barrage
+    /// (1817) shows in the rows and the history, where its sender is muted.
+    [Fact]
+    public void ABarrageLineShowsInTheRowsAndTheHistory() => LoginJobTests.Run(typeof(WatchJobTests), nameof(BarrageLine), Sample());
+
+    public static void BarrageLine()
+    {
+        Watch();
+        var errors = LoginJobTests.Errors();
+        const string chat = "WatchUIView(Clone)/BottomRight/WatchUI/WatchChatUI/";
+        LoginJobTests.Shows(chat + "ChatInput/Label  [UILabel Say something...]");
+        Assert.Equal("click " + chat + "BtnSendMsg", Host.Command("click " + chat + "BtnSendMsg"));
+        LoginJobTests.Shows("Middle/LblMiddleText  [UILabel Type a message first]");
+        Host.Command("type " + chat + "ChatInput Go Rival");
+        Host.Command("click " + chat + "BtnSendMsg");
+        LoginJobTests.Shows("TopRight/Barrage/LbBarrage(Clone)  [UILabel Go Rival[-]]");
+        LoginJobTests.Shows("TopRight/Barrage/LbBarrage(Clone)  [UILabel Watch out![-]]");
+
+        Host.Command("click " + chat + "BtnMsg");
+        Assert.Contains(Host.Screen(), l => l.EndsWith("ChatHisList/ChatHisItem(Clone)/LbMsg  [UILabel Tester: Go Rival]"));
+        Assert.Contains(Host.Screen(), l => l.EndsWith("ChatHisList/ChatHisItem(Clone)/LbMsg  [UILabel Fan: Watch out!]"));
+        Host.Command("click " + chat + "ChatHistory/ChatHisList/ChatHisItem(Clone)#2/BtnMore");
+        Host.Command("click " + chat + "ChatHistory/GoMore/BtnForbidden");
+        Assert.True(Singleton<WatchManager>.Instance.IsForbidden(4004));
+        Assert.Empty(errors);
+    }
+
     /// A full room (1802 result 2) shows the code's message and keeps the watch view.
     [Fact]
     public void AFullRoomIsRefusedWithItsMessage() => LoginJobTests.Run(typeof(WatchJobTests), nameof(FullRoom),
