@@ -72,6 +72,28 @@ public class WatchJobTests
         Assert.Empty(errors);
     }
 
+    /// A gift bought (3000) shows beside the HUD and then in the barrage; the gift total (3001) and
+    /// its rank (GiftRankView, 1323) show the server's numbers.
+    [Fact]
+    public void AGiftBoughtShowsWithTheTotalAndTheRank() => LoginJobTests.Run(typeof(WatchJobTests), nameof(Gift), Sample());
+
+    public static void Gift()
+    {
+        Watch();
+        var errors = LoginJobTests.Errors();
+        const string ui = "WatchUIView(Clone)/BottomRight/WatchUI/";
+        LoginJobTests.Shows(ui + "BtnTotalGift/lblNum  [UILabel 12]");
+        Host.Command("click " + ui + "WatchChatUI/BtnGift");
+        Host.Command("click " + ui + "WatchChatUI/GoGift/BtnGiftItem(Clone)");
+        LoginJobTests.Shows(ui + "GoGift/GoItem0/spGift  [UISprite gift_flower]");
+        LoginJobTests.Shows("TopRight/Barrage/LbBarrage(Clone)  [UILabel Tester sent Flower[-]]");
+
+        Host.Command("click " + ui + "BtnTotalGift");
+        LoginJobTests.Shows("GiftRankView(Clone)/GoRank/RankList/RankRoot/RankItem(Clone)/LblName  [UILabel Fan]");
+        Assert.Contains(Host.Screen(), l => l.EndsWith("GiftRankView(Clone)/MyItem/LblGiftNum  [UILabel 2]"));
+        Assert.Empty(errors);
+    }
+
     /// A full room (1802 result 2) shows the code's message and keeps the watch view.
     [Fact]
     public void AFullRoomIsRefusedWithItsMessage() => LoginJobTests.Run(typeof(WatchJobTests), nameof(FullRoom),
