@@ -94,6 +94,25 @@ public class WatchJobTests
         Assert.Empty(errors);
     }
 
+    /// A red packet pushed to the room (1826) counts down on the HUD and opens (1827) with the
+    /// server's candies; the red packet sent (1828) shows in RedPacketView.
+    [Fact]
+    public void ARedPacketOpensWithItsCandies() => LoginJobTests.Run(typeof(WatchJobTests), nameof(RedPacket), Sample());
+
+    public static void RedPacket()
+    {
+        Watch();
+        var errors = LoginJobTests.Errors();
+        LoginJobTests.Shows("WatchUIView(Clone)/TopRight/GoRedPacket/LbRedPacketTime  [UILabel 00:02]");
+        LoginJobTests.Shows("WatchUIView(Clone)/TopRight/GoRedPacket/BtnRedPacket");
+        Host.Command("click WatchUIView(Clone)/TopRight/GoRedPacket/BtnRedPacket");
+        LoginJobTests.Shows("RedPacketMainView(Clone)/GoStart/LbName  [UILabel Fan]");
+        Host.Command("click RedPacketMainView(Clone)/GoStart/BtnOpen");
+        LoginJobTests.Shows("RedPacketMainView(Clone)/GoOpen/LbNum  [UILabel X 30]");
+        LoginJobTests.Shows("RedPacketView(Clone)/Top/GoShow/LblText1  [UILabel Fan sent a red packet to Rival]");
+        Assert.Empty(errors);
+    }
+
     /// A full room (1802 result 2) shows the code's message and keeps the watch view.
     [Fact]
     public void AFullRoomIsRefusedWithItsMessage() => LoginJobTests.Run(typeof(WatchJobTests), nameof(FullRoom),
