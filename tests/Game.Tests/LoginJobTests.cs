@@ -76,14 +76,18 @@ public class LoginJobTests
     }
 
     /// The example's start up to the lobby: the game line's log-in answered, the link up, a heartbeat
-    /// back; and a second later still up under the lobby's account, which for a new user may have
-    /// become the role's name and logged in again.
+    /// back. A new user's desktop account is the lobby's random name: once the lobby refreshes, as when
+    /// a view over it closes, it logs in again under the role's name; that is done first, and a second
+    /// later the line is still up.
     internal static void BootToLobby(Action player = null)
     {
         Boot(player);
         Func<bool> inLobby = () => Singleton<LoginView>.Instance.isOpened && !string.IsNullOrEmpty(Singleton<LoginModel>.Instance.fightName)
             && Singleton<LoginView>.Instance.lastConnectAccount == Singleton<LoginModel>.Instance.platformAccount
+            && (AppStart.RunMode != 0 || Singleton<LoginModel>.Instance.platformAccount == Singleton<LoginModel>.Instance.fightName)
             && World.socket.IsConnected() && World.serverTick > 0;
+        Until(() => Singleton<LoginView>.Instance.isOpened && !string.IsNullOrEmpty(Singleton<LoginModel>.Instance.fightName));
+        Singleton<LoginView>.Instance.AutoUpdateWhenTopClose();
         Until(inLobby);
         Host.Wait(1f);
         Until(inLobby);
