@@ -3,6 +3,7 @@
 // Grammar (one item per line; blank lines and lines starting with # are skipped):
 //   on connect              start a rule that fires when a client connects (every socket: main, fight, watch)
 //   on N                    start a rule that fires each time request code N arrives
+//   on N once               the same, the first time only (on connect once likewise)
 //   [after S] send CODE F*  an action of the current rule: send frame CODE, S seconds later if given
 // A field F is type:value, written in the order given, little-endian:
 //   u8 i8 u16 i16 u32 i32 u64 i64   integers
@@ -25,6 +26,7 @@ namespace GameServer
         public class Action
         {
             public double after;
+            public bool once;
             public short code;
             public List<KeyValuePair<string, string>> fields = new List<KeyValuePair<string, string>>();
         }
@@ -39,6 +41,7 @@ namespace GameServer
         public ReplyScript(string text)
         {
             int trigger = int.MinValue;
+            bool once = false;
             string[] lines = text.Replace("\r", "").Split('\n');
             for (int n = 0; n < lines.Length; n++)
             {
@@ -48,14 +51,15 @@ namespace GameServer
                 List<string> words = new List<string>();
                 foreach (Match m in tokenRe.Matches(line))
                     words.Add(m.Value);
-                if (words[0] == "on" && words.Count == 2)
+                if (words[0] == "on" && (words.Count == 2 || words.Count == 3 && words[2] == "once"))
                 {
                     trigger = words[1] == "connect" ? Connect : ParseInt(words[1], n);
+                    once = words.Count == 3;
                     continue;
                 }
                 if (trigger == int.MinValue)
                     throw Error(n, "an action before any 'on' line");
-                Action action = new Action();
+                Action action = new Action { once = once };
                 if (words[0] == "after" && words.Count > 2)
                 {
                     if (!double.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out action.after))
@@ -83,13 +87,17 @@ namespace GameServer
             }
         }
 
-        /// <summary>The actions for a request code (or Connect), in file order.</summary>
+        /// <summary>The actions for a request code (or Connect), in file order; a once rule's go with this.</summary>
         public List<Action> For(int trigger)
         {
             List<Action> list = new List<Action>();
-            foreach (var rule in rules)
-                if (rule.Key == trigger)
-                    list.Add(rule.Value);
+            lock (rules)
+            {
+                foreach (var rule in rules)
+                    if (rule.Key == trigger)
+                        list.Add(rule.Value);
+                rules.RemoveAll(rule => rule.Key == trigger && rule.Value.once);
+            }
             return list;
         }
 

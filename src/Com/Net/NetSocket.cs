@@ -354,6 +354,8 @@ namespace Com.Net
 			// Runs on a socket thread, so queued messages are only handed over under the netDatas
 			// lock and are processed later in Update.
 			int n = ((Socket)ar.AsyncState).EndReceive(ar, out socketError);
+			// a read aborted by this side's own Close (a new link in its place) ends here
+			if (socketError == SocketError.OperationAborted) return;
 			if (socketError != SocketError.Success)
 			{
 				OutLog.Error(null, "NetSocket OnReceive ERROR:" + socketError);
