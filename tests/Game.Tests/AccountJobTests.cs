@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using DORVOZA.Common;
 using UnityEngine;
 using Xunit;
@@ -23,9 +24,34 @@ public class AccountJobTests
         LoginJobTests.Shows("Server/btnDefaultServer/Label  [UILabel Local 2]");
     }
 
-    /// The session in a fresh game against the sample reply script of that name.
-    private static void Run(string session, string sample)
+    [Fact]
+    public void SettingsSwitchTheEnvironmentAndTheLobbyShowsAgain()
     {
-        LoginJobTests.Run(typeof(AccountJobTests), session, File.ReadAllText(Path.Combine(LoginJobTests.SampleDir(), "stubs/GameServer/sample", sample + ".txt")));
+        // the other environment's cfg names its own verify answer; a new log-in follows it
+        var log = Run(nameof(Environment), "login").Log;
+        Assert.Contains("recv 1002", string.Join("\n", log.Skip(log.FindIndex(l => l.Contains("/api/login_debug.json")))));
+    }
+
+    public static void Environment()
+    {
+        LoginJobTests.BootToLobby();
+        Host.Command("click LoginView(Clone)/btnSetting");
+        Host.Command("click SettingView(Clone)/Server/btnDefaultServer");
+        // the list's rows are all btnServerClone(Clone): the one of the zone Local 2 (cfg 22_cfg_debug)
+        Transform list = Host.FindPath("SettingView(Clone)/Server/ServerList").transform;
+        for (int i = 0; i < list.childCount; i++)
+            if (list.GetChild(i).name == "btnServerClone(Clone)" && list.GetChild(i).Find("Label").GetComponent<UILabel>().text.Contains("Local 2"))
+                list.GetChild(i).gameObject.SendMessage("OnClick");
+        LoginModel model = Singleton<LoginModel>.Instance;
+        LoginJobTests.Until(() => World.urlCfg.login_url.Contains("login_debug") && model.token == "token-debug-1001");
+        Host.Wait(1f);
+        LoginJobTests.Until(() => Singleton<LoginView>.Instance.isOpened && World.socket.IsConnected());
+        LoginJobTests.Shows("Server/btnDefaultServer/Label  [UILabel Local 2]");
+    }
+
+    /// The session in a fresh game against the sample reply script of that name.
+    private static GameServer.Server Run(string session, string sample)
+    {
+        return LoginJobTests.Run(typeof(AccountJobTests), session, File.ReadAllText(Path.Combine(LoginJobTests.SampleDir(), "stubs/GameServer/sample", sample + ".txt")));
     }
 }

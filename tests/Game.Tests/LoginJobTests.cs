@@ -104,16 +104,16 @@ public class LoginJobTests
     }
 
     /// Runs the static method `session` of `suite` in a fresh load context against a game server
-    /// stand-in that answers with `script`.
-    internal static void Run(Type suite, string session, string script)
+    /// stand-in that answers with `script`; returns the stand-in (its Log).
+    internal static GameServer.Server Run(Type suite, string session, string script)
     {
-        Run(suite, session, script, null);
+        return Run(suite, session, script, null);
     }
 
     /// Starts the game server stand-in with the script and runs tests.session in a fresh load context
     /// with its args; front, when given, starts what HTTP_PROXY points at (in front of the game
     /// server's HTTP port) and returns its port.
-    internal static void Run(Type tests, string session, string script, Func<int, int> front, params object[] args)
+    internal static GameServer.Server Run(Type tests, string session, string script, Func<int, int> front, params object[] args)
     {
         string sample = SampleDir();
         // not stopped: the game left behind in its load context would see a disconnect and reconnect
@@ -131,6 +131,7 @@ public class LoginJobTests
         {
             ExceptionDispatchInfo.Capture(e.InnerException).Throw();
         }
+        return server;
     }
 
     /// The repository folder (it holds stubs/).
