@@ -5,6 +5,8 @@
 //   on N                    start a rule that fires each time request code N arrives
 //   on N once               the same, the first time only (on connect once likewise)
 //   [after S] send CODE F*  an action of the current rule: send frame CODE, S seconds later if given
+//   [after S] close         an action: close the connection the rule fired on
+//   [after S] stop          an action: the server stops (every connection closed, nothing accepted)
 // A field F is type:value, written in the order given, little-endian:
 //   u8 i8 u16 i16 u32 i32 u64 i64   integers
 //   str                     i16 byte length + UTF-8; str:word, str:"two words", str: (empty)
@@ -27,6 +29,7 @@ namespace GameServer
         {
             public double after;
             public bool once;
+            public string verb = "send";
             public short code;
             public List<KeyValuePair<string, string>> fields = new List<KeyValuePair<string, string>>();
         }
@@ -66,8 +69,14 @@ namespace GameServer
                         throw Error(n, "not a number: " + words[1]);
                     words.RemoveRange(0, 2);
                 }
+                if (words.Count == 1 && (words[0] == "close" || words[0] == "stop"))
+                {
+                    action.verb = words[0];
+                    rules.Add(new KeyValuePair<int, Action>(trigger, action));
+                    continue;
+                }
                 if (words[0] != "send" || words.Count < 2)
-                    throw Error(n, "expected 'on N', 'on connect' or '[after S] send CODE fields'");
+                    throw Error(n, "expected 'on N', 'on connect', '[after S] send CODE fields', '[after S] close' or '[after S] stop'");
                 action.code = (short)ParseInt(words[1], n);
                 for (int i = 2; i < words.Count; i++)
                 {

@@ -120,6 +120,8 @@ namespace GameServer
         private void RunGame(TcpClient client)
         {
             int id = Interlocked.Increment(ref connections);
+            // each frame goes out at once (no Nagle wait for the last one's ack), as a game server sends
+            client.NoDelay = true;
             NetworkStream stream = client.GetStream();
             Write("#" + id + " connect");
             Fire(id, stream, ReplyScript.Connect);
@@ -147,20 +149,34 @@ namespace GameServer
             {
                 if (a.after <= 0)
                 {
-                    Send(id, stream, a.code, ReplyScript.Body(a, TcpPort, NowMs()));
+                    Do(id, stream, a);
                     continue;
                 }
                 Task.Delay(TimeSpan.FromSeconds(a.after), stop.Token).ContinueWith(t =>
                 {
                     try
                     {
-                        Send(id, stream, a.code, ReplyScript.Body(a, TcpPort, NowMs()));
+                        Do(id, stream, a);
                     }
                     catch (Exception e) when (e is IOException || e is ObjectDisposedException)
                     {
                     }
                 }, TaskContinuationOptions.OnlyOnRanToCompletion);
             }
+        }
+
+        private void Do(int id, NetworkStream stream, ReplyScript.Action a)
+        {
+            if (a.verb == "send")
+            {
+                Send(id, stream, a.code, ReplyScript.Body(a, TcpPort, NowMs()));
+                return;
+            }
+            Write("#" + id + " " + a.verb);
+            if (a.verb == "close")
+                stream.Close();
+            else
+                Stop();
         }
 
         private void Send(int id, NetworkStream stream, short code, byte[] body)

@@ -49,6 +49,38 @@ public class AccountJobTests
         LoginJobTests.Shows("Server/btnDefaultServer/Label  [UILabel Local 2]");
     }
 
+    [Fact]
+    public void DroppedLineIsConnectedAgainAnd1005Answered()
+    {
+        // after the drop: 1005 on the new link, answered, then the fight socket's 1010 again
+        string log = string.Join("\n", Run(nameof(Reconnect), "reconnect").Log);
+        Assert.Matches("close(.|\n)*recv 1005(.|\n)*send 1005(.|\n)*recv 1010", log);
+    }
+
+    public static void Reconnect()
+    {
+        LoginJobTests.BootToLobby();
+        // the drop starts the reconnect
+        LoginJobTests.Until(() => Singleton<LoginControl>.Instance.tryReconnectCount > 0);
+        Host.Wait(1f);
+        LoginJobTests.Until(() => World.socket.IsConnected() && World.fightSocket.IsConnected());
+        Assert.True(Singleton<LoginView>.Instance.isOpened);
+    }
+
+    [Fact]
+    public void ServerThatStaysAwaySendsThePlayerBackToLogin() => Run(nameof(Away), "away");
+
+    public static void Away()
+    {
+        LoginJobTests.BootToLobby();
+        // the countdown of cfg.netTryConnectTime
+        LoginJobTests.Until(() => Host.Screen().Any(l => l.Contains("[UILabel 正在重连中...剩余 ")));
+        LoginJobTests.Shows("ConfirmView(Clone)/TextContainer/LblText  [UILabel 网络已断开，返回登录界面重新登录]");
+        Host.Command("click ConfirmView(Clone)/BtnOk");
+        LoginJobTests.Until(() => Singleton<LoadingView>.Instance.isOpened && !Singleton<LoginView>.Instance.isOpened);
+        Assert.False(Singleton<LoadingView>.Instance.isLogin);
+    }
+
     /// The session in a fresh game against the sample reply script of that name.
     private static GameServer.Server Run(string session, string sample)
     {

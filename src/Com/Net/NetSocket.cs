@@ -222,7 +222,9 @@ namespace Com.Net
 					tcpClient.Client = new Socket(addressList[0].AddressFamily, System.Net.Sockets.SocketType.Stream, System.Net.Sockets.ProtocolType.Tcp);
 					tcpClient.Client.ReceiveBufferSize = 20480;
 					tcpClient.Client.NoDelay = true;
-					tcpClient.BeginConnect(_ip, currPort, new AsyncCallback(this.ConnectCallBack), this);
+					// the answer of a connect that a newer one has replaced (closed) is dropped
+					TcpClient client = tcpClient;
+					tcpClient.BeginConnect(_ip, currPort, ar => { if (client == tcpClient) ConnectCallBack(ar); }, this);
 				}
 				catch (Exception ex)
 				{
@@ -354,11 +356,17 @@ namespace Com.Net
 			// Runs on a socket thread, so queued messages are only handed over under the netDatas
 			// lock and are processed later in Update.
 			int n = ((Socket)ar.AsyncState).EndReceive(ar, out socketError);
-			// a read aborted by this side's own Close (a new link in its place) ends here
+			// A read that Close (or a new Connect) aborted ends here; the closer links again.
 			if (socketError == SocketError.OperationAborted) return;
 			if (socketError != SocketError.Success)
 			{
 				OutLog.Error(null, "NetSocket OnReceive ERROR:" + socketError);
+				CheckReconnect();
+				return;
+			}
+			// no bytes: the server closed the link
+			if (n == 0)
+			{
 				CheckReconnect();
 				return;
 			}
@@ -419,13 +427,14 @@ namespace Com.Net
 		private void CheckReconnect()
 		{
 			// A link that was up is closed first, so the reconnect event fires only once per drop;
-			// later calls only retry.
+			// its handler connects again, and later calls only retry (a retry in the same call could
+			// close the link that handler has just made).
 			if (status == NetStatus.LinkOk)
 			{
 				Close();
 				EventDispatcher.TriggerEvent(NetEvent.NetTryReconnect, type);
 			}
-			if (!isConneting)
+			else if (!isConneting)
 			{
 				RetryConnect();
 			}
