@@ -81,6 +81,17 @@ public class AccountJobTests
         Assert.False(Singleton<LoadingView>.Instance.isLogin);
     }
 
+    [Fact]
+    public void LoggedInElsewhereShowsItsConfirmAndExitQuits() => Run(nameof(Kick), "kick");
+
+    public static void Kick()
+    {
+        LoginJobTests.BootToLobby();
+        LoginJobTests.Shows("ConfirmView(Clone)/TextContainer/LblText  [UILabel This account has logged in somewhere else]");
+        Host.Command("click ConfirmView(Clone)/BtnOk");
+        Assert.True(Host.QuitRequested);
+    }
+
     /// The session in a fresh game against the sample reply script of that name.
     private static GameServer.Server Run(string session, string sample)
     {
