@@ -92,6 +92,29 @@ public class AccountJobTests
         Assert.True(Host.QuitRequested);
     }
 
+    [Fact]
+    public void GmServerCommandGoesOutAs1611AndIsKept()
+    {
+        // 1611's body: the typed command "add_gold 500" as a string (i16 length + 12 bytes)
+        Assert.Contains(Run(nameof(Gm), "login").Log, l => l.EndsWith("recv 1611 body=14"));
+    }
+
+    public static void Gm()
+    {
+        LoginJobTests.BootToLobby();
+        Host.Command("click LoginView(Clone)/btnSetting");
+        Host.Command("click SettingView(Clone)/BtnGm");
+        Host.Command("click GmView(Clone)/GoTab/BtnType_item");
+        Host.Command("click GmView(Clone)/GmList/GmListRoot/GmItem(Clone)");
+        Host.Command("type GmView(Clone)/goInputParam/inputParam 500");
+        Host.Command("click GmView(Clone)/BtnSend");
+        LoginJobTests.Shows("Middle/LblMiddleText  [UILabel 发送成功]");
+        Host.Command("click LoginView(Clone)/btnSetting");
+        Host.Command("click SettingView(Clone)/BtnGm");
+        Host.Command("click GmView(Clone)/GoTab/BtnHistory");
+        LoginJobTests.Shows("GmItem(Clone)/LblName  [UILabel Add gold]");
+    }
+
     /// The session in a fresh game against the sample reply script of that name.
     private static GameServer.Server Run(string session, string sample)
     {
