@@ -2,8 +2,8 @@
 // - TCP (main, fight and watch sockets all on one port): frames [u16 len][i16 cmd][body], little-endian,
 //   len = 2 + body length. 1004 is answered with the clock in ms (u64); all else from the ReplyScript.
 // - HTTP: the files of a folder by URL path, for any host (requests come through HTTP_PROXY in absolute
-//   form). A file named path + "?" + query is used when it exists, else the path alone. In .json and
-//   .xml files $tcp is replaced by the TCP port.
+//   form); the path of a host's root is index.json. A file named path + "?" + query is used when it
+//   exists, else the path alone. In .json and .xml files $tcp is replaced by the TCP port.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -219,6 +219,8 @@ namespace GameServer
 
             Uri uri = new Uri(new Uri("http://localhost"), request[1]);
             string path = Uri.UnescapeDataString(uri.AbsolutePath).TrimStart('/');
+            if (path.Length == 0)
+                path = "index.json";
             string file = Path.GetFullPath(Path.Combine(httpRoot, path));
             if (uri.Query.Length > 0 && File.Exists(file + uri.Query))
                 file += uri.Query;

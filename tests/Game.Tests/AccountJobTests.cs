@@ -115,6 +115,20 @@ public class AccountJobTests
         LoginJobTests.Shows("GmItem(Clone)/LblName  [UILabel Add gold]");
     }
 
+    [Fact]
+    public void ThreeTapsOnTheVersionOpenTheHelperWithTheAddressesAnswered() => Run(nameof(Helper), "login");
+
+    public static void Helper()
+    {
+        LoginJobTests.BootToLobby();
+        for (int i = 0; i < 3; i++)
+            Host.Command("click LoginView(Clone)/btnVersion");
+        Host.Command("click HelperView(Clone)/HomePage/BtnInfo");
+        Host.Command("click HelperView(Clone)/BtnSure");
+        // the two HTTP addresses' answers (http/index.json, http/service/getIpInfo.php?ip=...)
+        LoginJobTests.Until(() => Host.Screen().Any(l => l.Contains("我的IP：192.0.2.10 / China,East China,Zhejiang,Hangzhou,Telecom")));
+    }
+
     /// The session in a fresh game against the sample reply script of that name.
     private static GameServer.Server Run(string session, string sample)
     {
