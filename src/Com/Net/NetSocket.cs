@@ -222,7 +222,9 @@ namespace Com.Net
 					tcpClient.Client = new Socket(addressList[0].AddressFamily, System.Net.Sockets.SocketType.Stream, System.Net.Sockets.ProtocolType.Tcp);
 					tcpClient.Client.ReceiveBufferSize = 20480;
 					tcpClient.Client.NoDelay = true;
-					tcpClient.BeginConnect(_ip, currPort, new AsyncCallback(this.ConnectCallBack), this);
+					// the answer of a connect that a newer one has replaced (closed) is dropped
+					TcpClient client = tcpClient;
+					tcpClient.BeginConnect(_ip, currPort, ar => { if (client == tcpClient) ConnectCallBack(ar); }, this);
 				}
 				catch (Exception ex)
 				{
@@ -362,6 +364,12 @@ namespace Com.Net
 				CheckReconnect();
 				return;
 			}
+			// no bytes: the server closed the link
+			if (n == 0)
+			{
+				CheckReconnect();
+				return;
+			}
 
 			byteArray.AddBytes(receiveBuffer, n);
 
@@ -419,13 +427,14 @@ namespace Com.Net
 		private void CheckReconnect()
 		{
 			// A link that was up is closed first, so the reconnect event fires only once per drop;
-			// later calls only retry.
+			// its handler connects again, and later calls only retry (a retry in the same call could
+			// close the link that handler has just made).
 			if (status == NetStatus.LinkOk)
 			{
 				Close();
 				EventDispatcher.TriggerEvent(NetEvent.NetTryReconnect, type);
 			}
-			if (!isConneting)
+			else if (!isConneting)
 			{
 				RetryConnect();
 			}
