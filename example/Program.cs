@@ -45,6 +45,7 @@ public static class Program
     public static void PhonePlayer(string platformId, string accounts)
     {
         Phone.Select(platformId, accounts);
+        Phone.Store = Environment.GetEnvironmentVariable("PHONE_STORE") ?? Phone.Store;
         AppStart.RunMode = 2;
     }
 

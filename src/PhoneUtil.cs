@@ -9,6 +9,7 @@ using UnityEngine;
 /// SDKCallback; the desktop player starts them from SystemInfo. The desktop has no microphone:
 /// StartTalk/StopTalk write a silent clip as long as the talk (at most 10 s) to voicePath, and
 /// PlayTalk plays nothing but reports the end of the clip after its length, as the SDK would.
+/// On the phone the platform records to voicePath and reports the end to SDKCallback (EndTalk or TalkErr).
 /// </summary>
 public static class PhoneUtil
 {
@@ -68,12 +69,14 @@ public static class PhoneUtil
     {
         isTalking = true;
         talkStart = DateTime.Now;
+        Recorder("startTalk");
     }
 
     public static void StopTalk()
     {
         if (!isTalking) return;
         isTalking = false;
+        if (Recorder("stopTalk")) return;
         double seconds = Math.Min(Math.Max((DateTime.Now - talkStart).TotalSeconds, 0.1), 10);
         int dataSize = (int)(seconds * SAMPLE_RATE);
         Directory.CreateDirectory(Path.GetDirectoryName(voicePath));
@@ -94,6 +97,14 @@ public static class PhoneUtil
             for (int i = 0; i < dataSize; i++)
                 writer.Write((byte)128);        // silence
         }
+    }
+
+    /// <summary>On the phone the platform's recorder is called; false on the desktop.</summary>
+    private static bool Recorder(string method)
+    {
+        if (Application.platform != RuntimePlatform.Android) return false;
+        new AndroidJavaClass("com.unity3d.player.UnityPlayer").GetStatic<AndroidJavaObject>("currentActivity").Call(method, voicePath);
+        return true;
     }
 
     public static void PlayTalk(string path, string vcode)

@@ -8,8 +8,12 @@
 // platform's account settings); the first is the one that logs in. Its own facts: the game id
 // the platform knows this game by and the device (id, operator, network, OS, brand, model), which the
 // engine's SystemInfo reports too.
+// Its store (Store, PHONE_STORE in the example; by default phone-store in the temporary folder): the platform's
+// voice service on this machine, where the clips the players' stand-ins upload are kept by voice code, so a
+// second player started with the same store downloads them.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 
 namespace UnityEngine
@@ -25,6 +29,9 @@ namespace UnityEngine
         internal const string DeviceId = "860000000000001", Operator = "Test Mobile", Network = "WIFI";
         internal const string OSName = "Android", OSVersion = "10", Brand = "Standin", Model = "Phone 1";
         private static List<(string method, string text)> messages = new List<(string, string)>();
+        public static string Store = Path.Combine(Path.GetTempPath(), "phone-store");
+        private static float talkStart;
+        private static bool micOff;
 
         /// The activity's methods that this stand-in serves, by name, each given the call's arguments.
         private static readonly Dictionary<string, Action<object[]>> methods = new Dictionary<string, Action<object[]>>
@@ -65,6 +72,31 @@ namespace UnityEngine
             ["CreateRoleLog_FN"] = Recorded,
             ["EnterGameLog_FN"] = Recorded,
             ["RoleLevelLog_FN"] = Recorded,
+            // the recorder: a blank clip (8 kHz 8-bit PCM silence) as long as the talk, at most 10 s, to the
+            // given path, then EndTalk; with the microphone denied (`phone mic off`) TalkErr
+            ["startTalk"] = args => talkStart = Time.time,
+            ["stopTalk"] = args =>
+            {
+                if (micOff) { Send("TalkErr", "no microphone permission"); return; }
+                Directory.CreateDirectory(Path.GetDirectoryName((string)args[0]));
+                File.WriteAllBytes((string)args[0], Enumerable.Repeat((byte)128, (int)(Math.Min(Time.time - talkStart, 10f) * 8000)).ToArray());
+                Send("EndTalk", "");
+            },
+            // the voice service: the clip kept in the store under a new voice code; a download copies it to the path
+            ["uploadVoice"] = args =>
+            {
+                string vcode = args[0] + "-" + Guid.NewGuid().ToString("N");
+                Directory.CreateDirectory(Store);
+                File.Copy((string)args[2], Path.Combine(Store, vcode));
+                Send("ReceiveUploadVoice", vcode);
+            },
+            ["downloadVoice"] = args =>
+            {
+                if (!File.Exists(Path.Combine(Store, (string)args[0]))) { Send("ReceiveDownloadVoiceErr", (string)args[0]); return; }
+                Directory.CreateDirectory(Path.GetDirectoryName((string)args[2]));
+                File.Copy(Path.Combine(Store, (string)args[0]), (string)args[2], true);
+                Send("ReceiveDownloadVoice", (string)args[0]);
+            },
         };
 
         /// The phone player instead of the desktop one: the platform of raw id platformId with these accounts.
@@ -105,7 +137,8 @@ namespace UnityEngine
         /// log-out, from its float bar), `pause` (the game goes to the background: the activity's onPause,
         /// then no frames run and `wait` only moves the clock on), `resume` (back to the foreground) and a
         /// gamepad's `pad <button> down|up` or `pad <stick> <x> <y>` (BUTTON_A, STICK_L as the platform
-        /// names them; x right, y down). Null for a command that is not the phone's.
+        /// names them; x right, y down), `phone mic off|on` (the microphone permission denied or given
+        /// in the phone's settings). Null for a command that is not the phone's.
         internal static string Command(string[] parts)
         {
             if (!selected) return null;
@@ -121,6 +154,10 @@ namespace UnityEngine
                 case "resume":
                     paused = false;
                     Send("ReceiveOnResume", "");
+                    break;
+                case "phone mic off":
+                case "phone mic on":
+                    micOff = parts[2] == "off";
                     break;
                 default:
                     if (parts[0] != "pad" || parts.Length < 3) return null;

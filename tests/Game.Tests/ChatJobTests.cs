@@ -194,7 +194,7 @@ public class ChatJobTests
     }
 
     /// A chat user without the game: getips over HTTP, then the chat protocol over a plain MQTT client.
-    private class Peer
+    internal class Peer
     {
         private readonly string uuid;
         private readonly IMqttClient client = new MqttClientFactory().CreateMqttClient();
@@ -230,19 +230,21 @@ public class ChatJobTests
             return (int)Next(104004)["ret"];
         }
 
-        public void Say(string channel, int type, string text, bool horn = false)
+        /// A text line, or with attach a voice message (text "[语音]", attach its clip's url, duration ...).
+        public void Say(string channel, int type, string text, bool horn = false, JsonObject attach = null)
         {
+            int msgType = attach == null ? 1 : 3;
             string msgId = Guid.NewGuid().ToString("N");
             JsonObject msgData = new JsonObject
             {
                 ["time"] = DateTimeOffset.UtcNow.ToUnixTimeSeconds(), ["msgid"] = msgId, ["stime"] = 0, ["status"] = 1, ["dir"] = 1,
-                ["msgtype"] = 1, ["fromname"] = "Other", ["fromid"] = uuid, ["toname"] = channel, ["toid"] = channel,
-                ["content"] = text, ["subtype"] = type, ["isHorn"] = horn, ["chattype"] = 3
+                ["msgtype"] = msgType, ["fromname"] = "Other", ["fromid"] = uuid, ["toname"] = channel, ["toid"] = channel,
+                ["content"] = text, ["subtype"] = type, ["isHorn"] = horn, ["chattype"] = 3, ["attach"] = attach
             };
             Publish("/chat/channel/" + channel, 104000, new JsonObject
             {
                 ["channelid"] = channel, ["channelname"] = channel, ["channeltype"] = type, ["fromuid"] = uuid, ["fromname"] = "Other",
-                ["msgtype"] = 1, ["msgdata"] = msgData.ToJsonString(), ["msgid"] = msgId
+                ["msgtype"] = msgType, ["msgdata"] = msgData.ToJsonString(), ["msgid"] = msgId
             });
             Assert.Equal(0, (int)Next(104050)["ret"]);
         }

@@ -1,0 +1,61 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text.Json.Nodes;
+using DORVOZA.Common;
+using UnityEngine;
+using Xunit;
+
+/// The voice, location, head photo and share jobs through the phone platform, on its stand-in: the
+/// example started as the phone player; the other player of the chat jobs is a chat peer.
+[Collection(LoginJobTests.Proxy)]
+public class PhoneVoiceShareTests
+{
+    private const string Input = "ChatSystem(Clone)/ChatRoot/BottomInputPanel/BottomInput/";
+
+    private static readonly string Player1 = File.ReadAllText(Path.Combine(LoginJobTests.SampleDir(), "stubs/ChatServer/sample/player1.txt"));
+
+    /// A voice message recorded in the chat panel reaches the other player with its voice code, whose
+    /// clip the voice service keeps; the other player's voice message is downloaded and played.
+    [Fact]
+    public void VoiceMessageGoesOutOnTheChannelAndTheOthersIsPlayed() => ChatJobTests.Run(typeof(PhoneVoiceShareTests), nameof(VoiceMessage), Player1);
+
+    public static void VoiceMessage(ChatServer.Server chat)
+    {
+        List<string> errors = LoginJobTests.Errors();
+        LoginJobTests.BootToLobby(Player);
+        LoginJobTests.Until(() => chat.Log.Contains("1001 joined world-1"));
+        ChatJobTests.Peer other = new ChatJobTests.Peer(chat, "2002");
+        Assert.Equal(0, other.Join("world-1", 1115, uint.MaxValue));
+
+        Host.Command("click LoginView(Clone)/GoChatMsg");
+        Host.Wait(1.5f);
+        Host.Command("click " + Input + "VoiceBtn");
+        Host.Command("press " + Input + "VoiceInputBtn");
+        Host.Wait(1.5f);
+        Host.Command("release " + Input + "VoiceInputBtn");
+        // the speech service stays unanswered: the voice goes out without text after its wait
+        JsonObject voice = JsonNode.Parse((string)other.Next(104000)["msgdata"]).AsObject();
+        Assert.Equal(3, (int)voice["msgtype"]);
+        string vcode = (string)voice["attach"]["url"];
+        Assert.StartsWith("1001-", vcode);
+        Assert.True(new FileInfo(Path.Combine(Phone.Store, vcode)).Length >= 8000);
+
+        // the other player's voice message, its clip uploaded to the same store
+        File.Copy(Path.Combine(Phone.Store, vcode), Path.Combine(Phone.Store, "2002-" + vcode));
+        other.Say("world-1", 1115, "[语音]", attach: new JsonObject { ["duration"] = 2, ["islisten"] = false, ["text"] = "", ["url"] = "2002-" + vcode, ["size"] = 0, ["md5"] = "" });
+        LoginJobTests.Shows("MsgTable/00000001/WordBg/Label  [UILabel 2]");
+        Host.Command("click ChatSystem(Clone)/ChatRoot/ChatTopView/MsgScrollView/MsgTable/00000001/WordBg");
+        LoginJobTests.Until(() => Singleton<ChatManager>.Instance.isPlaying);
+        Assert.True(File.Exists(Application.persistentDataPath + "/audio/2002-" + vcode + ".amr"));
+        LoginJobTests.Until(() => !Singleton<ChatManager>.Instance.isPlaying);
+        Assert.Empty(errors);
+    }
+
+    /// The phone player of raw platform 1, as the example starts it.
+    private static void Player()
+    {
+        Program.PhonePlayer("1", "tester:5001:t5001");
+    }
+}
