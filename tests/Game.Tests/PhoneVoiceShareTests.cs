@@ -53,6 +53,41 @@ public class PhoneVoiceShareTests
         Assert.Empty(errors);
     }
 
+    /// A voice line in private chat goes out (3602) with its voice code; Second's voice message is
+    /// downloaded, played and marked played (3606).
+    [Fact]
+    public void VoiceLineInPrivateChatGoesOutAndTheOthersIsPlayed() => LoginJobTests.Run(typeof(PhoneVoiceShareTests), nameof(PrivateVoice),
+        File.ReadAllText(Path.Combine(LoginJobTests.SampleDir(), "stubs/GameServer/sample/voice.txt")));
+
+    public static void PrivateVoice()
+    {
+        List<string> errors = LoginJobTests.Errors();
+        // the clip Second's message names, as Second's phone uploaded it
+        Directory.CreateDirectory(Phone.Store);
+        File.WriteAllBytes(Path.Combine(Phone.Store, "2002-sample"), new byte[8000]);
+        LoginJobTests.BootToLobby(Player);
+        Host.Command("click LoginView(Clone)/goLeftTweenBtns/btnChatPm");
+        LoginJobTests.Until(() => Singleton<ChatPmView>.Instance.isOpened && Singleton<ChatModel>.Instance.chatMsgDic.ContainsKey(2002));
+        Host.Command("click " + PmInput + "VoiceBtn");
+        Host.Command("press " + PmInput + "VoiceInputBtn");
+        Host.Wait(1.5f);
+        Host.Command("release " + PmInput + "VoiceInputBtn");
+        List<ChatMessageData> messages = Singleton<ChatModel>.Instance.chatMsgDic[2002];
+        LoginJobTests.Until(() => messages.Count == 2);
+        string vcode = messages[1].jsonData["ext"].ToString();
+        Assert.StartsWith("1001-", vcode);
+        Assert.True(File.Exists(Path.Combine(Phone.Store, vcode)));
+
+        Host.Command("click ChatPmView(Clone)/Content/ContentTable/00000000/WordBg");
+        LoginJobTests.Until(() => Singleton<ChatModel>.Instance.isChatPlaying);
+        Assert.True(messages[0].isListen);
+        LoginJobTests.Until(() => !Singleton<ChatModel>.Instance.isChatPlaying);
+        Assert.True(File.Exists(Application.persistentDataPath + "/audio/2002-sample.amr"));
+        Assert.Empty(errors);
+    }
+
+    private const string PmInput = "ChatPmView(Clone)/BottomInput/";
+
     /// The phone player of raw platform 1, as the example starts it.
     private static void Player()
     {
