@@ -62,9 +62,7 @@ public class PhoneVoiceShareTests
     public static void PrivateVoice()
     {
         List<string> errors = LoginJobTests.Errors();
-        // the clip Second's message names, as Second's phone uploaded it
-        Directory.CreateDirectory(Phone.Store);
-        File.WriteAllBytes(Path.Combine(Phone.Store, "2002-sample"), new byte[8000]);
+        UploadedBy2002();
         LoginJobTests.BootToLobby(Player);
         Host.Command("click LoginView(Clone)/goLeftTweenBtns/btnChatPm");
         LoginJobTests.Until(() => Singleton<ChatPmView>.Instance.isOpened && Singleton<ChatModel>.Instance.chatMsgDic.ContainsKey(2002));
@@ -87,6 +85,37 @@ public class PhoneVoiceShareTests
     }
 
     private const string PmInput = "ChatPmView(Clone)/BottomInput/";
+
+    /// In a free-mode battle the voice button records five seconds, the voice goes out (1008) at once
+    /// with its code; Rival's answer (1008) is downloaded and played in SpeechPlayView.
+    [Fact]
+    public void VoiceInBattleGoesOutAndTheRivalsIsPlayed() => LoginJobTests.Run(typeof(PhoneVoiceShareTests), nameof(BattleVoice),
+        File.ReadAllText(Path.Combine(LoginJobTests.SampleDir(), "stubs/GameServer/sample/free.txt")));
+
+    public static void BattleVoice()
+    {
+        List<string> errors = LoginJobTests.Errors();
+        UploadedBy2002();
+        List<string> logs = new List<string>();
+        Application.logMessageReceived += (message, trace, type) => logs.Add(message);
+        LoginJobTests.BootToLobby(Player);
+        Host.Command("click LoginView(Clone)/Login/btnStart");
+        LoginJobTests.Until(() => World.isInBattle && Singleton<MainView>.Instance.isOpened);
+        Host.Command("click MainView(Clone)/CenterRight/BtnVoice");
+        LoginJobTests.Shows("SpeechPlayView(Clone)/GoVoiceTalk/LblTalkDesc  [UILabel 4s]");
+        LoginJobTests.Until(() => Singleton<SpeechModel>.Instance.isPlayingTalk);
+        Assert.Contains(logs, l => l.StartsWith("[phone] uploadVoice (1001, "));
+        LoginJobTests.Shows("SpeechPlayView(Clone)/GoVoicePlay/LblVoicePlayer  [UILabel Rival]");
+        LoginJobTests.Until(() => !Singleton<SpeechModel>.Instance.isPlayingTalk);
+        Assert.Empty(errors);
+    }
+
+    /// The clip 2002-sample the scripts' voice messages name, as the other player's phone uploaded it.
+    private static void UploadedBy2002()
+    {
+        Directory.CreateDirectory(Phone.Store);
+        File.WriteAllBytes(Path.Combine(Phone.Store, "2002-sample"), new byte[8000]);
+    }
 
     /// The phone player of raw platform 1, as the example starts it.
     private static void Player()
