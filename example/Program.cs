@@ -46,6 +46,7 @@ public static class Program
     {
         Phone.Select(platformId, accounts);
         Phone.Store = Environment.GetEnvironmentVariable("PHONE_STORE") ?? Phone.Store;
+        Phone.Place = Environment.GetEnvironmentVariable("PHONE_PLACE") ?? Phone.Place;
         AppStart.RunMode = 2;
     }
 

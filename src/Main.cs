@@ -87,9 +87,12 @@ public class Main : MonoBehaviour
             RobotPools.Instance.Init();
             // 8. SDK init; off Android no SdkInitComplete comes back, so the login starts here. The
             // device facts are asked of the platform too (each comes back to PhoneUtil through
-            // SDKCallback before the log-in sends them; the desktop keeps SystemInfo's)
+            // SDKCallback before the log-in sends them; the desktop keeps SystemInfo's), and the
+            // location, which PersonCenterModule keeps until the first own profile uploads it and the
+            // chat log-in joins the nearby channel by it
             SDKManager.SDKInit();
             SDKManager.GetPhoneInfo();
+            SDKManager.startLocation();
             if (Application.platform != RuntimePlatform.Android)
                 Start9_SdkLogin();
         });

@@ -11,6 +11,8 @@
 // Its store (Store, PHONE_STORE in the example; by default phone-store in the temporary folder): the platform's
 // voice service on this machine, where the clips the players' stand-ins upload are kept by voice code, so a
 // second player started with the same store downloads them.
+// Its place (Place, PHONE_PLACE in the example): what its location service finds, "latitude,longitude,nation,
+// province,city,address"; empty, the phone cannot be located.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -30,6 +32,7 @@ namespace UnityEngine
         internal const string OSName = "Android", OSVersion = "10", Brand = "Standin", Model = "Phone 1";
         private static List<(string method, string text)> messages = new List<(string, string)>();
         public static string Store = Path.Combine(Path.GetTempPath(), "phone-store");
+        public static string Place = "31.23,121.47,China,Shanghai,Shanghai,1 Main Road";
         private static float talkStart;
         private static bool micOff;
 
@@ -82,6 +85,9 @@ namespace UnityEngine
                 File.WriteAllBytes((string)args[0], Enumerable.Repeat((byte)128, (int)(Math.Min(Time.time - talkStart, 10f) * 8000)).ToArray());
                 Send("EndTalk", "");
             },
+            // the location service: the place, or updateLocationFail without one
+            ["startLocation"] = args => Send(Place == "" ? "updateLocationFail" : "updateLocation", Place == "" ? "no location" : Place),
+            ["stopLocation"] = Recorded,
             // the voice service: the clip kept in the store under a new voice code; a download copies it to the path
             ["uploadVoice"] = args =>
             {

@@ -110,6 +110,31 @@ public class PhoneVoiceShareTests
         Assert.Empty(errors);
     }
 
+    /// The phone's place (Shanghai, by the stand-in's setting) comes at the start: the chat log-in
+    /// joins the nearby channel of its coordinates, where a line reaches a second player nearby.
+    [Fact]
+    public void NearbyChannelOfThePhonesPlaceCarriesALine() => ChatJobTests.Run(typeof(PhoneVoiceShareTests), nameof(Nearby), Player1);
+
+    public static void Nearby(ChatServer.Server chat)
+    {
+        List<string> errors = LoginJobTests.Errors();
+        LoginJobTests.BootToLobby(Player);
+        LoginJobTests.Until(() => chat.Log.Contains("1001 joined near-312-1214"));
+        Assert.Equal("Shanghai", World.myInfo.lbsCity);
+        ChatJobTests.Peer other = new ChatJobTests.Peer(chat, "2002");
+        Assert.Equal(0, other.Join("near-312-1214", 1117, uint.MaxValue));
+
+        Host.Command("click LoginView(Clone)/GoChatMsg");
+        Host.Wait(1.5f);
+        Host.Command("click ChatSystem(Clone)/ChatRoot/ChatTopView/NeighborBtn");
+        Host.Command("type " + Input + "ChatInput hello neighbour");
+        Host.Command("click " + Input + "SendBtn");
+        JsonObject line = other.Next(104000);
+        Assert.Equal("near-312-1214", (string)line["channelid"]);
+        Assert.Equal("hello neighbour", (string)JsonNode.Parse((string)line["msgdata"])["content"]);
+        Assert.Empty(errors);
+    }
+
     /// The clip 2002-sample the scripts' voice messages name, as the other player's phone uploaded it.
     private static void UploadedBy2002()
     {
