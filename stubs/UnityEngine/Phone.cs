@@ -88,6 +88,16 @@ namespace UnityEngine
             // the location service: the place, or updateLocationFail without one
             ["startLocation"] = args => Send(Place == "" ? "updateLocationFail" : "updateLocation", Place == "" ? "no location" : Place),
             ["stopLocation"] = Recorded,
+            // sharing: the share info of the role (link$image$title$desc$QR image, base64), the platform's share
+            // dialog, where the user shares to QQ friends, and the share photo made as a blank image at its path
+            ["getShareInfo"] = args => Send("GetShareInfoSuccess", "http://share.example/s/" + args[1] + "$$Snake battle$Come and play with me$" + BlankImage),
+            ["initShareData"] = Recorded,
+            ["share"] = args => Send("ShareSuccess", "qq_friends"),
+            ["shareText"] = args => Send("ShareTextSuccess", "qq_friends"),
+            ["makeSharePhotoV3"] = MakeSharePhoto,
+            ["makeSharePhotoV2"] = MakeSharePhoto,
+            ["makeSharePhoto"] = MakeSharePhoto,
+            ["sharePhoto"] = args => Send("SharePhotoSuccess", "qq_friends"),
             // the voice service: the clip kept in the store under a new voice code; a download copies it to the path
             ["uploadVoice"] = args =>
             {
@@ -125,6 +135,15 @@ namespace UnityEngine
         }
 
         private static void Recorded(object[] args) { }
+
+        /// A blank image (1x1 PNG), base64.
+        private const string BlankImage = "iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mNkYPhfDwAChwGA60e6kgAAAABJRU5ErkJggg==";
+
+        private static void MakeSharePhoto(object[] args)
+        {
+            File.WriteAllBytes((string)args[1], Convert.FromBase64String(BlankImage));
+            Send("MakeSharePhotoSuccess", (string)args[1]);
+        }
 
         private static Action<object[]> Shows(string page)
         {

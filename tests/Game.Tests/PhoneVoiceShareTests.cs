@@ -135,6 +135,26 @@ public class PhoneVoiceShareTests
         Assert.Empty(errors);
     }
 
+    /// The share view gets its link from the platform; the copy button copies it, and a share the
+    /// platform reports (ShareSuccess, 1016) is counted by the server: one more balloon today.
+    [Fact]
+    public void ShareFromTheShareViewIsCountedAndItsLinkCopied() => LoginJobTests.Run(typeof(PhoneVoiceShareTests), nameof(Share),
+        File.ReadAllText(Path.Combine(LoginJobTests.SampleDir(), "stubs/GameServer/sample/share.txt")));
+
+    public static void Share()
+    {
+        List<string> errors = LoginJobTests.Errors();
+        LoginJobTests.BootToLobby(Player);
+        Host.Command("click LoginView(Clone)/btnShare");
+        LoginJobTests.Shows("ShareView(Clone)/GoCard/LblShareLink  [UILabel http://share.example/s/1001]");
+        LoginJobTests.Shows("ShareView(Clone)/GoGet/LblBallToday  [UILabel Balloons today: 2/5]");
+        Host.Command("click ShareView(Clone)/BtnCopy");
+        Assert.Equal("http://share.example/s/1001", GUIUtility.systemCopyBuffer);
+        Host.Command("click ShareView(Clone)/BtnShare");
+        LoginJobTests.Shows("ShareView(Clone)/GoGet/LblBallToday  [UILabel Balloons today: 3/5]");
+        Assert.Empty(errors);
+    }
+
     /// The clip 2002-sample the scripts' voice messages name, as the other player's phone uploaded it.
     private static void UploadedBy2002()
     {
