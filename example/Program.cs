@@ -45,6 +45,8 @@ public static class Program
     public static void PhonePlayer(string platformId, string accounts)
     {
         Phone.Select(platformId, accounts);
+        Phone.Store = Environment.GetEnvironmentVariable("PHONE_STORE") ?? Phone.Store;
+        Phone.Place = Environment.GetEnvironmentVariable("PHONE_PLACE") ?? Phone.Place;
         AppStart.RunMode = 2;
     }
 
