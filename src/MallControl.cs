@@ -216,9 +216,8 @@ public class MallControl : BaseControl<MallControl>
 
     private void Rece1515_GiveNewClothesMsg(INetData data)
     {
-        // The gift reply is parsed with the recharge-result layout. Result 1 opens the recharge
-        // prompt, so it is read as not enough currency.
-        RechargeResultMsg_1513 msg = new RechargeResultMsg_1513(data);
+        // Result 1 opens the recharge prompt, so it is read as not enough currency.
+        GiveNewClothesMsg_1515 msg = new GiveNewClothesMsg_1515(data);
         OutLog.Debug(null, msg.ToString());
         if (Singleton<WaitingView>.Instance.isOpened) Singleton<WaitingView>.Instance.CloseView();
 

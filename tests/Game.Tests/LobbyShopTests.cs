@@ -1,0 +1,57 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using DORVOZA.Common;
+using UnityEngine;
+using Xunit;
+
+/// Shop jobs from LoginView's buttons against the game server stand-in: the mall's VIP membership and
+/// gift (J7).
+[Collection(LoginJobTests.Proxy)]
+public class LobbyShopTests
+{
+    static string Sample(string name) => File.ReadAllText(Path.Combine(LoginJobTests.SampleDir(), "stubs/GameServer/sample", name));
+
+    /// The member of vip.txt (1516: monthly, exp 150 of level 2) shows on the VIP tab; renewing the
+    /// monthly card (recharge row 8) asks whether recharge is open (1512) and then goes to the SDK's
+    /// payment, which on the desktop player pays nothing.
+    [Fact]
+    public void VipTabShowsTheMembershipAndTheMonthlyCardGoesToThePayment() => LoginJobTests.Run(typeof(LobbyShopTests), nameof(Vip), Sample("vip.txt"));
+
+    public static void Vip()
+    {
+        List<string> log = new List<string>();
+        Application.logMessageReceived += (message, trace, type) => log.Add(message);
+        LoginJobTests.BootToLobby();
+        Host.Command("click LoginView(Clone)/btnMall");
+        LoginJobTests.Shows("MallView(Clone)/NewProduct/BtnGift");
+        Host.Command("click MallView(Clone)/Tabs/BtnVIP");
+        LoginJobTests.Shows("VIP/VIPPanel/InfoContent  [UILabel Member ID: 880001]");
+        LoginJobTests.Shows("VIP/VIPPanel/GoSlider/Label  [UILabel 150/199]");
+        LoginJobTests.Shows("VIP/VIPPanel/ItemDesc3  [UILabel Follow up to 60 players]");
+        Host.Command("click MallView(Clone)/VIP/VIPPanel/BtnBuy");
+        Host.Command("click MallView(Clone)/GoRenew/BtnMonth");
+        LoginJobTests.Until(() => log.Any(l => l.Contains("SDKPay") && l.Contains("productId=8") && l.EndsWith("payInfo=1001_2")));
+        Assert.Equal(50u, World.myInfo.goldLeaves);
+    }
+
+    /// The mutual friend Rival of the log-in's follow list (1614) is offered in the gift view; the
+    /// new product given to him (1515) is sent and the view closes.
+    [Fact]
+    public void TheNewProductIsGivenToAFriend() => LoginJobTests.Run(typeof(LobbyShopTests), nameof(Gift), Sample("gift.txt"));
+
+    public static void Gift()
+    {
+        LoginJobTests.BootToLobby();
+        Host.Command("click LoginView(Clone)/btnMall");
+        LoginJobTests.Shows("MallView(Clone)/NewProduct/BtnGift");
+        Host.Command("click MallView(Clone)/NewProduct/BtnGift");
+        LoginJobTests.Shows("MallGiftView(Clone)/LblGiftTip  [UILabel Give Lucky snake to a friend]");
+        LoginJobTests.Shows("MallGiftList/MallGiftItem(Clone)/LblFriendInfo  [UILabel Rival(2002)]");
+        Host.Command("click MallGiftView(Clone)/MallGiftList/MallGiftItem(Clone)");
+        Host.Command("type MallGiftView(Clone)/Input Happy birthday");
+        Host.Command("click MallGiftView(Clone)/BtnGift");
+        LoginJobTests.Shows("NotifyView(Clone)/Middle/LblMiddleText  [UILabel Gift sent]");
+        Assert.False(Singleton<MallGiftView>.Instance.isOpened);
+    }
+}
