@@ -65,7 +65,9 @@ public class UILabel : UIWidget
 
 public class UISprite : UIWidget
 {
-    public UIAtlas atlas;
+    // The prefab's atlas; its art is not shipped, so unless one is set a blank atlas (no sprites).
+    [SerializeField] private UIAtlas mAtlas;
+    public UIAtlas atlas { get { return mAtlas ?? (mAtlas = Resources.Load<UIAtlas>("atlas")); } set { mAtlas = value; } }
     [SerializeField] private string mSpriteName;
     public string spriteName { get { return mSpriteName; } set { mSpriteName = value; } }
 

@@ -6,7 +6,7 @@ using UnityEngine;
 using Xunit;
 
 /// Shop jobs from LoginView's buttons against the game server stand-in: the mall's VIP membership and
-/// gift (J7).
+/// gift (J7), the wardrobe's purchases and team snakes (J8).
 [Collection(LoginJobTests.Proxy)]
 public class LobbyShopTests
 {
@@ -53,5 +53,35 @@ public class LobbyShopTests
         Host.Command("click MallGiftView(Clone)/BtnGift");
         LoginJobTests.Shows("NotifyView(Clone)/Middle/LblMiddleText  [UILabel Gift sent]");
         Assert.False(Singleton<MallGiftView>.Instance.isOpened);
+    }
+
+    /// The Green snake (30 balloons of player.xml) is bought (1503, then 1502 and 1501) and put in use
+    /// (1505); the team snake of type 1 is raised from level 1 to 2 (1524, 1525) for 10 of 30 cookies.
+    [Fact]
+    public void ASkinIsBoughtAndATeamSnakeRaisedALevel() => LoginJobTests.Run(typeof(LobbyShopTests), nameof(Wardrobe), Sample("wardrobe.txt"));
+
+    public static void Wardrobe()
+    {
+        const string green = "ChestView(Clone)/ChestDetail/GoChestList/ChestList/ChestListRoot/SnakeItem(Clone)#3";
+        const string team = "ChestUpgradeView(Clone)/TSnakeList/TSnakeRoot/TSnakeItem(Clone)/";
+        LoginJobTests.BootToLobby();
+        Host.Command("click LoginView(Clone)/btnChest");
+        LoginJobTests.Shows("SnakeItem(Clone)/GoBallExchange/LblNeedBall  [UILabel 30]");
+        Host.Command("click " + green);
+        LoginJobTests.Shows("SnakeDetailView(Clone)/LblSnakeName  [UILabel Green snake]");
+        LoginJobTests.Shows("SnakeDetailView(Clone)/GoBuy/BollExNum  [UILabel 30]");
+        Host.Command("click SnakeDetailView(Clone)/GoBuy/BtnBuy");
+        LoginJobTests.Shows("NotifyView(Clone)/Middle/LblMiddleText  [UILabel Bought]");
+        LoginJobTests.Shows("ChestView(Clone)/GoTopView/BallNum  [UILabel 20]");
+        LoginJobTests.Shows("SnakeDetailView(Clone)/GoStatus/LblUseStatus  [UILabel In use]");
+        Assert.Equal(140004, Singleton<LoginModel>.Instance.snakeModel);
+        Host.Command("click SnakeDetailView(Clone)/ImgMask");
+
+        Host.Command("click ChestView(Clone)/ChestTab/BtnTeamSnake");
+        LoginJobTests.Shows(team + "LblSnakeDesc  [UILabel Team snake, level 1]");
+        LoginJobTests.Shows("ChestUpgradeView(Clone)/LblQuqiNum  [UILabel 30]");
+        Host.Command("click " + team + "BtnUpgrade");
+        LoginJobTests.Shows(team + "LblSnakeDesc  [UILabel Team snake, level 2]");
+        LoginJobTests.Shows("ChestUpgradeView(Clone)/LblQuqiNum  [UILabel 20]");
     }
 }
