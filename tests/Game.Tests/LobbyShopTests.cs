@@ -6,7 +6,7 @@ using UnityEngine;
 using Xunit;
 
 /// Shop jobs from LoginView's buttons against the game server stand-in: the mall's VIP membership and
-/// gift (J7), the wardrobe's purchases and team snakes (J8).
+/// gift (J7), the wardrobe's purchases, team snakes and chat horns (J8).
 [Collection(LoginJobTests.Proxy)]
 public class LobbyShopTests
 {
@@ -83,5 +83,36 @@ public class LobbyShopTests
         Host.Command("click " + team + "BtnUpgrade");
         LoginJobTests.Shows(team + "LblSnakeDesc  [UILabel Team snake, level 2]");
         LoginJobTests.Shows("ChestUpgradeView(Clone)/LblQuqiNum  [UILabel 20]");
+    }
+
+    /// With no horns and 10 gold leaves (1502), the chat panel's horn button offers to buy horns at
+    /// chat_horn_cost 2; buying 3 (1521) is answered with the horn count (1520) and the leaves left.
+    [Fact]
+    public void HornsAreBoughtFromTheChatPanel()
+    {
+        object[] chat = new object[1];
+        LoginJobTests.Run(typeof(LobbyShopTests), nameof(Horn), Sample("horn.txt"), gameHttp =>
+        {
+            ChatServer.Server server = new ChatServer.Server(0, "0=127.0.0.1:" + gameHttp);
+            server.Start();
+            chat[0] = server;
+            return server.HttpPorts[0];
+        }, chat);
+    }
+
+    public static void Horn(ChatServer.Server chat)
+    {
+        const string horn = "ChatSystem(Clone)/ChatRoot/BottomInputPanel/BottomInput/HornBtn";
+        LoginJobTests.BootToLobby();
+        LoginJobTests.Until(() => chat.Log.Contains("1001 joined world-1"));
+        Host.Command("click LoginView(Clone)/GoChatMsg");
+        LoginJobTests.Shows(horn + "/Count  [UILabel 0]");
+        Host.Command("click " + horn);
+        LoginJobTests.Shows("FlowerBuyView(Clone)/CostInfo/LblCostConut  [UILabel 2]");
+        Host.Command("type FlowerBuyView(Clone)/inputFlower 3");
+        Host.Command("click FlowerBuyView(Clone)/BtnSendOK");
+        LoginJobTests.Shows("NotifyView(Clone)/Middle/LblMiddleText  [UILabel Bought]");
+        LoginJobTests.Shows(horn + "/Count  [UILabel 3]");
+        LoginJobTests.Until(() => World.myInfo.goldLeaves == 4);
     }
 }
