@@ -6,7 +6,7 @@ using UnityEngine;
 using Xunit;
 
 /// Shop jobs from LoginView's buttons against the game server stand-in: the mall's VIP membership and
-/// gift (J7), the wardrobe's purchases, team snakes and chat horns (J8).
+/// gift (J7), the wardrobe's purchases, team snakes and chat horns (J8), stamps gained and given (J13).
 [Collection(LoginJobTests.Proxy)]
 public class LobbyShopTests
 {
@@ -114,5 +114,30 @@ public class LobbyShopTests
         LoginJobTests.Shows("NotifyView(Clone)/Middle/LblMiddleText  [UILabel Bought]");
         LoginJobTests.Shows(horn + "/Count  [UILabel 3]");
         LoginJobTests.Until(() => World.myInfo.goldLeaves == 4);
+    }
+
+    /// Rival's Green pear (2502) shows as the lobby's new-stamp tip and, with the album open, in the
+    /// gain view; a Red apple given to Rival (2503) is accepted and the album counts one left (2501).
+    [Fact]
+    public void AGainedStampShowsAndAStampIsGiven() => LoginJobTests.Run(typeof(LobbyShopTests), nameof(StampGift), Sample("stamp-gift.txt"));
+
+    public static void StampGift()
+    {
+        LoginJobTests.BootToLobby();
+        LoginJobTests.Shows("NewStampTips/btnStampGain/lblStampGain  [UILabel 1 new stamps]");
+        Host.Command("click LoginView(Clone)/NewStampTips/btnStampGain");
+        LoginJobTests.Shows("StampGainView(Clone)/LblStampSender  [UILabel From Rival]");
+        LoginJobTests.Shows("StampGainView(Clone)/LblStampContent  [UILabel For your album]");
+        Host.Command("click StampGainView(Clone)/BtnOK");
+
+        Host.Command("click StampView(Clone)/StampItem(Clone)/StampIconBg");
+        Host.Command("click StampView(Clone)/StampItem(Clone)/StampDescBg/BtnGive");
+        LoginJobTests.Shows("StampGiftView(Clone)/LblStampName  [UILabel Red apple(*2)]");
+        Host.Command("click StampGiftView(Clone)/StampGiftList/StampGiftItem(Clone)");
+        Host.Command("type StampGiftView(Clone)/Input Thanks");
+        Host.Command("click StampGiftView(Clone)/BtnOK");
+        Host.Command("click ConfirmView(Clone)/BtnSure");
+        LoginJobTests.Shows("NotifyView(Clone)/Middle/LblMiddleText  [UILabel Stamp given]");
+        LoginJobTests.Shows("StampView(Clone)/StampItem(Clone)/StampName  [UILabel Red appleX1]");
     }
 }
