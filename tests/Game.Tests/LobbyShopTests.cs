@@ -6,7 +6,8 @@ using UnityEngine;
 using Xunit;
 
 /// Shop jobs from LoginView's buttons against the game server stand-in: the mall's VIP membership and
-/// gift (J7), the wardrobe's purchases, team snakes and chat horns (J8), stamps gained and given (J13).
+/// gift (J7), the wardrobe's purchases, team snakes and chat horns (J8), stamps gained and given (J13), the
+/// beauty contest (J28).
 [Collection(LoginJobTests.Proxy)]
 public class LobbyShopTests
 {
@@ -139,5 +140,29 @@ public class LobbyShopTests
         Host.Command("click ConfirmView(Clone)/BtnSure");
         LoginJobTests.Shows("NotifyView(Clone)/Middle/LblMiddleText  [UILabel Stamp given]");
         LoginJobTests.Shows("StampView(Clone)/StampItem(Clone)/StampName  [UILabel Red appleX1]");
+    }
+
+    /// Before the final (the script's clock), the contest (3400) lists Rival with 30 flowers; the
+    /// player signs up (3401, then 3400 signed up) and sends him one of 5 flowers (3404: 31 now).
+    [Fact]
+    public void ThePlayerSignsUpForTheBeautyContestAndSendsAFlower() => LoginJobTests.Run(typeof(LobbyShopTests), nameof(Beauty), Sample("beauty.txt"));
+
+    public static void Beauty()
+    {
+        const string rival = "BeautyView(Clone)/Vote/BeautyVoteItem(Clone)/GoInfo/";
+        LoginJobTests.BootToLobby();
+        Host.Command("click LoginView(Clone)/btnBeauty");
+        LoginJobTests.Shows(rival + "LblRose  [UILabel 30]");
+        LoginJobTests.Shows("BeautyView(Clone)/btnSignUp/Label  [UILabel Sign up]");
+        Host.Command("click BeautyView(Clone)/btnSignUp");
+        LoginJobTests.Shows("BeautySignView(Clone)/LblPersonName  [UILabel Tester]");
+        Host.Command("click BeautySignView(Clone)/BtnCommit");
+        Host.Command("click ConfirmView(Clone)/BtnSure");
+        LoginJobTests.Shows("BeautyView(Clone)/btnSignUp/Label  [UILabel My sign-up]");
+
+        Host.Command("click " + rival + "btnGift2");
+        LoginJobTests.Shows("NotifyView(Clone)/Middle/LblMiddleText  [UILabel Flowers sent]");
+        LoginJobTests.Shows(rival + "LblRose  [UILabel 31]");
+        LoginJobTests.Shows("BeautyView(Clone)/BtnFlower2/Flower2Num  [UILabel 4]");
     }
 }
