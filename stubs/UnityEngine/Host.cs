@@ -424,6 +424,16 @@ namespace UnityEngine
                     RunFrame(FrameTime);
                     return cmd + " " + arg;
                 }
+                case "submit":
+                {
+                    // the Enter key on a UIInput: its onSubmit
+                    GameObject go = FindPath(arg);
+                    Component input = go != null ? go.GetComponent("UIInput") : null;
+                    if (input == null) return "no UIInput at " + arg;
+                    input.GetType().GetMethod("Submit").Invoke(input, null);
+                    RunFrame(FrameTime);
+                    return "submit " + arg;
+                }
                 case "stick":
                     return Stick(arg);
                 case "key":
