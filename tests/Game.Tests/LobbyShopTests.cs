@@ -45,7 +45,9 @@ public class LobbyShopTests
     {
         LoginJobTests.BootToLobby();
         Host.Command("click LoginView(Clone)/btnMall");
-        LoginJobTests.Shows("MallView(Clone)/NewProduct/BtnGift");
+        LoginJobTests.Shows("NewProduct/BtnGoldLeaf/Label  [UILabel 10 leaves]");
+        // the gift view lists the mutual friends of the follow list the log-in asked for
+        LoginJobTests.Until(() => Singleton<FriendModel>.Instance.GetEach().Count == 1);
         Host.Command("click MallView(Clone)/NewProduct/BtnGift");
         LoginJobTests.Shows("MallGiftView(Clone)/LblGiftTip  [UILabel Give Lucky snake to a friend]");
         LoginJobTests.Shows("MallGiftList/MallGiftItem(Clone)/LblFriendInfo  [UILabel Rival(2002)]");
@@ -131,6 +133,7 @@ public class LobbyShopTests
         LoginJobTests.Shows("StampGainView(Clone)/LblStampContent  [UILabel For your album]");
         Host.Command("click StampGainView(Clone)/BtnOK");
 
+        LoginJobTests.Until(() => Singleton<FriendModel>.Instance.GetEach().Count == 1);
         Host.Command("click StampView(Clone)/StampItem(Clone)/StampIconBg");
         Host.Command("click StampView(Clone)/StampItem(Clone)/StampDescBg/BtnGive");
         LoginJobTests.Shows("StampGiftView(Clone)/LblStampName  [UILabel Red apple(*2)]");
