@@ -58,8 +58,8 @@ public class LobbyShopTests
         Assert.False(Singleton<MallGiftView>.Instance.isOpened);
     }
 
-    /// The Green snake (30 balloons of player.xml) is bought (1503, then 1502 and 1501) and put in use
-    /// (1505); the team snake of type 1 is raised from level 1 to 2 (1524, 1525) for 10 of 30 cookies.
+    /// The new Plain snake marks the chest button until the chest has been seen (1506 pushed); the Green snake
+    /// (30 balloons of player.xml) is bought (1503, then 1502 and 1501) and put in use (1505); the team snake of type 1 is raised from level 1 to 2 (1524, 1525) for 10 of 30 cookies.
     [Fact]
     public void ASkinIsBoughtAndATeamSnakeRaisedALevel() => LoginJobTests.Run(typeof(LobbyShopTests), nameof(Wardrobe), Sample("wardrobe.txt"));
 
@@ -68,6 +68,7 @@ public class LobbyShopTests
         const string green = "ChestView(Clone)/ChestDetail/GoChestList/ChestList/ChestListRoot/SnakeItem(Clone)#3";
         const string team = "ChestUpgradeView(Clone)/TSnakeList/TSnakeRoot/TSnakeItem(Clone)/";
         LoginJobTests.BootToLobby();
+        LoginJobTests.Shows("LoginView(Clone)/btnChest/chestMark");
         Host.Command("click LoginView(Clone)/btnChest");
         LoginJobTests.Shows("SnakeItem(Clone)/GoBallExchange/LblNeedBall  [UILabel 30]");
         Host.Command("click " + green);
@@ -86,6 +87,8 @@ public class LobbyShopTests
         Host.Command("click " + team + "BtnUpgrade");
         LoginJobTests.Shows(team + "LblSnakeDesc  [UILabel Team snake, level 2]");
         LoginJobTests.Shows("ChestUpgradeView(Clone)/LblQuqiNum  [UILabel 20]");
+        Host.Command("click ChestView(Clone)/BtnClose");
+        LoginJobTests.Until(() => !Host.Screen().Any(l => l.EndsWith("btnChest/chestMark")));
     }
 
     /// With no horns and 10 gold leaves (1502), the chat panel's horn button offers to buy horns at
