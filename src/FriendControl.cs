@@ -47,7 +47,7 @@ public class FriendControl : BaseControl<FriendControl>
     /// 获取好友信息和好友数量
     /// </summary>
     /// <param name="pid"></param>
-    public void Send1600_FriendInfo(uint pid)
+    public void Send1600_FriendInfo(ulong pid)
     {
         FriendModule_16.Send_1600(new System.IO.MemoryStream(), pid);
     }

@@ -170,7 +170,7 @@ public class FriendView : BaseView<FriendView>
             this.FindComponent<UILabel> ("Lblnofriend").text = TLanguage.GetContent (240071);
 
         // The tab counts and list arrive asynchronously through OnGetNum and OnGetFriendList.
-        Singleton<FriendControl>.Instance.Send1600_FriendInfo ((uint)World.pid);
+        Singleton<FriendControl>.Instance.Send1600_FriendInfo (World.pid);
 	}
 	
 	public override void AutoUpdateWhenTopClose ()

@@ -190,6 +190,7 @@ public class LoginControl : BaseControl<LoginControl> {
             Singleton<CompetitionControl>.Instance.Send1110_GetCompetitionTime();
         Singleton<ChatManager>.Instance.InitChat();
         Singleton<FriendControl>.Instance.Send1614_FriendListByPage(0, 0, 9999);
+        Singleton<FriendControl>.Instance.Send1616_RequestNewFans();
         Singleton<GuessControl>.Instance.Send2605_RequestClutter();
         if (Singleton<LoginModel>.Instance.changeLineFlag != 0) {
             Send1021_SendChangeServerFlag(Singleton<LoginModel>.Instance.changeLineFlag);

@@ -1,0 +1,49 @@
+using System.Linq;
+using DORVOZA.Common;
+using UnityEngine;
+using Xunit;
+
+/// Social lobby jobs against the game server stand-in, each with its own reply script of
+/// stubs/GameServer/sample: friends, profiles, the message board, live data, private chat, plants,
+/// the WeChat page, rankings.
+[Collection(LoginJobTests.Proxy)]
+public class LobbySocialTests
+{
+    /// 2 new fans in the lobby; the friend view's counts come with Rival's log-in notice; searching 2002 finds Rival and follows him;
+    /// the blacklist holds Pest, and unblocking her is answered.
+    [Fact]
+    public void FriendsSearchFollowsAPlayerAndTheBlacklistUnblocksOne() => Sample(nameof(Friends), "social-friends.txt");
+
+    public static void Friends()
+    {
+        LoginJobTests.BootToLobby();
+        LoginJobTests.Shows("LoginView(Clone)/NewFansTips/btnNewFansTips/lblNewFanseTips  [UILabel 2 new fans]");
+
+        const string found = "SearchFriendView(Clone)/FriendList/FriendItem(Clone)/";
+        Host.Command("click LoginView(Clone)/btnFriend");
+        LoginJobTests.Shows("FriendOnlineTipView(Clone)/MsgBox/LblMsg  [UILabel Your close friend Rival is online]");
+        Host.Command("click FriendView(Clone)/BtnSearch");
+        Host.Command("type SearchFriendView(Clone)/Input 2002");
+        Host.Command("click SearchFriendView(Clone)/BtnSearch");
+        LoginJobTests.Shows(found + "LbName  [UILabel Rival]");
+        LoginJobTests.Shows(found + "LbLocation  [UILabel Lakeside]");
+        Host.Command("click " + found + "BtnAddFollow");
+        LoginJobTests.Shows(found + "BtnAddFollow/background  [UISprite button-yiguanzhu]");
+        Assert.True(Singleton<FriendModel>.Instance.IsFollowInCache(2002));
+
+        const string blocked = "FriendView(Clone)/FriendList/FriendItem(Clone)/";
+        Host.Command("click SearchFriendView(Clone)/BtnClose");
+        Host.Wait(0.5f);
+        Host.Command("click FriendView(Clone)/BtnClose");
+        Host.Command("click LoginView(Clone)/GoPersonInfo");
+        Host.Wait(1f);
+        Host.Command("click PersonCenterView(Clone)/GoPCView/GoDeFriend");
+        LoginJobTests.Shows(blocked + "LbName  [UILabel Pest]");
+        Host.Command("click " + blocked + "BtnRight/BtnDefriend");
+        LoginJobTests.Shows("NotifyView(Clone)/Middle/LblMiddleText  [UILabel Unblocked]");
+    }
+
+    /// Runs a session against a reply script of stubs/GameServer/sample.
+    private static void Sample(string session, string script) => LoginJobTests.Run(typeof(LobbySocialTests), session,
+        System.IO.File.ReadAllText(System.IO.Path.Combine(LoginJobTests.SampleDir(), "stubs/GameServer/sample", script)));
+}
