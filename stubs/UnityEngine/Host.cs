@@ -409,6 +409,7 @@ namespace UnityEngine
                 case "press":
                 case "release":
                 case "type":
+                case "submit":
                 {
                     GameObject go = FindPath(arg);
                     if (go == null) return "no active object " + arg;
@@ -419,7 +420,8 @@ namespace UnityEngine
                     {
                         Component input = go.GetComponent("UIInput");
                         if (input == null) return "no UIInput on " + arg;
-                        input.GetType().GetProperty("value").SetValue(input, parts.Length > 2 ? parts[2] : "");
+                        if (cmd == "submit") input.GetType().GetMethod("Submit").Invoke(input, null);
+                        else input.GetType().GetProperty("value").SetValue(input, parts.Length > 2 ? parts[2] : "");
                     }
                     RunFrame(FrameTime);
                     return cmd + " " + arg;

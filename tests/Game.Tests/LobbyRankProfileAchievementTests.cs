@@ -28,9 +28,10 @@ public class LobbyRankProfileAchievementTests
     internal const string OwnProfile = "on 1316\n  send 1316 u64:1001 str: u32:0 str:Tester str:\"Hi there\" u32:42 u32:7 u8:0 u32:30 u8:1 u8:1"
         + " str:Home u8:3 u8:5 u8:0 u8:0 u64:3600 u64:0 u32:0 u64:0 str: i16:0 u64:0 u32:0 u32:0 u32:0 u32:0 u32:0 u32:0\n";
 
-    /// The profile and the answers to a new name and gender.
+    /// The profile and the answers to a new name, gender, signature and star sign (Cancer).
     [Fact]
-    public void ProfileShowsThePlayerAndSendsTheEdits() => Lobby(nameof(Profile), OwnProfile + "on 1306\n  send 1306 u8:0\non 1314\n  send 1314 u8:1 u8:0\n");
+    public void ProfileShowsThePlayerAndSendsTheEdits() => Lobby(nameof(Profile), OwnProfile + "on 1306\n  send 1306 u8:0\non 1314\n  send 1314 u8:1 u8:0\n"
+        + "on 1307\n  send 1307 u8:0\non 1315\n  send 1315 u8:1 u8:4\n");
 
     public static void Profile()
     {
@@ -51,6 +52,13 @@ public class LobbyRankProfileAchievementTests
         LoginJobTests.Shows(pc + "LblPersonName  [UILabel Newname]");
         Assert.Equal("Newname", Singleton<PersonCenterModule>.Instance.myPcData.name);
         LoginJobTests.Shows(pc + "GoSex/ImgSexIcon  [UISprite icon_girl]");
+
+        Host.Command("type " + pc + "inputDesc Snakes rule");
+        Host.Command("submit " + pc + "inputDesc");
+        Host.Command("click " + pc + "GoMyStar");
+        Host.Command("click PersonCenterView(Clone)/GoStarSelect/BtnStar0");
+        LoginJobTests.Shows(pc + "GoMyStar/LblMyStar  [UILabel Cancer]");
+        Assert.Equal("Snakes rule", Singleton<PersonCenterModule>.Instance.myPcData.signature);
     }
 
     /// The list: 1 "First win" earned (3 wins, level 1), 2 "Big eater" not yet; wearing 1 is accepted.
