@@ -43,6 +43,27 @@ public class LobbySocialTests
         LoginJobTests.Shows("NotifyView(Clone)/Middle/LblMiddleText  [UILabel Unblocked]");
     }
 
+    /// Rival's rank row opens his profile (1316) with his counts (1601); blacklisting him (1619) is
+    /// confirmed and answered.
+    [Fact]
+    public void AnotherPlayersProfileOpensFromTheRankListAndBlocksHim() => Sample(nameof(OtherProfile), "social-profile.txt");
+
+    public static void OtherProfile()
+    {
+        const string pc = "OtherCenterView(Clone)/GoPCView/";
+        LobbyRankProfileAchievementTests.OpenFromLobby("btnRank");
+        Host.Command("click RankView(Clone)/RankList/RankItem(Clone)/BtnPersonCenter");
+        LoginJobTests.Shows(pc + "LblPersonName  [UILabel Rival]");
+        LoginJobTests.Shows(pc + "LblPersonDesc  [UILabel Catch me]");
+        LoginJobTests.Shows(pc + "LblMyStar  [UILabel Leo]");
+        LoginJobTests.Shows(pc + "LblFansCount  [UILabel 9]");
+        LoginJobTests.Shows(pc + "GoMessage/LblMessage  [UILabel 2]");
+
+        Host.Command("click OtherCenterView(Clone)/GoButtons/BtnDefriend");
+        Host.Command("click ConfirmView(Clone)/BtnSure");
+        LoginJobTests.Shows("NotifyView(Clone)/Middle/LblMiddleText  [UILabel Blocked]");
+    }
+
     /// Runs a session against a reply script of stubs/GameServer/sample.
     private static void Sample(string session, string script) => LoginJobTests.Run(typeof(LobbySocialTests), session,
         System.IO.File.ReadAllText(System.IO.Path.Combine(LoginJobTests.SampleDir(), "stubs/GameServer/sample", script)));
