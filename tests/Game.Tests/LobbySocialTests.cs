@@ -64,6 +64,39 @@ public class LobbySocialTests
         LoginJobTests.Shows("NotifyView(Clone)/Middle/LblMiddleText  [UILabel Blocked]");
     }
 
+    /// 3 new messages in the lobby (2204); Rival's board (2200) holds the player's and Third's
+    /// messages; writing one (2201) and deleting the player's (2202) are answered, then liking Rival
+    /// (2207) and his likes (2206).
+    [Fact]
+    public void MessageBoardWritesAndDeletesAMessageAndALikeIsShown() => Sample(nameof(MessageBoard), "social-message.txt");
+
+    public static void MessageBoard()
+    {
+        const string board = "PCMessageView(Clone)/MessageList/MessageRoot/Messagetem(Clone)";
+        LobbyRankProfileAchievementTests.OpenFromLobby("btnRank");
+        LoginJobTests.Shows("LoginView(Clone)/NewMessageTips/btnNewMessageTips/lblNewMessageTips  [UILabel 3 new messages]");
+        Host.Command("click RankView(Clone)/RankList/RankItem(Clone)/BtnPersonCenter");
+        Host.Wait(1f);
+        Host.Command("click OtherCenterView(Clone)/GoPCView/GoMessage");
+        LoginJobTests.Shows(board + "/LblContent  [UILabel Good game]");
+        LoginJobTests.Shows(board + "/LblContent  [UILabel Nice run]");
+
+        Host.Command("type PCMessageView(Clone)/inputMessage Hello");
+        Host.Command("submit PCMessageView(Clone)/inputMessage");
+        LoginJobTests.Shows("PCMessageView(Clone)/inputMessage/Label  [UILabel Leave a message]");
+        Host.Command("click " + board + "/BtnHandle");
+        LoginJobTests.Shows("PCMessageView(Clone)/GoBtnsView/BtnDeleteAll/Label  [UILabel Delete all my messages]");
+        Host.Command("click PCMessageView(Clone)/GoBtnsView/BtnDelete");
+        LoginJobTests.Until(() => !Host.Screen().Any(l => l.EndsWith("PCMessageView(Clone)/GoBtnsView")));
+        Host.Command("click PCMessageView(Clone)/BtnClose");
+
+        Host.Command("click OtherCenterView(Clone)/GoPCView/BtnLike");
+        LoginJobTests.Shows("OtherCenterView(Clone)/GoPCView/BtnLike/background  [UISprite button-zandianji]");
+        LoginJobTests.Shows("OtherCenterView(Clone)/GoPCView/BtnLikeView/LblLike  [UILabel 7]");
+        Host.Command("click OtherCenterView(Clone)/GoPCView/BtnLikeView");
+        LoginJobTests.Shows("PCLikeView(Clone)/LikeList/LikeListRoot/LikeItem(Clone)/LblName  [UILabel Tester]");
+    }
+
     /// Runs a session against a reply script of stubs/GameServer/sample.
     private static void Sample(string session, string script) => LoginJobTests.Run(typeof(LobbySocialTests), session,
         System.IO.File.ReadAllText(System.IO.Path.Combine(LoginJobTests.SampleDir(), "stubs/GameServer/sample", script)));
