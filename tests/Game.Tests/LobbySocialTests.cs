@@ -97,6 +97,26 @@ public class LobbySocialTests
         LoginJobTests.Shows("PCLikeView(Clone)/LikeList/LikeListRoot/LikeItem(Clone)/LblName  [UILabel Tester]");
     }
 
+    /// The log-in's new-gift push (2204 type 3) shows the lobby's tip; tapping it shows the player's
+    /// live data (1322): 300 gifts, level 2 of anchor_level.xml; this week's gift rank (1323).
+    [Fact]
+    public void LiveDataShowsTheAnchorLevelAndTheWeeksGiftRank() => Sample(nameof(LiveData), "social-live.txt");
+
+    public static void LiveData()
+    {
+        const string anchor = "LiveMainView(Clone)/GoAnchorLevel/";
+        LoginJobTests.BootToLobby();
+        LoginJobTests.Shows("LoginView(Clone)/NewGiftTips/btnNewGiftTips/lblNewGiftTips  [UILabel New gift]");
+        Host.Command("click LoginView(Clone)/NewGiftTips/btnNewGiftTips");
+        LoginJobTests.Shows(anchor + "LblAnchorLevel  [UILabel Anchor level 2]");
+        LoginJobTests.Shows(anchor + "GoLevelSlider/Label  [UILabel 300/500]");
+        LoginJobTests.Shows(anchor + "LblAllWatch  [UILabel 450]");
+
+        Host.Command("click LiveMainView(Clone)/GoTabs/BtnWeek");
+        LoginJobTests.Shows("LiveMainView(Clone)/GoRank/RankList/RankRoot/RankItem(Clone)/LblName  [UILabel Rival]");
+        LoginJobTests.Shows("RankItem(Clone)/LblGiftNum  [UILabel 900]");
+    }
+
     /// Runs a session against a reply script of stubs/GameServer/sample.
     private static void Sample(string session, string script) => LoginJobTests.Run(typeof(LobbySocialTests), session,
         System.IO.File.ReadAllText(System.IO.Path.Combine(LoginJobTests.SampleDir(), "stubs/GameServer/sample", script)));
