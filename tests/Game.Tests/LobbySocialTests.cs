@@ -117,6 +117,29 @@ public class LobbySocialTests
         LoginJobTests.Shows("RankItem(Clone)/LblGiftNum  [UILabel 900]");
     }
 
+    /// The lobby's private chat lists Rival (3600) with his message (3601); a message sent (3602) shows
+    /// in the player's box, Rival's answer (3603, then 3601) in his; deleting the conversation (3604)
+    /// empties the list.
+    [Fact]
+    public void PrivateChatSendsAndReceivesAMessageAndDeletesTheConversation() => Sample(nameof(PrivateChat), "social-chatpm.txt");
+
+    public static void PrivateChat()
+    {
+        const string table = "ChatPmView(Clone)/Content/ContentTable/";
+        LobbyRankProfileAchievementTests.OpenFromLobby("goLeftTweenBtns/btnChatPm");
+        LoginJobTests.Shows("ChatPmView(Clone)/TalkToList/TTListRoot/TalkToItem(Clone)/LblName  [UILabel Rival]");
+        LoginJobTests.Shows(table + "00000000/CSWord/Word  [UILabel Hi Tester]");
+
+        Host.Command("type ChatPmView(Clone)/BottomInput/ChatInput Hello");
+        Host.Command("click ChatPmView(Clone)/BottomInput/SendBtn");
+        LoginJobTests.Shows(table + "00000001/CSWord/Word  [UILabel Hello]");
+        LoginJobTests.Shows(table + "00000002/CSWord/Word  [UILabel Hi Tester]");
+
+        Host.Command("click ChatPmView(Clone)/TalkToList/TTListRoot/TalkToItem(Clone)/BtnHandle");
+        Host.Command("click ChatPmView(Clone)/GoBtnsView/BtnDelete");
+        LoginJobTests.Shows("ChatPmView(Clone)/GoTtListEmpty/LblTalkEmpty  [UILabel No chats yet]");
+    }
+
     /// Runs a session against a reply script of stubs/GameServer/sample.
     private static void Sample(string session, string script) => LoginJobTests.Run(typeof(LobbySocialTests), session,
         System.IO.File.ReadAllText(System.IO.Path.Combine(LoginJobTests.SampleDir(), "stubs/GameServer/sample", script)));
