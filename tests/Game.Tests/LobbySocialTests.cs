@@ -140,6 +140,27 @@ public class LobbySocialTests
         LoginJobTests.Shows("ChatPmView(Clone)/GoTtListEmpty/LblTalkEmpty  [UILabel No chats yet]");
     }
 
+    /// The WeChat page's version the server keeps (1506: 1) is below redpoint_wechat (2): the lobby
+    /// marks the button; the page hides the mark, opens the redeem code, and closing it keeps version 2.
+    [Fact]
+    public void WeChatPageClearsItsMarkAndOpensTheRedeemCode() => Sample(nameof(WeChat), "social-wechat.txt");
+
+    public static void WeChat()
+    {
+        const string mark = "LoginView(Clone)/goLeftTweenBtns/btnWechat/wechatMark";
+        LoginJobTests.BootToLobby();
+        LoginJobTests.Until(() => Host.Screen().Any(l => l.EndsWith(mark)));
+        Host.Command("click LoginView(Clone)/goLeftTweenBtns/btnWechat");
+        LoginJobTests.Shows("WeChatView(Clone)/GoWechat/WechatViewTitle  [UILabel Follow us]");
+        Assert.DoesNotContain(Host.Screen(), l => l.EndsWith(mark));
+
+        Host.Command("click WeChatView(Clone)/GoWechat/BtnExchange");
+        LoginJobTests.Shows("RedeemCodeView(Clone)/LblText  [UILabel Redeem]");
+        Host.Command("click RedeemCodeView(Clone)/BtnClose");
+        Host.Command("click WeChatView(Clone)/BtnClose");
+        Assert.Equal(2, Singleton<LoginModel>.Instance.wechatVer);
+    }
+
     /// Runs a session against a reply script of stubs/GameServer/sample.
     private static void Sample(string session, string script) => LoginJobTests.Run(typeof(LobbySocialTests), session,
         System.IO.File.ReadAllText(System.IO.Path.Combine(LoginJobTests.SampleDir(), "stubs/GameServer/sample", script)));
