@@ -161,6 +161,26 @@ public class LobbySocialTests
         Assert.Equal(2, Singleton<LoginModel>.Instance.wechatVer);
     }
 
+    /// The own profile's plant (2701): a level 2 flower of flower.xml in pot 1 that needs water;
+    /// watering it (2702) shows the watered flower and hides the can.
+    [Fact]
+    public void PlantShowsTheFlowerAndWateringItIsAnswered() => Sample(nameof(Plant), "social-plant.txt");
+
+    public static void Plant()
+    {
+        const string flower = "PlantView(Clone)/Room/Plant/pot_1(Clone)/Dummy@huapeng/Flower01_02(Clone)/";
+        LobbyRankProfileAchievementTests.OpenFromLobby("GoPersonInfo");
+        Host.Command("click PersonCenterView(Clone)/GoPCView/BtnPlant");
+        LoginJobTests.Shows("PlantView(Clone)/Room/FlowerView/LblLevel  [UILabel Lv:2]");
+        LoginJobTests.Shows(flower + "flower");
+        LoginJobTests.Shows("PlantView(Clone)/Room/FlowerView/BtnWater");
+
+        Host.Command("click PlantView(Clone)/Room/FlowerView/BtnWater");
+        LoginJobTests.Shows(flower + "flower_water");
+        Assert.DoesNotContain(Host.Screen(), l => l.EndsWith("PlantView(Clone)/Room/FlowerView/BtnWater"));
+        Assert.False(Singleton<PlantModel>.Instance.flower.isNeedWater);
+    }
+
     /// Runs a session against a reply script of stubs/GameServer/sample.
     private static void Sample(string session, string script) => LoginJobTests.Run(typeof(LobbySocialTests), session,
         System.IO.File.ReadAllText(System.IO.Path.Combine(LoginJobTests.SampleDir(), "stubs/GameServer/sample", script)));

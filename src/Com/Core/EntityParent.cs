@@ -75,7 +75,7 @@ namespace Com.Core {
 			if (AppStart.UseAssetbundle) {
                 AssetManager.Instance.LoadAsset<GameObject>(url, LoadResFinishCallback);
 			} else {
-				GameObject go = ResManager.Instance.Load("AssetBundle/Model/" + url, null) as GameObject;
+				GameObject go = ResManager.Instance.Load("AssetBundle/Model/" + System.IO.Path.ChangeExtension(url, null), null) as GameObject;
 				if (go == null) {
 					OutLog.Error(this, "res not exist:" + url);
 					return;
