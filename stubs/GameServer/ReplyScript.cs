@@ -4,6 +4,7 @@
 //   on connect              start a rule that fires when a client connects (every socket: main, fight, watch)
 //   on N                    start a rule that fires each time request code N arrives
 //   [after S] send CODE F*  an action of the current rule: send frame CODE, S seconds later if given
+//   if F*                   the next action only for a request whose body starts with these fields
 // A field F is type:value, written in the order given, little-endian:
 //   u8 i8 u16 i16 u32 i32 u64 i64   integers
 //   str                     i16 byte length + UTF-8; str:word, str:"two words", str: (empty)
@@ -25,6 +26,7 @@ namespace GameServer
         public class Action
         {
             public double after;
+            public Action match;
             public short code;
             public List<KeyValuePair<string, string>> fields = new List<KeyValuePair<string, string>>();
         }
@@ -39,6 +41,7 @@ namespace GameServer
         public ReplyScript(string text)
         {
             int trigger = int.MinValue;
+            Action match = null;
             string[] lines = text.Replace("\r", "").Split('\n');
             for (int n = 0; n < lines.Length; n++)
             {
@@ -56,6 +59,13 @@ namespace GameServer
                 if (trigger == int.MinValue)
                     throw Error(n, "an action before any 'on' line");
                 Action action = new Action();
+                // "if F*" is read as "send 0 F*": its fields are the prefix the next action asks of a request
+                bool cond = words[0] == "if";
+                if (cond)
+                {
+                    words[0] = "0";
+                    words.Insert(0, "send");
+                }
                 if (words[0] == "after" && words.Count > 2)
                 {
                     if (!double.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out action.after))
@@ -79,6 +89,13 @@ namespace GameServer
                         throw Error(n, "not a number: " + value);
                     action.fields.Add(new KeyValuePair<string, string>(type, value));
                 }
+                if (cond)
+                {
+                    match = action;
+                    continue;
+                }
+                action.match = match;
+                match = null;
                 rules.Add(new KeyValuePair<int, Action>(trigger, action));
             }
         }
@@ -91,6 +108,22 @@ namespace GameServer
                 if (rule.Key == trigger)
                     list.Add(rule.Value);
             return list;
+        }
+
+        /// <summary>The actions for a request, those with an if only when the body starts with its fields.</summary>
+        public List<Action> For(int trigger, byte[] body)
+        {
+            return For(trigger).FindAll(a => a.match == null || StartsWith(body, Body(a.match, 0, 0)));
+        }
+
+        private static bool StartsWith(byte[] body, byte[] prefix)
+        {
+            if (body.Length < prefix.Length)
+                return false;
+            for (int i = 0; i < prefix.Length; i++)
+                if (body[i] != prefix[i])
+                    return false;
+            return true;
         }
 
         /// <summary>The body of an action's frame; $tcp and $now are filled in now.</summary>

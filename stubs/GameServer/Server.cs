@@ -136,14 +136,14 @@ namespace GameServer
                 Write("#" + id + " recv " + cmd + " body=" + (len - 2));
                 if (cmd == 1004)
                     Send(id, stream, 1004, BitConverter.GetBytes(NowMs()));
-                Fire(id, stream, cmd);
+                Fire(id, stream, cmd, frame[2..]);
             }
             Write("#" + id + " closed");
         }
 
-        private void Fire(int id, NetworkStream stream, int trigger)
+        private void Fire(int id, NetworkStream stream, int trigger, byte[] body = null)
         {
-            foreach (ReplyScript.Action a in script.For(trigger))
+            foreach (ReplyScript.Action a in body == null ? script.For(trigger) : script.For(trigger, body))
             {
                 if (a.after <= 0)
                 {

@@ -426,6 +426,19 @@ namespace UnityEngine
                     RunFrame(FrameTime);
                     return cmd + " " + arg;
                 }
+                case "drag":
+                {
+                    // a finger's drag of a scroll view's content by dy, then the drag's end
+                    GameObject go = FindPath(arg);
+                    if (go == null) return "no active object " + arg;
+                    Component view = go.GetComponent("UIScrollView");
+                    if (view == null) return "no UIScrollView on " + arg;
+                    if (parts.Length < 3 || !float.TryParse(parts[2], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out float dy)) return "drag <path> <dy>";
+                    go.transform.localPosition += new Vector3(0f, dy, 0f);
+                    (view.GetType().GetField("onDragFinished").GetValue(view) as Delegate)?.DynamicInvoke();
+                    RunFrame(FrameTime);
+                    return "drag " + arg;
+                }
                 case "stick":
                     return Stick(arg);
                 case "key":

@@ -181,6 +181,22 @@ public class LobbySocialTests
         Assert.False(Singleton<PlantModel>.Instance.flower.isNeedWater);
     }
 
+    /// The area board's first page (1300, ranks 1-15); dragging the list past it asks for the second
+    /// (from rank 16), whose rows follow the first page's.
+    [Fact]
+    public void RankListDraggedPastTheFirstPageAddsTheSecond() => Sample(nameof(RankPages), "social-rank.txt");
+
+    public static void RankPages()
+    {
+        LobbyRankProfileAchievementTests.OpenFromLobby("btnRank");
+        LoginJobTests.Shows("RankView(Clone)/RankList/RankItem(Clone)/LblName  [UILabel Rival]");
+        Assert.Equal(15, Singleton<RankModel>.Instance.listRankVo[0].Count);
+
+        Host.Command("drag RankView(Clone)/RankList 600");
+        LoginJobTests.Until(() => Singleton<RankModel>.Instance.listRankVo[0].Count == 18);
+        Assert.Equal(new[] { "Copperhead", "Rattler", "Tester" }, Singleton<RankModel>.Instance.listRankVo[0].Skip(15).Select(r => r.name));
+    }
+
     /// Runs a session against a reply script of stubs/GameServer/sample.
     private static void Sample(string session, string script) => LoginJobTests.Run(typeof(LobbySocialTests), session,
         System.IO.File.ReadAllText(System.IO.Path.Combine(LoginJobTests.SampleDir(), "stubs/GameServer/sample", script)));
