@@ -66,7 +66,7 @@ public class LobbySocialTests
 
     /// 3 new messages in the lobby (2204); Rival's board (2200) holds the player's and Third's
     /// messages; writing one (2201) and deleting the player's (2202) are answered, then liking Rival
-    /// (2207) and his likes (2206).
+    /// (2207) and his likes (2206), whose liker's card (1324) opens.
     [Fact]
     public void MessageBoardWritesAndDeletesAMessageAndALikeIsShown() => Sample(nameof(MessageBoard), "social-message.txt");
 
@@ -94,7 +94,9 @@ public class LobbySocialTests
         LoginJobTests.Shows("OtherCenterView(Clone)/GoPCView/BtnLike/background  [UISprite button-zandianji]");
         LoginJobTests.Shows("OtherCenterView(Clone)/GoPCView/BtnLikeView/LblLike  [UILabel 7]");
         Host.Command("click OtherCenterView(Clone)/GoPCView/BtnLikeView");
-        LoginJobTests.Shows("PCLikeView(Clone)/LikeList/LikeListRoot/LikeItem(Clone)/LblName  [UILabel Tester]");
+        LoginJobTests.Shows("PCLikeView(Clone)/LikeList/LikeListRoot/LikeItem(Clone)/LblName  [UILabel Third]");
+        Host.Command("click PCLikeView(Clone)/LikeList/LikeListRoot/LikeItem(Clone)");
+        LoginJobTests.Shows("PersonInfoView(Clone)/LblPersonDesc  [UILabel Slow and steady]");
     }
 
     /// The log-in's new-gift push (2204 type 3) shows the lobby's tip; tapping it shows the player's
