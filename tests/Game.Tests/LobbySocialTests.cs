@@ -184,7 +184,8 @@ public class LobbySocialTests
     }
 
     /// The area board's first page (1300, ranks 1-15); dragging the list past it asks for the second
-    /// (from rank 16), whose rows follow the first page's.
+    /// (from rank 16), whose rows follow the first page's; choosing Lakeside (area 2 of area_rank.xml)
+    /// asks its board (type 82) instead.
     [Fact]
     public void RankListDraggedPastTheFirstPageAddsTheSecond() => Sample(nameof(RankPages), "social-rank.txt");
 
@@ -197,6 +198,11 @@ public class LobbySocialTests
         Host.Command("drag RankView(Clone)/RankList 600");
         LoginJobTests.Until(() => Singleton<RankModel>.Instance.listRankVo[0].Count == 18);
         Assert.Equal(new[] { "Copperhead", "Rattler", "Tester" }, Singleton<RankModel>.Instance.listRankVo[0].Skip(15).Select(r => r.name));
+
+        Host.Command("click RankView(Clone)/BtnArea");
+        Host.Command("click RankAreaView(Clone)/AreaList/AreaItem(Clone)#2");
+        LoginJobTests.Shows("RankView(Clone)/RankList/RankItem(Clone)/LblName  [UILabel Tester]");
+        Assert.Equal(new[] { "Rival", "Tester" }, Singleton<RankModel>.Instance.listRankVo[0].Select(r => r.name));
     }
 
     /// Runs a session against a reply script of stubs/GameServer/sample.
