@@ -9,7 +9,8 @@ using Xunit;
 [Collection(LoginJobTests.Proxy)]
 public class LobbySocialTests
 {
-    /// 2 new fans in the lobby; the friend view's counts come with Rival's log-in notice; searching 2002 finds Rival and follows him;
+    /// 2 new fans in the lobby, whose tip opens the fans (Viper); the friend view's counts come with
+    /// Rival's log-in notice; searching 2002 finds Rival and follows him;
     /// the blacklist holds Pest, and unblocking her is answered.
     [Fact]
     public void FriendsSearchFollowsAPlayerAndTheBlacklistUnblocksOne() => Sample(nameof(Friends), "social-friends.txt");
@@ -20,8 +21,9 @@ public class LobbySocialTests
         LoginJobTests.Shows("LoginView(Clone)/NewFansTips/btnNewFansTips/lblNewFanseTips  [UILabel 2 new fans]");
 
         const string found = "SearchFriendView(Clone)/FriendList/FriendItem(Clone)/";
-        Host.Command("click LoginView(Clone)/btnFriend");
+        Host.Command("click LoginView(Clone)/NewFansTips/btnNewFansTips");
         LoginJobTests.Shows("FriendOnlineTipView(Clone)/MsgBox/LblMsg  [UILabel Your close friend Rival is online]");
+        LoginJobTests.Shows("FriendView(Clone)/FriendList/FriendItem(Clone)/LbName  [UILabel Viper]");
         Host.Command("click FriendView(Clone)/BtnSearch");
         Host.Command("type SearchFriendView(Clone)/Input 2002");
         Host.Command("click SearchFriendView(Clone)/BtnSearch");
