@@ -10,8 +10,8 @@ using Xunit;
 public class LobbySocialTests
 {
     /// 2 new fans in the lobby, whose tip opens the fans (Viper); the friend view's counts come with
-    /// Rival's log-in notice; searching 2002 finds Rival and follows him;
-    /// the blacklist holds Pest, and unblocking her is answered.
+    /// Rival's log-in notice; searching 2002 finds Rival and follows him; the blacklist holds Pest,
+    /// and unblocking her is answered.
     [Fact]
     public void FriendsSearchFollowsAPlayerAndTheBlacklistUnblocksOne() => Sample(nameof(Friends), "social-friends.txt");
 
