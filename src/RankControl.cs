@@ -41,6 +41,7 @@ public class RankControl: BaseControl<RankControl>
 	private void Rece1300_GlobalList(INetData data)
 	{
 		ReqRankMsg_1300 info = new ReqRankMsg_1300(data);
+		ushort askedType = info.type;
 		#region outlog
 		if (info.sc_rank.Count > 0)
 		{
@@ -127,7 +128,7 @@ public class RankControl: BaseControl<RankControl>
 				{
 					Singleton<RankModel>.Instance.listRankVo[(int)info.type].Clear();	
 					this.first_num = 1;
-					RankingModule_13.Send_1300(new MemoryStream(), info.type, this.first_num, info.end_num);
+					RankingModule_13.Send_1300(new MemoryStream(), askedType, this.first_num, info.end_num);
 				}
 			}
 			version[(int)info.type] = info.sc_version;		

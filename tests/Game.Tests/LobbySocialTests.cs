@@ -187,7 +187,8 @@ public class LobbySocialTests
 
     /// The area board's first page (1300, ranks 1-15); dragging the list past it asks for the second
     /// (from rank 16), whose rows follow the first page's; choosing Lakeside (area 2 of area_rank.xml)
-    /// asks its board (type 82) instead.
+    /// asks its board (type 82) instead, whose next page says it changed (version 2), so it is asked
+    /// again from rank 1.
     [Fact]
     public void RankListDraggedPastTheFirstPageAddsTheSecond() => Sample(nameof(RankPages), "social-rank.txt");
 
@@ -205,6 +206,11 @@ public class LobbySocialTests
         Host.Command("click RankAreaView(Clone)/AreaList/AreaItem(Clone)#2");
         LoginJobTests.Shows("RankView(Clone)/RankList/RankItem(Clone)/LblName  [UILabel Tester]");
         Assert.Equal(new[] { "Rival", "Tester" }, Singleton<RankModel>.Instance.listRankVo[0].Select(r => r.name));
+
+        // its next page answers version 2: the board is cleared and asked again as a whole
+        Host.Command("drag RankView(Clone)/RankList 100");
+        LoginJobTests.Until(() => Singleton<RankModel>.Instance.listRankVo[0].Count == 3);
+        Assert.Equal(new[] { "Rival", "Third", "Tester" }, Singleton<RankModel>.Instance.listRankVo[0].Select(r => r.name));
     }
 
     /// Runs a session against a reply script of stubs/GameServer/sample.
