@@ -98,6 +98,8 @@ public class UIScrollView : MonoBehaviour
 
     private void Awake()
     {
+        // the inspector's link to the view's bar, which a layout file gives as a UIScrollBar child
+        if (verticalScrollBar == null) verticalScrollBar = GetComponentInChildren<UIScrollBar>(true);
         mStartPos = transform.localPosition;
         if (panel != null) mStartClip = panel.clipOffset;
     }

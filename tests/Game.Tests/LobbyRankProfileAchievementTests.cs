@@ -28,7 +28,8 @@ public class LobbyRankProfileAchievementTests
     internal const string OwnProfile = "on 1316\n  send 1316 u64:1001 str: u32:0 str:Tester str:\"Hi there\" u32:42 u32:7 u8:0 u32:30 u8:1 u8:1"
         + " str:Home u8:3 u8:5 u8:0 u8:0 u64:3600 u64:0 u32:0 u64:0 str: i16:0 u64:0 u32:0 u32:0 u32:0 u32:0 u32:0 u32:0\n";
 
-    /// The profile and the answers to a new name, gender, signature and star sign (Cancer).
+    /// The profile and the answers to a new name, gender, signature and star sign (Cancer); the grade
+    /// view.
     [Fact]
     public void ProfileShowsThePlayerAndSendsTheEdits() => Lobby(nameof(Profile), OwnProfile + "on 1306\n  send 1306 u8:0\non 1314\n  send 1314 u8:1 u8:0\n"
         + "on 1307\n  send 1307 u8:0\non 1315\n  send 1315 u8:1 u8:4\n");
@@ -59,6 +60,11 @@ public class LobbyRankProfileAchievementTests
         Host.Command("click PersonCenterView(Clone)/GoStarSelect/BtnStar0");
         LoginJobTests.Shows(pc + "GoMyStar/LblMyStar  [UILabel Cancer]");
         Assert.Equal("Snakes rule", Singleton<PersonCenterModule>.Instance.myPcData.signature);
+
+        // the grades of grade.xml, the player's (7 stars: Silver) marked
+        Host.Command("click " + pc + "BtnGradeDetail");
+        LoginJobTests.Shows("GradeItem(Clone)/LblDownRank  [UILabel Below 5 go down]");
+        Assert.Contains(Host.Screen(), l => l.EndsWith("GradeItem(Clone)/LblGradeNow  [UILabel Now]"));
     }
 
     /// The list: 1 "First win" earned (3 wins, level 1), 2 "Big eater" not yet; wearing 1 is accepted.
