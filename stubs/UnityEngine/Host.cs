@@ -410,6 +410,7 @@ namespace UnityEngine
                 case "press":
                 case "release":
                 case "type":
+                case "submit":
                 {
                     GameObject go = FindPath(arg);
                     if (go == null) return "no active object " + arg;
@@ -421,20 +422,24 @@ namespace UnityEngine
                         // into a UIInput, or an entry of a UIPopupList chosen by its text
                         Component input = go.GetComponent("UIInput") ?? go.GetComponent("UIPopupList");
                         if (input == null) return "no UIInput on " + arg;
-                        input.GetType().GetProperty("value").SetValue(input, parts.Length > 2 ? parts[2] : "");
+                        if (cmd == "submit") input.GetType().GetMethod("Submit").Invoke(input, null);
+                        else input.GetType().GetProperty("value").SetValue(input, parts.Length > 2 ? parts[2] : "");
                     }
                     RunFrame(FrameTime);
                     return cmd + " " + arg;
                 }
-                case "submit":
+                case "drag":
                 {
-                    // the Enter key on a UIInput: its onSubmit
+                    // a finger's drag of a scroll view's content by dy, then the drag's end
                     GameObject go = FindPath(arg);
-                    Component input = go != null ? go.GetComponent("UIInput") : null;
-                    if (input == null) return "no UIInput at " + arg;
-                    input.GetType().GetMethod("Submit").Invoke(input, null);
+                    if (go == null) return "no active object " + arg;
+                    Component view = go.GetComponent("UIScrollView");
+                    if (view == null) return "no UIScrollView on " + arg;
+                    if (parts.Length < 3 || !float.TryParse(parts[2], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out float dy)) return "drag <path> <dy>";
+                    go.transform.localPosition += new Vector3(0f, dy, 0f);
+                    (view.GetType().GetField("onDragFinished").GetValue(view) as Delegate)?.DynamicInvoke();
                     RunFrame(FrameTime);
-                    return "submit " + arg;
+                    return "drag " + arg;
                 }
                 case "stick":
                     return Stick(arg);

@@ -1,0 +1,219 @@
+using System.Linq;
+using DORVOZA.Common;
+using UnityEngine;
+using Xunit;
+
+/// Social lobby jobs against the game server stand-in, each with its own reply script of
+/// stubs/GameServer/sample: friends, profiles, the message board, live data, private chat, plants,
+/// the WeChat page, rankings.
+[Collection(LoginJobTests.Proxy)]
+public class LobbySocialTests
+{
+    /// 2 new fans in the lobby, whose tip opens the fans (Viper); the friend view's counts come with
+    /// Rival's log-in notice; searching 2002 finds Rival and follows him; the blacklist holds Pest,
+    /// and unblocking her is answered.
+    [Fact]
+    public void FriendsSearchFollowsAPlayerAndTheBlacklistUnblocksOne() => Sample(nameof(Friends), "social-friends.txt");
+
+    public static void Friends()
+    {
+        LoginJobTests.BootToLobby();
+        LoginJobTests.Shows("LoginView(Clone)/NewFansTips/btnNewFansTips/lblNewFanseTips  [UILabel 2 new fans]");
+
+        const string found = "SearchFriendView(Clone)/FriendList/FriendItem(Clone)/";
+        Host.Command("click LoginView(Clone)/NewFansTips/btnNewFansTips");
+        LoginJobTests.Shows("FriendOnlineTipView(Clone)/MsgBox/LblMsg  [UILabel Your close friend Rival is online]");
+        LoginJobTests.Shows("FriendView(Clone)/FriendList/FriendItem(Clone)/LbName  [UILabel Viper]");
+        Host.Command("click FriendView(Clone)/BtnSearch");
+        Host.Command("type SearchFriendView(Clone)/Input 2002");
+        Host.Command("click SearchFriendView(Clone)/BtnSearch");
+        LoginJobTests.Shows(found + "LbName  [UILabel Rival]");
+        LoginJobTests.Shows(found + "LbLocation  [UILabel Lakeside]");
+        Host.Command("click " + found + "BtnAddFollow");
+        LoginJobTests.Shows(found + "BtnAddFollow/background  [UISprite button-yiguanzhu]");
+        Assert.True(Singleton<FriendModel>.Instance.IsFollowInCache(2002));
+
+        const string blocked = "FriendView(Clone)/FriendList/FriendItem(Clone)/";
+        Host.Command("click SearchFriendView(Clone)/BtnClose");
+        Host.Wait(0.5f);
+        Host.Command("click FriendView(Clone)/BtnClose");
+        Host.Command("click LoginView(Clone)/GoPersonInfo");
+        Host.Wait(1f);
+        Host.Command("click PersonCenterView(Clone)/GoPCView/GoDeFriend");
+        LoginJobTests.Shows(blocked + "LbName  [UILabel Pest]");
+        Host.Command("click " + blocked + "BtnRight/BtnDefriend");
+        LoginJobTests.Shows("NotifyView(Clone)/Middle/LblMiddleText  [UILabel Unblocked]");
+    }
+
+    /// Rival's rank row opens his profile (1316) with his counts (1601); blacklisting him (1619) is
+    /// confirmed and answered.
+    [Fact]
+    public void AnotherPlayersProfileOpensFromTheRankListAndBlocksHim() => Sample(nameof(OtherProfile), "social-profile.txt");
+
+    public static void OtherProfile()
+    {
+        const string pc = "OtherCenterView(Clone)/GoPCView/";
+        LobbyRankProfileAchievementTests.OpenFromLobby("btnRank");
+        Host.Command("click RankView(Clone)/RankList/RankItem(Clone)/BtnPersonCenter");
+        LoginJobTests.Shows(pc + "LblPersonName  [UILabel Rival]");
+        LoginJobTests.Shows(pc + "LblPersonDesc  [UILabel Catch me]");
+        LoginJobTests.Shows(pc + "LblMyStar  [UILabel Leo]");
+        LoginJobTests.Shows(pc + "LblFansCount  [UILabel 9]");
+        LoginJobTests.Shows(pc + "GoMessage/LblMessage  [UILabel 2]");
+
+        Host.Command("click OtherCenterView(Clone)/GoButtons/BtnDefriend");
+        Host.Command("click ConfirmView(Clone)/BtnSure");
+        LoginJobTests.Shows("NotifyView(Clone)/Middle/LblMiddleText  [UILabel Blocked]");
+    }
+
+    /// 3 new messages in the lobby (2204); Rival's board (2200) holds the player's and Third's
+    /// messages; writing one (2201) and deleting the player's (2202) are answered, then liking Rival
+    /// (2207) and his likes (2206), whose liker's card (1324) opens.
+    [Fact]
+    public void MessageBoardWritesAndDeletesAMessageAndALikeIsShown() => Sample(nameof(MessageBoard), "social-message.txt");
+
+    public static void MessageBoard()
+    {
+        const string board = "PCMessageView(Clone)/MessageList/MessageRoot/Messagetem(Clone)";
+        LobbyRankProfileAchievementTests.OpenFromLobby("btnRank");
+        LoginJobTests.Shows("LoginView(Clone)/NewMessageTips/btnNewMessageTips/lblNewMessageTips  [UILabel 3 new messages]");
+        Host.Command("click RankView(Clone)/RankList/RankItem(Clone)/BtnPersonCenter");
+        Host.Wait(1f);
+        Host.Command("click OtherCenterView(Clone)/GoPCView/GoMessage");
+        LoginJobTests.Shows(board + "/LblContent  [UILabel Good game]");
+        LoginJobTests.Shows(board + "/LblContent  [UILabel Nice run]");
+
+        Host.Command("type PCMessageView(Clone)/inputMessage Hello");
+        Host.Command("submit PCMessageView(Clone)/inputMessage");
+        LoginJobTests.Shows("PCMessageView(Clone)/inputMessage/Label  [UILabel Leave a message]");
+        Host.Command("click " + board + "/BtnHandle");
+        LoginJobTests.Shows("PCMessageView(Clone)/GoBtnsView/BtnDeleteAll/Label  [UILabel Delete all my messages]");
+        Host.Command("click PCMessageView(Clone)/GoBtnsView/BtnDelete");
+        LoginJobTests.Until(() => !Host.Screen().Any(l => l.EndsWith("PCMessageView(Clone)/GoBtnsView")));
+        Host.Command("click PCMessageView(Clone)/BtnClose");
+
+        Host.Command("click OtherCenterView(Clone)/GoPCView/BtnLike");
+        LoginJobTests.Shows("OtherCenterView(Clone)/GoPCView/BtnLike/background  [UISprite button-zandianji]");
+        LoginJobTests.Shows("OtherCenterView(Clone)/GoPCView/BtnLikeView/LblLike  [UILabel 7]");
+        Host.Command("click OtherCenterView(Clone)/GoPCView/BtnLikeView");
+        LoginJobTests.Shows("PCLikeView(Clone)/LikeList/LikeListRoot/LikeItem(Clone)/LblName  [UILabel Third]");
+        Host.Command("click PCLikeView(Clone)/LikeList/LikeListRoot/LikeItem(Clone)");
+        LoginJobTests.Shows("PersonInfoView(Clone)/LblPersonDesc  [UILabel Slow and steady]");
+    }
+
+    /// The log-in's new-gift push (2204 type 3) shows the lobby's tip; tapping it shows the player's
+    /// live data (1322): 50 gifts, level 2 of anchor_level.xml; this week's gift rank (1323).
+    [Fact]
+    public void LiveDataShowsTheAnchorLevelAndTheWeeksGiftRank() => Sample(nameof(LiveData), "social-live.txt");
+
+    public static void LiveData()
+    {
+        const string anchor = "LiveMainView(Clone)/GoAnchorLevel/";
+        LoginJobTests.BootToLobby();
+        LoginJobTests.Shows("LoginView(Clone)/NewGiftTips/btnNewGiftTips/lblNewGiftTips  [UILabel New gift]");
+        Host.Command("click LoginView(Clone)/NewGiftTips/btnNewGiftTips");
+        LoginJobTests.Shows(anchor + "LblAnchorLevel  [UILabel Anchor level 2]");
+        LoginJobTests.Shows(anchor + "GoLevelSlider/Label  [UILabel 50/100]");
+        LoginJobTests.Shows(anchor + "LblAllWatch  [UILabel 450]");
+
+        Host.Command("click LiveMainView(Clone)/GoTabs/BtnWeek");
+        LoginJobTests.Shows("LiveMainView(Clone)/GoRank/RankList/RankRoot/RankItem(Clone)/LblName  [UILabel Rival]");
+        LoginJobTests.Shows("RankItem(Clone)/LblGiftNum  [UILabel 900]");
+    }
+
+    /// The lobby's private chat lists Rival (3600) with his message (3601); a message sent (3602) shows
+    /// in the player's box, Rival's answer (3603, then 3601) in his; deleting the conversation (3604)
+    /// empties the list.
+    [Fact]
+    public void PrivateChatSendsAndReceivesAMessageAndDeletesTheConversation() => Sample(nameof(PrivateChat), "social-chatpm.txt");
+
+    public static void PrivateChat()
+    {
+        const string table = "ChatPmView(Clone)/Content/ContentTable/";
+        LobbyRankProfileAchievementTests.OpenFromLobby("goLeftTweenBtns/btnChatPm");
+        LoginJobTests.Shows("ChatPmView(Clone)/TalkToList/TTListRoot/TalkToItem(Clone)/LblName  [UILabel Rival]");
+        LoginJobTests.Shows(table + "00000000/CSWord/Word  [UILabel Hi Tester]");
+
+        Host.Command("type ChatPmView(Clone)/BottomInput/ChatInput Hello");
+        Host.Command("click ChatPmView(Clone)/BottomInput/SendBtn");
+        LoginJobTests.Shows(table + "00000001/CSWord/Word  [UILabel Hello]");
+        LoginJobTests.Shows(table + "00000002/CSWord/Word  [UILabel Hi Tester]");
+
+        Host.Command("click ChatPmView(Clone)/TalkToList/TTListRoot/TalkToItem(Clone)/BtnHandle");
+        Host.Command("click ChatPmView(Clone)/GoBtnsView/BtnDelete");
+        LoginJobTests.Shows("ChatPmView(Clone)/GoTtListEmpty/LblTalkEmpty  [UILabel No chats yet]");
+    }
+
+    /// The WeChat page's version the server keeps (1506: 1) is below redpoint_wechat (2): the lobby
+    /// marks the button; the page hides the mark, opens the redeem code, and closing it keeps version 2.
+    [Fact]
+    public void WeChatPageClearsItsMarkAndOpensTheRedeemCode() => Sample(nameof(WeChat), "social-wechat.txt");
+
+    public static void WeChat()
+    {
+        const string mark = "LoginView(Clone)/goLeftTweenBtns/btnWechat/wechatMark";
+        LoginJobTests.BootToLobby();
+        LoginJobTests.Until(() => Host.Screen().Any(l => l.EndsWith(mark)));
+        Host.Command("click LoginView(Clone)/goLeftTweenBtns/btnWechat");
+        LoginJobTests.Shows("WeChatView(Clone)/GoWechat/WechatViewTitle  [UILabel Follow us]");
+        Assert.DoesNotContain(Host.Screen(), l => l.EndsWith(mark));
+
+        Host.Command("click WeChatView(Clone)/GoWechat/BtnExchange");
+        LoginJobTests.Shows("RedeemCodeView(Clone)/LblText  [UILabel Redeem]");
+        Host.Command("click RedeemCodeView(Clone)/BtnClose");
+        Host.Command("click WeChatView(Clone)/BtnClose");
+        Assert.Equal(2, Singleton<LoginModel>.Instance.wechatVer);
+    }
+
+    /// The own profile's plant (2701): a level 2 flower of flower.xml in pot 1 that needs water;
+    /// watering it (2702) shows the watered flower and hides the can.
+    [Fact]
+    public void PlantShowsTheFlowerAndWateringItIsAnswered() => Sample(nameof(Plant), "social-plant.txt");
+
+    public static void Plant()
+    {
+        const string flower = "PlantView(Clone)/Room/Plant/pot_1(Clone)/Dummy@huapeng/Flower01_02(Clone)/";
+        LobbyRankProfileAchievementTests.OpenFromLobby("GoPersonInfo");
+        Host.Command("click PersonCenterView(Clone)/GoPCView/BtnPlant");
+        LoginJobTests.Shows("PlantView(Clone)/Room/FlowerView/LblLevel  [UILabel Lv:2]");
+        LoginJobTests.Shows(flower + "flower");
+        LoginJobTests.Shows("PlantView(Clone)/Room/FlowerView/BtnWater");
+
+        Host.Command("click PlantView(Clone)/Room/FlowerView/BtnWater");
+        LoginJobTests.Shows(flower + "flower_water");
+        Assert.DoesNotContain(Host.Screen(), l => l.EndsWith("PlantView(Clone)/Room/FlowerView/BtnWater"));
+        Assert.False(Singleton<PlantModel>.Instance.flower.isNeedWater);
+    }
+
+    /// The area board's first page (1300, ranks 1-15); dragging the list past it asks for the second
+    /// (from rank 16), whose rows follow the first page's; choosing Lakeside (area 2 of area_rank.xml)
+    /// asks its board (type 82) instead, whose next page says it changed (version 2), so it is asked
+    /// again from rank 1.
+    [Fact]
+    public void RankListDraggedPastTheFirstPageAddsTheSecond() => Sample(nameof(RankPages), "social-rank.txt");
+
+    public static void RankPages()
+    {
+        LobbyRankProfileAchievementTests.OpenFromLobby("btnRank");
+        LoginJobTests.Shows("RankView(Clone)/RankList/RankItem(Clone)/LblName  [UILabel Rival]");
+        Assert.Equal(15, Singleton<RankModel>.Instance.listRankVo[0].Count);
+
+        Host.Command("drag RankView(Clone)/RankList 600");
+        LoginJobTests.Until(() => Singleton<RankModel>.Instance.listRankVo[0].Count == 18);
+        Assert.Equal(new[] { "Copperhead", "Rattler", "Tester" }, Singleton<RankModel>.Instance.listRankVo[0].Skip(15).Select(r => r.name));
+
+        Host.Command("click RankView(Clone)/BtnArea");
+        Host.Command("click RankAreaView(Clone)/AreaList/AreaItem(Clone)#2");
+        LoginJobTests.Shows("RankView(Clone)/RankList/RankItem(Clone)/LblName  [UILabel Tester]");
+        Assert.Equal(new[] { "Rival", "Tester" }, Singleton<RankModel>.Instance.listRankVo[0].Select(r => r.name));
+
+        // its next page answers version 2: the board is cleared and asked again as a whole
+        Host.Command("drag RankView(Clone)/RankList 100");
+        LoginJobTests.Until(() => Singleton<RankModel>.Instance.listRankVo[0].Count == 3);
+        Assert.Equal(new[] { "Rival", "Third", "Tester" }, Singleton<RankModel>.Instance.listRankVo[0].Select(r => r.name));
+    }
+
+    /// Runs a session against a reply script of stubs/GameServer/sample.
+    private static void Sample(string session, string script) => LoginJobTests.Run(typeof(LobbySocialTests), session,
+        System.IO.File.ReadAllText(System.IO.Path.Combine(LoginJobTests.SampleDir(), "stubs/GameServer/sample", script)));
+}
