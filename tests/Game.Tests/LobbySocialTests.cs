@@ -57,11 +57,11 @@ public class LobbySocialTests
         Host.Command("click RankView(Clone)/RankList/RankItem(Clone)/BtnPersonCenter");
         LoginJobTests.Shows(pc + "LblPersonName  [UILabel Rival]");
         LoginJobTests.Shows(pc + "LblPersonDesc  [UILabel Catch me]");
-        LoginJobTests.Shows(pc + "LblMyStar  [UILabel Leo]");
-        LoginJobTests.Shows(pc + "LblFansCount  [UILabel 9]");
+        LoginJobTests.Shows(pc + "GoMyStar/LblMyStar  [UILabel Leo]");
+        LoginJobTests.Shows(pc + "GoFans/LblFansCount  [UILabel 9]");
         LoginJobTests.Shows(pc + "GoMessage/LblMessage  [UILabel 2]");
 
-        Host.Command("click OtherCenterView(Clone)/GoButtons/BtnDefriend");
+        Host.Command("click OtherCenterView(Clone)/GoPCView/BtnDefriend");
         Host.Command("click ConfirmView(Clone)/BtnSure");
         LoginJobTests.Shows("NotifyView(Clone)/Middle/LblMiddleText  [UILabel Blocked]");
     }
