@@ -154,6 +154,8 @@ public class LobbySocialTests
         const string mark = "LoginView(Clone)/goLeftTweenBtns/btnWechat/wechatMark";
         LoginJobTests.BootToLobby();
         LoginJobTests.Until(() => Host.Screen().Any(l => l.EndsWith(mark)));
+        // the versions the server keeps (1506) come a second after each log-in's 1002
+        Host.Wait(1.5f);
         Host.Command("click LoginView(Clone)/goLeftTweenBtns/btnWechat");
         LoginJobTests.Shows("WeChatView(Clone)/GoWechat/WechatViewTitle  [UILabel Follow us]");
         Assert.DoesNotContain(Host.Screen(), l => l.EndsWith(mark));

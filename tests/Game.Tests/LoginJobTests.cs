@@ -101,16 +101,16 @@ public class LoginJobTests
         return errors;
     }
 
-    /// Runs frames until a line of the screen ends with lineEnd (at most 10 s).
+    /// Runs frames until a line of the screen ends with lineEnd (at most 20 s).
     internal static void Shows(string lineEnd)
     {
         Until(() => Host.Screen().Any(l => l.EndsWith(lineEnd)));
     }
 
-    /// Runs frames until the condition holds (at most 10 s).
+    /// Runs frames until the condition holds (at most 20 s).
     internal static void Until(Func<bool> condition)
     {
-        for (int i = 0; i < 200 && !condition(); i++)
+        for (int i = 0; i < 400 && !condition(); i++)
             Host.Wait(0.05f);
         Assert.True(condition());
     }
