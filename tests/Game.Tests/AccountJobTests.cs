@@ -132,6 +132,6 @@ public class AccountJobTests
     /// The session in a fresh game against the sample reply script of that name.
     private static GameServer.Server Run(string session, string sample)
     {
-        return LoginJobTests.Run(typeof(AccountJobTests), session, File.ReadAllText(Path.Combine(LoginJobTests.SampleDir(), "stubs/GameServer/sample", sample + ".txt")));
+        return LoginJobTests.Run(typeof(AccountJobTests), session, LoginJobTests.SampleScript(sample + ".txt"));
     }
 }

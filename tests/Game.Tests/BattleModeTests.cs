@@ -11,7 +11,7 @@ using Xunit;
 public class BattleModeTests
 {
     private static void Play(string session, string sample) => LoginJobTests.Run(typeof(BattleModeTests), session,
-        File.ReadAllText(Path.Combine(LoginJobTests.SampleDir(), "stubs/GameServer/sample", sample)));
+        LoginJobTests.SampleScript(sample));
 
     /// Leaves the battle from the HUD's settings, as a player does.
     private static void Leave()

@@ -11,7 +11,7 @@ using Xunit;
 [Collection(LoginJobTests.Proxy)]
 public class LobbyShopTests
 {
-    static string Sample(string name) => File.ReadAllText(Path.Combine(LoginJobTests.SampleDir(), "stubs/GameServer/sample", name));
+    static string Sample(string name) => LoginJobTests.SampleScript(name);
 
     /// The member of vip.txt (1516: monthly, exp 150 of level 2) shows on the VIP tab; renewing the
     /// monthly card (recharge row 8) asks whether recharge is open (1512) and then goes to the SDK's

@@ -146,6 +146,12 @@ public class LoginJobTests
         return server;
     }
 
+    /// The text of the reply script `name` of stubs/GameServer/sample.
+    internal static string SampleScript(string name)
+    {
+        return File.ReadAllText(Path.Combine(SampleDir(), "stubs/GameServer/sample", name));
+    }
+
     /// The repository folder (it holds stubs/).
     internal static string SampleDir()
     {

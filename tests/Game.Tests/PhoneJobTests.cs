@@ -19,7 +19,7 @@ public class PhoneJobTests
     private const string Accounts = "tester:5001:t5001,second:5002:t5002";
 
     /// The log-in and the own profile on request (its view opens), as the README's profile job has them.
-    private static readonly string Profile = File.ReadAllText(Path.Combine(LoginJobTests.SampleDir(), "stubs/GameServer/sample/profile.txt"));
+    private static readonly string Profile = LoginJobTests.SampleScript("profile.txt");
 
     [Fact]
     public void PhoneStartReachesTheLobbyAsThePlatformsAccount()

@@ -57,7 +57,7 @@ public class PhoneVoiceShareTests
     /// downloaded, played and marked played (3606).
     [Fact]
     public void VoiceLineInPrivateChatGoesOutAndTheOthersIsPlayed() => LoginJobTests.Run(typeof(PhoneVoiceShareTests), nameof(PrivateVoice),
-        File.ReadAllText(Path.Combine(LoginJobTests.SampleDir(), "stubs/GameServer/sample/voice.txt")));
+        LoginJobTests.SampleScript("voice.txt"));
 
     public static void PrivateVoice()
     {
@@ -90,7 +90,7 @@ public class PhoneVoiceShareTests
     /// with its code; Rival's answer (1008) is downloaded and played in SpeechPlayView.
     [Fact]
     public void VoiceInBattleGoesOutAndTheRivalsIsPlayed() => LoginJobTests.Run(typeof(PhoneVoiceShareTests), nameof(BattleVoice),
-        File.ReadAllText(Path.Combine(LoginJobTests.SampleDir(), "stubs/GameServer/sample/free.txt")));
+        LoginJobTests.SampleScript("free.txt"));
 
     public static void BattleVoice()
     {
@@ -139,7 +139,7 @@ public class PhoneVoiceShareTests
     /// platform reports (ShareSuccess, 1016) is counted by the server: one more balloon today.
     [Fact]
     public void ShareFromTheShareViewIsCountedAndItsLinkCopied() => LoginJobTests.Run(typeof(PhoneVoiceShareTests), nameof(Share),
-        File.ReadAllText(Path.Combine(LoginJobTests.SampleDir(), "stubs/GameServer/sample/share.txt")));
+        LoginJobTests.SampleScript("share.txt"));
 
     public static void Share()
     {

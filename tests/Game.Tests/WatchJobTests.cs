@@ -9,7 +9,7 @@ using Xunit;
 [Collection(LoginJobTests.Proxy)]
 public class WatchJobTests
 {
-    private static string Sample() => File.ReadAllText(Path.Combine(LoginJobTests.SampleDir(), "stubs/GameServer/sample/watch.txt"));
+    private static string Sample() => LoginJobTests.SampleScript("watch.txt");
 
     /// From the lobby's btnWatch to the watch view's rooms and into Rival's room.
     private static void Watch()
