@@ -47,6 +47,7 @@ public static class Program
         Phone.Select(platformId, accounts);
         Phone.Store = Environment.GetEnvironmentVariable("PHONE_STORE") ?? Phone.Store;
         Phone.Place = Environment.GetEnvironmentVariable("PHONE_PLACE") ?? Phone.Place;
+        Phone.Photos = Environment.GetEnvironmentVariable("PHONE_PHOTOS") ?? Phone.Photos;
         AppStart.RunMode = 2;
     }
 

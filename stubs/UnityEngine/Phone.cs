@@ -13,6 +13,10 @@
 // second player started with the same store downloads them.
 // Its place (Place, PHONE_PLACE in the example): what its location service finds, "latitude,longitude,nation,
 // province,city,address"; empty, the phone cannot be located.
+// Its image service (Photos, PHONE_PHOTOS in the example; by default stubs/GameServer/sample/http, the folder
+// the game server stand-in serves over HTTP as example/start.sh starts both): an uploaded photo is kept there
+// as photos/<uid>/<file name>, its address http://img.phone.example/photos/<uid>/<file name>; empty, the
+// service cannot be reached.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -33,6 +37,7 @@ namespace UnityEngine
         private static List<(string method, string text)> messages = new List<(string, string)>();
         public static string Store = Path.Combine(Path.GetTempPath(), "phone-store");
         public static string Place = "31.23,121.47,China,Shanghai,Shanghai,1 Main Road";
+        public static string Photos = "stubs/GameServer/sample/http";
         private static float talkStart;
         private static bool micOff;
 
@@ -88,6 +93,18 @@ namespace UnityEngine
             // the location service: the place, or updateLocationFail without one
             ["startLocation"] = args => Send(Place == "" ? "updateLocationFail" : "updateLocation", Place == "" ? "no location" : Place),
             ["stopLocation"] = Recorded,
+            // the camera and the gallery: the photo taken or picked is a blank image under the given name in
+            // the given folder; the image service keeps an upload in Photos, or uploadImageFail without it
+            ["takePhoto"] = TakePhoto,
+            ["takeSave"] = TakePhoto,
+            ["uploadImage"] = args =>
+            {
+                if (Photos == "") { Send("uploadImageFail", "no image service"); return; }
+                string name = "photos/" + accounts[signedIn][1] + "/" + Path.GetFileName((string)args[0]);
+                Directory.CreateDirectory(Path.GetDirectoryName(Path.Combine(Photos, name)));
+                File.Copy((string)args[0], Path.Combine(Photos, name), true);
+                Send("uploadImageSuccess", "http://img.phone.example/" + name);
+            },
             // sharing: the share info of the role (link$image$title$desc$QR image, base64), the platform's share
             // dialog, where the user shares to QQ friends, and the share photo made as a blank image at its path
             ["getShareInfo"] = args => Send("GetShareInfoSuccess", "http://share.example/s/" + args[1] + "$$Snake battle$Come and play with me$" + BlankImage),
@@ -143,6 +160,12 @@ namespace UnityEngine
         {
             File.WriteAllBytes((string)args[1], Convert.FromBase64String(BlankImage));
             Send("MakeSharePhotoSuccess", (string)args[1]);
+        }
+
+        private static void TakePhoto(object[] args)
+        {
+            File.WriteAllBytes(Path.Combine((string)args[1], (string)args[0]), Convert.FromBase64String(BlankImage));
+            Send("takePhoto", (string)args[0]);
         }
 
         private static Action<object[]> Shows(string page)

@@ -155,6 +155,35 @@ public class PhoneVoiceShareTests
         Assert.Empty(errors);
     }
 
+    /// A photo taken on the phone goes to the platform's image service, served over HTTP; the server
+    /// takes it (1309) and lists it under review (1318), the photo check passes it (HTTP, 1311), and
+    /// set as the head (1317) the profile shows it.
+    [Fact]
+    public void HeadPhotoTakenOnThePhoneIsShown() => LoginJobTests.Run(typeof(PhoneVoiceShareTests), nameof(HeadPhoto),
+        LoginJobTests.SampleScript("photo.txt"));
+
+    public static void HeadPhoto()
+    {
+        List<string> errors = LoginJobTests.Errors();
+        Phone.Photos = Path.Combine(LoginJobTests.SampleDir(), "stubs/GameServer/sample/http");
+        LoginJobTests.BootToLobby(Player);
+        Host.Command("click LoginView(Clone)/GoPersonInfo");
+        LoginJobTests.Until(() => Singleton<PersonCenterView>.Instance.isOpened);
+        Host.Command("click PersonCenterView(Clone)/MypcTab/BtnPhoto");
+        Host.Command("click PersonPhotoView(Clone)/GoMyHead0");
+        Host.Command("click PersonPhotoView(Clone)/GoTakeBtns/BtnTakePhoto");
+        LoginJobTests.Shows("Middle/LblMiddleText  [UILabel Photo changed]");
+        LoginJobTests.Until(() => Singleton<PersonCenterModule>.Instance.photoStatusDic[1] == 1);
+        Host.Command("click PersonPhotoView(Clone)/GoMyHead0");
+        Host.Command("click PersonPhotoView(Clone)/GoTakeBtns/BtnSetHead");
+        Host.Command("click PersonCenterView(Clone)/MypcTab/BtnPc");
+        byte[] photo = File.ReadAllBytes(Path.Combine(Phone.Photos, "photos/5001/myHead.jpg"));
+        UITexture head = Host.FindPath("PersonCenterView(Clone)/GoPCView/GoMyHead/MyHeadTex").GetComponent<UITexture>();
+        LoginJobTests.Until(() => head.mainTexture is Texture2D tex && tex.EncodeToPNG().SequenceEqual(photo));
+        Assert.DoesNotContain(Host.Screen(), l => l.Contains("MyHeadTipLbl"));
+        Assert.Empty(errors);
+    }
+
     /// The clip 2002-sample the scripts' voice messages name, as the other player's phone uploaded it.
     private static void UploadedBy2002()
     {
