@@ -45,6 +45,21 @@ public class LobbySocialTests
         LoginJobTests.Shows("NotifyView(Clone)/Middle/LblMiddleText  [UILabel Unblocked]");
     }
 
+    /// Cobra, followed, is chosen as a close friend; saving (1621) marks her as the server's list says.
+    [Fact]
+    public void CloseFriendIsSavedAndMarked() => Sample(nameof(CloseFriend), "social-friends.txt");
+
+    public static void CloseFriend()
+    {
+        const string cobra = "FriendView(Clone)/FriendList/FriendItem(Clone)/";
+        LobbyRankProfileAchievementTests.OpenFromLobby("btnFriend");
+        Host.Command("click FriendView(Clone)/BtnSetGay");
+        Host.Command("click " + cobra + "BtnAddGay");
+        Host.Command("click FriendView(Clone)/BtnSaveGay");
+        LoginJobTests.Shows(cobra + "ImgIsGay  [UISprite ]");
+        LoginJobTests.Shows("FriendView(Clone)/BtnSetGay/Label  [UILabel Close friends 1/5]");
+    }
+
     /// Rival's rank row opens his profile (1316) with his counts (1601); blacklisting him (1619) is
     /// confirmed and answered.
     [Fact]
