@@ -202,7 +202,25 @@ public class LobbySocialTests
         Assert.False(Singleton<PlantModel>.Instance.flower.isNeedWater);
     }
 
-    /// The area board's first page (1300, ranks 1-15); dragging the list past it asks for the second
+    /// The own plant with no flower yet (2701): its start view opens the picker (pot, then flower);
+    /// creating the flower (2700) shows it, level 1 of flower.xml.
+    [Fact]
+    public void PlantWithNoFlowerCreatesOne() => Sample(nameof(NewPlant), "social-plant-new.txt");
+
+    public static void NewPlant()
+    {
+        LobbyRankProfileAchievementTests.OpenFromLobby("GoPersonInfo");
+        Host.Command("click PersonCenterView(Clone)/GoPCView/BtnPlant");
+        LoginJobTests.Shows("PlantView(Clone)/Room/StartView/BtnNext");
+        Host.Command("click PlantView(Clone)/Room/StartView/BtnNext");
+        LoginJobTests.Shows("PlantSelectView(Clone)/Pot/pot_1(Clone)");
+        Host.Command("click PlantSelectView(Clone)/StartView/BtnNext");
+        Host.Command("click PlantSelectView(Clone)/StartView/BtnOK");
+        LoginJobTests.Shows("PlantView(Clone)/Room/FlowerView/LblLevel  [UILabel Lv:1]");
+        LoginJobTests.Shows("PlantView(Clone)/Room/Plant/pot_1(Clone)/Dummy@huapeng/Flower01_01(Clone)/flower");
+    }
+
+    /// Today's best (1304) in the lobby; the area board's first page (1300, ranks 1-15); dragging the list past it asks for the second
     /// (from rank 16), whose rows follow the first page's; choosing Lakeside (area 2 of area_rank.xml)
     /// asks its board (type 82) instead, whose next page says it changed (version 2), so it is asked
     /// again from rank 1.
@@ -211,7 +229,9 @@ public class LobbySocialTests
 
     public static void RankPages()
     {
-        LobbyRankProfileAchievementTests.OpenFromLobby("btnRank");
+        LoginJobTests.BootToLobby();
+        LoginJobTests.Shows("LoginView(Clone)/todayBest/lblBest  [UILabel Today's best: Rival (520) Best ever: Third (300)]");
+        Host.Command("click LoginView(Clone)/btnRank");
         LoginJobTests.Shows("RankView(Clone)/RankList/RankItem(Clone)/LblName  [UILabel Rival]");
         Assert.Equal(15, Singleton<RankModel>.Instance.listRankVo[0].Count);
 
