@@ -116,6 +116,23 @@ public class LobbySocialTests
         LoginJobTests.Shows("PersonInfoView(Clone)/LblPersonDesc  [UILabel Slow and steady]");
     }
 
+    /// A member (1516 pushed after the log-in) opens the own profile's name colours (name_color.xml),
+    /// gold ticked as the server's 1326 says; choosing red is answered (1325) and colours the name.
+    [Fact]
+    public void NameColourIsChosenByAMember() => Sample(nameof(NameColour), "social-namecolor.txt");
+
+    public static void NameColour()
+    {
+        const string colors = "PersonCenterView(Clone)/GoEditNameColor/";
+        LobbyRankProfileAchievementTests.OpenFromLobby("GoPersonInfo");
+        Host.Command("click PersonCenterView(Clone)/GoPCView/BtnEditNameColor");
+        LoginJobTests.Until(() => Host.Screen(true).Any(l => l.EndsWith(colors + "ColorItem(Clone)/ColorItemSelect  [UISprite ]")));
+        Host.Command("click " + colors + "ColorItem(Clone)#2");
+        Host.Command("click " + colors + "BtnEditNameColorSure");
+        LoginJobTests.Shows("NotifyView(Clone)/Middle/LblMiddleText  [UILabel Name color changed]");
+        Assert.Equal(new Color32(0xFF, 0x40, 0x40, 0xFF), (Color32)Host.FindPath("PersonCenterView(Clone)/GoPCView/LblPersonName").GetComponent<UILabel>().color);
+    }
+
     /// The log-in's new-gift push (2204 type 3) shows the lobby's tip; tapping it shows the player's
     /// live data (1322): 50 gifts, level 2 of anchor_level.xml; this week's gift rank (1323).
     [Fact]
