@@ -45,6 +45,21 @@ public class LobbySocialTests
         LoginJobTests.Shows("NotifyView(Clone)/Middle/LblMiddleText  [UILabel Unblocked]");
     }
 
+    /// Cobra, followed, is chosen as a close friend; saving (1621) marks her as the server's list says.
+    [Fact]
+    public void CloseFriendIsSavedAndMarked() => Sample(nameof(CloseFriend), "social-friends.txt");
+
+    public static void CloseFriend()
+    {
+        const string cobra = "FriendView(Clone)/FriendList/FriendItem(Clone)/";
+        LobbyRankProfileAchievementTests.OpenFromLobby("btnFriend");
+        Host.Command("click FriendView(Clone)/BtnSetGay");
+        Host.Command("click " + cobra + "BtnAddGay");
+        Host.Command("click FriendView(Clone)/BtnSaveGay");
+        LoginJobTests.Shows(cobra + "ImgIsGay  [UISprite ]");
+        LoginJobTests.Shows("FriendView(Clone)/BtnSetGay/Label  [UILabel Close friends 1/5]");
+    }
+
     /// Rival's rank row opens his profile (1316) with his counts (1601); blacklisting him (1619) is
     /// confirmed and answered.
     [Fact]
@@ -99,6 +114,23 @@ public class LobbySocialTests
         LoginJobTests.Shows("PCLikeView(Clone)/LikeList/LikeListRoot/LikeItem(Clone)/LblName  [UILabel Third]");
         Host.Command("click PCLikeView(Clone)/LikeList/LikeListRoot/LikeItem(Clone)");
         LoginJobTests.Shows("PersonInfoView(Clone)/LblPersonDesc  [UILabel Slow and steady]");
+    }
+
+    /// A member (1516 pushed after the log-in) opens the own profile's name colours (name_color.xml),
+    /// gold ticked as the server's 1326 says; choosing red is answered (1325) and colours the name.
+    [Fact]
+    public void NameColourIsChosenByAMember() => Sample(nameof(NameColour), "social-namecolor.txt");
+
+    public static void NameColour()
+    {
+        const string colors = "PersonCenterView(Clone)/GoEditNameColor/";
+        LobbyRankProfileAchievementTests.OpenFromLobby("GoPersonInfo");
+        Host.Command("click PersonCenterView(Clone)/GoPCView/BtnEditNameColor");
+        LoginJobTests.Until(() => Host.Screen(true).Any(l => l.EndsWith(colors + "ColorItem(Clone)/ColorItemSelect  [UISprite ]")));
+        Host.Command("click " + colors + "ColorItem(Clone)#2");
+        Host.Command("click " + colors + "BtnEditNameColorSure");
+        LoginJobTests.Shows("NotifyView(Clone)/Middle/LblMiddleText  [UILabel Name color changed]");
+        Assert.Equal(new Color32(0xFF, 0x40, 0x40, 0xFF), (Color32)Host.FindPath("PersonCenterView(Clone)/GoPCView/LblPersonName").GetComponent<UILabel>().color);
     }
 
     /// The log-in's new-gift push (2204 type 3) shows the lobby's tip; tapping it shows the player's
@@ -187,7 +219,25 @@ public class LobbySocialTests
         Assert.False(Singleton<PlantModel>.Instance.flower.isNeedWater);
     }
 
-    /// The area board's first page (1300, ranks 1-15); dragging the list past it asks for the second
+    /// The own plant with no flower yet (2701): its start view opens the picker (pot, then flower);
+    /// creating the flower (2700) shows it, level 1 of flower.xml.
+    [Fact]
+    public void PlantWithNoFlowerCreatesOne() => Sample(nameof(NewPlant), "social-plant-new.txt");
+
+    public static void NewPlant()
+    {
+        LobbyRankProfileAchievementTests.OpenFromLobby("GoPersonInfo");
+        Host.Command("click PersonCenterView(Clone)/GoPCView/BtnPlant");
+        LoginJobTests.Shows("PlantView(Clone)/Room/StartView/BtnNext");
+        Host.Command("click PlantView(Clone)/Room/StartView/BtnNext");
+        LoginJobTests.Shows("PlantSelectView(Clone)/Pot/pot_1(Clone)");
+        Host.Command("click PlantSelectView(Clone)/StartView/BtnNext");
+        Host.Command("click PlantSelectView(Clone)/StartView/BtnOK");
+        LoginJobTests.Shows("PlantView(Clone)/Room/FlowerView/LblLevel  [UILabel Lv:1]");
+        LoginJobTests.Shows("PlantView(Clone)/Room/Plant/pot_1(Clone)/Dummy@huapeng/Flower01_01(Clone)/flower");
+    }
+
+    /// Today's best (1304) in the lobby; the area board's first page (1300, ranks 1-15); dragging the list past it asks for the second
     /// (from rank 16), whose rows follow the first page's; choosing Lakeside (area 2 of area_rank.xml)
     /// asks its board (type 82) instead, whose next page says it changed (version 2), so it is asked
     /// again from rank 1.
@@ -196,7 +246,9 @@ public class LobbySocialTests
 
     public static void RankPages()
     {
-        LobbyRankProfileAchievementTests.OpenFromLobby("btnRank");
+        LoginJobTests.BootToLobby();
+        LoginJobTests.Shows("LoginView(Clone)/todayBest/lblBest  [UILabel Today's best: Rival (520) Best ever: Third (300)]");
+        Host.Command("click LoginView(Clone)/btnRank");
         LoginJobTests.Shows("RankView(Clone)/RankList/RankItem(Clone)/LblName  [UILabel Rival]");
         Assert.Equal(15, Singleton<RankModel>.Instance.listRankVo[0].Count);
 
