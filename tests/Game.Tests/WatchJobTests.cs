@@ -56,6 +56,9 @@ public class WatchJobTests
         var errors = LoginJobTests.Errors();
         const string chat = "WatchUIView(Clone)/BottomRight/WatchUI/WatchChatUI/";
         LoginJobTests.Shows(chat + "ChatInput/Label  [UILabel Say something...]");
+        LoginJobTests.Shows(chat + "GoWatchLike/BtnWatchLike/background  [UISprite button-zandianji]");
+        Host.Command("click " + chat + "GoWatchLike/BtnWatchLike");
+        LoginJobTests.Shows("Middle/LblMiddleText  [UILabel You liked this already]");
         Assert.Equal("click " + chat + "BtnSendMsg", Host.Command("click " + chat + "BtnSendMsg"));
         LoginJobTests.Shows("Middle/LblMiddleText  [UILabel Type a message first]");
         Host.Command("type " + chat + "ChatInput Go Rival");
