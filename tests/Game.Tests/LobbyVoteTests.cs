@@ -2,7 +2,7 @@ using DORVOZA.Common;
 using UnityEngine;
 using Xunit;
 
-/// Lobby jobs against the game server stand-in: the vote (J14).
+/// Lobby jobs against the game server stand-in: the vote (J14) and the month sign-in's comeback tab (J18).
 [Collection(LoginJobTests.Proxy)]
 public class LobbyVoteTests
 {
@@ -32,5 +32,24 @@ public class LobbyVoteTests
         string screen = Host.Command("screen");
         Assert.Contains("VoteItem(Clone)/LblPercent  [UILabel 60%]", screen);
         Assert.Contains("VoteItem(Clone)#2/LblPercent  [UILabel 30%]", screen);
+    }
+
+    /// The 3104 push shows the comeback tab; its rewards are return_reward.xml's rows by the states of
+    /// 3100, and the first, claimed (3101), shows its reward and then Claimed.
+    [Fact]
+    public void AComebackRewardIsClaimed() => LoginJobTests.Run(typeof(LobbyVoteTests), nameof(ComeBack), Sample("comeback.txt"));
+
+    public static void ComeBack()
+    {
+        LoginJobTests.BootToLobby();
+        LoginJobTests.Until(() => Singleton<MonthSignModel>.Instance.isShowBackView);
+        Host.Command("click LoginView(Clone)/goLeftTweenBtns/btnMonthSign");
+        LoginJobTests.Shows("MonthSignView(Clone)/GoTabs/BtnBackTab");
+        Host.Command("click MonthSignView(Clone)/GoTabs/BtnBackTab");
+        LoginJobTests.Shows("BackRewardItem0/LblDesc  [UILabel Log in on your first day back]");
+        LoginJobTests.Shows("BackRewardItem0/LblReward  [UILabel x50]");
+        Host.Command("click MonthSignView(Clone)/GoBackReward/BackRewardItem0/BtnGet");
+        LoginJobTests.Shows("TextContainer/LblText  [UILabel You got 50 Balloons]");
+        LoginJobTests.Shows("BackRewardItem0/GoAleadyGet/LblAlreadyGet  [UILabel Claimed]");
     }
 }
