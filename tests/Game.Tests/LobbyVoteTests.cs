@@ -34,8 +34,8 @@ public class LobbyVoteTests
         Assert.Contains("VoteItem(Clone)#2/LblPercent  [UILabel 30%]", screen);
     }
 
-    /// The 3104 push shows the comeback tab; its rewards are return_reward.xml's rows by the states of
-    /// 3100, and the first, claimed (3101), shows its reward and then Claimed.
+    /// The 3104 push shows the comeback tab, marked (1929); its rewards are return_reward.xml's rows by the
+    /// states of 3100, and the first, claimed (3101), shows its reward and then Claimed, the mark gone.
     [Fact]
     public void AComebackRewardIsClaimed() => LoginJobTests.Run(typeof(LobbyVoteTests), nameof(ComeBack), Sample("comeback.txt"));
 
@@ -48,8 +48,11 @@ public class LobbyVoteTests
         Host.Command("click MonthSignView(Clone)/GoTabs/BtnBackTab");
         LoginJobTests.Shows("BackRewardItem0/LblDesc  [UILabel Log in on your first day back]");
         LoginJobTests.Shows("BackRewardItem0/LblReward  [UILabel x50]");
+        LoginJobTests.Shows("GoTabs/BtnBackTab/ImgBackTabMark");
         Host.Command("click MonthSignView(Clone)/GoBackReward/BackRewardItem0/BtnGet");
         LoginJobTests.Shows("TextContainer/LblText  [UILabel You got 50 Balloons]");
         LoginJobTests.Shows("BackRewardItem0/GoAleadyGet/LblAlreadyGet  [UILabel Claimed]");
+        LoginJobTests.Until(() => !Singleton<MonthSignModel>.Instance.isShowBackMark);
+        Assert.DoesNotContain(Host.Screen(), l => l.EndsWith("GoTabs/BtnBackTab/ImgBackTabMark"));
     }
 }
