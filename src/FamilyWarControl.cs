@@ -28,6 +28,7 @@ public class FamilyWarControl : BaseControl<FamilyWarControl>
         NetManager.Instance.AddCmd(2308, Rece2308_GetWarTeamApplyList);
         NetManager.Instance.AddCmd(2309, Rece2309_AnswerApplyWarTeam);
         NetManager.Instance.AddCmd(2310, Rece2310_GetWarTeamMemberList);
+        NetManager.Instance.AddCmd(2311, Rece2311_ReEnterWarRoom);
         NetManager.Instance.AddCmd(2312, Rece2312_FamilyWarUpdateNotice);
         NetManager.Instance.AddCmd(2313, Rece2313_FamilyWarReward);
         NetManager.Instance.AddCmd(2314, Rece2314_FamilyWarWinRank);
@@ -124,9 +125,7 @@ public class FamilyWarControl : BaseControl<FamilyWarControl>
 
     private void Rece2308_GetWarTeamApplyList(INetData data)
     {
-        // The apply list reply is parsed as the team module's 1711 message type, not as a 23xx
-        // type.
-        ShowApplyJoinListMsg_1711 msg = new ShowApplyJoinListMsg_1711(data);
+        GuildWarApplyListMsg_2308 msg = new GuildWarApplyListMsg_2308(data);
         OutLog.Debug(this, msg.ToString());
 
         Singleton<FamilyWarModel>.Instance.GetApplyListHandle(msg);
@@ -178,6 +177,12 @@ public class FamilyWarControl : BaseControl<FamilyWarControl>
         OutLog.Debug(this, msg.ToString());
 
         Singleton<FamilyWarModel>.Instance.GetMemberListHandle(msg);
+    }
+
+    private void Rece2311_ReEnterWarRoom(INetData data)
+    {
+        ReEnterGuildWarRoomMsg_2311 msg = new ReEnterGuildWarRoomMsg_2311(data);
+        OutLog.Debug(this, msg.ToString());
     }
 
     private void Rece2312_FamilyWarUpdateNotice(INetData data)

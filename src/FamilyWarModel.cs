@@ -187,7 +187,7 @@ public class FamilyWarModel : BaseModel<FamilyWarModel>
     }
 
     //战盟战申请列表
-    public void GetApplyListHandle(ShowApplyJoinListMsg_1711 msg)
+    public void GetApplyListHandle(GuildWarApplyListMsg_2308 msg)
     {
         applyList.Clear();
         for (int i = 0; i < msg.sc_apply_list.Count; i++)

@@ -64,7 +64,7 @@ public class FamilyWarTeamItem : ListItem<WarTeamInfo>
                 {
                     // Disbanding asks for confirmation first; leaving is sent at once.
                     ConfirmView.Instance.ShowSureCancel(TLanguage.GetContent(240610),
-                        ConfirmBtnType.Cancel, delegate
+                        ConfirmBtnType.Sure, delegate
                         {
                             FamilyWarControl.Instance.DissolveWarTeam(curData.teamId);
                         });
