@@ -19,14 +19,33 @@ public class LobbyFamilyWarTests
         LoginJobTests.Shows("LoginView(Clone)/btnFamilyWar");
         Host.Command("click LoginView(Clone)/btnFamilyWar");
         LoginJobTests.Shows("FamilyWarView(Clone)/GoMyFamily/GoMyFamilyInfo/MyFamilyName  [UILabel Snakepit]");
-        LoginJobTests.Shows(team + "LblLeaderName  [UILabel Rival]");
-        LoginJobTests.Shows(team + "BtnMembers/Label  [UILabel 2/5]");
-        LoginJobTests.Shows(team + "BtnHandle/Label  [UILabel Join]");
+        foreach (string shown in new[] { "LblLeaderName  [UILabel Rival]", "BtnMembers/Label  [UILabel 2/5]", "BtnHandle/Label  [UILabel Join]" })
+            LoginJobTests.Shows(team + shown);
 
         Host.Command("click " + team + "BtnHandle");
         LoginJobTests.Shows("NotifyView(Clone)/Middle/LblMiddleText  [UILabel Application sent]");
         LoginJobTests.Shows("FamilyWarView(Clone)/LblMyStatus  [UILabel Your team leader: Rival]");
         LoginJobTests.Shows(team + "BtnHandle/Label  [UILabel Leave team]");
         Assert.Equal(31UL, Singleton<FamilyWarModel>.Instance.familyWarData.myTeamId);
+    }
+
+    /// The war's end of family-war-end.txt: the ready view's count-down (2300 state 4) ends in Enter,
+    /// which re-enters the room (2311); once the war is over (state 3) the war opens on its rank view,
+    /// whose Next asks for the rewards (2313): 30 points, 2 wins, 20 candies, 50 balloons.
+    [Fact]
+    public void TheReadyViewEntersTheRoomAndTheWarsEndShowsTheRewards() => LoginJobTests.Run(typeof(LobbyFamilyWarTests), nameof(End), LoginJobTests.SampleScript("family-war-end.txt"));
+
+    public static void End()
+    {
+        LoginJobTests.BootToLobby();
+        LoginJobTests.Shows("FamilyWarReadyView(Clone)/BtnEnter/Label  [UILabel Enter]");
+        Host.Command("click FamilyWarReadyView(Clone)/BtnEnter");
+        LoginJobTests.Until(() => Singleton<FamilyWarModel>.Instance.isWarOpen == 3);
+        Host.Command("click LoginView(Clone)/btnFamilyWar");
+        LoginJobTests.Shows("FamilyWarView(Clone)/LblWarStatus  [UILabel Round over]");
+        LoginJobTests.Shows("FamilyWarRankView(Clone)/BtnNext");
+        Host.Command("click FamilyWarRankView(Clone)/BtnNext");
+        foreach (string shown in new[] { "GoFighted/lblScore  [UILabel 30]", "GoFighted/lblWinCount  [UILabel 2]", "GoReward/lblCandy  [UILabel 20]", "GoReward/lblBall  [UILabel 50]" })
+            LoginJobTests.Shows("FamilyWarRewardView(Clone)/" + shown);
     }
 }
