@@ -29,17 +29,21 @@ public class LobbyFamilyWarTests
         Assert.Equal(31UL, Singleton<FamilyWarModel>.Instance.familyWarData.myTeamId);
     }
 
-    /// The war's end of family-war-end.txt: the ready view's count-down (2300 state 4) ends in Enter,
-    /// which re-enters the room (2311); once the war is over (state 3) the war opens on its rank view,
-    /// whose Next asks for the rewards (2313): 30 points, 2 wins, 20 candies, 50 balloons.
+    /// The war's rounds and end of family-war-end.txt: the ready view's count-down (2300 state 4) ends
+    /// in Enter, which re-enters the war room (2311); the room's result (1427) shows the families' 30
+    /// to 10 and the player as MVP; once the war is over (state 3) the war opens on its rank view, whose
+    /// Next asks for the rewards (2313): 30 points, 2 wins, 20 candies, 50 balloons.
     [Fact]
-    public void TheReadyViewEntersTheRoomAndTheWarsEndShowsTheRewards() => LoginJobTests.Run(typeof(LobbyFamilyWarTests), nameof(End), LoginJobTests.SampleScript("family-war-end.txt"));
+    public void TheReadyViewEntersTheWarRoomWhoseResultAndTheWarsRewardsShow() => LoginJobTests.Run(typeof(LobbyFamilyWarTests), nameof(End), LoginJobTests.SampleScript("family-war-end.txt"));
 
     public static void End()
     {
         LoginJobTests.BootToLobby();
         LoginJobTests.Shows("FamilyWarReadyView(Clone)/BtnEnter/Label  [UILabel Enter]");
         Host.Command("click FamilyWarReadyView(Clone)/BtnEnter");
+        LoginJobTests.Shows("FamilyWarResultView(Clone)/GoFamilyScore/LblOtherFamilyScore  [UILabel 10]");
+        LoginJobTests.Shows("MyRankItem(Clone)/GoMvp/LblScoreMvp  [UILabel 20]");
+        Host.Command("click FamilyWarResultView(Clone)/BtnClose");
         LoginJobTests.Until(() => Singleton<FamilyWarModel>.Instance.isWarOpen == 3);
         Host.Command("click LoginView(Clone)/btnFamilyWar");
         LoginJobTests.Shows("FamilyWarView(Clone)/LblWarStatus  [UILabel Round over]");
