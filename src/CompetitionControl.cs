@@ -52,8 +52,8 @@ public class CompetitionControl : BaseControl<CompetitionControl>
     }
 
     /// <summary>
-    /// A nonzero result is a text id shown to the player. Only 0 moves the member, as fighter flag
-    /// 1, into CorpsModel; CompetitionModel is not changed here.
+    /// A nonzero result is a text id shown to the player. Only 0 moves the member to the fighters,
+    /// as fighter flag 1 in CorpsModel.
     /// </summary>
     void Rece1107_AddFighter(INetData data)
     {
@@ -65,7 +65,10 @@ public class CompetitionControl : BaseControl<CompetitionControl>
             Singleton<NotifyView>.Instance.ShowMiddleAutoClose(TLanguage.GetContent((int)msg.sc_result), 2f);
         }
         else
+        {
+            Singleton<CompetitionModel>.Instance.AddFighter(msg.sc_pid);
             Singleton<CorpsModel>.Instance.UpdateFightMember(msg.sc_pid, 1);
+        }
     }
 
     public void Send1108_KickFighter(ulong pid)
@@ -86,7 +89,10 @@ public class CompetitionControl : BaseControl<CompetitionControl>
             Singleton<NotifyView>.Instance.ShowMiddleAutoClose(TLanguage.GetContent((int)msg.sc_result), 2f);
         }
         else
+        {
+            Singleton<CompetitionModel>.Instance.KickFighter(msg.sc_pid);
             Singleton<CorpsModel>.Instance.UpdateFightMember(msg.sc_pid, 0);
+        }
     }
 
     public void Send1109_EnterFight()
@@ -120,13 +126,14 @@ public class CompetitionControl : BaseControl<CompetitionControl>
     }
 
     /// <summary>
-    /// Pushed by the server when a member's online state changes; it updates only CorpsModel's set.
+    /// Pushed by the server when a member's online state changes.
     /// </summary>
     void Rece1111_GetOnline(INetData data)
     {
         PlayerOnlineStateChanageMsg_1111 msg = new PlayerOnlineStateChanageMsg_1111(data);
         OutLog.Debug(this, msg);
 
+        Singleton<CompetitionModel>.Instance.UpdateOnline(msg.sc_pid, msg.sc_state == 1);
         Singleton<CorpsModel>.Instance.UpdateOnline(msg.sc_pid,msg.sc_state);
     }
 }

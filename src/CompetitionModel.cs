@@ -9,8 +9,8 @@ using DORVOZA.Common;
 /// </summary>
 public enum CompetitionState
 {
-    NOT_READY = -1,
-    READY = 0,
+    NOT_READY = 0,
+    READY = 1,
     PICK_UP_MEMBER=3,
     CLICK_INTO=5,
     CLICK_INTO_ASK=6,
