@@ -46,7 +46,7 @@ public class GuessControl : BaseControl<GuessControl>
     //2601
     public void Send2601_GetGuessRecordList(byte type, uint index, uint num)
     {
-        GuessModule_26.Send_2601(new System.IO.MemoryStream());
+        GuessModule_26.Send_2601(new System.IO.MemoryStream(), type, index, num);
     }
 
     private void Rece2601_GetGuessRecordList(INetData data)

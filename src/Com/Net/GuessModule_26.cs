@@ -20,8 +20,11 @@ public class GuessModule_26
 	}
 
 
-	public static void Send_2601(MemoryStream msdata)
+	public static void Send_2601(MemoryStream msdata, byte fight_type, uint index, uint num)
 	{
+		NetUtils.WriteUByte(msdata, fight_type);
+		NetUtils.WriteUInt(msdata, index);
+		NetUtils.WriteUInt(msdata, num);
 		NetUtils.Send(msdata, 2601);
 	}
 
