@@ -270,8 +270,7 @@ public class TeamControl : BaseControl<TeamControl>
     
     private void Rece1714_CreateTeamAgain(INetData data)
     {
-        // The 1714 reply is parsed with the 1710 alert layout and only logged.
-        TeamAlterInfoMsg_1710 msg = new TeamAlterInfoMsg_1710(data);
+        CreateTeamAgainMsg_1714 msg = new CreateTeamAgainMsg_1714(data);
         OutLog.Debug(this, msg.ToString());
     }
 
