@@ -32,6 +32,31 @@ public class LobbyTeamTests
         LoginJobTests.Shows("InfoBg/LblPlayer  [UILabel Viper]");
     }
 
+    /// The lobby's Elo button shows the player's Elo score (2814); his Elo team (2801, 2800) shows
+    /// each member's score, Rival's after he joins (2804, 2810); the team's match (1116) ends in the
+    /// Elo result (1436), his score and its change.
+    [Fact]
+    public void EloTeamShowsTheScoresAndItsResult() => Sample(nameof(EloTeam), "lobby-team-elo.txt");
+
+    public static void EloTeam()
+    {
+        LoginJobTests.BootToLobby();
+        Host.Command("click LoginView(Clone)/Login/btnTeamElo");
+        LoginJobTests.Shows("TeamEloView(Clone)/LbScore  [UILabel 1250]");
+        LoginJobTests.Shows("TeamEloView(Clone)/LbRank  [UILabel Better than 62% of players]");
+        Host.Command("click TeamEloView(Clone)/BtnTeam");
+        LoginJobTests.Shows("InfoBg/LblGrade  [UILabel 1250]");
+        Host.Command("click TeamView(Clone)/Members/MemberDetail(Clone)#2/HeadBtn");
+        LoginJobTests.Shows("PlayerItem(Clone)/LblName  [UILabel Rival]");
+        Host.Command("click InviteMainView(Clone)/PlayerList/PlayerListRoot/PlayerItem(Clone)/BtnInvite");
+        LoginJobTests.Shows("InfoBg/LblGrade  [UILabel 1180]");
+
+        Host.Command("click InviteMainView(Clone)/BtnClose");
+        Host.Command("click TeamView(Clone)/BtnStart");
+        LoginJobTests.Shows("MyRankList/MyRankItem(Clone)/GoScore/LblScore  [UILabel Score 1262 (+12)]");
+        LoginJobTests.Shows("TeamEloResultView(Clone)/GoTeamReward/LblRewardNum  [UILabel +20]");
+    }
+
     private static void Sample(string session, string script) => LoginJobTests.Run(typeof(LobbyTeamTests), session,
         LoginJobTests.SampleScript(script));
 }
