@@ -1,0 +1,36 @@
+using DORVOZA.Common;
+using UnityEngine;
+using Xunit;
+
+/// Family jobs (census modules.md J22) from the lobby's family button against the game server
+/// stand-in, each with its own reply script of stubs/GameServer/sample.
+[Collection(LoginJobTests.Proxy)]
+public class LobbyFamilyTests
+{
+    /// A name with a space is refused by the view; Vipers is created (1900, family 601 with the
+    /// player's 1932), and its main page (1920) shows it, its level panel the family.xml row's cups.
+    [Fact]
+    public void CreatingAFamilyOpensItsMainPage() => Sample(nameof(Create), "family-create.txt");
+
+    public static void Create()
+    {
+        LobbyRankProfileAchievementTests.OpenFromLobby("btnFamily");
+        Host.Command("click FamilyNearView(Clone)/BtnCreate");
+        Host.Command("type FamilyCreateView(Clone)/inputName Snake pit");
+        Host.Command("click FamilyCreateView(Clone)/BtnCreateDo");
+        LoginJobTests.Shows("NotifyView(Clone)/Middle/LblMiddleText  [UILabel Use only letters and digits in the name]");
+
+        Host.Command("type FamilyCreateView(Clone)/inputName Vipers");
+        Host.Command("click FamilyCreateView(Clone)/BtnCreateDo");
+        Host.Command("click FamilyCreateView(Clone)/GoConfirm/BtnSure");
+        LoginJobTests.Shows("FamilyMainView(Clone)/GoFMView/LblName  [UILabel Vipers]");
+        LoginJobTests.Shows("FamilyMainView(Clone)/GoFMView/LblId  [UILabel ID:601]");
+        Assert.True(Singleton<FamilyModel>.Instance.IsMyFamily());
+
+        Host.Command("click FamilyMainView(Clone)/GoFMView/GoLevel");
+        LoginJobTests.Shows("FamilyMainView(Clone)/GoFamilyLevel/GoFLSlider/Label  [UILabel 40/100]");
+    }
+
+    private static void Sample(string session, string script) => LoginJobTests.Run(typeof(LobbyFamilyTests), session,
+        LoginJobTests.SampleScript(script));
+}
