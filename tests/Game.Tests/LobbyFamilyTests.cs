@@ -31,6 +31,28 @@ public class LobbyFamilyTests
         LoginJobTests.Shows("FamilyMainView(Clone)/GoFamilyLevel/GoFLSlider/Label  [UILabel 40/100]");
     }
 
+    /// The head of Vipers (1932 after the log-in) lists its members (1923); appointing Rival
+    /// ambassador is refused, appointing him deputy (1907) changes his row's position.
+    [Fact]
+    public void AMembersPositionChanges() => Sample(nameof(Members), "family-member.txt");
+
+    public static void Members()
+    {
+        // the screen's lines do not number same-named rows; a click's path does (#2: the second)
+        const string rows = "FamilyMemberView(Clone)/MemberList/MemberItem(Clone)", rival = rows + "#2/";
+        LobbyRankProfileAchievementTests.OpenFromLobby("btnFamily");
+        Host.Command("click FamilyMainView(Clone)/GoFMTab/BtnMembers");
+        LoginJobTests.Shows(rows + "/LblName  [UILabel Rival]");
+        LoginJobTests.Shows(rows + "/LblJob  [UILabel Member]");
+
+        Host.Command("click " + rival + "BtnExtend");
+        Host.Command("click FamilyMemberView(Clone)/ExtendPanel/BtnTemplate(Clone)#3");
+        LoginJobTests.Shows("NotifyView(Clone)/Middle/LblMiddleText  [UILabel You cannot change a member of the same rank or higher]");
+        Host.Command("click " + rival + "BtnExtend");
+        Host.Command("click FamilyMemberView(Clone)/ExtendPanel/BtnTemplate(Clone)#2");
+        LoginJobTests.Shows(rows + "/LblJob  [UILabel Deputy]");
+    }
+
     private static void Sample(string session, string script) => LoginJobTests.Run(typeof(LobbyFamilyTests), session,
         LoginJobTests.SampleScript(script));
 }
