@@ -53,6 +53,20 @@ public class LobbyFamilyTests
         LoginJobTests.Shows(rows + "/LblJob  [UILabel Deputy]");
     }
 
+    /// The red-dot push (1929) after the log-in, handled by FamilyControl from the start: the
+    /// family's applications, the family and mail marked, sharing and stamps not.
+    [Fact]
+    public void TheRedDotPushMarksTheLobby() => Sample(nameof(Marks), "family-marks.txt");
+
+    public static void Marks()
+    {
+        LoginJobTests.BootToLobby();
+        LoginJobTests.Shows("LoginView(Clone)/btnFamily/familyMark");
+        LoginJobTests.Shows("LoginView(Clone)/goLeftTweenBtns/btnMail/mailMark");
+        Assert.DoesNotContain(Host.Screen(), l => l.EndsWith("LoginView(Clone)/btnShare/shareMark") || l.EndsWith("LoginView(Clone)/btnStamp/stampMark"));
+        Assert.True(Singleton<FamilyModel>.Instance.ApplyMark);
+    }
+
     private static void Sample(string session, string script) => LoginJobTests.Run(typeof(LobbyFamilyTests), session,
         LoginJobTests.SampleScript(script));
 }
