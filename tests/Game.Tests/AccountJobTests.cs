@@ -72,7 +72,9 @@ public class AccountJobTests
 
     public static void Away()
     {
-        LoginJobTests.BootToLobby();
+        // the lobby only: the line goes down 2 s after its log-in, so no second log-in is waited for
+        LoginJobTests.Boot();
+        LoginJobTests.Until(() => !string.IsNullOrEmpty(Singleton<LoginModel>.Instance.fightName) && World.serverTick > 0);
         // the countdown of cfg.netTryConnectTime
         LoginJobTests.Until(() => Host.Screen().Any(l => l.Contains("[UILabel 正在重连中...剩余 ")));
         LoginJobTests.Shows("ConfirmView(Clone)/TextContainer/LblText  [UILabel 网络已断开，返回登录界面重新登录]");

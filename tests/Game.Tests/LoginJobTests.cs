@@ -41,7 +41,7 @@ public class LoginJobTests
     public static void Lobby()
     {
         Boot();
-        Host.Wait(3f);
+        Until(() => !string.IsNullOrEmpty(Singleton<LoginModel>.Instance.fightName) && World.serverTick > 0);
         LoginModel model = Singleton<LoginModel>.Instance;
         Assert.Equal(1001UL, World.pid);
         Assert.True(model.isVerify && model.loginSuc);
@@ -56,8 +56,7 @@ public class LoginJobTests
     public static void VerifyFailed()
     {
         Boot();
-        Host.Wait(3f);
-        Assert.Contains(Host.Screen(), l => l.Contains("[UILabel 验证失败，返回登录界面重新进入]"));
+        Until(() => Host.Screen().Any(l => l.Contains("[UILabel 验证失败，返回登录界面重新进入]")));
         Host.Command("click ConfirmView(Clone)/BtnOk");
         Host.Wait(0.5f);
         Assert.False(Singleton<LoginView>.Instance.isOpened);
