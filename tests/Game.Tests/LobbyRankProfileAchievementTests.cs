@@ -67,6 +67,33 @@ public class LobbyRankProfileAchievementTests
         Assert.Contains(Host.Screen(), l => l.EndsWith("GradeItem(Clone)/LblGradeNow  [UILabel Now]"));
     }
 
+    /// The Games and Honors tabs of the own profile of profile.txt: its figures, grade (Silver, 2 of its
+    /// stars lit) and seasons.
+    [Fact]
+    public void ProfileTabsShowTheFiguresAndSeasons() => LoginJobTests.Run(typeof(LobbyRankProfileAchievementTests), nameof(Tabs),
+        LoginJobTests.SampleScript("profile.txt"));
+
+    public static void Tabs()
+    {
+        OpenFromLobby("GoPersonInfo");
+        var errors = LoginJobTests.Errors();
+        Host.Command("click PersonCenterView(Clone)/MypcTab/BtnGame");
+        LoginJobTests.Shows("PersonGameView(Clone)/LblAllKill  [UILabel 25]");
+        string[] game = Host.Screen().Where(l => l.Contains("PersonGameView(Clone)/")).ToArray();
+        foreach (string shown in new[] { "LblAllTime  [UILabel 1.5 hours]", "LblAllFirst  [UILabel 4]", "LblMaxKill  [UILabel 6]",
+            "LblMvp  [UILabel 8]", "LblSendGift  [UILabel 11]", "LblGrade  [UILabel Silver]" })
+            Assert.Contains(game, l => l.EndsWith(shown));
+        Assert.Equal(2, game.Count(l => l.Contains("GoStarImg/StarFg")));
+
+        Host.Command("click PersonCenterView(Clone)/MypcTab/BtnHonor");
+        const string item = "PersonHonorView(Clone)/HonorList/HonorListRoot/HonorItem(Clone)";
+        LoginJobTests.Shows(item + "/GradeRank  [UILabel Rank 5]");
+        LoginJobTests.Shows(item + "/GradeRank  [UILabel Not ranked]");
+        LoginJobTests.Shows(item + "/GradeDate  [UILabel Season 2]");
+        Assert.False(Singleton<PersonGameView>.Instance.isOpened);
+        Assert.Empty(errors);
+    }
+
     /// The list: 1 "First win" earned (3 wins, level 1), 2 "Big eater" not yet; wearing 1 is accepted.
     [Fact]
     public void AchievementsShowAndWearingOneIsSentAndShown() => Lobby(nameof(Achievements), OwnProfile

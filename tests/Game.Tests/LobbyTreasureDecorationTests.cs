@@ -48,6 +48,27 @@ public class LobbyTreasureDecorationTests
         Assert.DoesNotContain(Host.Screen(), l => l.Contains("TreasureView(Clone)/LblLevelUp"));
     }
 
+    /// The Golden map pushed in a free-mode battle (3202, treasuregot.txt) shows in the lobby on leaving.
+    [Fact]
+    public void APictureFoundInBattleShowsOnLeaving() => LoginJobTests.Run(typeof(LobbyTreasureDecorationTests), nameof(TreasureGot),
+        LoginJobTests.SampleScript("treasuregot.txt"));
+
+    public static void TreasureGot()
+    {
+        LoginJobTests.BootToLobby();
+        var errors = LoginJobTests.Errors();
+        Host.Command("click LoginView(Clone)/Login/btnStart");
+        LoginJobTests.Until(() => Singleton<TreasureModel>.Instance.TreasureInfo.id == 2);
+        Host.Command("click MainView(Clone)/TopRight/BtnSetting");
+        Host.Command("click SettingView(Clone)/BtnBack");
+        Host.Command("click ConfirmView(Clone)/BtnSure");
+        LoginJobTests.Shows("TreasureGotView(Clone)/LblTitle  [UILabel You found Golden map!]");
+        LoginJobTests.Shows("TreasureGotView(Clone)/ItemName  [UILabel Level 1 map]");
+        Host.Command("click TreasureGotView(Clone)/BtnOK");
+        Assert.False(Singleton<TreasureGotView>.Instance.isOpened);
+        Assert.Empty(errors);
+    }
+
     /// The chest view's decoration button opens the decoration view, which asks for its info (3300):
     /// 7 Red beads in the material bag, 30 stones, no formula yet; five beads in the holes make the Bead
     /// crown formula, and composing it (3303) is accepted; the bag shows the stones.

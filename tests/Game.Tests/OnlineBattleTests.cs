@@ -44,6 +44,26 @@ public class OnlineBattleTests
         Assert.False(World.isInBattle);
     }
 
+    /// The result of grade.txt (1308) raises the stars from none to 5, Bronze to Silver, with 3 MVPs: the
+    /// grade view, then the MVP view, then the final ranks.
+    [Fact]
+    public void AGradeChangeAndAnMvpShowBeforeTheFinalRanks() => LoginJobTests.Run(typeof(OnlineBattleTests), nameof(GradeAndMvp),
+        LoginJobTests.SampleScript("grade.txt"));
+
+    public static void GradeAndMvp()
+    {
+        LoginJobTests.BootToLobby();
+        var errors = LoginJobTests.Errors();
+        Host.Command("click LoginView(Clone)/Login/btnPvp");
+        LoginJobTests.Shows("FightGradeView(Clone)/FightGradeViewTitle  [UILabel Grade up!]");
+        LoginJobTests.Shows("FightGradeView(Clone)/GradeName  [UILabel Silver]");
+        Host.Command("click FightGradeView(Clone)/FightGradeViewMask");
+        LoginJobTests.Shows("MvpView(Clone)/LblMvpNum  [UILabel 我的第3次MVP]");
+        Host.Command("click MvpView(Clone)/ViewMask");
+        LoginJobTests.Shows("FightRankView(Clone)/RankList/RankItem(Clone)/LblName  [UILabel Tester]");
+        Assert.Empty(errors);
+    }
+
     [Fact]
     public void RefusedMatchShowsItsMessageAndStaysInTheLobby()
     {
