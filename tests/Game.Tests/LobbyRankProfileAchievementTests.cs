@@ -67,10 +67,12 @@ public class LobbyRankProfileAchievementTests
         Assert.Contains(Host.Screen(), l => l.EndsWith("GradeItem(Clone)/LblGradeNow  [UILabel Now]"));
     }
 
-    /// The list: 1 "First win" earned (3 wins, level 1), 2 "Big eater" not yet; wearing 1 is accepted.
+    /// The list: 1 "First win" earned (3 wins, level 1), 2 "Big eater" not yet.
+    private const string AchievementList = "on 3500\n  send 3500 u64:1001 u16:15 u8:4 u32:0 i16:2 u32:1 u8:1 u32:3 i16:1 u32:$now-86400 u32:2 u8:0 u32:20 i16:0\n";
+
+    /// The list; wearing 1 is accepted.
     [Fact]
-    public void AchievementsShowAndWearingOneIsSentAndShown() => Lobby(nameof(Achievements), OwnProfile
-        + "on 3500\n  send 3500 u64:1001 u16:15 u8:4 u32:0 i16:2 u32:1 u8:1 u32:3 i16:1 u32:$now-86400 u32:2 u8:0 u32:20 i16:0\n"
+    public void AchievementsShowAndWearingOneIsSentAndShown() => Lobby(nameof(Achievements), OwnProfile + AchievementList
         + "on 3501\n  send 3501 u32:1 i8:0\n");
 
     public static void Achievements()
@@ -89,6 +91,24 @@ public class LobbyRankProfileAchievementTests
         LoginJobTests.Shows(cell + "BtnWear/Label  [UILabel Worn]");
         Assert.Equal(1, Singleton<AchievementModel>.Instance.curAchieve);
         Assert.Equal(1, Singleton<AchievementModel>.Instance.curAchieveLevel);
+    }
+
+    /// "First win"'s details (AchievementDetailView): its three stages of achievement.xml, the first
+    /// earned, the others with the list's count against their goals.
+    [Fact]
+    public void AnAchievementsDetailsShowItsStages() => Lobby(nameof(AchievementDetails), OwnProfile + AchievementList);
+
+    public static void AchievementDetails()
+    {
+        const string stage = "AchievementDetailView(Clone)/ACMItem(Clone)/";
+        OpenFromLobby("GoPersonInfo");
+        Host.Command("click PersonCenterView(Clone)/GoPCView/GoAchievement");
+        LoginJobTests.Shows("AchievementView(Clone)/LblScore  [UILabel Score: 15]");
+        Host.Command("click AchievementView(Clone)/ACMList/ACMItem(Clone)/BtnBg");
+        LoginJobTests.Shows("AchievementDetailView(Clone)/LblTitle  [UILabel First win]");
+        LoginJobTests.Shows(stage + "LblDesc  [UILabel Win 50 battles]");
+        LoginJobTests.Shows(stage + "LblTime  [UILabel Progress 3/10]");
+        Assert.Contains(Host.Screen(), l => l.Contains(stage + "LblTime  [UILabel ") && l.EndsWith(" earned]"));
     }
 
     /// Runs a session against the log-in replies plus the job's own.
