@@ -53,6 +53,24 @@ public class LobbyFamilyTests
         LoginJobTests.Shows(rows + "/LblJob  [UILabel Deputy]");
     }
 
+    /// The head of Vipers: the main page's cups button shows their rules (CommonDescView), the own
+    /// member row's position button each position's rights and the player's (FamilyDescView).
+    [Fact]
+    public void TheFamilysRulesShow() => Sample(nameof(Rules), "family-member.txt");
+
+    public static void Rules()
+    {
+        LobbyRankProfileAchievementTests.OpenFromLobby("btnFamily");
+        Host.Command("click FamilyMainView(Clone)/GoFMView/GoCup");
+        LoginJobTests.Shows("CommonDescView(Clone)/TextList/ContendItem/LblDescText  [UILabel Win family wars to earn cups; cups raise the family level]");
+        Host.Command("click CommonDescView(Clone)/BtnClose");
+        Host.Command("click FamilyMainView(Clone)/GoFMTab/BtnMembers");
+        LoginJobTests.Shows("FamilyMemberView(Clone)/MemberList/MemberItem(Clone)/LblName  [UILabel Tester]");
+        Host.Command("click FamilyMemberView(Clone)/MemberList/MemberItem(Clone)/BtnMember");
+        LoginJobTests.Shows("FamilyDescView(Clone)/LblMine  [UILabel Your position: Head]");
+        LoginJobTests.Shows("FamilyDescView(Clone)/ContentList/DescContent(Clone)/LblContent3  [UILabel Edits the declaration]");
+    }
+
     /// The red-dot push (1929) after the log-in, handled by FamilyControl from the start: the
     /// family's applications, the family and mail marked, sharing and stamps not.
     [Fact]
