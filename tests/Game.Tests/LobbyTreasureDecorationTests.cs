@@ -50,7 +50,7 @@ public class LobbyTreasureDecorationTests
 
     /// The chest view's decoration button opens the decoration view, which asks for its info (3300):
     /// 7 Red beads in the material bag, 30 stones, no formula yet; five beads in the holes make the Bead
-    /// crown formula, and composing it (3303) is accepted; the bag shows the stones.
+    /// crown formula, and composing it (3303) is accepted; the bag shows the stones and the beads.
     [Fact]
     public void DecorationViewShowsTheMaterialBagAndComposesTheFormula() => LoginJobTests.Run(typeof(LobbyTreasureDecorationTests), nameof(Decoration),
         LoginJobTests.LoginScript + "on 1500\n  send 1500 u32:50 u32:20 u32:5 i16:1 u32:140001 i16:2 u8:1 u8:2 i16:0 u8:1 u32:0 i16:0 u32:0\n"
@@ -71,6 +71,36 @@ public class LobbyTreasureDecorationTests
         LoginJobTests.Shows("DecorationView(Clone)/LblGetCandyNum  [UILabel 3]");
         Host.Command("click DecorationView(Clone)/BtnBuy");
         LoginJobTests.Shows("DecorationBagView(Clone)/LblStoneNum  [UILabel 30]");
+        LoginJobTests.Shows("DecorationBagView(Clone)/MaterialsList/MaterialsRoot/MaterialsItem(Clone)/LblItemNum  [UILabel Red beadx7]");
+    }
+
+    /// decoration.txt: the formula list shows the Bead crown's five Red beads, whose tile opens the
+    /// bead's exchange: one is bought (3302 after the bag's 3305), leaving 10 stones, too few for a
+    /// second at 20; one is sold (3301).
+    [Fact]
+    public void AFormulasMaterialIsBoughtAndSold() => LoginJobTests.Run(typeof(LobbyTreasureDecorationTests), nameof(Exchange), LoginJobTests.SampleScript("decoration.txt"));
+
+    public static void Exchange()
+    {
+        const string formula = "DecorationView(Clone)/GoFormulaView/FormulaList/FormulaRoot/FormulaItem(Clone)/", view = "MaterialExchange(Clone)/";
+        LoginJobTests.BootToLobby();
+        Host.Command("click LoginView(Clone)/btnChest");
+        LoginJobTests.Shows("ChestView(Clone)/BtnDecoration");
+        Host.Command("click ChestView(Clone)/BtnDecoration");
+        LoginJobTests.Until(() => Singleton<DecorationModel>.Instance.GetItemNum(301) == 7);
+        Host.Command("click DecorationView(Clone)/BtnFormula");
+        LoginJobTests.Shows(formula + "LblFormulaDes  [UILabel Makes the Bead crown]");
+        LoginJobTests.Shows(formula + "GoNeedItem0/LblItemNum  [UILabel 5]");
+        Host.Command("click " + formula + "GoNeedItem0");
+        LoginJobTests.Shows(view + "LblSBNum  [UILabel Red beadx7]");
+        Host.Command("click " + view + "BtnSBBuy");
+        LoginJobTests.Shows("LblMiddleText  [UILabel Bought Red bead]");
+        LoginJobTests.Shows(view + "LblSBNum  [UILabel Red beadx8]");
+        Host.Command("click " + view + "BtnSBBuy");
+        LoginJobTests.Shows("LblMiddleText  [UILabel Not enough stones]");
+        Host.Command("click " + view + "BtnSBSell");
+        LoginJobTests.Shows("LblMiddleText  [UILabel Sold Red bead]");
+        Assert.Equal(15u, World.myInfo.stone);
     }
 
     /// Waits until a line of the screen ends so.
