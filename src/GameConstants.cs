@@ -23,7 +23,7 @@ public enum TreasureState
 
 public static class SoundId
 {
-    public const int SOUND_ID_20 = 20;
+    public const int SOUND_ID_20 = 240020;
 }
 
 /// <summary>

@@ -150,10 +150,10 @@ public class BattleModeTests
         LoginJobTests.BootToLobby();
         var errors = LoginJobTests.Errors();
         Host.Command("click LoginView(Clone)/Login/btnStart");
-        LoginJobTests.Until(() => SceneManager.Instance.EntityList.ContainsKey(390001));
-        LoginJobTests.Shows("MainView(Clone)/TopRight/NewStamp/LblStampName  [UILabel Gold snake]");
-        LoginJobTests.Until(() => !SceneManager.Instance.EntityList.ContainsKey(390001));
-        Assert.Equal(1u, Singleton<StampModel>.Instance.stamps[390001].count);
+        LoginJobTests.Until(() => SceneManager.Instance.EntityList.ContainsKey(3));
+        LoginJobTests.Shows("MainView(Clone)/TopRight/NewStamp/LblStampName  [UILabel Yellow banana]");
+        LoginJobTests.Until(() => !SceneManager.Instance.EntityList.ContainsKey(3));
+        Assert.Equal(1u, Singleton<StampModel>.Instance.stamps[3].count);
 
         Leave();
         LoginJobTests.Shows("LoginView(Clone)/NewStampTips/btnStampGain/lblStampGain  [UILabel 1 new stamps]");

@@ -219,8 +219,8 @@ public class LobbySocialTests
         Assert.False(Singleton<PlantModel>.Instance.flower.isNeedWater);
     }
 
-    /// The own plant with no flower yet (2701): its start view opens the picker (pot, then flower);
-    /// creating the flower (2700) shows it, level 1 of flower.xml.
+    /// The own plant with no flower yet (2701): its start view opens the picker (pot, then flower),
+    /// where pot 2 and flower type 2 are picked; creating the flower (2700) shows it, level 1 of flower.xml.
     [Fact]
     public void PlantWithNoFlowerCreatesOne() => Sample(nameof(NewPlant), "social-plant-new.txt");
 
@@ -231,10 +231,14 @@ public class LobbySocialTests
         LoginJobTests.Shows("PlantView(Clone)/Room/StartView/BtnNext");
         Host.Command("click PlantView(Clone)/Room/StartView/BtnNext");
         LoginJobTests.Shows("PlantSelectView(Clone)/Pot/pot_1(Clone)");
+        Host.Command("click PlantSelectView(Clone)/StartView/BtnRight");
+        LoginJobTests.Shows("PlantSelectView(Clone)/Pot/pot_2(Clone)");
         Host.Command("click PlantSelectView(Clone)/StartView/BtnNext");
+        Host.Command("click PlantSelectView(Clone)/StartView/BtnRight");
+        LoginJobTests.Shows("PlantSelectView(Clone)/Flower/Flower02_06(Clone)");
         Host.Command("click PlantSelectView(Clone)/StartView/BtnOK");
         LoginJobTests.Shows("PlantView(Clone)/Room/FlowerView/LblLevel  [UILabel Lv:1]");
-        LoginJobTests.Shows("PlantView(Clone)/Room/Plant/pot_1(Clone)/Dummy@huapeng/Flower01_01(Clone)/flower");
+        LoginJobTests.Shows("PlantView(Clone)/Room/Plant/pot_2(Clone)/Dummy@huapeng/Flower02_01(Clone)/flower");
     }
 
     /// Today's best (1304) in the lobby; the area board's first page (1300, ranks 1-15); dragging the list past it asks for the second

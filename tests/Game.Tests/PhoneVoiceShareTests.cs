@@ -86,8 +86,10 @@ public class PhoneVoiceShareTests
 
     private const string PmInput = "ChatPmView(Clone)/BottomInput/";
 
-    /// In a free-mode battle the voice button records five seconds, the voice goes out (1008) at once
-    /// with its code; Rival's answer (1008) is downloaded and played in SpeechPlayView.
+    /// In a free-mode battle the voice button, at its cost (free_void_cost) in candies, records five
+    /// seconds, the voice goes out (1008) at once with its code; Rival's answer (1008) is downloaded
+    /// and played in SpeechPlayView. The answer spends the candies (1502): after the cooldown the
+    /// button says there are not enough.
     [Fact]
     public void VoiceInBattleGoesOutAndTheRivalsIsPlayed() => LoginJobTests.Run(typeof(PhoneVoiceShareTests), nameof(BattleVoice),
         LoginJobTests.SampleScript("free.txt"));
@@ -101,12 +103,17 @@ public class PhoneVoiceShareTests
         LoginJobTests.BootToLobby(Player);
         Host.Command("click LoginView(Clone)/Login/btnStart");
         LoginJobTests.Until(() => World.isInBattle && Singleton<MainView>.Instance.isOpened);
+        const string cost = "CenterRight/BtnVoice/lblVoiceCdTime  [UILabel Talk for 2 candies]";
+        LoginJobTests.Shows(cost);
         Host.Command("click MainView(Clone)/CenterRight/BtnVoice");
         LoginJobTests.Shows("SpeechPlayView(Clone)/GoVoiceTalk/LblTalkDesc  [UILabel 4s]");
         LoginJobTests.Until(() => Singleton<SpeechModel>.Instance.isPlayingTalk);
         Assert.Contains(logs, l => l.StartsWith("[phone] uploadVoice (1001, "));
         LoginJobTests.Shows("SpeechPlayView(Clone)/GoVoicePlay/LblVoicePlayer  [UILabel Rival]");
         LoginJobTests.Until(() => !Singleton<SpeechModel>.Instance.isPlayingTalk);
+        LoginJobTests.Shows(cost);
+        Host.Command("click MainView(Clone)/CenterRight/BtnVoice");
+        LoginJobTests.Shows("Middle/LblMiddleText  [UILabel Not enough candies to talk]");
         Assert.Empty(errors);
     }
 
