@@ -1,9 +1,9 @@
 // Replacement for the chat service's HTTP API (the chat kit's BaseURL host, reached through
 // HTTP_PROXY): /v2/getips, /v2/location/getWorldList, /v2/location/getNearbyHash, /v2/user/home_page,
 // /v2/user/operate, /v2/user/modify_info, each answered {"code":1,"msg":"ok","data":...} or
-// {"code":0,"msg":<why>}. Any other request goes to the front's upstream HTTP server unchanged.
-// The sign parameter (md5 of the ids, ts and the client's key) is not checked: the key in the
-// client is a placeholder.
+// {"code":0,"msg":<why>}; /v2/drop, the replacement's own, ends a client's MQTT link. Any other
+// request goes to the front's upstream HTTP server unchanged. The sign parameter (md5 of the ids,
+// ts and the client's key) is not checked: the key in the client is a placeholder.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -236,6 +236,11 @@ namespace ChatServer
                     foreach (KeyValuePair<string, JsonNode> field in JsonNode.Parse(q["data"]).AsObject())
                         if (field.Key is "head_img_url" or "nickname" or "sex" or "address" or "desc")
                             info[field.Key] = field.Value.DeepClone();
+                    return Ok(new JsonObject());
+                case "/v2/drop":
+                    // the replacement's own: uuid's link ends as in a network loss, its tokens,
+                    // profile and channels stay; not waited for, as its close takes the lock held here
+                    _ = broker.DisconnectClientAsync(q["uuid"], factory.CreateMqttServerClientDisconnectOptionsBuilder().Build());
                     return Ok(new JsonObject());
                 default:
                     return Fail("unknown api");

@@ -82,6 +82,19 @@ namespace ChatServer
             broker = factory.CreateMqttServer(factory.CreateServerOptionsBuilder().WithDefaultEndpoint()
                 .WithDefaultEndpointBoundIPAddress(IPAddress.Loopback).WithDefaultEndpointPort(MqttPort).Build());
             broker.InterceptingPublishAsync += OnPublish;
+            // MQTTnet drops a new link when the close of the old link of its client id comes just
+            // after it (a reconnect at once after a disconnect): the new one waits for that close,
+            // at most 1 s, after which the old one is taken over
+            broker.ValidatingConnectionAsync += async e =>
+            {
+                for (int i = 0; i < 20; i++)
+                {
+                    lock (state)
+                        if (!online.Contains(e.ClientId))
+                            return;
+                    await Task.Delay(50);
+                }
+            };
             broker.ClientConnectedAsync += e =>
             {
                 lock (state)

@@ -17,9 +17,11 @@ namespace uPLibrary.Networking.M2Mqtt
     }
 
     /// <summary>
-    /// Blocking calls over MQTTnet's asynchronous IMqttClient. Received messages are raised on
-    /// MQTTnet's receive thread; ConnectionClosed is raised on a pool thread whenever a connection
-    /// that was up ends, also after Disconnect, so a handler may call back into this client.
+    /// Blocking calls over MQTTnet's asynchronous IMqttClient. As in M2Mqtt, each Connect opens a new
+    /// link, also while one is up, which then ends without ConnectionClosed. Received messages are
+    /// raised on MQTTnet's receive thread; ConnectionClosed is raised on a pool thread when the
+    /// current link ends after it was up, also after Disconnect, so a handler may call back into
+    /// this client.
     /// </summary>
     public class MqttClient
     {
@@ -29,7 +31,7 @@ namespace uPLibrary.Networking.M2Mqtt
         private readonly string brokerHostName;
         private readonly int brokerPort;
         private readonly bool secure;
-        private readonly IMqttClient client;
+        private IMqttClient client;
 
         /// <summary>
         /// The certificates and SSL protocol choice are not used: secure only turns TLS on with
@@ -40,30 +42,11 @@ namespace uPLibrary.Networking.M2Mqtt
             this.brokerHostName = brokerHostName;
             this.brokerPort = brokerPort;
             this.secure = secure;
-            client = new MqttClientFactory().CreateMqttClient();
-            client.ApplicationMessageReceivedAsync += e =>
-            {
-                EventHandler<MqttMsgPublishEventArgs> handler = MqttMsgPublishReceived;
-                if (handler != null)
-                    handler(this, new MqttMsgPublishEventArgs(e.ApplicationMessage.Payload.ToArray()));
-                return Task.CompletedTask;
-            };
-            client.DisconnectedAsync += e =>
-            {
-                if (e.ClientWasConnected)
-                    Task.Run(() =>
-                    {
-                        EventHandler handler = ConnectionClosed;
-                        if (handler != null)
-                            handler(this, EventArgs.Empty);
-                    });
-                return Task.CompletedTask;
-            };
         }
 
         public bool IsConnected
         {
-            get { return client.IsConnected; }
+            get { return client != null && client.IsConnected; }
         }
 
         /// <summary>
@@ -81,7 +64,28 @@ namespace uPLibrary.Networking.M2Mqtt
                 .WithTlsOptions(tls => tls.UseTls(secure));
             if (username != null)
                 options.WithCredentials(username, password);
-            return (byte)client.ConnectAsync(options.Build()).GetAwaiter().GetResult().ResultCode;
+            IMqttClient old = client;
+            IMqttClient link = client = new MqttClientFactory().CreateMqttClient();
+            old?.Dispose();
+            link.ApplicationMessageReceivedAsync += e =>
+            {
+                EventHandler<MqttMsgPublishEventArgs> handler = MqttMsgPublishReceived;
+                if (handler != null)
+                    handler(this, new MqttMsgPublishEventArgs(e.ApplicationMessage.Payload.ToArray()));
+                return Task.CompletedTask;
+            };
+            link.DisconnectedAsync += e =>
+            {
+                if (e.ClientWasConnected && link == client)
+                    Task.Run(() =>
+                    {
+                        EventHandler handler = ConnectionClosed;
+                        if (handler != null)
+                            handler(this, EventArgs.Empty);
+                    });
+                return Task.CompletedTask;
+            };
+            return (byte)link.ConnectAsync(options.Build()).GetAwaiter().GetResult().ResultCode;
         }
 
         /// <summary>

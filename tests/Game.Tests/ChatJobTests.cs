@@ -30,6 +30,7 @@ public class ChatJobTests
     [InlineData(nameof(Shield))]
     [InlineData(nameof(Follow))]
     [InlineData(nameof(Card))]
+    [InlineData(nameof(Reconnect))]
     public void ChatJob(string session)
     {
         Run(session);
@@ -101,12 +102,12 @@ public class ChatJobTests
     {
         Peer other = InWorld(chat);
 
-        // the world channel only: no family, no location
+        // the world and family channels, no location
         Singleton<ChatManager>.Instance.OpenOrCloseMsg(false);
-        LoginJobTests.Until(() => chat.Log.Contains("1001 request 104013"));
+        LoginJobTests.Until(() => chat.Log.Count(l => l == "1001 request 104013") == 2);
         other.Say("world-1", 1115, "muted");
         Singleton<ChatManager>.Instance.OpenOrCloseMsg(true);
-        LoginJobTests.Until(() => chat.Log.Count(l => l == "1001 request 104013") == 2);
+        LoginJobTests.Until(() => chat.Log.Count(l => l == "1001 request 104013") == 4);
         other.Say("world-1", 1115, "back");
         LoginJobTests.Shows("[UILabel [00f5bc]Other：[-]back]");
         Assert.Contains("2002 chat on world-1 relayed to 0", chat.Log);
@@ -141,6 +142,19 @@ public class ChatJobTests
         JsonNode card = JsonNode.Parse((string)other.Next(104000)["msgdata"])["attach"];
         Assert.True((string)card["id"] == "1001" && (string)card["signature"] == "12");
         LoginJobTests.Shows("/00000000/Card/Id  [UILabel ID:1001]");
+    }
+
+    /// The link dropped while the service keeps its state: one Reconnect2S, back in the channels.
+    public static void Reconnect(ChatServer.Server chat)
+    {
+        Peer other = InWorld(chat);
+        LoginJobTests.Until(() => chat.Log.Contains("1001 joined 601"));
+        new HttpClient().GetStringAsync("http://api.chat.example/v2/drop?uuid=1001").GetAwaiter().GetResult();
+        LoginJobTests.Until(() => chat.Log.Count(l => l == "1001 joined world-1" || l == "1001 joined 601") == 4);
+        Assert.Equal(new[] { "1001 request 100000", "1001 request 100002" }, chat.Log.Where(l => l.StartsWith("1001 request 10000")));
+
+        Say("back");
+        Assert.Equal("back", (string)JsonNode.Parse((string)other.Next(104000)["msgdata"])["content"]);
     }
 
     /// Boots to the lobby and waits for the player in the world channel, which the other player joins too.

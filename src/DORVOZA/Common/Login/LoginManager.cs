@@ -24,6 +24,7 @@ namespace DORVOZA.Common.Login
             Instance = new LoginManager();
             ProtocolMgr.Instance.AddListener<Login2C>(Instance.OnLoginSuccess);
             MqttApi.Instance.ReconnectEvent += Instance.Reconnect;
+            MqttApi.Instance.DisconnectEvent += () => ThreadManager.ExecuteOnMainThread(() => { if (Instance.Disconnect != null) Instance.Disconnect(); });
             Main.Instance.ExecuteOnDestroy += Instance.OnDestroy; 
         }
 

@@ -48,13 +48,12 @@ namespace DORVOZA.Common.Network
         }
 
         /// <summary>
-        /// Replaces any previous client; the old one is disconnected only if still connected, and
-        /// its handlers stay attached to it.
+        /// Replaces any previous client; the old one is let go as by Disconnect, so its close
+        /// starts no reconnect.
         /// </summary>
         public void InitMqtt(string ip, int port)
         {
-            if (mqttClient != null && mqttClient.IsConnected)
-                mqttClient.Disconnect();
+            Disconnect();
             mqttClient = new MqttClient(ip, port, false, default(X509Certificate), default(X509Certificate), MqttSslProtocols.None);
             mqttClient.MqttMsgPublishReceived += OnReceived;
             mqttClient.ConnectionClosed += OnDisconnect;
