@@ -420,9 +420,7 @@ public class LoginModel : BaseModel<LoginModel>
             {
                 if (tryCount <= World.HTTP_TRY_COUNT)
                 {
-                    // The retry passes no act, so a callback given to the first call never runs if
-                    // a later attempt is the one that ends the chain.
-                    LoadServerList(++tryCount);
+                    LoadServerList(++tryCount, act);
                 }
                 else
                 {
@@ -440,7 +438,7 @@ public class LoginModel : BaseModel<LoginModel>
         {
             if (tryCount <= World.HTTP_TRY_COUNT)
             {
-                LoadServerList(++tryCount);
+                LoadServerList(++tryCount, act);
             }
             else
             {

@@ -771,8 +771,8 @@ public class LoginView : BaseView<LoginView>
         base.HanderAfterOpenView();
         // A Unity object comparison, which is true when the view's GameObject has been destroyed.
         if ((UnityEngine.Object)gameObject == (UnityEngine.Object)null) return;
-        InitServerList();
         LoadSetting();
+        InitServerList();
         UpdateKillMode();
         UpdateTodayBest();
         UpdateBtnVisible();

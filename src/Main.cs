@@ -145,9 +145,8 @@ public class Main : MonoBehaviour
                         model.platformAccount = model.suid;
                     model.loginSuc = true;
                     Singleton<LoadingView>.Instance.SdkLoginStats(true);
-                    model.LoadServerList();
+                    model.LoadServerList(0, () => Singleton<LoginView>.Instance.OpenView());
                     Singleton<LoadingView>.Instance.LoadFinish();
-                    Singleton<LoginView>.Instance.OpenView();
                 }
                 else
                     VerifyFail(tryCount, json["error"].ToString());

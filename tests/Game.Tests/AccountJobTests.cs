@@ -47,6 +47,10 @@ public class AccountJobTests
         Host.Wait(1f);
         LoginJobTests.Until(() => Singleton<LoginView>.Instance.isOpened && World.socket.IsConnected());
         LoginJobTests.Shows("Server/btnDefaultServer/Label  [UILabel Local 2]");
+        // the zone's own list (serverlist_debug.json): the new log-in is on its line
+        Host.Command("click LoginView(Clone)/btnSetting");
+        LoginJobTests.Shows("Server/btnDefaultServer/Label  [UILabel Debug 1]");
+        Assert.Equal("3", model.lineId);
     }
 
     [Fact]
