@@ -154,8 +154,8 @@ public class LobbySocialTests
     }
 
     /// The lobby's private chat lists Rival (3600) with his message (3601); a message sent (3602) shows
-    /// in the player's box, Rival's answer (3603, then 3601) in his; deleting the conversation (3604)
-    /// empties the list.
+    /// in the player's box, Rival's answer (3603, then 3601) in his, a face as its sprite; deleting the
+    /// conversation (3604) empties the list.
     [Fact]
     public void PrivateChatSendsAndReceivesAMessageAndDeletesTheConversation() => Sample(nameof(PrivateChat), "social-chatpm.txt");
 
@@ -170,6 +170,10 @@ public class LobbySocialTests
         Host.Command("click ChatPmView(Clone)/BottomInput/SendBtn");
         LoginJobTests.Shows(table + "00000001/CSWord/Word  [UILabel Hello]");
         LoginJobTests.Shows(table + "00000002/CSWord/Word  [UILabel Hi Tester]");
+        // a face is drawn as its sprite (ChatText.AddFace)
+        Host.Command("click ChatPmView(Clone)/BottomInput/FaceBtn");
+        Host.Command("click ChatPmView(Clone)/FaceSelect/FaceScrollView/FaceCenterOnChild/FaceGridContainer(Clone)/FaceGrid/Sprite#2");
+        LoginJobTests.Shows("/CSWord/Sprite  [UISprite face_02]");
 
         Host.Command("click ChatPmView(Clone)/TalkToList/TTListRoot/TalkToItem(Clone)/BtnHandle");
         Host.Command("click ChatPmView(Clone)/GoBtnsView/BtnDelete");
