@@ -433,9 +433,8 @@ public class PlantView : BaseView<PlantView>
     public void UpdateGarlandState(uint garland, byte state)
     {
         if (!isOpened || !isLoaded) return;
-        // The loop count comes from the model's garlands dictionary, yet it indexes the view's
-        // item list.
-        int garlandCount = Singleton<PlantModel>.Instance.garlands.Count;
+        // Every item of the view's list, in the table's order, owned or not.
+        int garlandCount = listGarland.Count;
         if (state == 1)
             Singleton<PersonCenterModule>.Instance.myPcData.headGarland = garland;
         else
@@ -446,10 +445,10 @@ public class PlantView : BaseView<PlantView>
             if (listGarland[i].garlandData.id == garland)
             {
                 Singleton<PlantModel>.Instance.garland = garland;
-                // The worn garland gets state 3 - state; every other item gets state 1.
+                // The worn garland gets state 3 - state; every other owned item gets state 1.
                 listGarland[i].SetState((byte)(3 - state));
             }
-            else
+            else if (listGarland[i].garlandData.state != 0)
                 listGarland[i].SetState(1);
         }
     }

@@ -204,9 +204,9 @@ public class LobbySocialTests
     }
 
     /// The own profile's plant (2701): a level 2 flower of flower.xml in pot 1 that needs water;
-    /// watering it (2702) shows the watered flower and hides the can.
+    /// watering it (2702) shows the watered flower and hides the can; a garland worn (2704).
     [Fact]
-    public void PlantShowsTheFlowerAndWateringItIsAnswered() => Sample(nameof(Plant), "social-plant.txt");
+    public void PlantShowsTheFlowerWatersItAndWearsAGarland() => Sample(nameof(Plant), "social-plant.txt");
 
     public static void Plant()
     {
@@ -221,6 +221,15 @@ public class LobbySocialTests
         LoginJobTests.Shows(flower + "flower_water");
         Assert.DoesNotContain(Host.Screen(), l => l.EndsWith("PlantView(Clone)/Room/FlowerView/BtnWater"));
         Assert.False(Singleton<PlantModel>.Instance.flower.isNeedWater);
+
+        // garlands 2 and 3 won (2703); wearing the third of the list (2704): it takes off, 1 stays locked
+        const string garland = "PlantView(Clone)/Garland/GarlandList/GarlandItem(Clone)";
+        Host.Command("click PlantView(Clone)/Tabs/BtnGarland");
+        LoginJobTests.Until(() => Host.Screen(true).Any(l => l.EndsWith(garland + "#3/BtnWear/Label  [UILabel 穿戴]")));
+        Host.Command("click " + garland + "#3/BtnWear");
+        LoginJobTests.Until(() => Host.Screen(true).Any(l => l.EndsWith(garland + "#3/BtnWear/Label  [UILabel 卸下]")));
+        Assert.Contains(Host.Screen(true), l => l.EndsWith(garland + "/Lock/LblLock  [UILabel 等级1解锁]"));
+        Assert.DoesNotContain(Host.Screen(true), l => l.EndsWith(garland + "/BtnWear"));
     }
 
     /// The own plant with no flower yet (2701): its start view opens the picker (pot, then flower);
