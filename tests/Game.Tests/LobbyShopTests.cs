@@ -30,7 +30,9 @@ public class LobbyShopTests
         LoginJobTests.Shows("VIP/VIPPanel/InfoContent  [UILabel Member ID: 880001]");
         LoginJobTests.Shows("VIP/VIPPanel/GoSlider/Label  [UILabel 150/199]");
         LoginJobTests.Shows("VIP/VIPPanel/ItemDesc3  [UILabel Follow up to 60 players]");
+        Assert.DoesNotContain(Host.Screen(), l => l.EndsWith("MallView(Clone)/GoRenew"));
         Host.Command("click MallView(Clone)/VIP/VIPPanel/BtnBuy");
+        LoginJobTests.Shows("MallView(Clone)/GoRenew/BtnMonth/Label  [UILabel Monthly card 30 yuan]");
         Host.Command("click MallView(Clone)/GoRenew/BtnMonth");
         LoginJobTests.Until(() => log.Any(l => l.Contains("SDKPay") && l.Contains("productId=8") && l.EndsWith("payInfo=1001_2")));
         Assert.Equal(50u, World.myInfo.goldLeaves);

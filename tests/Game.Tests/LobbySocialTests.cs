@@ -53,6 +53,9 @@ public class LobbySocialTests
     {
         const string cobra = "FriendView(Clone)/FriendList/FriendItem(Clone)/";
         LobbyRankProfileAchievementTests.OpenFromLobby("btnFriend");
+        LoginJobTests.Shows(cobra + "LbName  [UILabel Cobra]");
+        // the close-friend box shows only while they are set
+        Assert.DoesNotContain(Host.Screen(), l => l.EndsWith(cobra + "BtnAddGay"));
         Host.Command("click FriendView(Clone)/BtnSetGay");
         Host.Command("click " + cobra + "BtnAddGay");
         Host.Command("click FriendView(Clone)/BtnSaveGay");
