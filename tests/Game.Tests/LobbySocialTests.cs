@@ -78,6 +78,7 @@ public class LobbySocialTests
         LoginJobTests.Shows(pc + "GoMyStar/LblMyStar  [UILabel Leo]");
         LoginJobTests.Shows(pc + "GoFans/LblFansCount  [UILabel 9]");
         LoginJobTests.Shows(pc + "GoMessage/LblMessage  [UILabel 2]");
+        LoginJobTests.Shows(pc + "BtnAddFollow/Label  [UILabel Follow]");
 
         Host.Command("click OtherCenterView(Clone)/GoPCView/BtnDefriend");
         Host.Command("click ConfirmView(Clone)/BtnSure");
