@@ -53,6 +53,9 @@ public class LobbySocialTests
     {
         const string cobra = "FriendView(Clone)/FriendList/FriendItem(Clone)/";
         LobbyRankProfileAchievementTests.OpenFromLobby("btnFriend");
+        LoginJobTests.Shows(cobra + "LbName  [UILabel Cobra]");
+        // the close-friend box shows only while they are set
+        Assert.DoesNotContain(Host.Screen(), l => l.EndsWith(cobra + "BtnAddGay"));
         Host.Command("click FriendView(Clone)/BtnSetGay");
         Host.Command("click " + cobra + "BtnAddGay");
         Host.Command("click FriendView(Clone)/BtnSaveGay");
@@ -75,6 +78,7 @@ public class LobbySocialTests
         LoginJobTests.Shows(pc + "GoMyStar/LblMyStar  [UILabel Leo]");
         LoginJobTests.Shows(pc + "GoFans/LblFansCount  [UILabel 9]");
         LoginJobTests.Shows(pc + "GoMessage/LblMessage  [UILabel 2]");
+        LoginJobTests.Shows(pc + "BtnAddFollow/Label  [UILabel Follow]");
 
         Host.Command("click OtherCenterView(Clone)/GoPCView/BtnDefriend");
         Host.Command("click ConfirmView(Clone)/BtnSure");
@@ -154,8 +158,8 @@ public class LobbySocialTests
     }
 
     /// The lobby's private chat lists Rival (3600) with his message (3601); a message sent (3602) shows
-    /// in the player's box, Rival's answer (3603, then 3601) in his; deleting the conversation (3604)
-    /// empties the list.
+    /// in the player's box, Rival's answer (3603, then 3601) in his, a face as its sprite; deleting the
+    /// conversation (3604) empties the list.
     [Fact]
     public void PrivateChatSendsAndReceivesAMessageAndDeletesTheConversation() => Sample(nameof(PrivateChat), "social-chatpm.txt");
 
@@ -170,6 +174,10 @@ public class LobbySocialTests
         Host.Command("click ChatPmView(Clone)/BottomInput/SendBtn");
         LoginJobTests.Shows(table + "00000001/CSWord/Word  [UILabel Hello]");
         LoginJobTests.Shows(table + "00000002/CSWord/Word  [UILabel Hi Tester]");
+        // a face is drawn as its sprite (ChatText.AddFace)
+        Host.Command("click ChatPmView(Clone)/BottomInput/FaceBtn");
+        Host.Command("click ChatPmView(Clone)/FaceSelect/FaceScrollView/FaceCenterOnChild/FaceGridContainer(Clone)/FaceGrid/Sprite#2");
+        LoginJobTests.Shows("/CSWord/Sprite  [UISprite face_02]");
 
         Host.Command("click ChatPmView(Clone)/TalkToList/TTListRoot/TalkToItem(Clone)/BtnHandle");
         Host.Command("click ChatPmView(Clone)/GoBtnsView/BtnDelete");
@@ -200,9 +208,9 @@ public class LobbySocialTests
     }
 
     /// The own profile's plant (2701): a level 2 flower of flower.xml in pot 1 that needs water;
-    /// watering it (2702) shows the watered flower and hides the can.
+    /// watering it (2702) shows the watered flower and hides the can; a garland worn (2704).
     [Fact]
-    public void PlantShowsTheFlowerAndWateringItIsAnswered() => Sample(nameof(Plant), "social-plant.txt");
+    public void PlantShowsTheFlowerWatersItAndWearsAGarland() => Sample(nameof(Plant), "social-plant.txt");
 
     public static void Plant()
     {
@@ -217,6 +225,15 @@ public class LobbySocialTests
         LoginJobTests.Shows(flower + "flower_water");
         Assert.DoesNotContain(Host.Screen(), l => l.EndsWith("PlantView(Clone)/Room/FlowerView/BtnWater"));
         Assert.False(Singleton<PlantModel>.Instance.flower.isNeedWater);
+
+        // garlands 2 and 3 won (2703); wearing the third of the list (2704): it takes off, 1 stays locked
+        const string garland = "PlantView(Clone)/Garland/GarlandList/GarlandItem(Clone)";
+        Host.Command("click PlantView(Clone)/Tabs/BtnGarland");
+        LoginJobTests.Until(() => Host.Screen(true).Any(l => l.EndsWith(garland + "#3/BtnWear/Label  [UILabel 穿戴]")));
+        Host.Command("click " + garland + "#3/BtnWear");
+        LoginJobTests.Until(() => Host.Screen(true).Any(l => l.EndsWith(garland + "#3/BtnWear/Label  [UILabel 卸下]")));
+        Assert.Contains(Host.Screen(true), l => l.EndsWith(garland + "/Lock/LblLock  [UILabel 等级1解锁]"));
+        Assert.DoesNotContain(Host.Screen(true), l => l.EndsWith(garland + "/BtnWear"));
     }
 
     /// The own plant with no flower yet (2701): its start view opens the picker (pot, then flower),
