@@ -1,5 +1,5 @@
 // The Unity player's part: points the engine stand-in at the Resources and a persistent-data folder,
-// builds the boot scene (the "driver" object carrying Main, the UI root with ViewTree), runs frames
+// builds the boot scene (the "driver" object carrying Main, the UI root with ViewTree and UIRoot), runs frames
 // and reads typed commands (click, type, screen, wait, quit) from stdin. PHONE=<raw platform id> (and
 // PHONE_ACCOUNTS) starts the phone player on the phone platform's stand-in instead of the desktop player.
 using System;
@@ -67,6 +67,7 @@ public static class Program
         billboards.transform.parent = root.transform;
         BillboardManager.Instance.slotBillboard = billboards;
         BillboardManager.Instance.ViewCamera = World.cameraUI2;
+        root.AddComponent<UIRoot>();
 
         GameObject driver = new GameObject("driver");
         driver.AddComponent<AudioListener>();

@@ -1,5 +1,5 @@
 // Stand-in for NGUI's layout and scrolling: UIGrid, UITable, UIScrollView, UIDragScrollView, UICenterOnChild,
-// SpringPanel, UIAnchor, UIViewport and NGUIMath's widget bounds. Written from the callers in src.
+// SpringPanel, UIRoot, UIAnchor, UIViewport and NGUIMath's widget bounds. Written from the callers in src.
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
@@ -169,6 +169,13 @@ public class SpringPanel : MonoBehaviour
         enabled = false;
         if (onFinished != null) onFinished();
     }
+}
+
+// Scales the UI's root to world units per pixel (pixel perfect: the screen's height is 2 units), so its
+// children's local units are pixels.
+public class UIRoot : MonoBehaviour
+{
+    private void Awake() { transform.localScale = Vector3.one * (2f / Screen.height); }
 }
 
 public class UIAnchor : MonoBehaviour

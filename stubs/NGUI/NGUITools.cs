@@ -52,10 +52,11 @@ public static class NGUITools
         return box;
     }
 
-    // A "UI Root" object with a panel and a child camera.
+    // A "UI Root" object (UIRoot) with a panel and a child camera.
     public static UIPanel CreateUI(bool advanced3D)
     {
         GameObject root = new GameObject("UI Root");
+        root.AddComponent<UIRoot>();
         UIPanel panel = root.AddComponent<UIPanel>();
         GameObject cam = new GameObject("Camera");
         cam.transform.SetParent(root.transform, false);

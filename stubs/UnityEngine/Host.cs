@@ -366,11 +366,12 @@ namespace UnityEngine
         }
 
         // What the UI camera draws: objects in a panel (NGUI's UIPanel) that no panel above faded out, and
-        // not parked a screen or more away from their parent (as the code hides pooled objects).
+        // standing less than a screen from its middle, in pixels of the UI root (as the code parks pooled
+        // objects far off; the layouts give no positions, so a list starts at the middle).
         private static bool Drawn(GameObject go)
         {
-            for (Transform t = go.transform; t != null; t = t.parent)
-                if (Mathf.Abs(t.localPosition.x) >= UnityEngine.Screen.width || Mathf.Abs(t.localPosition.y) >= UnityEngine.Screen.height) return false;
+            Vector3 p = go.transform.root.InverseTransformPoint(go.transform.position);
+            if (Mathf.Abs(p.x) >= UnityEngine.Screen.width || Mathf.Abs(p.y) >= UnityEngine.Screen.height) return false;
             return PanelAlpha(go) > 0f;
         }
 

@@ -238,7 +238,7 @@ public class LobbySocialTests
     }
 
     /// Today's best (1304) in the lobby; the area board's first page (1300, ranks 1-15); dragging the list past it asks for the second
-    /// (from rank 16), whose rows follow the first page's; choosing Lakeside (area 2 of area_rank.xml)
+    /// (from rank 16), whose rows follow the first page's and show, brought up by the drag; choosing Lakeside (area 2 of area_rank.xml)
     /// asks its board (type 82) instead, whose next page says it changed (version 2), so it is asked
     /// again from rank 1.
     [Fact]
@@ -253,7 +253,7 @@ public class LobbySocialTests
         Assert.Equal(15, Singleton<RankModel>.Instance.listRankVo[0].Count);
 
         Host.Command("drag RankView(Clone)/RankList 600");
-        LoginJobTests.Until(() => Singleton<RankModel>.Instance.listRankVo[0].Count == 18);
+        LoginJobTests.Shows("RankView(Clone)/RankList/RankItem(Clone)/LblName  [UILabel Copperhead]");
         Assert.Equal(new[] { "Copperhead", "Rattler", "Tester" }, Singleton<RankModel>.Instance.listRankVo[0].Skip(15).Select(r => r.name));
 
         Host.Command("click RankView(Clone)/BtnArea");

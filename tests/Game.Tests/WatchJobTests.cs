@@ -46,7 +46,7 @@ public class WatchJobTests
     }
 
     /// A barrage line: an empty one is refused; a typed one goes out (1816) and the room's barrage
-    /// (1817) shows in the rows and the history, where its sender is muted.
+    /// (1817) shows in the rows, which it leaves within seconds, and the history, where its sender is muted.
     [Fact]
     public void ABarrageLineShowsInTheRowsAndTheHistory() => LoginJobTests.Run(typeof(WatchJobTests), nameof(BarrageLine), Sample());
 
@@ -72,6 +72,7 @@ public class WatchJobTests
         Host.Command("click " + chat + "ChatHistory/ChatHisList/ChatHisItem(Clone)#2/BtnMore");
         Host.Command("click " + chat + "ChatHistory/GoMore/BtnForbidden");
         Assert.True(Singleton<WatchManager>.Instance.IsForbidden(4004));
+        LoginJobTests.Until(() => !Host.Screen().Any(l => l.Contains("LbBarrage(Clone)  [UILabel Go Rival")));
         Assert.Empty(errors);
     }
 
