@@ -14,7 +14,7 @@ public class BattleModeTests
         LoginJobTests.SampleScript(sample));
 
     /// Leaves the battle from the HUD's settings, as a player does.
-    private static void Leave()
+    internal static void Leave()
     {
         Host.Command("click MainView(Clone)/TopRight/BtnSetting");
         Host.Command("click SettingView(Clone)/BtnBack");

@@ -59,9 +59,7 @@ public class LobbyTreasureDecorationTests
         var errors = LoginJobTests.Errors();
         Host.Command("click LoginView(Clone)/Login/btnStart");
         LoginJobTests.Until(() => Singleton<TreasureModel>.Instance.TreasureInfo.id == 2);
-        Host.Command("click MainView(Clone)/TopRight/BtnSetting");
-        Host.Command("click SettingView(Clone)/BtnBack");
-        Host.Command("click ConfirmView(Clone)/BtnSure");
+        BattleModeTests.Leave();
         LoginJobTests.Shows("TreasureGotView(Clone)/LblTitle  [UILabel You found Golden map!]");
         LoginJobTests.Shows("TreasureGotView(Clone)/ItemName  [UILabel Level 1 map]");
         Host.Command("click TreasureGotView(Clone)/BtnOK");
