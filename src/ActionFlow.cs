@@ -22,7 +22,7 @@ public class ActionFlow
 
     public void Stop()
     {
-        EventDispatcher.RemoveEventListener(events[index], EventHandle);
+        if (index < events.Count) EventDispatcher.RemoveEventListener(events[index], EventHandle);
     }
 
     void AddEventListener()
