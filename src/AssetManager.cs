@@ -453,11 +453,13 @@ public partial class AssetManager : MonoBehaviour {
 	#region FaceBook等头像加载驱动
 	//头像下载封装, 下载完成后callback， 如果已经在内存中则直接callback回调
 	public void LoadHeadUrl(List<ulong> pidList, LoadHeadUrlFinish callback) {
-		// One key is kept per distinct callback: a new callback gets the next number, a known one
+		// One key is kept per distinct callback: a new callback gets the next unused number, a known one
 		// reuses its old key, and that key travels with the server request so AddHeadUrl can find
 		// the callback again.
 		if (!callDic.ContainsValue (callback)) {
-			callbackType++;
+			do {
+				callbackType++;
+			} while (callDic.ContainsKey (callbackType));
 		} else {
 			foreach (uint key in callDic.Keys) {
 				if (callDic [key].Equals (callback))
