@@ -64,6 +64,8 @@ public class BarrageChatHisList
         if (itemList.Count >= MaxNum)
         {
             item = itemList[0].gameObject;
+            if (currentSelectItem == itemList[0])
+                CloseMore();
             itemList.RemoveAt(0);
         }
         else
