@@ -390,7 +390,7 @@ public class BeautyView : BaseView<BeautyView>
             {
                 // When the countdown runs out before the final, the girl vote list is reloaded.
                 // After the final, the view switches to the receiver ranking.
-                if (curState < 151)
+                if (curState < 152)
                 {
                     curTab = 0;
                     BeautyModel.Instance.GetBeautyInfo(0);
