@@ -145,7 +145,7 @@ public class BillboardManager
             // The previous own head goes back to the pool before a new one is taken.
             if (myBillboard != null)
             {
-                RemoveBillboard(entity.sceneId);
+                RemoveBillboard(myBillboard.entityId);
             }
             myBillboard = GetBillboard(entity.id, entity.name, entity.location, entity.camp, entity.achieveId, entity.achieveLvl);
             myBillboard.Reset();
