@@ -494,6 +494,7 @@ public class ChatManager : Singleton<ChatManager> , DORVOZA.IAudioManager
     {
         // Clearing the flag makes any later finish or fail result from the recorder be ignored.
         Singleton<ChatManager>.Instance.isTalking = false;
+        PhoneUtil.StopTalk();
     }
     void IAudioManager.EndRecord(Action<string,int,string> callback)
     {

@@ -367,6 +367,7 @@ public class ChatModel : BaseModel<ChatModel>
     public void CancleTalk()
     {
         isChatTalking = false;
+        PhoneUtil.StopTalk();
     }
     public void StopTalk()
     {
