@@ -26,6 +26,8 @@ public class ChatMyVoiceMsgItem : ChatMessageParent
     /// </summary>
     private uint playTimer = uint.MaxValue;
 
+    private static ChatMyVoiceMsgItem s_playingItem;
+
     public ChatMyVoiceMsgItem(GameObject go)
         : base(go)
     {
@@ -58,6 +60,7 @@ public class ChatMyVoiceMsgItem : ChatMessageParent
 
         PlaySpriteAnimation();
         Singleton<ChatModel>.Instance.PlayVoice(this.curData.jsonData["ext"].ToString());
+        s_playingItem = this;
     }
 
     public override void SetMessage(ChatMessageData data)
@@ -102,7 +105,8 @@ public class ChatMyVoiceMsgItem : ChatMessageParent
     public override void Reset()
     {
         base.Reset();
-        // Stops the animation and the shared voice playback when the item is recycled.
+        // Stops the animation, and the shared voice playback if this item started it, when the
+        // item is recycled.
         StopSpriteAnimation();
         EventDispatcher.RemoveEventListener(GameEvent.ChatPm_PlayVoiceEnd, PlayVoiceEnd);
     }
@@ -136,7 +140,11 @@ public class ChatMyVoiceMsgItem : ChatMessageParent
             m_voiceAni.Reset();
             m_voiceAni.framesPerSecond = 0;
         }
-        // Also stops the shared ChatModel voice, so any stop path here ends playback globally.
-        Singleton<ChatModel>.Instance.StopPlayVoice();
+        // Also stops the shared ChatModel voice when this item started it.
+        if (s_playingItem == this)
+        {
+            s_playingItem = null;
+            Singleton<ChatModel>.Instance.StopPlayVoice();
+        }
     }
 }

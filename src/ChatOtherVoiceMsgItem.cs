@@ -73,6 +73,8 @@ public class ChatOtherVoiceMsgItem : ChatMessageParent
 
 	private uint playTimer = uint.MaxValue;
 
+	private static ChatOtherVoiceMsgItem s_playingItem;
+
 	public override void SetMessage(ChatMessageData data)
     {
         base.SetMessage(data);
@@ -160,6 +162,7 @@ public class ChatOtherVoiceMsgItem : ChatMessageParent
     {
         PlaySpriteAnimation();
         Singleton<ChatModel>.Instance.PlayVoice(this.curData.jsonData["ext"].ToString());
+        s_playingItem = this;
         // Marks the message heard in the model and locally, then hides the red point, so redraws
         // stay consistent.
         Singleton<ChatModel>.Instance.UpdateVoiceIsListen(this.curData.pid, this.curData.msgId);
@@ -198,6 +201,10 @@ public class ChatOtherVoiceMsgItem : ChatMessageParent
 			m_voiceAni.Reset();
 			m_voiceAni.framesPerSecond = 0;
 		}
-		Singleton<ChatModel>.Instance.StopPlayVoice();
+		if (s_playingItem == this)
+		{
+			s_playingItem = null;
+			Singleton<ChatModel>.Instance.StopPlayVoice();
+		}
 	}
 }
