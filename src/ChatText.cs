@@ -189,6 +189,7 @@ public class ChatText : MonoBehaviour
 		uILabel.height = num2;
 		uILabel.text = sb.ToString();
 		this._height += (float)num2;
+		uILabel.gameObject.SetActive(true);
 		// A wrapped text fills the full width; a single line reports only what it uses.
 		this._width = ((num <= 0) ? this._width : (float)this._maxWidth);
 		for (int k = 0; k < this.faceGroup.Count; k++)
