@@ -153,6 +153,7 @@ namespace Com.Core
 
 			}else {
                 n = NewABody(uuid, parent, index, spriteIndex, altasName);
+                if (n == null) return null;
 
 			}
             
