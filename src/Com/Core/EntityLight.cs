@@ -95,8 +95,8 @@ namespace Com.Core
 
         public override void Update()
         {
-            // Reached with a null controller when isFree is true, and then it throws.
-            if (controller != null || isFree) controller.Update();
+            // Runs only once the controller has been created.
+            if (controller != null) controller.Update();
         }
 
         public override void CheckVisible()
