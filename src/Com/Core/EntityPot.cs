@@ -63,6 +63,7 @@ namespace Com.Core
 
         private void SetFlower(int id, uint status, bool isGrow, float fromscale, float toscale, bool isLevelUp, bool isNeedWater)
         {
+            if (_flower != null) _flower.LeaveWorld();
             Transform flowerParent = Transform.FindChild("Dummy@huapeng");
             EntityFlower flower = new EntityFlower(flowerParent);
             flower.SetFlower(id, status, isGrow, fromscale, toscale, isLevelUp, isNeedWater);
@@ -106,7 +107,8 @@ namespace Com.Core
             }
             set
             {
-                // _cfgId is never stored, so the cfgId getter keeps returning its old value.
+                // The new id is stored so the cfgId getter returns it.
+                _cfgId = value;
                 cfg = TData<TPot>.GetData(value);
                 if (cfg == null)
                 {
