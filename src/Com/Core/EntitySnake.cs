@@ -209,6 +209,7 @@ namespace Com.Core
         public override void LeaveWorld()
         {
             isLeaveWorld = true;
+            TimerHeap.DelTimer(speedUpTimerId);
             canStartMove = false;
             if (controller != null)
             {
