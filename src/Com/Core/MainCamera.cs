@@ -73,6 +73,12 @@ namespace Com.Core
             gameObject.SetActive(true);
         }
 
+        void OnDestroy()
+        {
+            EventDispatcher.RemoveEventListener(UIEvent.OpenFullUI, EventOpenFullUI);
+            EventDispatcher.RemoveEventListener(UIEvent.CloseFullUI, EventCloseFullUI);
+        }
+
         public void UpdateMapBound()
         {
             if (SceneManager.Instance.tmap != null)
