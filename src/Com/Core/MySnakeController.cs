@@ -14,6 +14,7 @@ namespace Com.Core
         float lastReqMoveTime = 0f;
         float fightHeartbeatTime = 0f;
         bool isBackHaveSnake = false;
+        bool aiSpeedUpPending = false;
 
         protected int lastSync1409Face;
         uint checkStartMoveTimerId;
@@ -153,15 +154,17 @@ namespace Com.Core
 				stickFace = (stickFace + 360) % 360;
 				SendReqMove(true, stickFace);
 
-				if (hasCloseSnake || isBackHaveSnake) {
-					// Speeds up after 0.5 s, then stops after a random 0.5–2 s. A new pair of
-					// timers starts on each frame the danger persists.
+				if ((hasCloseSnake || isBackHaveSnake) && !aiSpeedUpPending) {
+					// Speeds up after 0.5 s, then stops after a random 0.5–2 s. No new pair of
+					// timers starts until the current pair has finished.
+					aiSpeedUpPending = true;
 					TimerHeap.AddTimer(500, 0, () => {
 						Singleton<FightControl>.Instance.Send1407_SnakeSpeedUp(snake.id, true);
 
 						uint time = (uint)Random.Range(500, 2000);
 						TimerHeap.AddTimer(time, 0, () => {
 							Singleton<FightControl>.Instance.Send1407_SnakeSpeedUp(snake.id, false);
+							aiSpeedUpPending = false;
 						});
 					});
 				}
