@@ -96,16 +96,15 @@ namespace Com.Core
                 robot.name = "robot_free";
                 robot.speedEffectId = 0;
 
-                // The node counts are written to World.myself, not to the robot. World.myself must
-                // exist before Init runs.
-                World.myself.realNodeNum = 5;
-                World.myself.currNodeNum = 5;
-                World.myself.destNodeNum = 5;
+                // The node counts are written to the robot itself.
+                robot.realNodeNum = 5;
+                robot.currNodeNum = 5;
+                robot.destNodeNum = 5;
 
                 Vector3 myPos = new Vector3(0, 0, 0);
                 robot.posX = myPos.x;
                 robot.posY = myPos.y;
-                World.myself.Pos();
+                robot.Pos();
 
                 // The robot's first nodes are built from the origin with face 0.
                 robot.firstNodeList = RobotManager.Instance.GetFirstNodeList(myPos, 0);
