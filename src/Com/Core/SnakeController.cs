@@ -743,11 +743,14 @@ namespace Com.Core
             isMoveEnd = false;
             deadPos = checkPos;
             int newFace = (int)destFace;
-            // The death position is pushed as a final checkpoint and dequeued immediately. It
-            // skips the normal distance bookkeeping done in CheckNextPos.
+            // The death position replaces any pending checkpoints and is taken immediately, so
+            // the queue and the distance backlog are cleared together.
             float curCheckRealDistWithLastCheckPoint = MathUtils.Distance(lastPushCheckPos, checkPos);
-            checkPosQueue.Enqueue(CheckPosPool.GetCheckPos(checkPos, newFace, curCheckRealDistWithLastCheckPoint));
-            MoveByCheck(checkPosQueue.Dequeue());
+            checkPosQueue.Clear();
+            newCheckWithHeadRealDist = 0;
+            CheckPosInfo info = CheckPosPool.GetCheckPos(checkPos, newFace, curCheckRealDistWithLastCheckPoint);
+            CheckPosPool.ReturnCheckPos(info);
+            MoveByCheck(info);
         }
 
         public void TryFastMove()
@@ -903,9 +906,9 @@ namespace Com.Core
                     CHECK_DSET_SPEED_DIST_NORMAL = World.cfg.clientMoveDelay * World.cfg.sereverSnakeMoveSpeed;
                     if (distDiff < CHECK_DSET_SPEED_DIST_NORMAL)
                     {
-                        // The backlog is divided by speed here, not by time, so this branch's
-                        // result is not a speed in the same units as the other branches.
-                        currSpeed = distDiff / defaultSpeed;
+                        // Speed scales with the backlog's share of the threshold, reaching the
+                        // default speed at the threshold.
+                        currSpeed = defaultSpeed * distDiff / CHECK_DSET_SPEED_DIST_NORMAL;
                     }
                     else if (distDiff < 1.5f * CHECK_DSET_SPEED_DIST_NORMAL)
                     {
