@@ -91,16 +91,15 @@ namespace Com.Core
                 snake.name = "snake_free";
                 snake.speedEffectId = 0;
 
-                // Like RobotPools, this writes to World.myself, so World.myself must exist before
-                // Init runs.
-                World.myself.realNodeNum = 5;
-                World.myself.currNodeNum = 5;
-                World.myself.destNodeNum = 5;
+                // The node counts are written to the snake itself.
+                snake.realNodeNum = 5;
+                snake.currNodeNum = 5;
+                snake.destNodeNum = 5;
 
                 Vector3 myPos = new Vector3(0, 0, 0);
                 snake.posX = myPos.x;
                 snake.posY = myPos.y;
-                World.myself.Pos();
+                snake.Pos();
 
                 snake.firstNodeList = RobotManager.Instance.GetFirstNodeList(myPos, 0);
                 snake.sso = SceneManager.Instance.GetUnuseLayer(snake.camp);
