@@ -100,9 +100,9 @@ namespace Com.Data
 
             if (AppStart.UseAssetbundle)
             {
-                // This path splits only on ','; the Resources path below also splits on '\n'.
+                // This path splits on ',' and '\n', the same as the Resources path below.
                 // Either way, each entry is trimmed in SetWorldFilters.
-                TFilter.SetWorldFilters(dataTextDic["filter_sub"].Split(','));
+                TFilter.SetWorldFilters(dataTextDic["filter_sub"].Split(new char[] { ',', '\n' }));
                 TFilter.common_word = dataTextDic["common_word"];
             }
             else
