@@ -24,7 +24,7 @@ namespace Com.Data
         /// time is in minutes of the day. Rows must be keyed 1..Count in ascending time, or data[i]
         /// throws. Row i covers [time_i, time_{i+1}), and the last row wraps round to the first
         /// row's time plus 1440. For example, with rows at 360 and 1080, time 1200 picks row 2,
-        /// while time 100 matches no row and stays white.
+        /// while time 100 also picks row 2.
         /// </summary>
         public static Color GetCurrentBg(int time)
         {
@@ -35,7 +35,7 @@ namespace Com.Data
             {
                 if ( i == data.Count )
                 {
-                    if (time >= data[i].time && time < data[1].time + 1440)
+                    if ((time >= data[i].time && time < data[1].time + 1440) || time < data[1].time)
                         color = data[i].color;
                 }
                 else 
