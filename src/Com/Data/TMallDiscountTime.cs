@@ -34,8 +34,8 @@ namespace Com.Data
             // Today's date combined with the round's start time of day.
             DateTime startTime = new DateTime(now.Year, now.Month, now.Day, int.Parse(arr[0]), int.Parse(arr[1]), int.Parse(arr[2]));
             // Seconds to the start, wrapped modulo one day; C# remainder keeps the sign, so a
-            // start already passed gives a negative value, e.g. 09:00 start at 10:00 gives -3600.
-            long elapsDay = ((startTime.Ticks - now.Ticks)) / 10000000 % 86400L;
+            // start already passed is shifted to the next day, e.g. 09:00 start at 10:00 gives 82800.
+            long elapsDay = (((startTime.Ticks - now.Ticks)) / 10000000 % 86400L + 86400L) % 86400L;
             return elapsDay;
         }
 
