@@ -117,10 +117,10 @@ namespace Com.Data
             }
             // The string is split first on ';' into groups and then each group on ',' into
             // numbers.
-            string[] arr = str.Split(';');
+            string[] arr = str.Split(new char[] { ';' }, StringSplitOptions.RemoveEmptyEntries);
             for (int i = 0; i < arr.Length; i++)
             {
-                tempList.Add(arr[i].Split(','));
+                tempList.Add(arr[i].Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries));
             } 
             
             foreach (string[] nArr in tempList)
