@@ -633,7 +633,7 @@ public class MallView:BaseView<MallView> {
 			m_expDate.text = Singleton<MallModel>.Instance.GetTimeStrByTick(Singleton<MallModel>.Instance.VIPEndTick);
 			m_vipLblTime.text = Singleton<MallModel>.Instance.GetRemainHour(Singleton<MallModel>.Instance.VIPChestTick);
 			m_infoContent.text = TLanguage.GetContent(240953, World.myInfo.VIPId.ToString());
-			m_vipItemDesc3.text = TLanguage.GetContent(240954, TVIPLevel.GetData((int)World.myInfo.VIPLevel).focus_limit);
+			m_vipItemDesc3.text = TLanguage.GetContent(240954, (TVIPLevel.GetData((int)World.myInfo.VIPLevel) ?? TVIPLevel.GetData(TVIPLevel.GetIdList().Count)).focus_limit);
 
 			if (World.myInfo.VIPType == 2) {
 				m_vipInfoBg.spriteName = "panel-jika";

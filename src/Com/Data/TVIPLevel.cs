@@ -17,7 +17,7 @@ namespace Com.Data
         public int focus_limit { get => _focus_limit; protected set => _focus_limit = value; }
         /// <summary>
         /// Gives the fraction of the matched level's maximum, for example exp 150 in range [100,
-        /// 200] gives 0.75. When no range matches, id stays 0 and row 0 is looked up.
+        /// 200] gives 0.75. When no range matches, the top level's row is used.
         /// </summary>
         public static float GetExpRate(uint exp)
         {
@@ -33,6 +33,8 @@ namespace Com.Data
                     break;
                 }
             }
+            if (id == 0)
+                id = (uint)data[data.Count].id;
             rate = (float)exp / data[(int)id].exp[1];
             return rate;
         }
@@ -51,6 +53,8 @@ namespace Com.Data
                     break;
                 }
             }
+            if (id == 0)
+                id = (uint)data[data.Count].id;
             str = exp + "/" + data[(int)id].exp[1];
             return str;
         }
