@@ -324,23 +324,24 @@ public class ConfirmView : BaseView<ConfirmView>
 
     void ClickBtnOk(GameObject go)
     {
-        // The action runs before the close and before the suppression choice is saved. An action
-        // that opens another ConfirmView would have its state overwritten by the lines that
-        // follow.
-        if (actionSure != null) actionSure();
+        // The action runs after the close and after the suppression choice is saved, so an action
+        // that opens another ConfirmView keeps its own state.
+        Action sure = actionSure;
         if (txtContainer != null) txtContainer.ResetPosition();
         // The tick is saved only on confirm. Cancelling discards it.
         SetDontShowAgain(_dontShowAgainKey, _isDontShowAgain);
         CloseView(closeDuration);
         closeDuration = 0f;
+        if (sure != null) sure();
     }
     void ClickBtnSure(GameObject go)
     {
-        if (actionSure != null) actionSure();
+        Action sure = actionSure;
         if (txtContainer != null) txtContainer.ResetPosition();
         SetDontShowAgain(_dontShowAgainKey, _isDontShowAgain);
         CloseView(closeDuration);
         closeDuration = 0f;
+        if (sure != null) sure();
     }
     void ClickBtnCancel(GameObject go)
     {
