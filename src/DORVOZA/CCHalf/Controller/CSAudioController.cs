@@ -72,6 +72,7 @@ namespace DORVOZA.CCHalf.Controller
             {
                 playStartTime = Time.time;
                 playTime = audioTime;
+                playVCode = vcode;
                 audioManager.Play(vcode, playFail);
             }
         }
