@@ -223,7 +223,7 @@ namespace DORVOZA.CCHalf.Controller
 
         public void IsInMainView(bool flag)
         {
-            isInMainView = false;
+            isInMainView = flag;
         }
 
     }
