@@ -543,7 +543,7 @@ namespace DORVOZA.CCHalf.Model
         {
             
             _User = user;
-            if(CheckLocalHead())
+            if(!string.IsNullOrEmpty(_User.UserBase.Headimg) && CheckLocalHead())
             {
                 _User.UserBase.Headimg = _User.UserBase.Headimg.Replace("http://", "");
             }
@@ -552,8 +552,8 @@ namespace DORVOZA.CCHalf.Model
             {
                 _User.UserBase.Headimg = localHeadName[0];
             }
-            // Throws if Addr is null. An address that is blank or only spaces becomes "中国".
-            if (string.IsNullOrEmpty(_User.UserBase.Addr.Trim()))
+            // An address that is null, blank or only spaces becomes "中国".
+            if (string.IsNullOrEmpty((_User.UserBase.Addr ?? "").Trim()))
                 _User.UserBase.Addr = "中国";
         }
 
