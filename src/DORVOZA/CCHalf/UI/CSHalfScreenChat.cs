@@ -439,6 +439,8 @@ namespace DORVOZA.CCHalf.UI
             {
                 GameObject go2 = UnityEngine.Object.Instantiate(go);
                 chatView = new CSChatSystemView(go2);
+                if (!isVisiable)
+                    chatView.SetActive(false);
             }
             else
             {
@@ -480,7 +482,7 @@ namespace DORVOZA.CCHalf.UI
             {
                 chatView.SetActive(isVisible);
             }
-            else { isVisiable = isVisible; }
+            isVisiable = isVisible;
         }
 
         /// <summary>
