@@ -48,19 +48,20 @@ namespace DORVOZA.CCHalf.UI
         /// <param name="msg"></param>
         public virtual void SetMessage(CSMessage msg)
         {
-            message = msg;
-            if (message == null)
+            if (msg == null)
             {
+                message = msg;
                 // A null message hides the banner.
                 SetActive(false); //隐藏喇叭
                 return;
             }
-            CSUser user = message.FromUser;
+            CSUser user = msg.FromUser;
             if (user == null)
             {
                 // With no sender, the banner keeps its previous contents and visibility.
                 return;
             }
+            message = msg;
             // Local heads are atlas sprite names. Others load asynchronously, and both head views
             // stay hidden until loading succeeds or fails.
             if (user.CheckLocalHead())
