@@ -63,8 +63,12 @@ namespace DORVOZA.CCHalf.UI
             // Shows the known data at once, then refreshes it with the server homepage data.
             SetUser(speaker);
 
-            // The callback may arrive after Hide. SetUser ignores it then through isShow.
-            CSSingleton<CSUserController>.Instance.GetUserHomePage(speaker._User.UserBase.Uuid, SetUser, DebugError);
+            // The callback may arrive after Hide or after another user is shown. SetUser ignores it
+            // then through isShow, and the callback skips it when the shown user has changed.
+            CSSingleton<CSUserController>.Instance.GetUserHomePage(speaker._User.UserBase.Uuid, user =>
+            {
+                if (player == speaker) SetUser(user);
+            }, DebugError);
 
             gameObject.SetActive(true);
         }
