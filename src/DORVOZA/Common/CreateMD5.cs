@@ -31,7 +31,7 @@ namespace DORVOZA.Common
             {
                 // If ComputeHash throws, the stream is not closed here. The catch block returns
                 // null.
-                FileStream file = new FileStream(fileName, FileMode.Open);
+                FileStream file = new FileStream(fileName, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
                 MD5 md5 = new MD5CryptoServiceProvider();
                 byte[] retVal = md5.ComputeHash(file);
                 file.Close();
