@@ -12,12 +12,13 @@ namespace DORVOZA.Common
         {
             // A path that is being written or moved reports as absent, so callers do not see a
             // half-written file.
-            if (writeLock.Contains(path)) return false;
+            lock (writeLock) { if (writeLock.Contains(path)) return false; }
             return File.Exists(path);
         }
 
         public void WriteFile(string path, byte[] data)
         {
+            lock (writeLock)
             if (!writeLock.Contains(path))
             {
                 // Marked busy before the pool job starts and cleared only after it finishes. A
@@ -26,7 +27,7 @@ namespace DORVOZA.Common
                 ThreadManager.ExecuteOnThreadPool(delegate ()
                 {
                     File.WriteAllBytes(path, data);
-                    writeLock.Remove(path);
+                    lock (writeLock) writeLock.Remove(path);
                 });
             }
             else
@@ -38,6 +39,7 @@ namespace DORVOZA.Common
         public void MoveFile(string oldPath, string newPath)
         {
             // Both ends of the move stay marked busy until it completes.
+            lock (writeLock)
             if (!writeLock.Contains(oldPath) && !writeLock.Contains(newPath))
             {
                 writeLock.Add(oldPath);
@@ -45,8 +47,11 @@ namespace DORVOZA.Common
                 ThreadManager.ExecuteOnThreadPool(delegate ()
                 {
                     File.Move(oldPath, newPath);
-                    writeLock.Remove(oldPath);
-                    writeLock.Remove(newPath);
+                    lock (writeLock)
+                    {
+                        writeLock.Remove(oldPath);
+                        writeLock.Remove(newPath);
+                    }
                 });
             }
             else
