@@ -95,9 +95,8 @@ namespace DORVOZA.Common
 
             //缓存满了
             index = -1;
-            // This fallback sprite always cuts 64x64 from t. An image scaled to less than 64 in
-            // one dimension gives a rect larger than its texture.
-            return Sprite.Create(t, new Rect(0, 0, 64, 64), Vector2.zero);
+            // This fallback sprite covers the whole of t, which is at most 64x64.
+            return Sprite.Create(t, new Rect(0, 0, t.width, t.height), Vector2.zero);
         }
 
         //从altas中获取小sprite
@@ -114,8 +113,11 @@ namespace DORVOZA.Common
             if (t != null)
             {
                 //替换altas上对应区域的像素
-                Color[] cs = t.GetPixels(0, 0, 64, 64);
-                altas.SetPixels(x, y, 64, 64, cs);
+                int w = Mathf.Min(t.width, 64);
+                int h = Mathf.Min(t.height, 64);
+                altas.SetPixels(x, y, 64, 64, new Color[64 * 64]);
+                Color[] cs = t.GetPixels(0, 0, w, h);
+                altas.SetPixels(x, y, w, h, cs);
                 altas.Apply();
             }
             Sprite ret = Sprite.Create(altas, new Rect(x, y, 64, 64), Vector2.zero);
