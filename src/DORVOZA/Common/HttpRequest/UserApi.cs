@@ -198,26 +198,35 @@ namespace DORVOZA.Common.HttpRequest
             HttpUtil.HttpOperate(url, null,
                 (jd) =>
                 {
-                    GetUserHomePage2C homePage = new GetUserHomePage2C();
-                    homePage.Read(jd);
-
                     User person = new User();
-                    person.UserBase = homePage;
-                    // Missing fields under data throw inside this callback; onDone is then not
-                    // called.
-                    var data = jd["data"];
+                    try
+                    {
+                        GetUserHomePage2C homePage = new GetUserHomePage2C();
+                        homePage.Read(jd);
 
-                    person.FansNum = data["fans_num"].ToString();
-                    person.FollowNum = data["follow_num"].ToString();
-                    person.BlackNum = data["black_num"].ToString();
-                    person.EnemyNum = data["enemy_num"].ToString();
-                    person.IsOnline = JsonUtil.ToBoolean(data["is_online"]);
-                    person.Followed = JsonUtil.ToBoolean(data["followed"]);
-                    person.Blacked = JsonUtil.ToBoolean(data["blacked"]);
-                    person.Upped = JsonUtil.ToBoolean(data["upped"]);
-                    person.IsEnemy = JsonUtil.ToBoolean(data["is_enemy"]);
-                    person.UpNum = data["up_num"].ToString();
-                    person.Distance = data["distance"].ToString();
+                        person.UserBase = homePage;
+                        // Missing fields under data throw inside this block; onFail is then
+                        // called instead of onDone.
+                        var data = jd["data"];
+
+                        person.FansNum = data["fans_num"].ToString();
+                        person.FollowNum = data["follow_num"].ToString();
+                        person.BlackNum = data["black_num"].ToString();
+                        person.EnemyNum = data["enemy_num"].ToString();
+                        person.IsOnline = JsonUtil.ToBoolean(data["is_online"]);
+                        person.Followed = JsonUtil.ToBoolean(data["followed"]);
+                        person.Blacked = JsonUtil.ToBoolean(data["blacked"]);
+                        person.Upped = JsonUtil.ToBoolean(data["upped"]);
+                        person.IsEnemy = JsonUtil.ToBoolean(data["is_enemy"]);
+                        person.UpNum = data["up_num"].ToString();
+                        person.Distance = data["distance"].ToString();
+                    }
+                    catch (Exception e)
+                    {
+                        if (onFail != null)
+                            onFail(e.Message);
+                        return;
+                    }
                 
                     if (onDone != null)
                         onDone(person);
