@@ -69,8 +69,8 @@ namespace DORVOZA.Common
         }
 
         /// <summary>
-        /// The attachment setters run here so attach always starts as a JSON object; the attachment
-        /// getters read attach without a null check and rely on this.
+        /// The attachment setters run here so attach always starts as a JSON object; Read can set it
+        /// to null, which the attachment getters treat as no attachment.
         /// </summary>
         public MessageData()
         {
@@ -215,7 +215,7 @@ namespace DORVOZA.Common
         {
             get
             {
-                if (!this.attach.IsObject)
+                if (this.attach == null || !this.attach.IsObject)
                 {
                     return null;
                 }
@@ -239,7 +239,7 @@ namespace DORVOZA.Common
             {
                 // Missing keys read through JsonUtil.ToInt, so an absent width or height comes
                 // back as whatever that helper returns for a missing value.
-                if (this.attach.IsObject)
+                if (this.attach != null && this.attach.IsObject)
                 {
                     return new Vector2(JsonUtil.ToInt(this.attach["w"]), JsonUtil.ToInt(this.attach["h"]));
                 }
@@ -259,7 +259,7 @@ namespace DORVOZA.Common
         {
             get
             {
-                if (this.attach.IsObject)
+                if (this.attach != null && this.attach.IsObject)
                 {
                     return JsonUtil.ToInt(this.attach["size"]);
                 }
@@ -271,7 +271,7 @@ namespace DORVOZA.Common
         {
             get
             {
-                if (!this.attach.IsObject)
+                if (this.attach == null || !this.attach.IsObject)
                 {
                     return null;
                 }
@@ -293,7 +293,7 @@ namespace DORVOZA.Common
         {
             get
             {
-                if (this.attach.IsObject)
+                if (this.attach != null && this.attach.IsObject)
                 {
                     return JsonUtil.ToInt(this.attach["duration"]);
                 }
@@ -313,7 +313,7 @@ namespace DORVOZA.Common
         {
             get
             {
-                if (this.attach.IsObject)
+                if (this.attach != null && this.attach.IsObject)
                 {
                     return JsonUtil.ToBoolean(this.attach["islisten"]);
                 }
@@ -332,7 +332,7 @@ namespace DORVOZA.Common
         {
             get
             {
-                if (!this.attach.IsObject)
+                if (this.attach == null || !this.attach.IsObject)
                 {
                     return null;
                 }
