@@ -150,9 +150,8 @@ namespace DORVOZA.Common
                 {
                     Duration = JsonUtil.ToInt(attach["duration"]);
                     IsListen = JsonUtil.ToBoolean(attach["islisten"]);
-                    // Keeps the raw text only for voice; ToString on a JSON null here depends on
-                    // LitJson's handling.
-                    Text = attach["text"].ToString();
+                    // Keeps the raw text only for voice; a JSON null leaves Text null.
+                    Text = attach["text"] == null ? null : attach["text"].ToString();
                 }
                 Url = attach["url"].ToString();
                 Size = JsonUtil.ToInt(attach["size"]);
