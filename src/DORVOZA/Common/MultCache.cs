@@ -54,8 +54,11 @@ namespace DORVOZA.Common
                 if (caches.Count > 0)
                 {
                     V value = caches[caches.Count - 1];
-                    caches.RemoveAt(caches.Count - 1);
-                    return (T)value;
+                    if (value is T)
+                    {
+                        caches.RemoveAt(caches.Count - 1);
+                        return (T)value;
+                    }
                 }
             }
             return System.Activator.CreateInstance<T>();
