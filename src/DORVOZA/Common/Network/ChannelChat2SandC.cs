@@ -76,7 +76,7 @@ namespace DORVOZA.Common.Network
             jd["channelname"] = ChannelName;
             jd["channeltype"] = ChannelType;
             jd["fromuid"] = Userself.Instance.UserBase.Uuid;
-            jd["fromname"] = Userself.Instance.UserBase.Name;
+            jd["fromname"] = FromName;
             jd["msgtype"] = MsgType;
             jd["msgdata"] = MsgData;
             jd["msgid"] = MsgId;
