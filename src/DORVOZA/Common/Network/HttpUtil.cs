@@ -80,9 +80,12 @@ namespace DORVOZA.Common.Network
                         SystemLog.Info(str);
                     return;
                 }
-                if (jd["msg"] != null && jd["msg"].IsString)
-                    SystemLog.Debug((string)jd["msg"]);
-                if (jd["code"] != null && jd["code"].IsInt && (int)jd["code"] == successcode)
+                bool isObj = jd != null && jd.IsObject;
+                JsonData msg = isObj ? JsonUtil.Get(jd, "msg") : null;
+                JsonData code = isObj ? JsonUtil.Get(jd, "code") : null;
+                if (msg != null && msg.IsString)
+                    SystemLog.Debug((string)msg);
+                if (code != null && code.IsInt && (int)code == successcode)
                 {
                     if (onDone != null)
                         onDone(jd);
