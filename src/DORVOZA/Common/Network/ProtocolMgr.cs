@@ -103,6 +103,7 @@ namespace DORVOZA.Common.Network
         public void AddListener<TProtocol>(Action<TProtocol> action) where TProtocol : IReceiveProtocol
         {
             Delegate handle;
+            lock (actionList)
             if (actionList.TryGetValue(typeof(TProtocol), out handle))
             {
                 actionList[typeof(TProtocol)] = (Action<TProtocol>)handle + action;
@@ -119,7 +120,10 @@ namespace DORVOZA.Common.Network
         public void TriggerEvent(IReceiveProtocol protocol)
         {
             Delegate d;
-            if (actionList.TryGetValue(protocol.GetType(), out d))
+            bool found;
+            lock (actionList)
+                found = actionList.TryGetValue(protocol.GetType(), out d);
+            if (found)
             {
                 //委托放在主线程执行
                 ThreadManager.ExecuteOnMainThread(() =>
@@ -140,6 +144,7 @@ namespace DORVOZA.Common.Network
         public void RemoveListener<TProtocol>(Action<TProtocol> action) where TProtocol : IReceiveProtocol
         {
             Delegate handle;
+            lock (actionList)
             if (actionList.TryGetValue(typeof(TProtocol), out handle))
             {
                 // Removing the last handler deletes the key so TriggerEvent falls into its
@@ -153,7 +158,8 @@ namespace DORVOZA.Common.Network
         }
         public void RemoveAllListener()
         {
-            actionList.Clear();
+            lock (actionList)
+                actionList.Clear();
         }
     }
 
