@@ -31,22 +31,30 @@ namespace DORVOZA.Common
         private static void Update()
         {
             // Drains every queued action in one frame, including actions added while draining.
-            while (actionsOnMainThread.Count > 0)
+            while (true)
             {
-                Action act = actionsOnMainThread.Dequeue();
+                Action act;
+                lock (actionsOnMainThread)
+                {
+                    if (actionsOnMainThread.Count == 0) break;
+                    act = actionsOnMainThread.Dequeue();
+                }
                 if (act != null)
                     act();
             }
         }
 
         /// <summary>
-        /// The queue is not locked, and pool threads call this from onDone.
+        /// The queue is locked, and pool threads call this from onDone.
         /// </summary>
         public static void ExecuteOnMainThread(Action action)
         {
             if (action != null)
             {
-                actionsOnMainThread.Enqueue(action);
+                lock (actionsOnMainThread)
+                {
+                    actionsOnMainThread.Enqueue(action);
+                }
             }
         }
 
@@ -92,17 +100,23 @@ namespace DORVOZA.Common
             if (threadAction == null) return;
             WaitCallback waitCallback = (o) =>
             {
-                Action mainThreadAction = null;
-                threadAction();
-                if (onDone != null)
+                try
                 {
-                    if (mainThreadAction == null)
-                        mainThreadAction = () => { onDone(); };
-                    ExecuteOnMainThread(mainThreadAction);
+                    Action mainThreadAction = null;
+                    threadAction();
+                    if (onDone != null)
+                    {
+                        if (mainThreadAction == null)
+                            mainThreadAction = () => { onDone(); };
+                        ExecuteOnMainThread(mainThreadAction);
+                    }
                 }
-                // Decremented only after the work returns. If threadAction throws, the slot is
-                // never released.
-                Interlocked.Decrement(ref CurrentThreadNum);
+                finally
+                {
+                    // Decremented after the work ends. If threadAction throws, the slot is
+                    // still released.
+                    Interlocked.Decrement(ref CurrentThreadNum);
+                }
             };
 
             if (CurrentThreadNum < MaxThreadNum)
