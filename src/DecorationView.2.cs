@@ -144,6 +144,9 @@ public class HwFormulaItem : ListItem<TDecorationRecipe>
             m_spHeadIcon.SetActive(false);
             m_spHwUnknow.SetActive(true);
         }
+
+        for (; hvaeCount < itemNeed.Count; hvaeCount++)
+            itemNeed[hvaeCount].SetActive(false);
     }
 
     public void UpdateUse()
