@@ -60,6 +60,7 @@ public class EndView : BaseView<EndView>
     /// </summary>
     uint screenTimer = uint.MaxValue;
     private uint reliveCd;
+    uint reliveTimer = uint.MaxValue;
 
 
     public override string prefabName
@@ -311,8 +312,8 @@ public class EndView : BaseView<EndView>
     /// </summary>
     void UpdateTeamReliveCd()
     {
-        // This reschedules itself every second until reliveCd reaches 0. Nothing cancels that
-        // chain when the view closes early.
+        // This reschedules itself every second until reliveCd reaches 0. Closing the view early
+        // removes the pending timer.
         if (reliveCd != 0)
         {
             //复活倒计是按钮
@@ -320,7 +321,7 @@ public class EndView : BaseView<EndView>
             btnCancel.label.text = string.Format(TLanguage.GetContent(240536), reliveCd);
             --reliveCd;
             // One-shot timer. The recursion, not the timer interval, drives the repeat.
-            TimerHeap.AddTimer(1000u, 0, UpdateTeamReliveCd);
+            reliveTimer = TimerHeap.AddTimer(1000u, 0, UpdateTeamReliveCd);
         }
         else
         {
@@ -430,9 +431,10 @@ public class EndView : BaseView<EndView>
     protected override void HanderBeforeCloseView()
     {
         base.HanderBeforeCloseView();
-        // Only the auto-revive timer is removed here. The team relive chain and the AI timer keep
+        // The auto-revive timer and the team relive chain are removed here. The AI timer keeps
         // running.
         if (isAutoRevive) TimerHeap.DelTimer(reviveID);
+        TimerHeap.DelTimer(reliveTimer);
         //清理照片
         if (texScreen != null) texScreen.mainTexture = null;
         if (goShareScreen != null) goShareScreen.SetActive(false);
