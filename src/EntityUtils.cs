@@ -55,7 +55,7 @@ public static class EntityUtils
 
     public static Com.Core.Relationship GetRelationship(Com.Core.EntityParent entity)
     {
-        return GetRelationship(entity.id, entity.camp);
+        return GetRelationship(entity.sceneId, entity.camp);
     }
 	
 
