@@ -205,13 +205,13 @@ public class FamilyMemberView : BaseView<FamilyMemberView>
         }
         else//修改成员职位
         {
+            UpdateJob(pid, pos);
             for (int i = 0; i < itemList.Count; i++)
             {
                 // Pooled rows keep their last playerInfo after they are hidden, so only active
                 // rows count as a match.
                 if (itemList[i].playerInfo.pid == pid && itemList[i].transform.gameObject.activeSelf)
                 {
-                    UpdateJob(pid, pos);
                     itemList[i].SetJob(pos);
                     return;
                 }
@@ -232,12 +232,11 @@ public class FamilyMemberView : BaseView<FamilyMemberView>
             Singleton<FamilyControl>.Instance.GetMemberList();
         }
 
-        // This falls back to the first row if the local player is not found. It throws if no rows
-        // have been created yet.
-        FamilyMemberItem item = itemList[0];
+        // Only a shown row holding the local player is updated; the model is updated regardless.
+        FamilyMemberItem item = null;
         foreach (FamilyMemberItem i in itemList)
         {
-            if (i.playerInfo.pid == World.pid)
+            if (i.playerInfo.pid == World.pid && i.transform.gameObject.activeSelf)
             {
                 item = i;
                 break;
@@ -245,7 +244,8 @@ public class FamilyMemberView : BaseView<FamilyMemberView>
         }
 
         UpdateJob(World.pid, pos);
-        item.SetJob(pos);
+        if (item != null)
+            item.SetJob(pos);
     }
 
     /// <summary>
@@ -503,6 +503,8 @@ public class FamilyMemberView : BaseView<FamilyMemberView>
                 {
                     member = itemList[i];
                     member.SetItem(list[i]);
+                    if (!listPid.Contains(list[i].pid))
+                        listPid.Add(list[i].pid);
                 }
             }
             else
@@ -516,8 +518,8 @@ public class FamilyMemberView : BaseView<FamilyMemberView>
                 // instead.
                 member = new FamilyMemberItem(itemClone);
                 itemList.Add(member);
-                // listPid holds only pids of newly created rows, in creation order. After a
-                // re-sort it no longer matches the rows' current members. It is cleared on close.
+                // listPid collects pids as rows are filled. It may also keep pids of members no
+                // longer shown. It is cleared on close.
                 listPid.Add(list[i].pid);
                 member.SetItem(list[i]);
             }
