@@ -83,9 +83,9 @@ public class FamilyWarApplyItem : ItemView
 
     public void SetHead(string headUrl)
     {
-        // Uses curData.leaderId, not pid; SetData(PTeamApplyPlayer) never sets leaderId, so on an
+        // Uses curData.pid, not leaderId; SetData(PTeamApplyPlayer) never sets leaderId, so on an
         // apply row it keeps its default of 0.
-        m_HeadItem.SetData(curData.leaderId, headUrl);
+        m_HeadItem.SetData(curData.pid, headUrl);
     }
 
     public void SetName()
