@@ -309,7 +309,7 @@ public class FightGradeView : BaseView<FightGradeView>
             else
             {
                 index = TGrade.GetGradeStar(lastGrade) + start - 1;
-                if (index >= starFgTwsList.Count)
+                if (index < 0 || index >= starFgTwsList.Count)
                     return;
                 starFgTwsList[index].from = new Vector3(1, 1, 1);
                 // The second assignment replaces the first, so the fading star scales from 3.
