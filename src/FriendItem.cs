@@ -104,6 +104,9 @@ public class FriendItem : ItemView
 
     public void SetData(FriendData friendData)
     {
+        // A row given another player drops the previous player's head; a refresh of the same
+        // player keeps the loaded one.
+        bool isOtherPlayer = this.friendData == null || this.friendData.Id != friendData.Id;
         this.friendData = friendData;
         lbName.text = friendData.Name;
         SetSex(friendData.Sex);
@@ -114,6 +117,11 @@ public class FriendItem : ItemView
         // Placeholder head picked from three sprites by id, e.g. Id 10 gives "friendhead2", until
         // a real avatar loads.
         spHead.spriteName = "friendhead" + (friendData.Id % 3 + 1);
+        if (isOtherPlayer)
+        {
+            NGUITools.SetActive(texHead, false);
+            NGUITools.SetActive(spHead, true);
+        }
         UpdateHead(friendData.AvatarUrl);
         UpdateGrade();
         spEach.gameObject.SetActive(friendData.IsEach);
