@@ -152,6 +152,8 @@ public class GmView : BaseView<GmView>
     public override void Destory()
     {
         base.Destory();
+        EventDispatcher.RemoveEventListener<TGm, string>(GameEvent.UI_Gm_UseGm, SendGm);
+        EventDispatcher.RemoveEventListener<TGm>(GameEvent.UI_Gm_SelectGm, SelectGm);
         btnTypeList.Clear();
         isFrist = true;
     }
