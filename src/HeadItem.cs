@@ -9,6 +9,8 @@ public class HeadItem
 
     public Action<bool> OnUpdate;
 
+    int requestId;
+
     public HeadItem(UISprite spHead, UITexture texHead)
     {
         this.spHead = spHead;
@@ -29,10 +31,12 @@ public class HeadItem
 
         List<ulong> pidList = new List<ulong>();
         pidList.Add(pid);
-        // The callback may fire after this item has been given other data; it only checks that the
-        // returned map holds this pid.
+        // The callback may fire after this item has been given other data; it is ignored then.
+        int id = requestId;
         AssetManager.Instance.LoadHeadUrl(pidList, (Dictionary<ulong, string> url) =>
         {
+            if (id != requestId)
+                return;
             if (url != null && url.ContainsKey(pid))
             {
                 if (isShowBig)
@@ -48,6 +52,7 @@ public class HeadItem
 
     public void SetDefaultHead(ulong pid)
     {
+        requestId++;
         if (spHead == null)
             return;
 
@@ -60,12 +65,15 @@ public class HeadItem
 
     void UpdateHead(string url)
     {
+        int id = requestId;
         if (string.IsNullOrEmpty(url)) {
             TriggerUpdateAction(false);
         }
         else
             AssetManager.Instance.LoadHead(url, (UnityEngine.Object obj) =>
             {
+                if (id != requestId)
+                    return;
                 var tex = obj as Texture2D;
                 if (tex != null && texHead != null)
                 {
