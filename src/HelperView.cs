@@ -474,7 +474,7 @@ public class HelperView : BaseView<HelperView>
             {
                 ipList.Clear();
                 string iplistStr = "";
-                if (data["dns"].IsArray)
+                if (data.ContainsKey("dns") && data["dns"].IsArray)
                 {
                     for (int i = 0; i < data["dns"].Count; i++)
                     {
