@@ -128,12 +128,18 @@ public static class HttpUtils {
         }
         countDic[url] = countDic[url] + 1;
         WWW www = new WWW(url);
+        bool timedOut = false;
         timerIdDic[url] = TimerHeap.AddTimer(8000, 0, delegate () {
             if (countDic.ContainsKey(url) && countDic[url] > 0) {
+                timedOut = true;
                 HttpUtils.wwwFail(url, bgpUrl, onDone, onFail, "8s timeout:url=" + GetShortUrl(url));
             }
         });
         yield return www;
+        if (timedOut) {
+            www.Dispose();
+            yield break;
+        }
 
         if (www.error != null) {
             if (www.error.Contains("UnknownHost")) {
@@ -141,6 +147,11 @@ public static class HttpUtils {
                 string getDnsUrl = "http://119.29.29.29/d?dn=" + dns;
                 WWW dnsWww = new WWW(getDnsUrl);
                 yield return dnsWww;
+                if (timedOut) {
+                    dnsWww.Dispose();
+                    www.Dispose();
+                    yield break;
+                }
                 if (dnsWww.error != null) {
                     dnsWww.Dispose();
                     onFail("get dns fail,url=" + getDnsUrl + ",error=" + dnsWww.error);
