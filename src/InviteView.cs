@@ -107,7 +107,8 @@ public class InviteView : BaseView<InviteView>
 
         // The delay comes from the invite_team_disappear setting in seconds; for example 10 gives
         // a 10000 ms one-shot timer (interval 0).
-        inviteViewID = TimerHeap.AddTimer((uint)(TGlobalParam.GetInt("invite_team_disappear") * 1000), 0, delegate
+        uint timerId = 0;
+        timerId = TimerHeap.AddTimer((uint)(TGlobalParam.GetInt("invite_team_disappear") * 1000), 0, delegate
                                                                                                               {
             // The view may already be closed or unloaded when the timer fires; then there is
             // nothing to close.
@@ -116,12 +117,13 @@ public class InviteView : BaseView<InviteView>
 
             // A later invite has replaced inviteID, so this timer belongs to a stale invite and
             // must leave the view open.
-            if (inviteViewID != TeamModel.Instance.inviteID)
+            if (timerId != TeamModel.Instance.inviteID)
                 return;
             CloseView();
         });
         // Stored after AddTimer returns, so the timer's own check sees its id as current until
         // another invite opens.
+        inviteViewID = timerId;
         TeamModel.Instance.inviteID = inviteViewID;
         // teamType is set by the receive handler before OpenView, so it picks the frame and title
         // for this invite.
