@@ -1183,13 +1183,13 @@ public class MainView : BaseView<MainView> {
 			if (topList.Count >= 3)
 				point3.transform.localPosition = GetRadarMapPos(topList[2].node_x/100f, topList[2].node_y/100f);
 			
-			for( int i = 3; i < topList.Count; i++ ) {
-				point3List[ i ].SetActive( true );
-				point3List[ i ].transform.localPosition = GetRadarMapPos( topList[ i ].node_x/100f, topList[ i ].node_y/100f );
+			for( int i = 3; i < topList.Count && i - 3 < POINT3_SIZE; i++ ) {
+				point3List[ i - 3 ].SetActive( true );
+				point3List[ i - 3 ].transform.localPosition = GetRadarMapPos( topList[ i ].node_x/100f, topList[ i ].node_y/100f );
 			}
 			// Clones that have a matching node are left as they are. The rest, or all of them when
 			// there are three nodes or fewer, are hidden.
-			for( int i = topList.Count > 3 ? topList.Count : 0; i < POINT3_SIZE; i++ ) {
+			for( int i = topList.Count > 3 ? topList.Count - 3 : 0; i < POINT3_SIZE; i++ ) {
 				point3List[ i ].SetActive( false );
 			}
 		}
