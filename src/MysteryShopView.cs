@@ -230,10 +230,10 @@ public class MysteryShopView : BaseView<MysteryShopView>
         {
             isSelectTab = true;
 
-            if (round > 0)
-                listBtnTime[round - 1].SetHighLightState(true);
-            else
-                listBtnTime[0].SetHighLightState(true);
+            int selIndex = round > 0 ? round - 1 : 0;
+            currentTab = selIndex + 1;
+            for (int j = 0; j < listBtnTime.Count; j++)
+                listBtnTime[j].SetHighLightState(j == selIndex);
         }
     }
 
