@@ -744,6 +744,7 @@ public class OutLog : UnityEngine.MonoBehaviour
     public static void BugAlert(string msg)
     {
         // This path exists only on Android. On other platforms AndroidJavaClass is unavailable.
+        if (Application.platform != RuntimePlatform.Android) return;
         AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
         AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
         if (jo != null) { jo.CallStatic("unityBugAlert", msg); }
