@@ -377,9 +377,19 @@ public class PersonPhotoView : BaseView<PersonPhotoView>
             }
             else
             {
+                string reqUrl = m_strTmpBigUrl;
                 AssetManager.Instance.LoadImageNoCache(url, delegate(UnityEngine.Object obj)
                 {
                     Texture2D tex = obj as Texture2D;
+                    if (m_strTmpBigUrl != reqUrl)
+                    {
+                        if (tex != null)
+                            UnityEngine.Object.Destroy(tex);
+                        Singleton<WaitingView>.Instance.CloseView();
+                        return;
+                    }
+                    if (m_texBigPhoto.mainTexture != tex)
+                        DestroyBigTex();
                     m_texBigPhoto.mainTexture = tex;
                     isBig = true;
                     Singleton<WaitingView>.Instance.CloseView();
