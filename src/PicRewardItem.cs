@@ -47,6 +47,7 @@ public class PicRewardItem : ItemView
             if (i < listShowItems.Count)
             {
                 item = listShowItems[i];
+                item.SetActive(true);
             }
             else
             {
