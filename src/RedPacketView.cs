@@ -54,7 +54,7 @@ public class RedPacketView : BaseView<RedPacketView>
             get { return false; }
       }
 
-      public virtual bool isNeedUpdateLastTopUIWhenClose
+      public override bool isNeedUpdateLastTopUIWhenClose
       {
             get { return false; }
       }
