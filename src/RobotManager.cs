@@ -208,6 +208,7 @@ public class RobotManager : Singleton<RobotManager>
         // This must match maxStatLenForAIIncrease, or the first AI level increase would be
         // measured from a different baseline.
         lastCheckAiIncreaseStatLen = maxStatLenForAIIncrease;
+        isAiLevelFull = false;
 
         minX = SceneManager.Instance.tmap.minMapX;
         maxX = SceneManager.Instance.tmap.maxMapX;
@@ -808,8 +809,8 @@ public class RobotManager : Singleton<RobotManager>
         if (isAiLevelFull)
             return;
         // The AI level goes up once for every 100 length gained past 500. The baseline starts at
-        // 500 (set in Init), so the first step happens at 600. The checks stop for good once
-        // RobotAiLevelIncrease reports that all levels are full.
+        // 500 (set in Init), so the first step happens at 600. The checks stop for the rest of the
+        // match once RobotAiLevelIncrease reports that all levels are full.
         uint diff = World.myself.statLength - lastCheckAiIncreaseStatLen;
         if (diff < eachStatLenForAIIncrease)
             return;
