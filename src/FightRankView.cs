@@ -312,7 +312,7 @@ public class FightRankView : BaseView<FightRankView> {
                 go.transform.parent = this.itemParent;
                 // Rows stack downward by itemHight from the template position, e.g. index 2 sits
                 // 170 units below index 0.
-                go.transform.localPosition = new Vector3(itemStartX, -(itemStartY + itemHight * i), 0);
+                go.transform.localPosition = new Vector3(itemStartX, itemStartY - itemHight * i, 0);
                 go.transform.localScale = Vector3.one;
 
                 item = new FightRankItem(go);

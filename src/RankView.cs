@@ -519,8 +519,8 @@ public class RankView : BaseView<RankView>
                 go.SetActive(true);
                 go.transform.parent = itemParent;
                 // Rows stack downward one itemHeight apart. Example: i = 3 is placed at y =
-                // -(itemStartY + 255).
-                go.transform.localPosition = new Vector3(itemStartX, -(itemStartY + itemHeight * i), 0);
+                // itemStartY - 255.
+                go.transform.localPosition = new Vector3(itemStartX, itemStartY - itemHeight * i, 0);
                 go.transform.localScale = Vector3.one;
                 item = go.AddComponent<RankItem>();
 

@@ -51,9 +51,9 @@ public class SearchFriendItem : MonoBehaviour{
 		if (friendData.AvatarUrl.Length > 0) {
 			AssetManager.Instance.LoadHead(friendData.AvatarUrl, (Object obj) =>{
 					Texture2D texture = obj as Texture2D;
-					// The loaded texture is applied only while the view is still open. An item
-					// already destroyed would otherwise be touched.
-					if(texture != null && Singleton<SearchFriendView>.Instance.isOpened)
+					// The loaded texture is applied only while this item exists and the view is
+					// still open. An item already destroyed would otherwise be touched.
+					if(texture != null && this != null && Singleton<SearchFriendView>.Instance.isOpened)
 					{
 						NGUITools.SetActive(texHead,true);
 						texHead.mainTexture = texture;
@@ -202,9 +202,8 @@ public class SearchFriendView : BaseView<SearchFriendView>
 			GameObject clone = GameObject.Instantiate(itemClone) as GameObject;
 			clone.SetActive(true);
 			clone.transform.parent = itemParent;
-			// Unlike FriendView, rows are placed at minus (start Y + offset), which assumes the
-			// template's Y sign. Row 2 sits at -(startY+170).
-			clone.transform.localPosition = new Vector3(itemStartX, -(itemStartY + itemHight * i), 0f);
+			// Rows step down from the template position. Row 2 sits at startY-170.
+			clone.transform.localPosition = new Vector3(itemStartX, itemStartY - itemHight * i, 0f);
 			clone.transform.localScale = Vector3.one;
 			SearchFriendItem item = clone.AddComponent<SearchFriendItem>();
 			itemList.Add(item);
