@@ -347,6 +347,7 @@ public class SettingCfg
 		_cacheGrade = LoadInt(CACHE_GRADE);
 		_cacheBestLength = LoadInt(CACHE_BEST_LENGTH);
 		_cacheBestLengthDate = LoadString(CACHE_BEST_LENGTH_DATE);
+		_cacheChatShareTime = LoadString(CACHE_CHAT_SHARE_TIME);
 		_djGameProgress = LoadInt(DJ_GAME_PROGRESS);
 		// playState must be loaded before playTime, because the playTime setter reads playState to
 		// decide the 1→2 transition and then saves both.
