@@ -274,6 +274,8 @@ public class SettingView : BaseView<SettingView>
     {
         // This reuses the toggle handler to close the open server list before loading.
         ClickBtnDefaultServer(null);
+        if (World.isInBattle || Singleton<FamilyWarModel>.Instance.IsInFamilyWar())
+            return;
         Singleton<WaitingView>.Instance.OpenView(0);
         var url = TUrlCfg.GetCfgUrlByName(info.cfgName);
         HttpUtils.GetHttpByWWW(url, url,
