@@ -71,6 +71,8 @@ public class TabButtonList
     public void SetButtonActive(int index, bool active)
     {
         buttons[index].gameObject.SetActive(active);
+        if (!isAutoPosition)
+            return;
         int numOn = 0;
         for (int i = 0; i < buttons.Count; i++)
         {
