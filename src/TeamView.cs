@@ -344,8 +344,12 @@ public class TeamView : BaseView<TeamView>
             int time = 30;
             int repCount = 0;
             // One-shot timer with a delay of 30 and a repeat count of 0 that closes the view after
-            // a game-socket reconnect.
-            TimerHeap.AddTimer((uint)time, repCount, () => { this.CloseView(); });
+            // a game-socket reconnect, unless the player is still in the team.
+            TimerHeap.AddTimer((uint)time, repCount, () =>
+            {
+                if (!Singleton<TeamModel>.Instance.MemberList.Any(m => m.pid == World.pid))
+                    this.CloseView();
+            });
         }
     }
     #region 按钮回调
