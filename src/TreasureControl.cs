@@ -159,15 +159,15 @@ public class TreasureControl : BaseControl<TreasureControl>
                 // pic_index from the server is 1-based, while the local index is 0-based.
                 if (_td.index == _data.pic_index - 1)
                 {
-                    // Operation 0 gives state 1 and operation 1 gives state 3. Any other operation
-                    // gives op_type + 1, so 2 also gives 3.
+                    // Operation 0 gives state 1 and operation 1 gives state 2. Any other operation
+                    // gives op_type + 1, so 2 gives 3.
                     if (_data.op_type == 0)
                     {
                         _td.state = 1;
                     }
                     else if (_data.op_type == 1)
                     {
-                        _td.state = 3;
+                        _td.state = 2;
                     }
                     else
                     {
