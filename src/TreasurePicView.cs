@@ -326,15 +326,15 @@ public class TreasurePicView : BaseView<TreasurePicView>
     }
 
     /// <summary>
-    /// Reveal loop, only for a chest whose rewards are not yet shown. Works on a copy so the model
-    /// list stays intact until the close or skip path clears it.
+    /// Reveal loop, only for a chest whose rewards are not yet shown. Works on the model list itself
+    /// so revealed rewards leave it and the skip path applies only the rest.
     /// </summary>
     private void UpdateReward(byte state)
     {
         //显示翻牌
         if (state != (int)TreasureState.NotOpenReward)
             return;
-        List<TreasurePicItem> rList = new List<TreasurePicItem>(Singleton<TreasureModel>.Instance.TreasureRewardList);
+        List<TreasurePicItem> rList = Singleton<TreasureModel>.Instance.TreasureRewardList;
 
         // Every reveal timer is cancelled before restarting; otherwise a second call would run two
         // reveals over the same widgets.
