@@ -35,7 +35,10 @@ namespace UnityEditor.XCodeEditor
                 // Searches back from the marker's end for a line break. If the marker ends its
                 // line, text goes below that line; otherwise it goes above the marker's line.
                 int endIndex = fileText.LastIndexOf("\n", beginIndex + below.Length);
-                fileText = fileText.Substring(0, endIndex) + "\n" + text + "\n" + fileText.Substring(endIndex);
+                if (endIndex == -1)
+                    fileText = text + "\n" + fileText;
+                else
+                    fileText = fileText.Substring(0, endIndex) + "\n" + text + "\n" + fileText.Substring(endIndex);
     
                 StreamWriter streamWriter = new StreamWriter(filePath);
                 streamWriter.Write(fileText);
