@@ -374,7 +374,7 @@ public static class ViewManager
     private static int GetMaxDepth(ViewLayer layer)
     {
         int min = 100 * (int)layer;
-        int max = 1000;
+        int max = int.MaxValue;
         int depth = min;
 
         foreach (IView view in openViewList)
@@ -401,7 +401,8 @@ public static class ViewManager
                 }
             }
         }
-        // An empty layer returns min, since max stays at 1000 and depth stays at min.
+        // An empty layer returns min, since no panel lowers max.
+        if (max == int.MaxValue) return min;
         return depth - max + min < min ? min : depth - max + min;
     }
 
