@@ -76,7 +76,6 @@ public class WatchView : BaseView<WatchView>
         lbTips = this.FindComponent<UILabel>("Lblnofriend");
         // A refresh requested before Init sets this flag. HanderAfterOpenView consumes it on the
         // judge path.
-        needRefreshAgain = false;
         watchItems = new List<WatchItem>();
         for (int i = 0; i < 3; i++)
         {
@@ -129,6 +128,7 @@ public class WatchView : BaseView<WatchView>
     {
         // Must mirror the listener added in InitCmd, or a destroyed view would still receive 1801.
         CmdEventDispatcher.RemoveCmdListener(CmdConstants.CMD_1801, OnGetWatchList);
+        EventDispatcher.RemoveEventListener(GameEvent.Receive_VIP_Name, UpdateVIPName);
         base.Destory();
     }
 
