@@ -31,6 +31,7 @@ public class ChatJobTests
     [InlineData(nameof(Follow))]
     [InlineData(nameof(Card))]
     [InlineData(nameof(Reconnect))]
+    [InlineData(nameof(VoiceWithoutText))]
     public void ChatJob(string session)
     {
         Run(session);
@@ -155,6 +156,15 @@ public class ChatJobTests
 
         Say("back");
         Assert.Equal("back", (string)JsonNode.Parse((string)other.Next(104000)["msgdata"])["content"]);
+    }
+
+    /// The other player's voice message whose text is JSON null still shows, with its length.
+    public static void VoiceWithoutText(ChatServer.Server chat)
+    {
+        Peer other = InWorld(chat);
+        Say(null);
+        other.Say("world-1", 1115, "[语音]", attach: new JsonObject { ["duration"] = 2, ["islisten"] = false, ["text"] = null, ["url"] = "2002-1", ["size"] = 0, ["md5"] = "" });
+        LoginJobTests.Shows("MsgTable/00000000/WordBg/Label  [UILabel 2]");
     }
 
     /// Boots to the lobby and waits for the player in the world channel, which the other player joins too.
