@@ -38,6 +38,20 @@ public class LobbyShopTests
         Assert.Equal(50u, World.myInfo.goldLeaves);
     }
 
+    /// A member with exp 250, above the top level's 199, is shown against the top level (vip_level row 2).
+    [Fact]
+    public void VipTabShowsExpBeyondTheTopLevel() => LoginJobTests.Run(typeof(LobbyShopTests), nameof(VipBeyondTop), Sample("vip.txt").Replace("u32:150 ", "u32:250 "));
+
+    public static void VipBeyondTop()
+    {
+        LoginJobTests.BootToLobby();
+        Host.Command("click LoginView(Clone)/btnMall");
+        LoginJobTests.Shows("MallView(Clone)/NewProduct/BtnGift");
+        Host.Command("click MallView(Clone)/Tabs/BtnVIP");
+        LoginJobTests.Shows("VIP/VIPPanel/GoSlider/Label  [UILabel 250/199]");
+        LoginJobTests.Shows("VIP/VIPPanel/ItemDesc3  [UILabel Follow up to 60 players]");
+    }
+
     /// The mutual friend Rival of the log-in's follow list (1614) is offered in the gift view; the
     /// new product given to him (1515) is sent and the view closes.
     [Fact]
