@@ -121,6 +121,21 @@ public class AccountJobTests
         LoginJobTests.Shows("GmItem(Clone)/LblName  [UILabel Add gold]");
     }
 
+    /// The command used again from the history of the reopened view goes out once more, not once per opening.
+    [Fact]
+    public void GmHistoryCommandOfTheReopenedViewGoesOutOnce()
+    {
+        Assert.Equal(2, Run(nameof(GmAgain), "login").Log.Count(l => l.EndsWith("recv 1611 body=14")));
+    }
+
+    public static void GmAgain()
+    {
+        Gm();
+        Host.Command("click GmView(Clone)/GmList/GmListRoot/GmItem(Clone)/BtnUse");
+        LoginJobTests.Until(() => !Singleton<GmView>.Instance.isOpened);
+        Host.Wait(0.5f);
+    }
+
     [Fact]
     public void ThreeTapsOnTheVersionOpenTheHelperWithTheAddressesAnswered() => Run(nameof(Helper), "login");
 
