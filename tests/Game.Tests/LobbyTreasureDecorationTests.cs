@@ -48,6 +48,28 @@ public class LobbyTreasureDecorationTests
         Assert.DoesNotContain(Host.Screen(), l => l.Contains("TreasureView(Clone)/LblLevelUp"));
     }
 
+    /// While the Old map in slot 1 opens, the one in slot 2 is opened at once for gold leaves (3203
+    /// operation 1): its reward is then ready to claim.
+    [Fact]
+    public void AMapOpenedAtOnceCanBeClaimed() => LoginJobTests.Run(typeof(LobbyTreasureDecorationTests), nameof(OpenAtOnce),
+        LoginJobTests.LoginScript + "on 3200\n  send 3200 u8:2 u16:0\non 1500\n  send 1500 u32:50 u32:20 u32:5 i16:1 u32:140001 i16:2 u8:1 u8:2 i16:0 u8:1 u32:0 i16:0 u32:0\n"
+        + "on 1504\n  send 1504 i16:0\non 3201\n  send 3201 u8:2 u32:170 i16:2 u8:1 u8:1 u8:1 u8:1 u8:1 u32:600 u8:2 u8:1 u8:1 u8:1 u8:0 u32:600\n"
+        + "on 3203\n  send 3203 u8:1 u8:2 u8:0 u16:0\n");
+
+    public static void OpenAtOnce()
+    {
+        LoginJobTests.BootToLobby();
+        Host.Command("click LoginView(Clone)/btnChest");
+        LoginJobTests.Until(() => Singleton<TreasureModel>.Instance.TreasureList.Count(d => d.id == 1) == 2);
+        Host.Command("click TreasureView(Clone)/TreasureList/TreasureItem(Clone)#2");
+        LoginJobTests.Shows("TreasurePicView(Clone)/BtnOpen");
+        Host.Command("click TreasurePicView(Clone)/BtnOpen");
+        LoginJobTests.Shows("ConfirmView(Clone)/BtnSure");
+        Host.Command("click ConfirmView(Clone)/BtnSure");
+        LoginJobTests.Shows("TreasurePicView(Clone)/BtnOpen/Label  [UILabel Claim reward]");
+        Assert.Equal(2, Singleton<TreasureModel>.Instance.TreasureList.Single(d => d.index == 1).state);
+    }
+
     /// The Golden map pushed in a free-mode battle (3202, treasuregot.txt) shows in the lobby on leaving.
     [Fact]
     public void APictureFoundInBattleShowsOnLeaving() => LoginJobTests.Run(typeof(LobbyTreasureDecorationTests), nameof(TreasureGot),
