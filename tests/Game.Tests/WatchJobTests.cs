@@ -76,6 +76,32 @@ public class WatchJobTests
         Assert.Empty(errors);
     }
 
+    /// With the history full (30 lines), the More panel opened on the oldest line closes when a new
+    /// line takes that line's place, so mute and report never act on a line that is gone.
+    [Fact]
+    public void TheMorePanelOfTheOldestHistoryLineClosesWhenANewLineTakesItsPlace() => LoginJobTests.Run(typeof(WatchJobTests), nameof(FullHistory), Sample());
+
+    public static void FullHistory()
+    {
+        Watch();
+        const string chat = "WatchUIView(Clone)/BottomRight/WatchUI/WatchChatUI/";
+        const string more = chat + "ChatHistory/GoMore";
+        LoginJobTests.Shows(chat + "ChatInput/Label  [UILabel Say something...]");
+        // each line sent brings two (1817): the player's and Fan's a second later
+        for (int i = 0; i < 15; i++)
+        {
+            Host.Command("type " + chat + "ChatInput Go");
+            Host.Command("click " + chat + "BtnSendMsg");
+        }
+        Host.Wait(2f);
+        Host.Command("click " + chat + "BtnMsg");
+        Host.Command("click " + chat + "ChatHistory/ChatHisList/ChatHisItem(Clone)/BtnMore");
+        Assert.Equal("click " + more, Host.Command("click " + more));
+        Host.Command("type " + chat + "ChatInput Go");
+        Host.Command("click " + chat + "BtnSendMsg");
+        LoginJobTests.Until(() => Host.Command("click " + more).StartsWith("no active object"));
+    }
+
     /// A gift bought (3000) shows beside the HUD and then in the barrage; the gift total (3001) and
     /// its rank (GiftRankView, 1323) show the server's numbers.
     [Fact]
