@@ -44,6 +44,28 @@ public class OnlineBattleTests
         Assert.False(World.isInBattle);
     }
 
+    /// The radar (1420) with six top snakes: places four to six take the three spare markers.
+    [Fact]
+    public void TheRadarMarksSixTopSnakes()
+    {
+        LoginJobTests.Run(typeof(OnlineBattleTests), nameof(Radar), LoginJobTests.LoginScript + KillModeClock
+            + "on 1100\n  send 1100 i8:2\n  after 0.5 send 1101 u32:110004 i32:0 i32:0 u8:3 u8:0 u8:0\n"
+            + "  after 1 send 1410 u64:1001 u16:1 str:Tester u32:140003 u32:0 u32:1 u32:0 u32:0 u8:0 u8:0 u8:0 str:Home u32:0"
+            + " u16:0 u16:500 u16:10 u16:10 u32:10 i16:0 i16:0 u8:0 u8:0 i16:1 i16:-300 i16:0\n"
+            + "  after 2 send 1420 i16:6 i16:100 i16:0 i16:200 i16:0 i16:300 i16:0 i16:400 i16:0 i16:500 i16:0 i16:600 i16:0 i16:0\n");
+    }
+
+    public static void Radar()
+    {
+        LoginJobTests.BootToLobby();
+        var errors = LoginJobTests.Errors();
+        Host.Command("click LoginView(Clone)/Login/btnPvp2");
+        LoginJobTests.Until(() => World.isInBattle && Singleton<MainView>.Instance.isOpened);
+        LoginJobTests.Until(() => Host.Screen().Any(l => l.EndsWith("Radar/point_1  [UISprite ]")));
+        Assert.Equal(3, Host.Screen().Count(l => l.EndsWith("Radar/point_3(Clone)  [UISprite ]")));
+        Assert.Empty(errors);
+    }
+
     /// The result of grade.txt (1308) raises the stars from none to 5, Bronze to Silver, with 3 MVPs: the
     /// grade view, then the MVP view, then the final ranks.
     [Fact]
