@@ -66,6 +66,26 @@ public class OnlineBattleTests
         Assert.Empty(errors);
     }
 
+    /// A server move shorter than the distance the snake covers in the client's delay: the head still
+    /// goes toward it.
+    [Fact]
+    public void TheHeadFollowsAShortServerMove()
+    {
+        LoginJobTests.Run(typeof(OnlineBattleTests), nameof(ShortMove), LoginJobTests.LoginScript + KillModeClock
+            + "on 1100\n  send 1100 i8:2\n  after 0.5 send 1101 u32:110004 i32:0 i32:0 u8:3 u8:0 u8:0\n"
+            + "  after 1 send 1410 u64:1001 u16:1 str:Tester u32:140003 u32:0 u32:1 u32:0 u32:0 u8:0 u8:0 u8:0 str:Home u32:0"
+            + " u16:0 u16:500 u16:10 u16:10 u32:10 i16:0 i16:0 u8:0 u8:0 i16:1 i16:-300 i16:0\n"
+            + "  after 2 send 1416 u16:1 i16:20 i16:0 u16:0\n");
+    }
+
+    public static void ShortMove()
+    {
+        LoginJobTests.BootToLobby();
+        Host.Command("click LoginView(Clone)/Login/btnPvp2");
+        LoginJobTests.Until(() => World.isInBattle && World.myself.canStartMove);
+        LoginJobTests.Until(() => World.myself.pos.x > 0.05f);
+    }
+
     /// The result of grade.txt (1308) raises the stars from none to 5, Bronze to Silver, with 3 MVPs: the
     /// grade view, then the MVP view, then the final ranks.
     [Fact]
