@@ -19,11 +19,11 @@ public class ChatModel : BaseModel<ChatModel>
     public Dictionary<ulong,List<ChatMessageData>> chatMsgDic;
     public ChatMessageData tmpMySendMsg;    //记录用于直接显示自己发送的信息
 
-    private UIAtlas apl;
+    private UIAtlas _atlas;
     public UIAtlas atlas
     {
-        get { return apl; }
-        private set { apl = value; }
+        get { return _atlas; }
+        private set { _atlas = value; }
     }
 
     public ulong curOpenPid = 0;    // 即将打开 哪个人的 聊天框

@@ -6,26 +6,26 @@ namespace Com.Data
 {
     public class TData
     {
-        private int wp;
-        private string wq;
-        private string wr;
+        private int _id;
+        private string _name;
+        private string _desc;
 
         public int id
         {
-            get => wp;
-            protected set => wp = value;
+            get => _id;
+            protected set => _id = value;
         }
 
         public string name
         {
-            get => wq;
-            set => wq = value;
+            get => _name;
+            set => _name = value;
         }
 
         public string desc
         {
-            get => wr;
-            set => wr = value;
+            get => _desc;
+            set => _desc = value;
         }
 
         protected static Dictionary<int, T> GetDataMap<T>() where T : TData, new()
