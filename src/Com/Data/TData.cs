@@ -1,61 +1,79 @@
+using System;
 using System.Collections.Generic;
-namespace Com.Data{
-/// <summary>
-/// Lazily loads the table for T once, after the data controller reports it is initialized. Calls
-/// made earlier get a new empty dictionary and leave the cache unset.
-/// </summary>
-public abstract class TData<T> : TData where T : TData<T>, new()
+using System.Reflection;
+
+namespace Com.Data
 {
-    /// <summary>
-    /// Filled once on the first successful load. GetIdList returns this same list, so callers must
-    /// not modify it.
-    /// </summary>
-    protected static List<int> idList = new List<int>();
-
-    private static Dictionary<int, T> _data = null;
-
-    protected static Dictionary<int, T> data
+    public class TData
     {
-        get
+        private int _id;
+        private string _name;
+        private string _desc;
+
+        public int id
         {
-            if (!TDataController.Instance.isInitedData)
-                return new Dictionary<int, T>();
-            if (_data == null)
+            get => _id;
+            protected set => _id = value;
+        }
+
+        public string name
+        {
+            get => _name;
+            set => _name = value;
+        }
+
+        public string desc
+        {
+            get => _desc;
+            set => _desc = value;
+        }
+
+        protected static Dictionary<int, T> GetDataMap<T>() where T : TData, new()
+        {
+            Type type = typeof(T);
+            // T must declare a public static field named fileName; without one this returns an
+            // empty map and logs nothing.
+            FieldInfo field = type.GetField("fileName");
+            if (field != null)
             {
-                _data = GetDataMap<T>();
-                foreach (int id in _data.Keys)
+                var fileName = field.GetValue(null) as string;
+                fileName = "AssetBundle/Data/xml/" + fileName;
+                Dictionary<int, T> map = TDataController.Instance.FormatXmlData<T>(fileName);
+                if (map == null)
                 {
-                    idList.Add(id);
+                    OutLog.Error(null, "can't find xml:" + fileName);
+                    // A missing table gives an empty map rather than null, so callers can look up
+                    // or iterate without a null check.
+                    return new Dictionary<int, T>();
+                }
+                else
+                {
+                    return map;
                 }
             }
 
-            return _data;
+            return new Dictionary<int, T>();
         }
-        set { _data = value; }
-    }
 
-    public static T GetData(int id)
-    {
-        if (data.ContainsKey(id))
-            return data[id];
-        return null;
-    }
-
-    public static List<int> GetIdList()
-    {
-        return idList;
-    }
-
-    public static bool Contains(int id)
-    {
-        // data is never null here; the getter returns either an empty dictionary or the loaded
-        // map.
-        if (data == null)
+        public virtual void SetData(PropertyInfo[] props, KeyValuePair<int, Dictionary<string, string>> item)
         {
-            OutLog.Error(null, "TData.data is null:id=" + id);
-            return false;
+            foreach (PropertyInfo prop in props)
+            {
+                if (prop.Name == "id")
+                {
+                    // The id always comes from the row's key, never from a column.
+                    prop.SetValue(this, item.Key, null);
+                }
+                else
+                {
+                    // Properties with no matching column keep their current value.
+                    if (item.Value.ContainsKey(prop.Name))
+                    {
+                        var p1 = CommonUtils.GetValue(item.Value[prop.Name], prop.PropertyType);
+                        prop.SetValue(this, p1, null);
+                    }
+                }
+            }
         }
-        return data.ContainsKey(id);
     }
-}
 }

@@ -1,39 +1,41 @@
+using DORVOZA;
+using LitJson;
+
 namespace DORVOZA.Common.Network
 {
     /// <summary>
-    /// 加入频道
+    /// Reply to joining a channel, ID 104004.
     /// </summary>
-    public class JoinChannel2C : IReceiveProtocol
+    public class JoinChannel2C : IReceiveProtocol, IMultCacheItem<int>
     {
-        /// <summary>
-        /// 协议ID
-        /// </summary>
-        public int ID => (int)ProtocolDefine.ProtocolCode.JoinChannel2C;
-        /// <summary>
-        /// 200表示加入成功,500表示频道id错误不存在,501表示频道id错误不存在,502加入达到上限
-        /// </summary>
+        public int ID { get { return 104004; } }
+
         public int Ret { get; private set; }
-        /// <summary>
-        /// 600表示加入频道相关的消息
-        /// 601表示邀请某人加入频道成功
-        /// </summary>
+
+     
         public string Msg { get; private set; }
-        /// <summary>
-        /// Both keys must be present; indexing a missing key or a null value throws instead of
-        /// leaving defaults.
-        /// </summary>
-        public void Read(LitJson.JsonData jd)
+
+        public string ChannelId { get; private set; }
+
+        public string ChannelName { get; private set; }
+
+        public int ChannelType { get; private set; }
+
+        public SaveType SType { get; private set; }
+
+        public string FromUuid { get; private set; }
+
+        public void Read(JsonData jd)
         {
             Ret = JsonUtil.ToInt(jd["ret"]);
             Msg = jd["msg"].ToString();
+            ChannelId = jd["channelid"].ToString();
+            ChannelName = jd["channelname"].ToString();
+            ChannelType = JsonUtil.ToInt(jd["channeltype"]);
+            // The numeric "savetype" is cast straight to SaveType, so a number outside the enum is
+            // kept as it is.
+            SType = (SaveType)JsonUtil.ToInt(jd["savetype"]);
+            FromUuid = jd["fromuid"].ToString();
         }
-    }
-
-    /// <summary>
-    /// Links the join notice's code to its class; the ID must match the one on JoinChannel2C.
-    /// </summary>
-    class JoinChannel2CFactory : ProtocolFactory<JoinChannel2C>
-    {
-        public override int ID => (int)ProtocolDefine.ProtocolCode.JoinChannel2C;
     }
 }
