@@ -2,10 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using Com.Data;
 
-#region using Mono
-using Mono = System;
-#endregion
-
 public partial class FamilyMainView : BaseView<FamilyMainView>
 {
 	/// <summary>

@@ -1,11 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using Com.Data;
-
-#region using Mono
-using Mono = System;
 using DORVOZA.Common;
-#endregion
 
 public partial class FamilyMainView
 {
