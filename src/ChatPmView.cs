@@ -267,8 +267,8 @@ public class ChatPmView : BaseView<ChatPmView>
 		{
 			return;
 		}
-		// A true result from IsLegalText blocks the send, as the code stands.
-		if (TFilter.IsLegalText(this.inputField.value))
+		// Text with an illegal character is not sent.
+		if (TFilter.IsIllegalText(this.inputField.value))
 		{
 			Singleton<NotifyView>.Instance.ShowMiddleAutoClose(TLanguage.GetContent(240533, new object[0]), 2f);
 			return;

@@ -144,7 +144,7 @@ public class CorpsCreateView : BaseView<CorpsCreateView> {
 			NotifyView.Instance.ShowMiddleAutoClose(TLanguage.GetContent(240197), 2);
 			return;
 		}
-		if (TFilter.IsLegalText(m_inputName.value))
+		if (TFilter.IsIllegalText(m_inputName.value))
 		{
 			NotifyView.Instance.ShowMiddleAutoClose(TLanguage.GetContent(240151), 2);
 			return;

@@ -176,9 +176,8 @@ public class FamilyCreateView : BaseView<FamilyCreateView>
             Singleton<NotifyView>.Instance.ShowMiddleAutoClose(TLanguage.GetContent((int)TLanguageKey.FAMILY_NAME_ERR_NULL), 2f);
             return;
         }
-        // The error shown here when IsLegalText returns true is the length message, so this check
-        // depends on the true/false sense of that filter.
-        if (TFilter.IsLegalText(m_inputName.value))
+        // A name with an illegal character is refused with the length message.
+        if (TFilter.IsIllegalText(m_inputName.value))
         {
             Singleton<NotifyView>.Instance.ShowMiddleAutoClose(TLanguage.GetContent((int)TLanguageKey.FAMILY_NAME_ERR_LENGTH), 2f);
             return;

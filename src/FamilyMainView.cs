@@ -412,7 +412,7 @@ public partial class FamilyMainView
             Singleton<NotifyView>.Instance.ShowMiddleAutoClose(TLanguage.GetContent(240150), 2);//名字长度不能小于：2
             return;
         }
-        else if (TFilter.IsLegalText(m_inputFname.value))
+        else if (TFilter.IsIllegalText(m_inputFname.value))
         {
             Singleton<NotifyView>.Instance.ShowMiddleAutoClose(TLanguage.GetContent(240151), 2);//名字不能包含敏感词
             return;

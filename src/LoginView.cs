@@ -1643,7 +1643,7 @@ public class LoginView : BaseView<LoginView>
             Singleton<NotifyView>.Instance.ShowMiddleAutoClose(TLanguage.GetContent(240150), 2);
             return;
         }
-        else if (TFilter.IsLegalText(lblName.text))
+        else if (TFilter.IsIllegalText(lblName.text))
         {
             Singleton<NotifyView>.Instance.ShowMiddleAutoClose(TLanguage.GetContent(240151), 2);
             return;

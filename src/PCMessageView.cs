@@ -157,8 +157,8 @@ public class PCMessageView : BaseView<PCMessageView>
     {
         if (string.IsNullOrEmpty(m_inputDesc.value))
             return;
-        // A true result from IsLegalText rejects the text, as the code stands.
-        if (TFilter.IsLegalText(m_inputDesc.value))
+        // Text with an illegal character is rejected.
+        if (TFilter.IsIllegalText(m_inputDesc.value))
         {
 
             Singleton<NotifyView>.Instance.ShowMiddleAutoClose(TLanguage.GetContent(240533), 2f);

@@ -633,7 +633,7 @@ public class PersonCenterView : BaseView<PersonCenterView>
 	}
 
 	/// <summary>
-	/// Checks run in order: empty, shorter than two characters, IsLegalText, then the filter word
+	/// Checks run in order: empty, shorter than two characters, IsIllegalText, then the filter word
 	/// list. Each failure shows its own notice and stops the request. The request is sent with the
 	/// input value. The label and the cached name change only in EditNameSuccess.
 	/// </summary>
@@ -649,7 +649,7 @@ public class PersonCenterView : BaseView<PersonCenterView>
 			NotifyView.Instance.ShowMiddleAutoClose(TLanguage.GetContent(240150),2.0f);
 			return;
 		}
-		if (TFilter.IsLegalText(m_inputName.value))
+		if (TFilter.IsIllegalText(m_inputName.value))
 		{
 			NotifyView.Instance.ShowMiddleAutoClose(TLanguage.GetContent(240151),2.0f);
 			return;

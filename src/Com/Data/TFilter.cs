@@ -34,7 +34,7 @@ namespace Com.Data
         /// Returns true as soon as one character fails isLegalChar and false otherwise. Empty text
         /// returns false.
         /// </summary>
-        public static bool IsLegalText(string text)
+        public static bool IsIllegalText(string text)
         {
             char[] chars = text.ToCharArray();
             bool isIllegal;
