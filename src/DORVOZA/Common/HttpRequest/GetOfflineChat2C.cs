@@ -33,7 +33,7 @@ namespace DORVOZA.Common.HttpRequest
                     // The message is created under protocol id 102000 and disposed after its
                     // MsgData is copied out. The cast gives null, and the next line throws, if the
                     // id produces another type.
-                    Chat2SandC msg = ProtocolMgr.Instance.Create(102000) as Chat2SandC;
+                    Chat2SandC msg = ProtocolMgr.Instance.Create((int)ProtocolDefine.ProtocolCode.Chat2SandC) as Chat2SandC;
                     msg.Read(json[i]["data"]);
                     MsgDatas.Add(msg.MsgData);
                     // Disposal happens only after MsgData has been added, and the MessageData

@@ -31,7 +31,7 @@ namespace DORVOZA.Common.HttpRequest
                 {
                     // If id 103000 does not produce a GroupChat2SandC, the cast gives null and
                     // Read throws.
-                    GroupChat2SandC msg = ProtocolMgr.Instance.Create(103000) as GroupChat2SandC;
+                    GroupChat2SandC msg = ProtocolMgr.Instance.Create((int)ProtocolDefine.ProtocolCode.GroupChat2SandC) as GroupChat2SandC;
                     msg.Read(json[i]["data"]);
                     MsgDatas.Add(msg.MsgData);
                     ProtocolTools.Dispose(msg);

@@ -28,7 +28,7 @@ namespace DORVOZA.Common.Network
         {
             // ProtocolMgr builds the message by ID, so 104000 must match the factory's ID or this
             // cast throws.
-            ChannelChat2SandC c = (ChannelChat2SandC)ProtocolMgr.Instance.Create(104000);
+            ChannelChat2SandC c = (ChannelChat2SandC)ProtocolMgr.Instance.Create((int)ProtocolDefine.ProtocolCode.ChannelChat2SandC);
             c.ChannelId = channelid;
             c.ChannelName = channelname;
             c.ChannelType = channeltype;
@@ -44,7 +44,7 @@ namespace DORVOZA.Common.Network
         {
             get
             {
-                return 104000;
+                return (int)ProtocolDefine.ProtocolCode.ChannelChat2SandC;
             }
         }
 
@@ -107,7 +107,7 @@ namespace DORVOZA.Common.Network
         {
             get
             {
-                return 104000;
+                return (int)ProtocolDefine.ProtocolCode.ChannelChat2SandC;
             }
         }
     }

@@ -17,7 +17,7 @@ namespace DORVOZA.Common.Network
         public static Chat2SandC Create(string touuid, MessageData msgdata, string msgid,int msgtype)
         {
             // This cast depends on 102000 being the ID that Chat2SandCFactory registers.
-            Chat2SandC c = (Chat2SandC)ProtocolMgr.Instance.Create(102000);
+            Chat2SandC c = (Chat2SandC)ProtocolMgr.Instance.Create((int)ProtocolDefine.ProtocolCode.Chat2SandC);
             c.FromUuid = Userself.Instance.UserBase.Uuid;
             c.FromName = Userself.Instance.UserBase.Name;
             c.ToUuid = touuid;
@@ -31,7 +31,7 @@ namespace DORVOZA.Common.Network
         {
             get
             {
-                return 102000;
+                return (int)ProtocolDefine.ProtocolCode.Chat2SandC;
             }
         }
 
@@ -91,7 +91,7 @@ namespace DORVOZA.Common.Network
         {
             get
             {
-                return 102000;
+                return (int)ProtocolDefine.ProtocolCode.Chat2SandC;
             }
         }
     }

@@ -11,7 +11,7 @@ namespace DORVOZA.Common.Network
     /// </summary>
     public class CreateGroup2C : IReceiveProtocol, IMultCacheItem<int>
     {
-        public int ID { get { return 103002; } }
+        public int ID { get { return (int)ProtocolDefine.ProtocolCode.CreateGroup2C; } }
 
         public int Ret { get; private set; }
 

@@ -7,6 +7,6 @@ namespace DORVOZA.Common.Network
     /// </summary>
     internal class CreateGroup2CFactory : ProtocolFactory<CreateGroup2C>
     {
-        public override int ID { get { return 103002; } }
+        public override int ID { get { return (int)ProtocolDefine.ProtocolCode.CreateGroup2C; } }
     }
 }

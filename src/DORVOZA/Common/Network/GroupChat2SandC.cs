@@ -19,7 +19,7 @@ namespace DORVOZA.Common.Network
         public static GroupChat2SandC Create(int groupid,string groupname,MessageData msgdata,string msgid,int msgtype)
         {
             // This cast depends on 103000 matching GroupChat2SandCFactory.ID.
-            GroupChat2SandC c = (GroupChat2SandC)ProtocolMgr.Instance.Create(103000);
+            GroupChat2SandC c = (GroupChat2SandC)ProtocolMgr.Instance.Create((int)ProtocolDefine.ProtocolCode.GroupChat2SandC);
             c.FromUuid = Userself.Instance.UserBase.Uuid;
             c.FromName = Userself.Instance.UserBase.Name;
             c.GroupId = groupid;
@@ -34,7 +34,7 @@ namespace DORVOZA.Common.Network
         {
             get
             {
-                return 103000;
+                return (int)ProtocolDefine.ProtocolCode.GroupChat2SandC;
             }
         }
 
@@ -94,7 +94,7 @@ namespace DORVOZA.Common.Network
         {
             get
             {
-                return 103000;
+                return (int)ProtocolDefine.ProtocolCode.GroupChat2SandC;
             }
         }
     }

@@ -9,7 +9,7 @@ namespace DORVOZA.Common.Network
         /// This ID must match SignOutGroup2CFactory.ID, or replies with this ID will not be matched
         /// to this class.
         /// </summary>
-        public int ID => 103010;
+        public int ID => (int)ProtocolDefine.ProtocolCode.SignOutGroup2C;
 
         public int Ret { get; private set; }
         public string Msg { get; private set; }
@@ -38,7 +38,7 @@ namespace DORVOZA.Common.Network
     /// </summary>
     class SignOutGroup2CFactory : ProtocolFactory<SignOutGroup2C>
     {
-        public override int ID => 103010;
+        public override int ID => (int)ProtocolDefine.ProtocolCode.SignOutGroup2C;
     }
 
     /// <summary>
@@ -46,7 +46,7 @@ namespace DORVOZA.Common.Network
     /// </summary>
     public class ChangeChannelName2S : MqttSendMessage
     {
-        public override int ID => 104005;
+        public override int ID => (int)ProtocolDefine.ProtocolCode.ChangeChannelName2S;
 
         /// <summary>
         /// 频道id
@@ -67,7 +67,7 @@ namespace DORVOZA.Common.Network
         /// </summary>
         public static ChangeChannelName2S Create(string channelid, string channelname)
         {
-            ChangeChannelName2S proto = (ChangeChannelName2S)ProtocolMgr.Instance.Create(104005);
+            ChangeChannelName2S proto = (ChangeChannelName2S)ProtocolMgr.Instance.Create((int)ProtocolDefine.ProtocolCode.ChangeChannelName2S);
             proto.ChannelId = channelid;
             proto.ChannelName = channelname;
             return proto;
@@ -85,7 +85,7 @@ namespace DORVOZA.Common.Network
 
     class ChangeChannelName2SFactory : ProtocolFactory<ChangeChannelName2S>
     {
-        public override int ID => 104005;
+        public override int ID => (int)ProtocolDefine.ProtocolCode.ChangeChannelName2S;
     }
 
     /// <summary>
@@ -93,7 +93,7 @@ namespace DORVOZA.Common.Network
     /// </summary>
     public class ChangeGroupName2S : MqttSendMessage
     {
-        public override int ID => 103005;
+        public override int ID => (int)ProtocolDefine.ProtocolCode.ChangeGroupName2S;
 
         /// <summary>
         /// 群id
@@ -113,7 +113,7 @@ namespace DORVOZA.Common.Network
         /// </summary>
         public static ChangeGroupName2S Create(int groupid, string groupname)
         {
-            ChangeGroupName2S proto = (ChangeGroupName2S)ProtocolMgr.Instance.Create(103005);
+            ChangeGroupName2S proto = (ChangeGroupName2S)ProtocolMgr.Instance.Create((int)ProtocolDefine.ProtocolCode.ChangeGroupName2S);
             proto.GroupId = groupid;
             proto.GroupName = groupname;
             return proto;
@@ -129,7 +129,7 @@ namespace DORVOZA.Common.Network
 
     class ChangeGroupName2SFactory : ProtocolFactory<ChangeGroupName2S>
     {
-        public override int ID => 103005;
+        public override int ID => (int)ProtocolDefine.ProtocolCode.ChangeGroupName2S;
     }
 
     /// <summary>
@@ -137,7 +137,7 @@ namespace DORVOZA.Common.Network
     /// </summary>
     public class CreateChannel2S : MqttSendMessage
     {
-        public override int ID => 104001;
+        public override int ID => (int)ProtocolDefine.ProtocolCode.CreateChannel2S;
 
         /// <summary>
         /// 频道Id
@@ -177,7 +177,7 @@ namespace DORVOZA.Common.Network
         /// </summary>
         public static CreateChannel2S Create(string channelid, string channelName, SaveType savetype, uint joinlimit, int channeltype, string head_img_url)
         {
-            CreateChannel2S proto = (CreateChannel2S)ProtocolMgr.Instance.Create(104001);
+            CreateChannel2S proto = (CreateChannel2S)ProtocolMgr.Instance.Create((int)ProtocolDefine.ProtocolCode.CreateChannel2S);
             proto.ChannelId = channelid;
             proto.ChannelName = channelName;
             proto.SType = savetype;
@@ -208,7 +208,7 @@ namespace DORVOZA.Common.Network
 
     class CreateChannel2SFactory : ProtocolFactory<CreateChannel2S>
     {
-        public override int ID => 104001;
+        public override int ID => (int)ProtocolDefine.ProtocolCode.CreateChannel2S;
     }
 
     /// <summary>
@@ -216,7 +216,7 @@ namespace DORVOZA.Common.Network
     /// </summary>
     public class CreateGroup2S : MqttSendMessage
     {
-        public override int ID => 103001;
+        public override int ID => (int)ProtocolDefine.ProtocolCode.CreateGroup2S;
 
         /// <summary>
         /// 邀请列表uuid字符串
@@ -231,7 +231,7 @@ namespace DORVOZA.Common.Network
         /// </summary>
         public static CreateGroup2S Create(System.Collections.Generic.List<string> uuids)
         {
-            CreateGroup2S proto = (CreateGroup2S)ProtocolMgr.Instance.Create(103001);
+            CreateGroup2S proto = (CreateGroup2S)ProtocolMgr.Instance.Create((int)ProtocolDefine.ProtocolCode.CreateGroup2S);
             proto.Uuids = uuids;
             return proto;
         }
@@ -246,7 +246,7 @@ namespace DORVOZA.Common.Network
 
     class CreateGroup2SFactory : ProtocolFactory<CreateGroup2S>
     {
-        public override int ID => 103001;
+        public override int ID => (int)ProtocolDefine.ProtocolCode.CreateGroup2S;
     }
 
     /// <summary>
@@ -254,7 +254,7 @@ namespace DORVOZA.Common.Network
     /// </summary>
     public class InviteGroup2S : MqttSendMessage
     {
-        public override int ID => 103003;
+        public override int ID => (int)ProtocolDefine.ProtocolCode.InviteGroup2S;
 
         /// <summary>
         /// 群id
@@ -270,7 +270,7 @@ namespace DORVOZA.Common.Network
 
         public static InviteGroup2S Create(int groupid, System.Collections.Generic.List<string> uuids)
         {
-            InviteGroup2S proto = (InviteGroup2S)ProtocolMgr.Instance.Create(103003);
+            InviteGroup2S proto = (InviteGroup2S)ProtocolMgr.Instance.Create((int)ProtocolDefine.ProtocolCode.InviteGroup2S);
             proto.GroupId = groupid;
             proto.Uuids = uuids;
             return proto;
@@ -287,7 +287,7 @@ namespace DORVOZA.Common.Network
 
     class InviteGroup2SFactory : ProtocolFactory<InviteGroup2S>
     {
-        public override int ID => 103003;
+        public override int ID => (int)ProtocolDefine.ProtocolCode.InviteGroup2S;
     }
 
     /// <summary>
@@ -295,7 +295,7 @@ namespace DORVOZA.Common.Network
     /// </summary>
     public class KickOutChannel2S : MqttSendMessage
     {
-        public override int ID => 104011;
+        public override int ID => (int)ProtocolDefine.ProtocolCode.KickOutChannel2S;
 
         /// <summary>
         /// 频道ID
@@ -314,7 +314,7 @@ namespace DORVOZA.Common.Network
         /// </summary>
         public static KickOutChannel2S Create(string channelid, System.Collections.Generic.List<string> uuids)
         {
-            KickOutChannel2S proto = (KickOutChannel2S)ProtocolMgr.Instance.Create(104011);
+            KickOutChannel2S proto = (KickOutChannel2S)ProtocolMgr.Instance.Create((int)ProtocolDefine.ProtocolCode.KickOutChannel2S);
             proto.ChannelId = channelid;
             proto.Uuids = uuids;
             return proto;
@@ -330,7 +330,7 @@ namespace DORVOZA.Common.Network
 
     class KickOutChannel2SFactory : ProtocolFactory<KickOutChannel2S>
     {
-        public override int ID => 104011;
+        public override int ID => (int)ProtocolDefine.ProtocolCode.KickOutChannel2S;
     }
 
     /// <summary>
@@ -338,7 +338,7 @@ namespace DORVOZA.Common.Network
     /// </summary>
     public class KickOutGroup2S : MqttSendMessage
     {
-        public override int ID => 103011;
+        public override int ID => (int)ProtocolDefine.ProtocolCode.KickOutGroup2S;
 
         /// <summary>
         /// 群id
@@ -354,7 +354,7 @@ namespace DORVOZA.Common.Network
 
         public static KickOutGroup2S Create(int groupid, System.Collections.Generic.List<string> uuids)
         {
-            KickOutGroup2S proto = (KickOutGroup2S)ProtocolMgr.Instance.Create(103011);
+            KickOutGroup2S proto = (KickOutGroup2S)ProtocolMgr.Instance.Create((int)ProtocolDefine.ProtocolCode.KickOutGroup2S);
             proto.GroupId = groupid;
             proto.Uuids = uuids;
             return proto;
@@ -372,7 +372,7 @@ namespace DORVOZA.Common.Network
 
     class KickOutGroup2SFactory : ProtocolFactory<KickOutGroup2S>
     {
-        public override int ID => 103011;
+        public override int ID => (int)ProtocolDefine.ProtocolCode.KickOutGroup2S;
     }
 
     /// <summary>
@@ -408,7 +408,7 @@ namespace DORVOZA.Common.Network
         /// Public fields start as "" so that unset values serialize as empty strings rather than
         /// JSON null.
         /// </summary>
-        public override int ID => 100000;
+        public override int ID => (int)ProtocolDefine.ProtocolCode.Login2S;
         public string uuid = "";
         public string token = "";
         /// <summary>
@@ -523,7 +523,7 @@ namespace DORVOZA.Common.Network
         /// </summary>
         public static Login2S Create(string uuid, string token, string addr, string desc, string ext, string headimg, string level, string name, string roleid, string rolename, string uid, int age, int sex, string channel, string channelsy, string fngid, string fnpid, string fnpidraw, string serverid, string device, string did, string mac, string mno, string nm, string pkg)
         {
-            Login2S proto = (Login2S)ProtocolMgr.Instance.Create(100000);
+            Login2S proto = (Login2S)ProtocolMgr.Instance.Create((int)ProtocolDefine.ProtocolCode.Login2S);
             proto.uuid = uuid;
             proto.token = token;
             proto.uinfo.addr = addr;
@@ -560,7 +560,7 @@ namespace DORVOZA.Common.Network
 
     class Login2SFactory : ProtocolFactory<Login2S>
     {
-        public override int ID => 100000;
+        public override int ID => (int)ProtocolDefine.ProtocolCode.Login2S;
     }
 
     /// <summary>
@@ -568,7 +568,7 @@ namespace DORVOZA.Common.Network
     /// </summary>
     public class Reconnect2S : MqttSendMessage
     {
-        public override int ID => 100002;
+        public override int ID => (int)ProtocolDefine.ProtocolCode.Reconnect2S;
 
         /// <summary>
         /// This is evaluated on every read, so Write sends the uuid of the current user at send
@@ -585,7 +585,7 @@ namespace DORVOZA.Common.Network
         /// </summary>
         public static Reconnect2S Create(string token)
         {
-            Reconnect2S proto = (Reconnect2S)ProtocolMgr.Instance.Create(100002);
+            Reconnect2S proto = (Reconnect2S)ProtocolMgr.Instance.Create((int)ProtocolDefine.ProtocolCode.Reconnect2S);
             proto.Token = token;
             return proto;
         }
@@ -599,7 +599,7 @@ namespace DORVOZA.Common.Network
 
     class Reconnect2SFactory : ProtocolFactory<Reconnect2S>
     {
-        public override int ID => 100002;
+        public override int ID => (int)ProtocolDefine.ProtocolCode.Reconnect2S;
     }
 
     /// <summary>
@@ -607,7 +607,7 @@ namespace DORVOZA.Common.Network
     /// </summary>
     public class ShieldChannel2S : MqttSendMessage
     {
-        public override int ID => 104013;
+        public override int ID => (int)ProtocolDefine.ProtocolCode.ShieldChannel2S;
 
         /// <summary>
         /// 频道ID
@@ -623,7 +623,7 @@ namespace DORVOZA.Common.Network
 
         public static ShieldChannel2S Create(string channelid, StateType state)
         {
-            ShieldChannel2S proto = (ShieldChannel2S)ProtocolMgr.Instance.Create(104013);
+            ShieldChannel2S proto = (ShieldChannel2S)ProtocolMgr.Instance.Create((int)ProtocolDefine.ProtocolCode.ShieldChannel2S);
             proto.ChannelId = channelid;
             proto.State = state;
             return proto;
@@ -640,7 +640,7 @@ namespace DORVOZA.Common.Network
 
     class ShieldChannel2SFactory : ProtocolFactory<ShieldChannel2S>
     {
-        public override int ID => 104013;
+        public override int ID => (int)ProtocolDefine.ProtocolCode.ShieldChannel2S;
     }
 
     /// <summary>
@@ -648,7 +648,7 @@ namespace DORVOZA.Common.Network
     /// </summary>
     public class SignOutChannel2S : MqttSendMessage
     {
-        public override int ID => 104009;
+        public override int ID => (int)ProtocolDefine.ProtocolCode.SignOutChannel2S;
 
         /// <summary>
         /// 频道ID
@@ -659,7 +659,7 @@ namespace DORVOZA.Common.Network
 
         public static SignOutChannel2S Create(string channelid)
         {
-            SignOutChannel2S proto = (SignOutChannel2S)ProtocolMgr.Instance.Create(104009);
+            SignOutChannel2S proto = (SignOutChannel2S)ProtocolMgr.Instance.Create((int)ProtocolDefine.ProtocolCode.SignOutChannel2S);
             proto.ChannelId = channelid;
             return proto;
         }
@@ -673,7 +673,7 @@ namespace DORVOZA.Common.Network
 
     class SignOutChannel2SFactory : ProtocolFactory<SignOutChannel2S>
     {
-        public override int ID => 104009;
+        public override int ID => (int)ProtocolDefine.ProtocolCode.SignOutChannel2S;
     }
 
     /// <summary>
@@ -681,7 +681,7 @@ namespace DORVOZA.Common.Network
     /// </summary>
     public class SignOutGroup2S : MqttSendMessage
     {
-        public override int ID => 103009;
+        public override int ID => (int)ProtocolDefine.ProtocolCode.SignOutGroup2S;
 
         /// <summary>
         /// 群ID
@@ -692,7 +692,7 @@ namespace DORVOZA.Common.Network
 
         public static SignOutGroup2S Create(int groupid)
         {
-            SignOutGroup2S proto = (SignOutGroup2S)ProtocolMgr.Instance.Create(103009);
+            SignOutGroup2S proto = (SignOutGroup2S)ProtocolMgr.Instance.Create((int)ProtocolDefine.ProtocolCode.SignOutGroup2S);
             proto.GroupId = groupid;
             return proto;
         }
@@ -708,6 +708,6 @@ namespace DORVOZA.Common.Network
 
     class SignOutGroup2SFactory : ProtocolFactory<SignOutGroup2S>
     {
-        public override int ID => 103009;
+        public override int ID => (int)ProtocolDefine.ProtocolCode.SignOutGroup2S;
     }
 }

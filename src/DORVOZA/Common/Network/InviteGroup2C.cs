@@ -9,7 +9,7 @@ namespace DORVOZA.Common.Network
     /// </summary>
     public class InviteGroup2C : IReceiveProtocol, IMultCacheItem<int>
     {
-        public int ID { get { return 103004; } }
+        public int ID { get { return (int)ProtocolDefine.ProtocolCode.InviteGroup2C; } }
 
         public int Ret { get; private set; }
 

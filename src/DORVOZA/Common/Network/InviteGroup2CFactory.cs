@@ -7,6 +7,6 @@ namespace DORVOZA.Common.Network
     /// </summary>
     internal class InviteGroup2CFactory : ProtocolFactory<InviteGroup2C>
     {
-        public override int ID { get { return 103004; } }
+        public override int ID { get { return (int)ProtocolDefine.ProtocolCode.InviteGroup2C; } }
     }
 }

@@ -8,7 +8,7 @@ namespace DORVOZA.Common.Network
     /// </summary>
     public class IsChannelChatSuccess2C : IReceiveProtocol, IMultCacheItem<int>
     {
-        public int ID { get { return 104050; } }
+        public int ID { get { return (int)ProtocolDefine.ProtocolCode.IsChannelChatSuccess2C; } }
 
         public int Ret { get; private set; }
 

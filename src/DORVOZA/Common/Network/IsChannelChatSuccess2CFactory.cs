@@ -7,6 +7,6 @@ namespace DORVOZA.Common.Network
     /// </summary>
     internal class IsChannelChatSuccess2CFactory : ProtocolFactory<IsChannelChatSuccess2C>
     {
-        public override int ID { get { return 104050; } }
+        public override int ID { get { return (int)ProtocolDefine.ProtocolCode.IsChannelChatSuccess2C; } }
     }
 }

@@ -8,7 +8,7 @@ namespace DORVOZA.Common.Network
     /// </summary>
     public class IsChatSuccess2C : IReceiveProtocol, IMultCacheItem<int>
     {
-        public int ID { get { return 102050; } }
+        public int ID { get { return (int)ProtocolDefine.ProtocolCode.IsChatSuccess2C; } }
 
         public int Ret { get; private set; }
 

@@ -7,6 +7,6 @@ namespace DORVOZA.Common.Network
     /// </summary>
     internal class IsChatSuccess2CFactory : ProtocolFactory<IsChatSuccess2C>
     {
-        public override int ID { get { return 102050; } }
+        public override int ID { get { return (int)ProtocolDefine.ProtocolCode.IsChatSuccess2C; } }
     }
 }

@@ -8,7 +8,7 @@ namespace DORVOZA.Common.Network
     /// </summary>
     public class IsGroupChatSuccess2C : IReceiveProtocol, IMultCacheItem<int>
     {
-        public int ID { get { return 103050; } }
+        public int ID { get { return (int)ProtocolDefine.ProtocolCode.IsGroupChatSuccess2C; } }
 
         public int Ret { get; private set; }
 

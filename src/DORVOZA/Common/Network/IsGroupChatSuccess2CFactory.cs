@@ -7,6 +7,6 @@ namespace DORVOZA.Common.Network
     /// </summary>
     internal class IsGroupChatSuccess2CFactory : ProtocolFactory<IsGroupChatSuccess2C>
     {
-        public override int ID { get { return 103050; } }
+        public override int ID { get { return (int)ProtocolDefine.ProtocolCode.IsGroupChatSuccess2C; } }
     }
 }

@@ -8,7 +8,7 @@ namespace DORVOZA.Common.Network
     /// </summary>
     public class JoinChannel2C : IReceiveProtocol, IMultCacheItem<int>
     {
-        public int ID { get { return 104004; } }
+        public int ID { get { return (int)ProtocolDefine.ProtocolCode.JoinChannel2C; } }
 
         public int Ret { get; private set; }
 

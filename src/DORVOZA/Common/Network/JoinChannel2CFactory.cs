@@ -7,6 +7,6 @@ namespace DORVOZA.Common.Network
     /// </summary>
     internal class JoinChannel2CFactory : ProtocolFactory<JoinChannel2C>
     {
-        public override int ID { get { return 104004; } }
+        public override int ID { get { return (int)ProtocolDefine.ProtocolCode.JoinChannel2C; } }
     }
 }

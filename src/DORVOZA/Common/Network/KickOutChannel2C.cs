@@ -9,7 +9,7 @@ namespace DORVOZA.Common.Network
     /// </summary>
     public class KickOutChannel2C : IReceiveProtocol, IMultCacheItem<int>
     {
-        public int ID { get { return 104012; } }
+        public int ID { get { return (int)ProtocolDefine.ProtocolCode.KickOutChannel2C; } }
 
         public int Ret { get; private set; }
 

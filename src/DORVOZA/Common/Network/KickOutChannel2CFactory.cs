@@ -7,6 +7,6 @@ namespace DORVOZA.Common.Network
     /// </summary>
     internal class KickOutChannel2CFactory : ProtocolFactory<KickOutChannel2C>
     {
-        public override int ID { get { return 104012; } }
+        public override int ID { get { return (int)ProtocolDefine.ProtocolCode.KickOutChannel2C; } }
     }
 }

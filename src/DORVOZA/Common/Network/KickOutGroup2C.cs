@@ -9,7 +9,7 @@ namespace DORVOZA.Common.Network
     /// </summary>
     public class KickOutGroup2C : IReceiveProtocol, IMultCacheItem<int>
     {
-        public int ID { get { return 103012; } }
+        public int ID { get { return (int)ProtocolDefine.ProtocolCode.KickOutGroup2C; } }
 
         public int Ret { get; private set; }
 

@@ -7,6 +7,6 @@ namespace DORVOZA.Common.Network
     /// </summary>
     internal class KickOutGroup2CFactory : ProtocolFactory<KickOutGroup2C>
     {
-        public override int ID { get { return 103012; } }
+        public override int ID { get { return (int)ProtocolDefine.ProtocolCode.KickOutGroup2C; } }
     }
 }

@@ -8,7 +8,7 @@ namespace DORVOZA.Common.Network
     /// </summary>
     public class Login2C : IReceiveProtocol, IMultCacheItem<int>
     {
-        public int ID { get { return 100001; } }
+        public int ID { get { return (int)ProtocolDefine.ProtocolCode.Login2C; } }
 
         public int Ret { get; private set; }
 

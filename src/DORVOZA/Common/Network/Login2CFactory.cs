@@ -7,6 +7,6 @@ namespace DORVOZA.Common.Network
     /// </summary>
     internal class Login2CFactory : ProtocolFactory<Login2C>
     {
-        public override int ID { get { return 100001; } }
+        public override int ID { get { return (int)ProtocolDefine.ProtocolCode.Login2C; } }
     }
 }

@@ -8,7 +8,7 @@ namespace DORVOZA.Common.Network
     /// </summary>
     public class ShieldChannel2C : IReceiveProtocol, IMultCacheItem<int>
     {
-        public int ID { get { return 104014; } }
+        public int ID { get { return (int)ProtocolDefine.ProtocolCode.ShieldChannel2C; } }
 
         public string ChannelId { get; private set; }
 

@@ -7,6 +7,6 @@ namespace DORVOZA.Common.Network
     /// </summary>
     internal class ShieldChannel2CFactory : ProtocolFactory<ShieldChannel2C>
     {
-        public override int ID { get { return 104014; } }
+        public override int ID { get { return (int)ProtocolDefine.ProtocolCode.ShieldChannel2C; } }
     }
 }

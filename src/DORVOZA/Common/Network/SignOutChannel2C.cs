@@ -8,7 +8,7 @@ namespace DORVOZA.Common.Network
     /// </summary>
     public class SignOutChannel2C : IReceiveProtocol, IMultCacheItem<int>
     {
-        public int ID { get { return 104010; } }
+        public int ID { get { return (int)ProtocolDefine.ProtocolCode.SignOutChannel2C; } }
 
         public int Ret { get; private set; }
 

@@ -7,6 +7,6 @@ namespace DORVOZA.Common.Network
     /// </summary>
     internal class SignOutChannel2CFactory : ProtocolFactory<SignOutChannel2C>
     {
-        public override int ID { get { return 104010; } }
+        public override int ID { get { return (int)ProtocolDefine.ProtocolCode.SignOutChannel2C; } }
     }
 }
