@@ -97,8 +97,7 @@ public class ChatText : MonoBehaviour
 		this.sList.Clear();
 		this.fList.Clear();
 		BetterList<string> listOfSprites = this.faceAtlas.GetListOfSprites();
-		int num = 0;
-		int num2 = 0;
+		int runStart = 0;
 		for (int i = 0; i < matchCollection.Count; i++)
 		{
 			Match match = matchCollection[i];
@@ -106,13 +105,12 @@ public class ChatText : MonoBehaviour
 			string item = this._text.Substring(match.Index + 1, match.Length - 2);
 			if (listOfSprites.Contains(item))
 			{
-				this.sList.Add(this._text.Substring(num, match.Index - num));
+				this.sList.Add(this._text.Substring(runStart, match.Index - runStart));
 				this.fList.Add(item);
-				num = match.Index + match.Length;
-				num2++;
+				runStart = match.Index + match.Length;
 			}
 		}
-		this.sList.Add(this._text.Substring(num));
+		this.sList.Add(this._text.Substring(runStart));
 	}
 
 	private void Reposition()
@@ -121,9 +119,9 @@ public class ChatText : MonoBehaviour
 		this.labelGroup[0].UpdateNGUIText();
 		this.labelGroup[0].text = "1";
 		StringBuilder sb = new StringBuilder();
-		int num = 0;
-		UILabel uILabel = this.labelGroup[num];
-		int num2 = this._minHeight;
+		int lineIndex = 0;
+		UILabel label = this.labelGroup[lineIndex];
+		int lineHeight = this._minHeight;
 		this._width = 0f;
 		this._height = 0f;
 		this.spriteInfo = new Vector2[this.fList.Count];
@@ -131,28 +129,28 @@ public class ChatText : MonoBehaviour
 		{
 			if (!string.IsNullOrEmpty(this.sList[i]))
 			{
-				float[] array = ChatText.CalAllCharacterWidth(this.sList[i]);
-				for (int j = 0; j < array.Length; j++)
+				float[] charWidths = ChatText.CalAllCharacterWidth(this.sList[i]);
+				for (int j = 0; j < charWidths.Length; j++)
 				{
 					// A character that would pass _maxWidth starts a new label line; extra labels
 					// are cloned on demand and kept for reuse.
-					if (Mathf.FloorToInt(this._width + array[j]) > this._maxWidth)
+					if (Mathf.FloorToInt(this._width + charWidths[j]) > this._maxWidth)
 					{
-						uILabel.height = num2;
-						uILabel.text = sb.ToString();
-						this._height += (float)num2;
-						uILabel.gameObject.SetActive(true);
+						label.height = lineHeight;
+						label.text = sb.ToString();
+						this._height += lineHeight;
+						label.gameObject.SetActive(true);
 						sb.Length = 0;
 						this._width = 0f;
-						if (++num >= this.labelGroup.Count)
+						if (++lineIndex >= this.labelGroup.Count)
 						{
-							this.labelGroup.Add(ChatText.CreateLabel(uILabel, this._pivot));
+							this.labelGroup.Add(ChatText.CreateLabel(label, this._pivot));
 						}
-						uILabel = this.labelGroup[num];
-						num2 = this._minHeight;
+						label = this.labelGroup[lineIndex];
+						lineHeight = this._minHeight;
 					}
 					sb.Append(this.sList[i][j]);
-					this._width += array[j];
+					this._width += charWidths[j];
 				}
 			}
 			if (i < this.fList.Count)
@@ -160,43 +158,43 @@ public class ChatText : MonoBehaviour
 				UISpriteData sprite = this.faceAtlas.GetSprite(this.fList[i]);
 				if (Mathf.FloorToInt(this._width + sprite.width) > this._maxWidth)
 				{
-					uILabel.height = num2;
-					uILabel.text = sb.ToString();
-					uILabel.gameObject.SetActive(true);
-					this._height += (float)num2;
+					label.height = lineHeight;
+					label.text = sb.ToString();
+					label.gameObject.SetActive(true);
+					this._height += lineHeight;
 					sb.Length = 0;
 					this._width = 0f;
-					if (++num >= this.labelGroup.Count)
+					if (++lineIndex >= this.labelGroup.Count)
 					{
-						this.labelGroup.Add(ChatText.CreateLabel(uILabel, this._pivot));
+						this.labelGroup.Add(ChatText.CreateLabel(label, this._pivot));
 					}
-					uILabel = this.labelGroup[num];
-					num2 = this._minHeight;
+					label = this.labelGroup[lineIndex];
+					lineHeight = this._minHeight;
 				}
 				// Records the label index (x) and the offset on that line (y) where the face is
 				// placed after the table repositions.
-				this.spriteInfo[i] = new Vector2((float)num, this._width);
+				this.spriteInfo[i] = new Vector2(lineIndex, this._width);
 				// A face is held open by spaces at least as wide as the sprite: a 30-wide face
 				// with 7-wide spaces takes floor(30/7)+1 = 5 spaces, 35 units.
-				int cnt = Mathf.FloorToInt((float)sprite.width / this._spaceWidth) + 1;
+				int cnt = Mathf.FloorToInt(sprite.width / this._spaceWidth) + 1;
 				sb.Append(ChatText.CreateSpace(cnt));
-				this._width += (float)Mathf.FloorToInt((float)cnt * this._spaceWidth);
+				this._width += Mathf.FloorToInt(cnt * this._spaceWidth);
 				// A line grows to fit its tallest face plus labelHeightOffset, never below
 				// _minHeight.
-				num2 = ((num2 <= sprite.height + this.labelHeightOffset) ? (sprite.height + this.labelHeightOffset) : num2);
+				lineHeight = ((lineHeight <= sprite.height + this.labelHeightOffset) ? (sprite.height + this.labelHeightOffset) : lineHeight);
 			}
 		}
-		uILabel.height = num2;
-		uILabel.text = sb.ToString();
-		this._height += (float)num2;
-		uILabel.gameObject.SetActive(true);
+		label.height = lineHeight;
+		label.text = sb.ToString();
+		this._height += lineHeight;
+		label.gameObject.SetActive(true);
 		// A wrapped text fills the full width; a single line reports only what it uses.
-		this._width = ((num <= 0) ? this._width : (float)this._maxWidth);
+		this._width = ((lineIndex <= 0) ? this._width : this._maxWidth);
 		for (int k = 0; k < this.faceGroup.Count; k++)
 		{
 			this.faceGroup[k].gameObject.SetActive(false);
 		}
-		for (int l = num + 1; l < this.labelGroup.Count; l++)
+		for (int l = lineIndex + 1; l < this.labelGroup.Count; l++)
 		{
 			this.labelGroup[l].gameObject.SetActive(false);
 		}
@@ -216,28 +214,28 @@ public class ChatText : MonoBehaviour
 			for (int i = 0; i < this.fList.Count; i++)
 			{
 				Vector2 vector = this.spriteInfo[i];
-				UISprite uISprite;
+				UISprite face;
 				if (i >= this.faceGroup.Count)
 				{
-					uISprite = ChatText.CreateSprite(base.gameObject, this._pivot);
-					uISprite.atlas = this.faceAtlas;
-					this.faceGroup.Add(uISprite);
+					face = ChatText.CreateSprite(base.gameObject, this._pivot);
+					face.atlas = this.faceAtlas;
+					this.faceGroup.Add(face);
 				}
-				uISprite = this.faceGroup[i];
-				uISprite.spriteName = this.fList[i];
-				uISprite.MakePixelPerfect();
+				face = this.faceGroup[i];
+				face.spriteName = this.fList[i];
+				face.MakePixelPerfect();
 				Vector3 localPosition = this.labelGroup[(int)vector.x].transform.localPosition;
 				if (this._pivot == UIWidget.Pivot.Left)
 				{
-					uISprite.transform.localPosition = new Vector3(localPosition.x + vector.y, localPosition.y + (float)this.faceOffset, localPosition.z);
+					face.transform.localPosition = new Vector3(localPosition.x + vector.y, localPosition.y + this.faceOffset, localPosition.z);
 				}
 				else if (this._pivot == UIWidget.Pivot.Right)
 				{
 					// A right pivot moves faces left by the total width, since offsets were
 					// measured from the left.
-					uISprite.transform.localPosition = new Vector3(localPosition.x + vector.y - this._width, localPosition.y + (float)this.faceOffset, localPosition.z);
+					face.transform.localPosition = new Vector3(localPosition.x + vector.y - this._width, localPosition.y + this.faceOffset, localPosition.z);
 				}
-				uISprite.gameObject.SetActive(true);
+				face.gameObject.SetActive(true);
 			}
 			this.isAddFace = false;
 		}
@@ -245,21 +243,21 @@ public class ChatText : MonoBehaviour
 
 	private static UILabel CreateLabel(UILabel labelClone, UIWidget.Pivot pivot)
 	{
-		UILabel uILabel = UnityEngine.Object.Instantiate<UILabel>(labelClone);
-		uILabel.transform.SetParent(labelClone.transform.parent, false);
-		uILabel.transform.localScale = Vector3.one;
-		uILabel.transform.localPosition = Vector3.one;
-		uILabel.text = "";
-		return uILabel;
+		UILabel label = UnityEngine.Object.Instantiate<UILabel>(labelClone);
+		label.transform.SetParent(labelClone.transform.parent, false);
+		label.transform.localScale = Vector3.one;
+		label.transform.localPosition = Vector3.one;
+		label.text = "";
+		return label;
 	}
 
 	private static UISprite CreateSprite(GameObject parent, UIWidget.Pivot pivot)
 	{
-		UISprite uISprite = NGUITools.AddSprite(parent, null, null);
-		uISprite.pivot = UIWidget.Pivot.Left;
-		uISprite.transform.localPosition = Vector3.zero;
-		uISprite.transform.localScale = Vector3.one;
-		return uISprite;
+		UISprite sprite = NGUITools.AddSprite(parent, null, null);
+		sprite.pivot = UIWidget.Pivot.Left;
+		sprite.transform.localPosition = Vector3.zero;
+		sprite.transform.localScale = Vector3.one;
+		return sprite;
 	}
 
 	private static string CreateSpace(int cnt)
@@ -280,29 +278,29 @@ public class ChatText : MonoBehaviour
 	{
 		NGUIText.Prepare(str);
 		int length = str.Length;
-		int num = 0;
+		int ch = 0;
 		int glyph = 0;
-		float[] array = new float[length];
+		float[] widths = new float[length];
 		for (int i = 0; i < length; i++)
 		{
-			num = (int)str[i];
+			ch = str[i];
 			// Control characters are measured as zero width. The last glyph that had a width is
 			// passed on for kerning.
-			if (num < 32 || num == 10)
+			if (ch < 32 || ch == 10)
 			{
-				array[i] = 0f;
+				widths[i] = 0f;
 			}
 			else
 			{
-				float glyphWidth = NGUIText.GetGlyphWidth(num, glyph);
-				array[i] = glyphWidth;
+				float glyphWidth = NGUIText.GetGlyphWidth(ch, glyph);
+				widths[i] = glyphWidth;
 				if (glyphWidth != 0f)
 				{
-					glyph = num;
+					glyph = ch;
 				}
 			}
 		}
-		return array;
+		return widths;
 	}
 
 	private void Awake()
