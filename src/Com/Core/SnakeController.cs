@@ -1546,11 +1546,11 @@ namespace Com.Core
             }
         }
 
-        int tg = 0;
+        int _bodyCount = 0;
         public int bodyCount
         {
-            get { return tg; }
-            protected set { tg = value; }
+            get { return _bodyCount; }
+            protected set { _bodyCount = value; }
         }
         public List<BodyInfo> BodyList
         {
