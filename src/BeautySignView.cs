@@ -62,8 +62,6 @@ public class BeautySignView : BaseView<BeautySignView>
     private Button btnRevise;
     private Button btnClose;
 
-    private static Action aok;
-
     protected override void Init()
     {
 

@@ -1097,6 +1097,4 @@ public class MallView:BaseView<MallView> {
 	UISprite m_vipBoughtBg;
 
 	#endregion
-
-	private static Action bgh;
 }

@@ -9,7 +9,6 @@ using DORVOZA.Common;
 public class UISnakeManager : Singleton<UISnakeManager> {
 
 	protected static GameObject clone = null;
-	private static LoadAssetFinish<GameObject> wm=null;
 
     public void PreloadRes()
     {

@@ -14,7 +14,6 @@ namespace DORVOZA.CCHalf.Controller
         /// The recording flag is static, so it is shared by every instance, not just the singleton.
         /// </summary>
         static bool isRecord = false;
-        private static Action<string> fx;
         public void StartRecord(Action<string> onFail)
         {
             if (audioManager != null && !isRecord)
