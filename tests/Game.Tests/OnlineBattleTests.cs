@@ -10,13 +10,16 @@ public class OnlineBattleTests
     /// The heartbeat's clock a Saturday noon: the kill mode is open on Saturdays (survivalOpenLimit_w).
     private const string KillModeClock = "on 1004\n  send 1004 u64:1716033600000\n";
 
+    /// The match (1100) puts the player in room map 110004 (1101) with the own snake Tester (1410); the
+    /// lines that follow it go on under the same 1100.
+    private const string OwnSnakeInRoom = "on 1100\n  send 1100 i8:2\n  after 0.5 send 1101 u32:110004 i32:0 i32:0 u8:3 u8:0 u8:0\n"
+        + "  after 1 send 1410 u64:1001 u16:1 str:Tester u32:140003 u32:0 u32:1 u32:0 u32:0 u8:0 u8:0 u8:0 str:Home u32:0"
+        + " u16:0 u16:500 u16:10 u16:10 u32:10 i16:0 i16:0 u8:0 u8:0 i16:1 i16:-300 i16:0\n";
+
     [Fact]
     public void BattleFollowsTheServerUntilDeathAndLeavesToTheLobby()
     {
-        LoginJobTests.Run(typeof(OnlineBattleTests), nameof(Battle), LoginJobTests.LoginScript + KillModeClock
-            + "on 1100\n  send 1100 i8:2\n  after 0.5 send 1101 u32:110004 i32:0 i32:0 u8:3 u8:0 u8:0\n"
-            + "  after 1 send 1410 u64:1001 u16:1 str:Tester u32:140003 u32:0 u32:1 u32:0 u32:0 u8:0 u8:0 u8:0 str:Home u32:0"
-            + " u16:0 u16:500 u16:10 u16:10 u32:10 i16:0 i16:0 u8:0 u8:0 i16:1 i16:-300 i16:0\n"
+        LoginJobTests.Run(typeof(OnlineBattleTests), nameof(Battle), LoginJobTests.LoginScript + KillModeClock + OwnSnakeInRoom
             + "  after 2 send 1416 u16:1 i16:300 i16:0 u16:0\n"
             + "  after 3.5 send 1414 u16:1 i16:300 i16:0 u64:2002 str:Rival u32:10 u8:0 u8:0 u8:0 u8:3 u8:0\n"
             + "on 1104\n  send 1104 i32:1\n");
@@ -48,10 +51,7 @@ public class OnlineBattleTests
     [Fact]
     public void TheRadarMarksSixTopSnakes()
     {
-        LoginJobTests.Run(typeof(OnlineBattleTests), nameof(Radar), LoginJobTests.LoginScript + KillModeClock
-            + "on 1100\n  send 1100 i8:2\n  after 0.5 send 1101 u32:110004 i32:0 i32:0 u8:3 u8:0 u8:0\n"
-            + "  after 1 send 1410 u64:1001 u16:1 str:Tester u32:140003 u32:0 u32:1 u32:0 u32:0 u8:0 u8:0 u8:0 str:Home u32:0"
-            + " u16:0 u16:500 u16:10 u16:10 u32:10 i16:0 i16:0 u8:0 u8:0 i16:1 i16:-300 i16:0\n"
+        LoginJobTests.Run(typeof(OnlineBattleTests), nameof(Radar), LoginJobTests.LoginScript + KillModeClock + OwnSnakeInRoom
             + "  after 2 send 1420 i16:6 i16:100 i16:0 i16:200 i16:0 i16:300 i16:0 i16:400 i16:0 i16:500 i16:0 i16:600 i16:0 i16:0\n");
     }
 
@@ -71,10 +71,7 @@ public class OnlineBattleTests
     [Fact]
     public void TheHeadFollowsAShortServerMove()
     {
-        LoginJobTests.Run(typeof(OnlineBattleTests), nameof(ShortMove), LoginJobTests.LoginScript + KillModeClock
-            + "on 1100\n  send 1100 i8:2\n  after 0.5 send 1101 u32:110004 i32:0 i32:0 u8:3 u8:0 u8:0\n"
-            + "  after 1 send 1410 u64:1001 u16:1 str:Tester u32:140003 u32:0 u32:1 u32:0 u32:0 u8:0 u8:0 u8:0 str:Home u32:0"
-            + " u16:0 u16:500 u16:10 u16:10 u32:10 i16:0 i16:0 u8:0 u8:0 i16:1 i16:-300 i16:0\n"
+        LoginJobTests.Run(typeof(OnlineBattleTests), nameof(ShortMove), LoginJobTests.LoginScript + KillModeClock + OwnSnakeInRoom
             + "  after 2 send 1416 u16:1 i16:20 i16:0 u16:0\n");
     }
 
