@@ -74,8 +74,8 @@ public class WatchView : BaseView<WatchView>
         };
         btnClose.gameObject.SetActive(!World.IsJudge);
         lbTips = this.FindComponent<UILabel>("Lblnofriend");
-        // A refresh requested before Init sets this flag. HanderAfterOpenView consumes it on the
-        // judge path.
+        // needRefreshAgain, set by a refresh requested before Init, is kept here; HanderAfterOpenView
+        // consumes it on the judge path.
         watchItems = new List<WatchItem>();
         for (int i = 0; i < 3; i++)
         {
