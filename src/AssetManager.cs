@@ -30,21 +30,18 @@ public partial class AssetManager : MonoBehaviour {
 			&& loadingAssetsBundleDic.Count < maxLoadingNum){
 			//总是取第一个元素
 			AssetBundleLoader assetLoader = waitingLoadAssetBundleList[0];
-			// A loader whose file is already in the loading dictionary is dropped from the queue
-			// without starting; its callbacks still fire because they are keyed by asset key, not
-			// by loader, as long as that key matches the running load.
+			// A loader whose file is already loading stays at the head of the queue until that load
+			// ends, so at most one queued item is started per frame.
 			if(!loadingAssetsBundleDic.ContainsKey(assetLoader.fileName)){
 				lock (loadingAssetsBundleDic) {
 					loadingAssetsBundleDic.Add (assetLoader.fileName, assetLoader);
 				}
 				//开启协程加载对应assetbundle
 				StartCoroutine(LoadAssetInAssetBundle(assetLoader));
-			}
-			//移除第一个元素
-			lock (waitingLoadAssetBundleList) {
-				// The head of the queue is removed whether or not it was started, so at most one
-				// queued item is consumed per frame.
-				waitingLoadAssetBundleList.RemoveAt (0);
+				//移除第一个元素
+				lock (waitingLoadAssetBundleList) {
+					waitingLoadAssetBundleList.RemoveAt (0);
+				}
 			}
 		}
 		//显示头像
@@ -341,7 +338,7 @@ public partial class AssetManager : MonoBehaviour {
 	void AddWaitingLoadAssetBundleLoader(AssetBundleLoader loader){
 		lock (waitingLoadAssetBundleList) {
 			foreach(AssetBundleLoader assetBundleLoader in waitingLoadAssetBundleList){
-				if (assetBundleLoader.fileName.Equals (loader.fileName)) {
+				if (GetAssetKey (assetBundleLoader.fileName, assetBundleLoader.assetName, assetBundleLoader.assetType).Equals (GetAssetKey (loader.fileName, loader.assetName, loader.assetType))) {
 					//相关的加载资源已在等待队列中
 					return;
 				}
