@@ -51,12 +51,12 @@ public class CmdEventController
             InvokeActions(d);
         }
 
-        // Persistent handlers run before one-shot ones; the whole one-shot entry is cleared after
-        // invoking.
+        // Persistent handlers run before one-shot ones; the whole one-shot entry is cleared before
+        // invoking, so a one-shot listener added by one of them waits for the next trigger.
         if (cmdToOnceActions.TryGetValue(eventType, out d))
         {
-            InvokeActions(d);
             cmdToOnceActions.Remove(eventType);
+            InvokeActions(d);
         }
     }
 

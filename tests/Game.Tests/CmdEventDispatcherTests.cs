@@ -18,4 +18,21 @@ public class CmdEventDispatcherTests
 
         Assert.Equal(new[] { "always", "once", "always" }, calls);
     }
+
+    [Fact]
+    public void AOnceListenerAddedByAOnceListenerRunsOnTheNextTrigger()
+    {
+        var calls = new List<string>();
+        CmdEventDispatcher.AddCmdListenerOnce(990002, () =>
+        {
+            calls.Add("first");
+            CmdEventDispatcher.AddCmdListenerOnce(990002, () => calls.Add("second"));
+        });
+
+        CmdEventDispatcher.TriggerCmd(990002);
+        CmdEventDispatcher.TriggerCmd(990002);
+        CmdEventDispatcher.TriggerCmd(990002);
+
+        Assert.Equal(new[] { "first", "second" }, calls);
+    }
 }
