@@ -71,6 +71,19 @@ public class LobbyFamilyTests
         LoginJobTests.Shows("FamilyDescView(Clone)/ContentList/DescContent(Clone)/LblContent3  [UILabel Edits the declaration]");
     }
 
+    /// The head of Vipers: the notice tab lists the family's events (1928 type 1), each the
+    /// chinese.xml row its answer names, filled with its args.
+    [Fact]
+    public void TheNoticeTabListsTheFamilysEvents() => Sample(nameof(Notices), "family-apply.txt");
+
+    public static void Notices()
+    {
+        LobbyRankProfileAchievementTests.OpenFromLobby("btnFamily");
+        Host.Command("click FamilyMainView(Clone)/GoFMTab/BtnNotice");
+        LoginJobTests.Shows("NoticeItem(Clone)/LblContend  [UILabel Viper joined the family]");
+        LoginJobTests.Shows("NoticeItem(Clone)/LblContend  [UILabel Tester made Rival deputy]");
+    }
+
     /// The red-dot push (1929) after the log-in, handled by FamilyControl from the start: the
     /// family's applications, the family and mail marked, sharing and stamps not.
     [Fact]

@@ -350,12 +350,10 @@ public class GetEventListMsg_1928
 		index = NetUtils.ReadUInt(msdata);
 		num = NetUtils.ReadUInt(msdata);
 		sc_total = NetUtils.ReadUInt(msdata);
-		// The wire order puts sc_need_response before the event list even though the field is
-		// declared after it; keep this read order, not the declaration order.
-		sc_need_response = NetUtils.ReadUByte(msdata);
 		// sc_events stays null until Read runs, so ToString on an instance built with the empty
 		// constructor throws on sc_events.Count.
 		sc_events = PEventInfo.ReadLoop(msdata);
+		sc_need_response = NetUtils.ReadUByte(msdata);
 	}
 
 	public override string ToString()
