@@ -140,7 +140,8 @@ namespace DORVOZA.Common.HttpRequest
         private static void GetUserFail(string uuid, Action<User> onDone, string error)
         {
             SystemLog.Info("缓存获取个人主页信息失败," + error);
-            GetUser(uuid, onDone);
+            // One retry; its own failure is only logged.
+            GetUser(uuid, onDone, SystemLog.Info);
         }
         /// <summary>
         ///     协成,用于定时检查缓存,清理无用缓存
