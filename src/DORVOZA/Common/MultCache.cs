@@ -71,9 +71,9 @@ namespace DORVOZA.Common
             {
                 caches = new List<V>();
                 cacheData.Add(key, caches);
-                // A new bucket is registered under both the key and obj's runtime type. Add throws
-                // if that type already maps to another key's list.
-                cacheDataT.Add(obj.GetType(), caches);
+                // A new bucket is registered under both the key and obj's runtime type; a type
+                // left behind by Remove(key) now maps to the new bucket.
+                cacheDataT[obj.GetType()] = caches;
             }
             caches.Add(obj);
         }
