@@ -1064,11 +1064,11 @@ public class PersonCenterModule : BaseModel<PersonCenterModule>
                     OutLog.Important("UpdateHeadUrlStatus index:" + index + ", code:" + code + ", msg:" + msg);
                     if (code == 1)  //重试
                     {
-                        ReqHeadUrlCheck(index, 1);
+                        ReqHeadUrlCheck(index, 0);
                     }
                     else if (code == 0)  //图片验证成功
                     {
-                        ReqHeadUrlCheck(index, 0);
+                        ReqHeadUrlCheck(index, 1);
                     }
                     else if (code == -1)  //图片不合法
                     {
