@@ -43,6 +43,12 @@ public class GuessItem : UserItemView
 
     private void UpdateVIPName()
     {
+        // A row destroyed with its view lets go of the event the first time it hears it.
+        if (transform == null)
+        {
+            EventDispatcher.RemoveEventListener(GameEvent.Receive_VIP_Name, UpdateVIPName);
+            return;
+        }
         // VIP name events can come before SetData, when there is no player to update yet.
         if (this.info == null)
             return;

@@ -10,7 +10,7 @@ public class GuessRecordItem : UserItemView
     GameObject spGetBallon;
 
     /// <summary>
-    /// The VIP-name listener is added here and is never removed in this class.
+    /// The VIP-name listener is added here; UpdateVIPName removes it once the row is destroyed.
     /// </summary>
     public override void Init(UnityEngine.Transform rootTransform)
     {
@@ -57,6 +57,12 @@ public class GuessRecordItem : UserItemView
 
     void UpdateVIPName()
     {
+        // A row destroyed with its view lets go of the event the first time it hears it.
+        if(transform==null)
+        {
+            EventDispatcher.RemoveEventListener(GameEvent.Receive_VIP_Name, UpdateVIPName);
+            return;
+        }
         if(info==null)return;
         Singleton<PersonCenterModule>.Instance.SetVIPName(
             info.pid,GetComponentWithCache<UILabel>("LbName"),1);
