@@ -175,6 +175,8 @@ public class PlantView : BaseView<PlantView>
 		// those cases.
 		if(!isOpened || !isLoaded) return;
 		hasFlower = Singleton<PlantModel>.Instance.hasFlower;
+		// The garland ID list belongs to the shown flower's type; another type's list is dropped.
+		if (flowerData != null && flowerData.flower != Singleton<PlantModel>.Instance.flower.flower) garlandIDList.Clear ();
 		flowerData = Singleton<PlantModel>.Instance.flower;
 		isMyPlant = Singleton<PlantModel> .Instance.pid == World.pid;
 
@@ -186,7 +188,8 @@ public class PlantView : BaseView<PlantView>
 		//如果有花朵先判断是否升级，升级就要播放升级特效，然后播放背景音乐，更新经验条
 		//如果没有升级那就直接更新经验条
 		if(hasFlower) {
-			// A new pot entity is created on every update.
+			// A new pot entity is created on every update; the previous one leaves the world first.
+			if (plant != null) plant.LeaveWorld ();
 			plant = new EntityPot (Plant);
 			//先获取花朵当前的经验值和浇水前的经验值
 			uint totalExp = flowerData.totalExp;
@@ -376,7 +379,7 @@ public class PlantView : BaseView<PlantView>
 		scrollView.ResetPosition ();
         Dictionary<uint, GarlandData> garlands = Singleton<PlantModel>.Instance.garlands;
         // The ID list is filled from the config only while it is still empty, so it stays across
-        // refreshes.
+        // refreshes of the same flower.
         if (garlandIDList.Count == 0)garlandIDList = Singleton<PlantModel>.Instance.GetGarlandList(Singleton<PlantModel>.Instance.flower.flower);
 
         foreach (KeyValuePair<uint, GarlandData> temp in garlands)

@@ -236,16 +236,22 @@ public class LobbySocialTests
         Assert.DoesNotContain(Host.Screen(true), l => l.EndsWith(garland + "/BtnWear"));
     }
 
-    /// The own plant with no flower yet (2701): its start view opens the picker (pot, then flower),
-    /// where pot 2 and flower type 2 are picked; creating the flower (2700) shows it, level 1 of flower.xml.
+    /// The own plant with no flower yet (2701): its garland tab lists none (2703); its start view
+    /// opens the picker (pot, then flower), where pot 2 and flower type 2 are picked; creating the
+    /// flower (2700) shows it, level 1 of flower.xml, and the garland tab the garlands of type 2.
     [Fact]
     public void PlantWithNoFlowerCreatesOne() => Sample(nameof(NewPlant), "social-plant-new.txt");
 
     public static void NewPlant()
     {
+        const string garlands = "PlantView(Clone)/Garland/GarlandList/GarlandItem(Clone)";
         LobbyRankProfileAchievementTests.OpenFromLobby("GoPersonInfo");
         Host.Command("click PersonCenterView(Clone)/GoPCView/BtnPlant");
         LoginJobTests.Shows("PlantView(Clone)/Room/StartView/BtnNext");
+        LoginJobTests.Until(() => Singleton<PlantModel>.Instance.pid != 0);
+        Host.Command("click PlantView(Clone)/Tabs/BtnGarland");
+        LoginJobTests.Until(() => !Host.Screen().Any(l => l.Contains(garlands)));
+        Host.Command("click PlantView(Clone)/Tabs/BtnRoom");
         Host.Command("click PlantView(Clone)/Room/StartView/BtnNext");
         LoginJobTests.Shows("PlantSelectView(Clone)/Pot/pot_1(Clone)");
         Host.Command("click PlantSelectView(Clone)/StartView/BtnRight");
@@ -256,6 +262,8 @@ public class LobbySocialTests
         Host.Command("click PlantSelectView(Clone)/StartView/BtnOK");
         LoginJobTests.Shows("PlantView(Clone)/Room/FlowerView/LblLevel  [UILabel Lv:1]");
         LoginJobTests.Shows("PlantView(Clone)/Room/Plant/pot_2(Clone)/Dummy@huapeng/Flower02_01(Clone)/flower");
+        Host.Command("click PlantView(Clone)/Tabs/BtnGarland");
+        LoginJobTests.Shows(garlands + "/Lock/LblLock  [UILabel 等级1解锁]");
     }
 
     /// Today's best (1304) in the lobby; the area board's first page (1300, ranks 1-15); dragging the list past it asks for the second

@@ -56,12 +56,14 @@ namespace Com.Core {
                 // scale instead of growing.
                 if (isLevelUp) fromScale = toScale;
                 // Steps scale once per 30 ms tick over 101 steps; going 1 to 2, step 50 gives 1.5.
-                TimerHeap.AddTimer(0, 30, () => {
-                    // Past 100 steps it only resets the stored scale and level-up flag; the timer
-                    // stays registered.
+                uint timerId = 0;
+                timerId = TimerHeap.AddTimer(0, 30, () => {
+                    // Past 100 steps it resets the stored scale and level-up flag and removes
+                    // itself.
                     if (count > 100) {//这里调整是否需要播放动画（次数）
                         _flowerIsLevelUp = false;
                         _flowerFromScale = _flowerToScale;
+                        TimerHeap.DelTimer(timerId);
                     } else {
                         scale = fromScale + (toScale - fromScale) / 100 * count;
                         if (GameObject != null) GameObject.transform.localScale = new Vector3(scale, scale, scale);
