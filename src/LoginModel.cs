@@ -531,9 +531,18 @@ public class LoginModel : BaseModel<LoginModel>
                 resp =>
                 {
                     OutLog.Important("HttpGetUrl  resp: " + resp);
-                    // This reply is parsed without the guarded helper used for the list, so a
-                    // malformed body throws inside the callback.
-                    JsonData json = JsonMapper.ToObject(resp);
+                    // Parsed with the guarded helper used for the list; a malformed body ends the
+                    // attempt with the selection failure notice.
+                    bool success;
+                    string err;
+                    JsonData json = CommonUtils.StringToJson(resp, out success, out err, "json");
+                    if (!success)
+                    {
+                        OutLog.Error(null, "SelectServerCheck ERROR3:" + err);
+                        Singleton<NotifyView>.Instance.ShowMiddleAutoClose(CodeConst.GetCodeShowMsg("1108"), 2);
+                        OutLog.UploadErrorCode("1108", err);
+                        return;
+                    }
                     if (json["code"].ToString() == "1")
                     {
 						token = json["token"].ToString();
