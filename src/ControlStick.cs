@@ -179,12 +179,10 @@ public class ControlStick : MonoBehaviour
             direction += 1f * ((curKeyCode & responseKeys[KeyCode.S]) >> 1) * new Vector2(0f, 1f);
             direction += 1f * ((curKeyCode & responseKeys[KeyCode.A]) >> 2) * new Vector2(-1f, 0f);
             direction += 1f * ((curKeyCode & responseKeys[KeyCode.D]) >> 3) * new Vector2(1f, 0f);
-            // With two keys held, the diagonal vector is scaled by half of root two and then
-            // normalised to unit length, keeping its direction.
+            // With two keys held, the diagonal vector is normalised to unit length, keeping its
+            // direction.
             if (direction.x != 0 && direction.y != 0)
             {
-                direction.x = Mathf.Sqrt(2f) / 2f * direction.x;
-                direction.y = Mathf.Sqrt(2f) / 2f * direction.y;
                 direction = direction.normalized;
             }
 
