@@ -336,9 +336,10 @@ public partial class AssetManager : MonoBehaviour {
 
 	//判断是否有必要添加新的加载列表
 	void AddWaitingLoadAssetBundleLoader(AssetBundleLoader loader){
+		string assetKey = GetAssetKey (loader.fileName, loader.assetName, loader.assetType);
 		lock (waitingLoadAssetBundleList) {
 			foreach(AssetBundleLoader assetBundleLoader in waitingLoadAssetBundleList){
-				if (GetAssetKey (assetBundleLoader.fileName, assetBundleLoader.assetName, assetBundleLoader.assetType).Equals (GetAssetKey (loader.fileName, loader.assetName, loader.assetType))) {
+				if (GetAssetKey (assetBundleLoader.fileName, assetBundleLoader.assetName, assetBundleLoader.assetType).Equals (assetKey)) {
 					//相关的加载资源已在等待队列中
 					return;
 				}
